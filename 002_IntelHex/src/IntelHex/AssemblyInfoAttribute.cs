@@ -1,0 +1,7 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace IntelHex
+{
+    class AssemblyInfoAttribute : Attribute { public AssemblyInfoAttribute(string str) { } }
+}

@@ -1,0 +1,28 @@
+namespace Talvevex.Communication
+{
+    /// <summary>
+    /// ERT State.
+    /// </summary>
+    public enum ERTState
+    {
+        /// <summary>
+        /// Released.
+        /// </summary>
+        Released,
+
+        /// <summary>
+        /// Attached.
+        /// </summary>
+        Attached,
+
+        /// <summary>
+        /// Unknown.
+        /// </summary>
+        Unknown,
+
+        /// <summary>
+        /// Invalid.
+        /// </summary>
+        Invalid
+    }
+}
