@@ -36,7 +36,7 @@ namespace GunControl
         private System.Windows.Forms.ProgressBar progressBar;
         private System.Windows.Forms.PictureBox pictureBoxArm;
         private System.Windows.Forms.Timer timerArmState;
-        private Talvevex.BootloaderPIC16.dsPIC30F bootloader = new Talvevex.BootloaderPIC16.dsPIC30F();
+        private Talvevex.BootloaderPIC16.Dspic30fProgrammer bootloader = new Talvevex.BootloaderPIC16.Dspic30fProgrammer();
         private IContainer components = null;
 
         public FirmwareUpdateForm()

@@ -11,7 +11,7 @@ namespace GunControl
         /// A single bootloader instance lives as long as the form, so its Error text still holds
         /// the last failure after Send returns false.
         /// </summary>
-        private dsPIC30F _ucBootloader = new dsPIC30F();
+        private Dspic30fProgrammer _ucBootloader = new Dspic30fProgrammer();
 
         public PerfPccpBootloaderForm()
         {
