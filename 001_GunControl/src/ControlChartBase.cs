@@ -120,7 +120,7 @@ namespace GunControl
             {
                 // The margin equals 50 feet, expressed in whichever unit depth values are shown
                 // in.
-                return Program.AppConfig.AppSettings.Data.IsDepthInFeet ? 50f : DepthConverter.FeetToMeters(50f);
+                return Program.ControlFire.AppSettings.Data.IsDepthInFeet ? 50f : DepthConverter.FeetToMeters(50f);
             }
         }
 
@@ -310,7 +310,7 @@ namespace GunControl
 
                         if (points.IsDepthEnabled)
                         {
-                            float depthValue = Program.AppConfig.AppSettings.Data.IsDepthInFeet
+                            float depthValue = Program.ControlFire.AppSettings.Data.IsDepthInFeet
                                 ? DepthConverter.InchesToFeet(point.DepthInInches)
                                 : DepthConverter.InchesToMeters(point.DepthInInches);
                             // The first depth seeds both bounds, so min and max come from real
@@ -339,7 +339,7 @@ namespace GunControl
                             maxDepth = minDepth + 10f;
                         this.axisDepth.Minimum = minDepth - DepthMargin;
                         this.axisDepth.Maximum = maxDepth + DepthMargin;
-                        this.axisDepth.Title = Strings2.ControlChart_Depth + " " + Program.AppConfig.AppSettings.Data.DepthUnit;
+                        this.axisDepth.Title = Strings2.ControlChart_Depth + " " + Program.ControlFire.AppSettings.Data.DepthUnit;
                     }
 
                     // The depth axis shows only when the file carried depth data. Toggling the
@@ -411,7 +411,7 @@ namespace GunControl
                     case DEPTH_STRING:
                         if (!isDepthAdded)
                         {
-                            text += StringHelper.Format("{0} {1}\n", GetTimeInTrackBallInfo(point, false), Program.AppConfig.AppSettings.Data.DepthUnit);
+                            text += StringHelper.Format("{0} {1}\n", GetTimeInTrackBallInfo(point, false), Program.ControlFire.AppSettings.Data.DepthUnit);
                             isDepthAdded = true;
                         }
                         break;

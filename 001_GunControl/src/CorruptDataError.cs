@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Talvevex.ControlFire;
+using Talvevex.CFSoftware;
 using Talvevex.Communication;
 
 namespace GunControl

@@ -1,5 +1,6 @@
 using Talvevex.Communication;
 using Talvevex.CFSoftware;
+using Strings = Talvevex.CFSoftware.Strings;
 using Telerik.WinControls;
 using Telerik.WinControls.Primitives;
 using Telerik.WinControls.UI;
@@ -301,7 +302,7 @@ namespace GunControl
 		{
 			try
 			{
-				Program.DataDisplay.AddTimestamp("Create String - Start");
+				Program.DataDisplay.LogMessage("Create String - Start");
 				Logger.WriteOperator("Create String > Scan");
 
 				if (DialogResult.Cancel == AskToSaveChanges())
@@ -538,7 +539,7 @@ namespace GunControl
 						ErrorForm.ShowErrorDialog(Strings2.Error_CreateToolStringError, errorText, reason, maxCurrent);
 					}
 
-					Program.DataDisplay.AddTimestamp("End of Create String");
+					Program.DataDisplay.LogMessage("End of Create String");
 					// Cleared after the controls are restored. Until then FormClosing keeps
 					// cancelling the close.
 					isScanning = false;

@@ -1,5 +1,5 @@
 using System;
-using Talvevex.ControlFire;
+using Talvevex.CFSoftware;
 using Talvevex.Communication;
 
 namespace GunControl

@@ -199,7 +199,7 @@ namespace GunControl
             // The timer is stopped while polling so the 250 ms interval counts from the end of
             // each poll and ticks cannot overlap.
             this.timerArmState.Stop();
-            SPSPanelData data = Program.DataDisplay.GetSpsPanelData();
+            SPSPanelData data = Program.DataDisplay.GetPanelDataSnapshot();
             if (data != (SPSPanelData) null)
             {
                 // Only the Cancel knob position shows the pass image; any other state shows fail.

@@ -6,6 +6,7 @@ using Talvevex.BootloaderPIC32;
 using Talvevex.CFSoftware;
 using Talvevex.Communication;
 using Telerik.WinControls.UI;
+using Strings = Talvevex.BootloaderPIC32.Strings;
 
 namespace GunControl
 {

@@ -4,12 +4,12 @@ using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using Talvevex.Communication;
 using Talvevex.CFSoftware;
-using Talvevex.Bootloader32bitPIC;
+using Talvevex.BootloaderPIC32;
 using System.Diagnostics;
 using Telerik.WinControls;
 using Telerik.WinControls.Data;
 using Telerik.WinControls.UI.Localization;
-using Talvevex.Bootloader16bitPIC;
+using Talvevex.BootloaderPIC16;
 using System.IO.Ports;
 
 namespace GunControl
@@ -60,7 +60,7 @@ namespace GunControl
 
                         if (r == DialogResult.Yes)
                         {
-                            Program.DataDisplay.ShowStatusMessage("Arm - Start");
+                            Program.DataDisplay.LogMessage("Arm - Start");
 
                             // Resets the per-run counters before starting. The callbacks rely on
                             // baseSwitchCount starting at 0 and on errorLog being empty so they
@@ -248,7 +248,7 @@ namespace GunControl
                         Program.ControlFire.Abort(this.OnAbortCompleted);
                     }
 
-                    Program.DataDisplay.ShowStatusMessage("End of Arm");
+                    Program.DataDisplay.LogMessage("End of Arm");
                 }
             }
             catch { }
@@ -258,7 +258,7 @@ namespace GunControl
         {
             try
             {
-                Program.DataDisplay.ShowStatusMessage("Skip - Start");
+                Program.DataDisplay.LogMessage("Skip - Start");
 
                 Logger.ShowOperator("");
                 Logger.WriteOperator("Gun Control > Skip");

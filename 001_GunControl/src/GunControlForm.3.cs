@@ -38,7 +38,7 @@ namespace GunControl
                         ConfigureArmControl(false, false);
                         ConfigureFireControl(false, false);
                         abortButton.Enabled = false;
-                        armPanel.Unlock();
+                        armPanel.PowerOn = false;
                         UpdateToolDisplay(false);
                         break;
                     case FormState.Option3:

@@ -13,7 +13,7 @@ namespace GunControl
         {
             try
             {
-                Program.DataDisplay.UpdateMessages("Attach HRT-E - Start");
+                Program.DataDisplay.LogMessage("Attach HRT-E - Start");
 
                 Logger.WriteOperator("Gun Control > Attach Fishing Neck");
 
@@ -130,7 +130,7 @@ namespace GunControl
             if (armInProgress && !isOperationRunning)
             {
                 CurrentFormState = FormState.Option10;
-                armPanel.Start();
+                armPanel.PowerOn = true;
             }
             else if (CurrentFormState == FormState.Option6)
                 Program.ControlFire.Abort(new EventHandler<PSEventArgs>(OnAbortCompleted));

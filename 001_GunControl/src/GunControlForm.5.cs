@@ -8,25 +8,6 @@ namespace GunControl
 {
     public partial class GunControlForm : RadForm
     {
-        private const int ShortDelayMs = 500;  // ms
-        private const int LongInterval = 3000;  // ms
-
-        private int selectedIndex;  // 1-based index
-
-        private ToolStringControl armPanel;
-
-        private System.Windows.Forms.Timer depthTimer;
-
-        private System.Windows.Forms.Timer intervalTimer;
-
-        private RadMenuItem skipSwitchMenuItem;
-
-        private RadMenuItem attachNeckMenuItem;
-
-        private System.Windows.Forms.Timer blinkTimer;
-
-        private static ActiveToolString ActiveString { get; } = ControlFire.Instance.ActiveString;
-
         private void ConfigureMenu()
         {
             skipSwitchMenuItem.Text = Strings2.SkipHTREAndAllBelow;
@@ -137,8 +118,6 @@ namespace GunControl
             int clamped = Math.Min(remaining, delay);
             return clamped > 0 ? clamped : 1;
         }
-
-        private System.ComponentModel.IContainer components;
 
         protected override void Dispose(bool disposing)
         {

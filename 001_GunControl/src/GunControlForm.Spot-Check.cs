@@ -344,7 +344,7 @@ namespace GunControl
                     bool abortSequence;
                     ReportSwitchCheck(out abortSequence);
 
-                    Program.DataDisplay.DisplayHeadline("End of Switch Check");
+                    Program.DataDisplay.LogMessage("End of Switch Check");
 
                     // Control the state of the form. The safety light and on the fly controls.
                     FinishSwitchCheck(abortSequence);

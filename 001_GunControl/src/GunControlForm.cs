@@ -320,7 +320,7 @@ namespace GunControl
             try
             {
                 CurrentFormState = FormState.Option2;
-                Program.DataDisplay.SetMessage("Switch Check - Start");
+                Program.DataDisplay.LogMessage("Switch Check - Start");
                 Logger.ShowOperator("");
                 Logger.WriteOperator("Gun Control > Switch Check");
                 TrimLog();

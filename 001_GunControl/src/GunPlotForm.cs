@@ -126,7 +126,7 @@ namespace GunControl
                                                         Event_Shooting_ErrorMessage);
                 this.m_RunTimer.Start();
 
-                Program.DataDisplay.SetNeedToDisplayControlFireData(true);
+                Program.DataDisplay.SetPollRate(true);
                 if (AppSettings.IsWarriorStopDepthEnabled)
                     Program.DataDisplay.SetIsStopDebugEnabled(true);
             }
@@ -142,7 +142,7 @@ namespace GunControl
                 if (this.IsDataCaptured)
                 {
                     this.m_RunTimer.Stop();
-                    Program.DataDisplay.SetNeedToDisplayControlFireData(false);
+                    Program.DataDisplay.SetPollRate(false);
                     return;
                 }
 
@@ -482,9 +482,9 @@ namespace GunControl
 
             if (!bBoardResetOccurred)
             {
-                if (Program.DataDisplay.IsSPSDataAvailable)
+                if (Program.DataDisplay.IsConnected)
                 {
-                    var spsData = Program.DataDisplay.GetSPSData();
+                    var spsData = Program.DataDisplay.GetPanelDataSnapshot();
                     if (spsData != null)
                     {
                         bBoardResetOccurred = spsData.ArmKnobState != ArmKnobState.Armed ||
@@ -665,9 +665,9 @@ namespace GunControl
 
         private void ReadSPSData_Tick(object sender, EventArgs e)
         {
-            if (Program.DataDisplay.IsSPSDataAvailable)
+            if (Program.DataDisplay.IsConnected)
             {
-                var spsData = Program.DataDisplay.GetSPSData();
+                var spsData = Program.DataDisplay.GetPanelDataSnapshot();
                 if (spsData != null &&
                     (spsData.ArmKnobState != ArmKnobState.Armed ||
                      spsData.DrumKnobState == DrumKnobState.Off))

@@ -10,6 +10,7 @@ using Telerik.WinForms.Documents.Layout;
 using Telerik.WinForms.Documents.Model;
 using Telerik.WinControls.Themes;
 using System.ComponentModel;
+using Color = System.Drawing.Color;
 
 namespace GunControl
 {

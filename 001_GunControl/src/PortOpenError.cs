@@ -1,4 +1,4 @@
-using Talvevex.ControlFire;
+using Talvevex.CFSoftware;
 using Talvevex.Communication;
 
 namespace GunControl

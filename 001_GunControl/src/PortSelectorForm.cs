@@ -8,6 +8,7 @@ using System.Management;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.UI.Data;
+using RadDropDownStyle = Telerik.WinControls.RadDropDownStyle;
 namespace GunControl
 {
 	/// <summary>

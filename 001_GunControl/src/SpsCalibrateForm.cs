@@ -4,7 +4,6 @@ using System.CodeDom.Compiler;
 using System.Drawing;
 
 using Talvevex.CFSoftware;
-using Talvevex.ControlFire;
 using Talvevex.Communication;
 using Telerik.WinControls.UI;
 
@@ -28,7 +27,7 @@ namespace GunControl
 			timer.Stop();
 			// The timer was stopped first so no tick reads or redraws the panel while calibration
 			// runs; the form closes whether calibration succeeds or fails.
-			if(Program.DataDisplay.Calibrate(out string failure)) Dialog.ShowInfo(Strings2.BoardWasCalibratedSuccessfully);
+			if(Program.DataDisplay.TryCalibrate(out string failure)) Dialog.ShowInfo(Strings2.BoardWasCalibratedSuccessfully);
 			else Dialog.ShowError(failure);
 			Close();
 		}
@@ -39,7 +38,7 @@ namespace GunControl
 			// read never overlaps the next tick.
 			timer.Stop();
 			if(_calibrating) return;
-			var panelData = Program.DataDisplay.Get();
+			var panelData = Program.DataDisplay.GetPanelDataSnapshot();
 			if(panelData != null)
 			{
 				// Calibrate stays enabled only while every check passes: arm knob at Run, fire

@@ -2,7 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Windows.Forms;
 
-using Talvevex.ControlFire;
+using Talvevex.CFSoftware;
 using System.Threading;
 using System.Drawing;
 using Telerik.WinControls.UI;
@@ -37,8 +37,8 @@ namespace GunControl
 		void TimerTick(object sender, EventArgs e)
 		{
 			timer.Stop();
-			Program.DataDisplay.Listen(false);
-			if(Program.DataDisplay.IsListening)
+			Program.DataDisplay.ResetConnection(false);
+			if(Program.DataDisplay.IsConnected)
 			{
 				progressBar.Value1 = progressBar.Maximum;
 				progressBar.Font = new Font("Segoe UI", 9.75f, FontStyle.Bold);

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using Talvevex.Communication;
 using Talvevex.CFSoftware;
+using Strings = Talvevex.CFSoftware.Strings;
 
 #endregion
 

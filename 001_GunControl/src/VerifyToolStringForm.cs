@@ -129,11 +129,11 @@ namespace GunControl {
             labelRIHValue.Text = StringHelper.Format("{0}", ActiveString.Count);
             pictureBoxPlug.Image = ImageResources.plugicon;
             buttonDetoSummary.ButtonElement.ToolTipText = Strings2.SummaryDetoErrors;
-            labelWLSettings.Visible = CreateToolStringDialog.HasWLSettingsWarning();
+            labelWLSettings.Visible = CreateToolStringDialog.IsWirelineSettingsChanged();
             SetToolTips();
             IsToolStringVerified = false;
             IsSaveNeeded = false;
-            CreateToolStringDialog.SetupGrid(grid);
+            CreateToolStringDialog.SetColumnHeaders(grid);
             if (BindToolString()) {
                 // Depth cells are filled before the change handler is attached, so filling them
                 // does not mark the string as needing a save.
@@ -177,7 +177,7 @@ namespace GunControl {
         private bool CheckGunSheet() {
             bool canContinue = true;
             string message;
-            if (!CreateToolStringDialog.ValidateGunSheet(out message)) {
+            if (!CreateToolStringDialog.ValidateToolString(out message)) {
                 IsToolStringVerified = false;
                 // canContinue is true only when the user answers No to fixing the gun sheet now.
                 // An invalid sheet also clears the verified state.
@@ -241,7 +241,7 @@ namespace GunControl {
 
         private void buttonVerify_Click(object sender, EventArgs e) {
             isVerifying = true;
-            Program.DataDisplay.LogEvent("Verify String - Start");
+            Program.DataDisplay.LogMessage("Verify String - Start");
             Logger.WriteOperator("Verify String > Verify");
             ResetProgress();
             ResetPowerLabels();
@@ -286,7 +286,7 @@ namespace GunControl {
             // is dropped until the next run.
             ActiveString.UpdateDeltaCurrents();
             IsToolStringVerified = false;
-            labelWLSettings.Visible = CreateToolStringDialog.HasWLSettingsWarning();
+            labelWLSettings.Visible = CreateToolStringDialog.IsWirelineSettingsChanged();
             buttonUse.Enabled = false;
         }
 
@@ -492,7 +492,7 @@ namespace GunControl {
                     EvaluateResult();
                     ResetProgress();
                     UpdateStatusLabel();
-                    Program.DataDisplay.LogEvent("End of Verify String");
+                    Program.DataDisplay.LogMessage("End of Verify String");
                 }
             } catch {
             }
