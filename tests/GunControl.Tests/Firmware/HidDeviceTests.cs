@@ -7,27 +7,14 @@ using Xunit;
 
 namespace GunControl.Tests.Firmware
 {
-    public class HidDeviceTests : IDisposable
+    [Collection("HID devices")]
+    public class HidDeviceTests : HidDeviceFolder
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "hid-test-" + Guid.NewGuid().ToString("N"));
-
-        public HidDeviceTests()
-        {
-            Environment.SetEnvironmentVariable("HID_DEVICE_DIR", folder);
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("HID_DEVICE_DIR", null);
-            if (Directory.Exists(folder))
-                Directory.Delete(folder, true);
-        }
-
         [Fact]
         public void OpensThePublishedDeviceAndPassesWholeReportsBothWays()
         {
-            using (new PtyLink(Path.Combine(folder, "1234_0007")))
-            using (PtyLink device = new PtyLink(Path.Combine(folder, "26cc_0001")))
+            using (new PtyLink(Path.Combine(Folder, "1234_0007")))
+            using (PtyLink device = new PtyLink(Path.Combine(Folder, "26cc_0001")))
             {
                 HIDUSBDevice hid = new HIDUSBDevice(0x26CC, 1);
                 Assert.True(hid.Open(), hid.Error);
@@ -55,7 +42,7 @@ namespace GunControl.Tests.Firmware
         [Fact]
         public void OpenFailsWhenNoDeviceHasTheIds()
         {
-            using (new PtyLink(Path.Combine(folder, "26cc_0002")))
+            using (new PtyLink(Path.Combine(Folder, "26cc_0002")))
             {
                 HIDUSBDevice hid = new HIDUSBDevice(0x26CC, 1);
                 Assert.False(hid.Open());

@@ -1,0 +1,26 @@
+using System;
+using System.IO;
+
+namespace GunControl.Tests.Firmware
+{
+    /// <summary>
+    /// A HID stand-in folder of one test's own. The folder is read from the environment and
+    /// HIDUSBDevice's timers are static, so the tests that open HID devices run one at a time.
+    /// </summary>
+    public class HidDeviceFolder : IDisposable
+    {
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "hid-test-" + Guid.NewGuid().ToString("N"));
+
+        public HidDeviceFolder()
+        {
+            Environment.SetEnvironmentVariable("HID_DEVICE_DIR", Folder);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("HID_DEVICE_DIR", null);
+            if (Directory.Exists(Folder))
+                Directory.Delete(Folder, true);
+        }
+    }
+}
