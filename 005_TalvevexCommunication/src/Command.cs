@@ -84,12 +84,12 @@ namespace Talvevex.Communication
         \******************************Public*******************************/
         static readonly Dictionary<CommandId, string> cIdDescriptions =
                     new Dictionary<CommandId, string>
-                        {{CommandId.SetWlCurrentLimit, "Set W/L Current Limit"},
-                        {CommandId.QueryWlCurrentLimit, "Query W/L Current Limit"},
-                        {CommandId.QueryWlCurrent, "Query W/L Current"},
-                        {CommandId.QueryWlCurrentMax, "Query W/L Current Max"},
-                        {CommandId.SetWlVoltage, "Set W/L Voltage"},
-                        {CommandId.QueryWlVoltage, "Query W/L Voltage"},
+                        {{CommandId.SetWLCurrentLimit, "Set W/L Current Limit"},
+                        {CommandId.QueryWLCurrentLimit, "Query W/L Current Limit"},
+                        {CommandId.QueryWLCurrentNow, "Query W/L Current"},
+                        {CommandId.QueryWLCurrentMax, "Query W/L Current Max"},
+                        {CommandId.SetWLVoltage, "Set W/L Voltage"},
+                        {CommandId.QueryWLVoltage, "Query W/L Voltage"},
                         {CommandId.TurnWLPSOff, "Turn W/L PS Off"},
                         {CommandId.TurnWLPSOn, "Turn W/L PS On"},
                         {CommandId.QueryPerfRevision, "Query Perf Revision"},
@@ -100,17 +100,17 @@ namespace Talvevex.Communication
                         {CommandId.SetK1ToPerfMode, "Set K1 to Perf Mode"},
                         {CommandId.SetK2ToLogMode, "Set K2 to Log Mode"},
                         {CommandId.SetK2ToPerfMode, "Set K2 to Perf Mode"},
-                        {CommandId.QueryShootingPSVI, "Query Shooting PS VI"},
-                        {CommandId.StartShootingPSViCapture, "Start Shooting PS VI Capture"},
-                        {CommandId.StopShootingPSViCapture, "Stop Shooting PS VI Capture"},
-                        {CommandId.ResetValuesToPowerup, "Reset Values to Power-Up"},
+                        {CommandId.QueryShootingPSVINow, "Query Shooting PS VI"},
+                        {CommandId.StartShootingPSVICapture, "Start Shooting PS VI Capture"},
+                        {CommandId.StopShootingPSVICapture, "Stop Shooting PS VI Capture"},
+                        {CommandId.Initialize, "Reset Values to Power-Up"},
                         {CommandId.SetBiasAuto, "Set Bias Automatically"},
                         {CommandId.SetBiasManual, "Set Bias Manually"},
-                        {CommandId.GetBiasValue, "Get Bias Value"},
-                        {CommandId.ProtBQuerySwitchStatus, "Query Switch Status"},
+                        {CommandId.QueryBiasValue, "Get Bias Value"},
+                        {CommandId.ProtBShortMsgStatus30ma, "Query Switch Status"},
                         {CommandId.ProtBWLOnHibernate, "W/L ON - Hibernate"},
                         {CommandId.ProtBArm, "Arm Switch"},
-                        {CommandId.ProtBShortMsgStatus30ma, "Long Message (Status)"},
+                        {CommandId.ProtBLongMsgStatus, "Long Message (Status)"},
                         {CommandId.ProtBEnableFire12Sec, "Enable Fire (12 sec)"},
                         {CommandId.ProtBEnableFire30Sec, "Enable Fire (30 sec)"},
                         {CommandId.ProtBEnableFire120Sec, "Enable Fire (120 sec)"},
@@ -119,9 +119,9 @@ namespace Talvevex.Communication
                         {CommandId.ProtBQuerySwitchVoltage, "Query Switch Voltage"},
                         {CommandId.ProtBQueryToolType, "Query Switch Type"},
                         {CommandId.ProtBQueryDetoStatus, "Query Deto Status"},
-                        {CommandId.ProtBMotorizedReleaseToolStatus, "Release HRT-E"},
-                        {CommandId.ProtBMotorizedReadToolStatus, "Attach HRT-E"},
-                        {CommandId.ProtBMotorizedReadToolID, "Query HRT-E Status"}};
+                        {CommandId.ProtBMotorizedReleaseToolOpen, "Release HRT-E"},
+                        {CommandId.ProtBMotorizedReleaseToolClose, "Attach HRT-E"},
+                        {CommandId.ProtBMotorizedReleaseToolStatus, "Query HRT-E Status"}};
 
 
 

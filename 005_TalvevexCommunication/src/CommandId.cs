@@ -278,5 +278,17 @@ namespace Talvevex.Communication
         /// Prot-B: Enable the state logic up to 120 seconds.
         /// </summary>
         ProtBEnableFire120Sec = 0x97,
+
+        /// <summary>
+        /// Sent by the panel on its own, in place of the capture start echo. Its value is not
+        /// known from the code; 0x6C is the first free protocol A code.
+        /// </summary>
+        DetoAsync = 0x6C,
+
+        /// <summary>
+        /// Sent before the capture end and abort sequences (GunPlotForm.EnableMessageBox). Its
+        /// value is not known from the code; 0x6D is the next free protocol A code.
+        /// </summary>
+        MessageBox = 0x6D,
     }
 }

@@ -23,6 +23,12 @@ namespace Talvevex.Communication
         /// <summary>
         /// Invalid.
         /// </summary>
-        Invalid
+        Invalid,
+
+        // Names the forms use for the same states.
+        Idle = Unknown,
+        UNKNOWN = Unknown,
+        INVALID = Invalid,
+        CLOSED = Attached
     }
 }

@@ -9,7 +9,7 @@ namespace Talvevex.Communication
     /// </summary>
     public class MotorizedReleaseToolNode : ToolNode
     {
-        public const string ToolName = "Kestrel Release Tool - Electronic";
+        public const string ToolName = "Talvevex Release Tool - Electronic";
         public const string ToolPosition = "RM";
         public const int DetoWinSec = 1200;
         public const int DeltaCurrent = 150;

@@ -75,9 +75,8 @@ namespace Talvevex.Communication
       public string PortName
       {
          get { return m_PortName; }
-         // Stored upper-cased, so IsOnline compares this form with the names the OS reports, and a
-         // lower-case name given to the constructor may not match.
-         private set { m_PortName = value.ToUpperInvariant(); }
+         // Stored as given, so IsOnline compares it with the names the OS reports.
+         private set { m_PortName = value; }
       }
       #endregion
 

@@ -9,7 +9,7 @@ namespace Talvevex.Communication
     {
         public const int MaxVoltWithEBFire = 100;
 
-        public const string ToolName = "Kestrel Release Tool - Ballistic";
+        public const string ToolName = "Talvevex Release Tool - Ballistic";
         public const string ToolPosition = "R";
 
         public ReleaseToolBallisticNode() : base()

@@ -10,7 +10,7 @@ namespace Talvevex.Communication
         public const string ToolPosition = "R";
         public const int MaxVoltWithEBFire = 100;
 
-        public const string ToolName = "Orvale Release Tool - Ballistic (V3B)";
+        public const string ToolName = "Talvevex Release Tool - Ballistic (V3B)";
 
         public ReleaseToolBallisticV3bNode()
         { }
@@ -50,7 +50,7 @@ namespace Talvevex.Communication
         public const string ToolPosition = "R";
         public const int MaxVoltWithEBFire = 100;
 
-        public const string ToolName = "Orvale Release Tool - Ballistic (V3)";
+        public const string ToolName = "Talvevex Release Tool - Ballistic (V3)";
 
         public ReleaseToolBallisticV3Node()
         { }

@@ -61,7 +61,7 @@ namespace Talvevex.Communication
 
 			// Protocol B commands carry the switch state from the last status reply. Before any
 			// reply it is zero.
-			if (Command.CheckIfProtocolB(id))
+			if (Talvevex.Communication.Command.CheckIfProtocolB(id))
 			{
 				txCmd = new CommandProtocolB(id);
 				// First command requires the switch state

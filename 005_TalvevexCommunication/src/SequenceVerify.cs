@@ -61,7 +61,7 @@ namespace Talvevex.Communication
 			// prefix.
 			CommandId id = mSequenceOfCommandsLong[commandIndex];
 
-			if (Command.CheckIfProtocolB(id))
+			if (Talvevex.Communication.Command.CheckIfProtocolB(id))
 			{
 				txCmd = new CommandProtocolB(id);
 				// First command requires the switch state

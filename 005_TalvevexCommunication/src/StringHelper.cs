@@ -19,7 +19,7 @@ namespace Talvevex.Communication
         /// <param name="text">Text to format.</param>
         /// <param name="args">Arguments to format.</param>
         /// <returns>Formatted string using the invariant culture.</returns>
-        public static string Format(string text, params Object[] args)
+        public static string Format(this string text, params Object[] args)
         {
             // The format string is parsed with the invariant culture, so numbers and dates come
             // out the same on every machine. A null text throws ArgumentNullException; a
@@ -45,7 +45,7 @@ namespace Talvevex.Communication
         /// </summary>
         /// <param name="id">Switch ID</param>
         /// <returns>String that can be displayed in the UI</returns>
-        public static string SwitchIdToString(byte id)
+        public static string SwitchIdToString(this byte id)
         {
             // BitConverter writes the byte as two hex digits, so 0x0A becomes "0A" and then "0Ah".
             // The ToUpper call keeps the result in capitals whatever BitConverter returns.
@@ -59,7 +59,7 @@ namespace Talvevex.Communication
         /// <param name="text">Text to search within.</param>
         /// <param name="value">The value to search for</param>
         /// <returns>True if the text contains the value.</returns>
-        public static bool ContainsNoCase(string text, string value)
+        public static bool ContainsNoCase(this string text, string value)
         {
             // When either string is null or empty the result is false, so an empty value never
             // counts as contained. Both sides are upper-cased with the invariant culture so the
@@ -88,7 +88,7 @@ namespace Talvevex.Communication
         /// <param name="text">Text that we want to add new lines.</param>
         /// <param name="newLines">The number of new lines to add to the specified text.</param>
         /// <returns>The original text with the specified number of new-lines appended to it.</returns>
-        public static string AppendNewLines(string text, int newLines = 2)
+        public static string AppendNewLines(this string text, int newLines = 2)
         {
             // A null or empty text gives an empty string with no new lines, so callers never get
             // output made only of line breaks.

@@ -48,6 +48,17 @@ namespace Talvevex.Communication
         /// <summary>
         /// Gun Ok.
         /// </summary>
-        GunOk
+        GunOk,
+
+        // Names the forms use for the same states (the icon order above).
+        Unknown = PwrOff,
+        CheckedOut = GunMisfire,
+        Disabled = GunMisfire,
+        StartCodeCheck = Hibernate,
+        Faulty = Hibernate,
+        Ready = Armed,
+        Tested = Armed,
+        Skipped = GunSkipped,
+        Enabled = GunOk
     }
 }

@@ -1,0 +1,186 @@
+using System;
+using System.Threading;
+
+namespace Talvevex.Communication
+{
+    /// <summary>
+    /// Base of the Sequence* classes: sends the commands of a sequence one at a time over the
+    /// port and hands each reply to the subclass on the caller's thread, through whichever of
+    /// the four hooks the subclass uses. The subclass's handler calls SendNextCommand for the next
+    /// step, or ends the sequence. A subclass builds each command in one of the four per-step
+    /// methods; a step none of them builds is sent without data.
+    /// </summary>
+    public class Sequence
+    {
+        /// <summary>Pause before each command while the communication is slowed down.</summary>
+        private const int SlowSpeedDelayMillisec = 500;
+
+        private readonly CommandId[] commandIds;
+        private int index = -1;
+
+        protected Sequence(ToolNode tool, PerfComPort port, CommandId[] commandIds)
+        {
+            TargetTool = tool;
+            Port = port;
+            this.commandIds = commandIds;
+            BufferObj = new SequenceBuffer();
+            Logger = new SequenceLogger();
+            LogText = "";
+            ClearError();
+        }
+
+        public static bool IsSlowSpeedEnabled { get; set; }
+
+        public bool Passed { get; private set; }
+        public string Error { get; private set; }
+
+        protected ToolNode TargetTool { get; private set; }
+        protected PerfComPort Port { get; private set; }
+        protected int DeltaCurrentLimit { get; set; }
+
+        /// <summary>The description of the command just sent; handlers add the reading to it.</summary>
+        protected string LogText { get; set; }
+
+        protected SequenceBuffer BufferObj { get; private set; }
+        protected SequenceLogger Logger { get; private set; }
+
+        protected event EventHandler<PacketEventArgs> OnPacketReceived;
+        protected event EventHandler<SequenceEventArgs> Replied;
+        protected event EventHandler<CommandEventArgs> OnCommandResponse;
+
+        internal virtual Talvevex.Communication.Command SetCommand(int commandIndex) { return null; }
+        internal virtual Talvevex.Communication.Command Command(int pos) { return null; }
+        internal virtual Talvevex.Communication.Command GetNextCommand(int index) { return null; }
+        internal virtual Talvevex.Communication.Command getCommandFromSequence(int i) { return null; }
+
+        /// <summary>
+        /// Opens the port when it is closed and sends the first command. When the port cannot be
+        /// opened, the one reply is empty and ends the sequence.
+        /// </summary>
+        protected void StartSequence()
+        {
+            if (Port.IsOpen() || Port.Open())
+            {
+                SendNextCommand();
+            }
+            else
+            {
+                SetError(StringHelper.Format("{0}: {1}", Strings.Port_CannotOpenPort, Port.PortName));
+                index = commandIds.Length - 1;
+                Reply(null, true);
+            }
+        }
+
+        protected void SendNextCommand()
+        {
+            index++;
+            Talvevex.Communication.Command packet = SetCommand(index) ?? Command(index) ?? GetNextCommand(index) ?? getCommandFromSequence(index);
+            if (packet == null)
+            {
+                CommandId id = commandIds[index];
+                packet = Talvevex.Communication.Command.CheckIfProtocolB(id) ? (Talvevex.Communication.Command)new CommandProtocolB(id) : new CommandProtocolA(id);
+            }
+            LogText = Talvevex.Communication.Command.GetDescription(packet.Id);
+            if (IsSlowSpeedEnabled)
+                Thread.Sleep(SlowSpeedDelayMillisec);
+
+            string portError;
+            Talvevex.Communication.Command reply = Port.Send(packet, out portError);
+            bool last = index >= commandIds.Length - 1;
+            if (reply == null)
+            {
+                // No reply: a timeout, or the port's own error for this command. An abort ends
+                // the sequence.
+                if (string.IsNullOrEmpty(portError))
+                    SetError(Strings.TimeoutNoResponse);
+                else
+                    SetError(StringHelper.Format("{0}: {1}", LogText, portError));
+                last |= StringHelper.ContainsNoCase(portError, Strings.AbortReceived);
+            }
+            else
+            {
+                string status = reply.CheckPacket();
+                if (!string.IsNullOrEmpty(status))
+                    SetError(status);
+            }
+            Reply(reply, last);
+        }
+
+        private void Reply(Talvevex.Communication.Command reply, bool last)
+        {
+            var e = new CommandEventArgs(index, last, reply, Passed, Error);
+            BufferObj.Raise(this, e);
+            OnPacketReceived?.Invoke(this, e);
+            Replied?.Invoke(this, e);
+            OnCommandResponse?.Invoke(this, e);
+        }
+
+        /// <summary>Fails the sequence; a later error is added to the first.</summary>
+        protected void SetError(string error)
+        {
+            Passed = false;
+            Error = string.IsNullOrEmpty(Error) ? error : Error + " " + error;
+        }
+
+        protected void ClearError()
+        {
+            Passed = true;
+            Error = "";
+        }
+
+        protected void SetErrorIfDeltaExceedsLimit(short deltaCurrent)
+        {
+            if (deltaCurrent > DeltaCurrentLimit)
+                SetError(StringHelper.Format("{0} {1} mA. {2} {3} mA", Strings.TheDeltaCurrentIs, deltaCurrent, Strings.TheAdjustableMaxIs, DeltaCurrentLimit));
+        }
+    }
+
+    /// <summary>Raises the replies of a sequence to the handlers that read them as port data.</summary>
+    public class SequenceBuffer
+    {
+        public event EventHandler<PacketEventArgs> OnPortData;
+
+        internal void Raise(object sender, PacketEventArgs e)
+        {
+            OnPortData?.Invoke(sender, e);
+        }
+    }
+
+    /// <summary>The sequences' view of the static Logger.</summary>
+    public class SequenceLogger
+    {
+        public void Write(string text) { Talvevex.Communication.Logger.Write(text); }
+        public void WriteOperator(string text) { Talvevex.Communication.Logger.WriteOperator(text); }
+        public void ShowOperator(string text) { Talvevex.Communication.Logger.ShowOperator(text); }
+    }
+
+    public class CommandEventArgs : PacketEventArgs
+    {
+        public CommandEventArgs(int index, bool last, Talvevex.Communication.Command packet, bool passed, string error)
+            : base(index, last, packet, passed, error)
+        {
+        }
+    }
+
+    /// <summary>A text for the operator, such as the progress or the error of a capture.</summary>
+    public class MessageEventArgs : EventArgs
+    {
+        public MessageEventArgs(string text)
+        {
+            Text = text;
+        }
+
+        public string Text { get; private set; }
+    }
+
+    public class ShootingCaptureEventArgs : SequenceEventArgs
+    {
+        public ShootingCaptureEventArgs(bool passed, string error, bool isAbortRequested)
+            : base(passed, error)
+        {
+            IsAbortRequested = isAbortRequested;
+        }
+
+        public bool IsAbortRequested { get; private set; }
+    }
+}
