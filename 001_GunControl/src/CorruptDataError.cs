@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Talvevex.ControlFire;
 using Talvevex.Communication;
 
 namespace GunControl

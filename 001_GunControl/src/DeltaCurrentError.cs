@@ -1,5 +1,4 @@
 using System;
-using Talvevex.ControlFire;
 using Talvevex.Communication;
 
 namespace GunControl

@@ -4,12 +4,10 @@ using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using Talvevex.Communication;
 using Talvevex.CFSoftware;
-using Talvevex.Bootloader32bitPIC;
 using System.Diagnostics;
 using Telerik.WinControls;
 using Telerik.WinControls.Data;
 using Telerik.WinControls.UI.Localization;
-using Talvevex.Bootloader16bitPIC;
 using System.IO.Ports;
 
 namespace GunControl

@@ -1,4 +1,3 @@
-using Talvevex.ControlFire;
 using Talvevex.Communication;
 
 namespace GunControl

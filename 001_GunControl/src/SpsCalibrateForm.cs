@@ -4,7 +4,6 @@ using System.CodeDom.Compiler;
 using System.Drawing;
 
 using Talvevex.CFSoftware;
-using Talvevex.ControlFire;
 using Talvevex.Communication;
 using Telerik.WinControls.UI;
 

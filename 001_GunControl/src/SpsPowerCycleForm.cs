@@ -2,7 +2,6 @@ using System;
 using System.CodeDom.Compiler;
 using System.Windows.Forms;
 
-using Talvevex.ControlFire;
 using System.Threading;
 using System.Drawing;
 using Telerik.WinControls.UI;
