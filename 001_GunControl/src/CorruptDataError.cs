@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Talvevex.CFSoftware;
 using Talvevex.Communication;
 
 namespace GunControl

@@ -1,5 +1,4 @@
 using System;
-using Talvevex.CFSoftware;
 using Talvevex.Communication;
 
 namespace GunControl

@@ -4,12 +4,10 @@ using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using Talvevex.Communication;
 using Talvevex.CFSoftware;
-using Talvevex.BootloaderPIC32;
 using System.Diagnostics;
 using Telerik.WinControls;
 using Telerik.WinControls.Data;
 using Telerik.WinControls.UI.Localization;
-using Talvevex.BootloaderPIC16;
 using System.IO.Ports;
 
 namespace GunControl

@@ -1,4 +1,3 @@
-using Talvevex.CFSoftware;
 using Talvevex.Communication;
 
 namespace GunControl
