@@ -456,7 +456,7 @@ namespace GunControl
                     // sets the blink timer interval.
                     blinkTimer.Interval = ComputeRemainingDelay(timer);
 
-                    // A recon plug sets abortSequence, so FinishSwitchCheck runs Operational() and
+                    // A recon plug sets abortSequence, so FinishSwitchCheck runs StartBlinkTimer() and
                     // no poll timer is started.
                     abortSequence = true;
                 }
@@ -492,18 +492,18 @@ namespace GunControl
         #region Switch Check Form State
         private void FinishSwitchCheck(bool isSafetyUnlikely)
         {
-            // A completed check resumes at pendingIndex; otherwise the phase goes back to pending
-            // for the next check.
+            // A completed check runs again after the poll delay held in pendingIndex; otherwise
+            // the phase goes back to pending for the next check.
             if (checkPhase == CheckPhase.Complete)
             {
-                Operational(pendingIndex);
+                StartBlinkTimer(pendingIndex);
             }
             else
             {
                 checkPhase = CheckPhase.Pending;
                 if (isSafetyUnlikely)
                 {
-                    Operational();
+                    StartBlinkTimer();
                 }
                 else
                 {

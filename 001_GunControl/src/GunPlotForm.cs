@@ -121,7 +121,7 @@ namespace GunControl
 
                 this.m_objVIPoints.IsDepthEnabled = AppSettings.IsWarriorDepthEnabled;
 
-                Program.ControlFire.CaptureShootingData(Program.DataDisplay.DisplayString1_AB, iFiringDurationSec, this.m_objVIPoints,
+                Program.ControlFire.CaptureShootingData(Program.DataDisplay.DataReader, iFiringDurationSec, this.m_objVIPoints,
                                                         Event_SequenceProgress_Captured,
                                                         Event_Shooting_ErrorMessage);
                 this.m_RunTimer.Start();

@@ -483,6 +483,34 @@ namespace GunControl
 			catch {}
 		}
 
+		/// <summary>
+		/// The stop-depth interlock of the fire relay (see DepthSettingsForm): while it is active
+		/// the relay is held off. Gun Control lifts it while it runs and sets it again on closing.
+		/// </summary>
+		public void ActivateWarriorStopDepth(bool isActive)
+		{
+			LogMessage( "Stop depth interlock " + ( isActive ? "on" : "off" ));
+			if( IsConnected ) SetFireRelay( ! isActive );
+		}
+
+		/// <summary>
+		/// The stop-depth steps of Gun Control (arm, skip, attach, capture) are marked in the SPS log.
+		/// </summary>
+		public void SetStopDepthEnabled(bool isEnabled)
+		{
+			LogMessage( "Stop depth " + ( isEnabled ? "enabled" : "disabled" ));
+		}
+
+		public void ResetOperatingDepthCounter(bool reset)
+		{
+			if( reset ) LogMessage( "Operating depth counter reset" );
+		}
+
+		public void SetIsStopDebugEnabled(bool isEnabled)
+		{
+			LogMessage( "Stop depth capture " + ( isEnabled ? "started" : "ended" ));
+		}
+
 		public void SetPollRate(bool fast)
 		{
 			try
