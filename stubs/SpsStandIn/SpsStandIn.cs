@@ -24,6 +24,7 @@ namespace StandIns
         const byte Soh = 0x01, Eot = 0x04, Dle = 0x10;
 
         public int Arm, Drum;
+        /// <summary>Corrupt: the last byte programmed is inverted before the CRC read.</summary>
         public bool IsPositive = true, FireRelay, Audio, Corrupt, InBootloader;
         public double Volts = 300, Amps = 0.8;
         public int Major = 1, Minor = 21, Calibrations;
@@ -192,12 +193,16 @@ namespace StandIns
                 case 2:
                     for (int i = 0; i < Flash.Length; i++) Flash[i] = 0xFF;
                     corruptNext = Corrupt;
+                    lastWritten = -1;
                     Log("Flash erased");
                     return new byte[] { 2 };
                 case 3:
                     return ProgramFlash(command) ? new byte[] { 3 } : null;
                 case 4:
                     uint start = BitConverter.ToUInt32(command, 1), length = BitConverter.ToUInt32(command, 5);
+                    if (corruptNext && lastWritten >= 0)
+                        Flash[lastWritten] ^= 0xFF;
+                    corruptNext = false;
                     List<byte> image = new List<byte>();
                     for (uint a = start - FlashStart; a < start - FlashStart + length; a++)
                         image.Add(a < Flash.Length ? Flash[a] : (byte)0xFF);
@@ -213,6 +218,7 @@ namespace StandIns
         }
 
         uint extended, segment;
+        long lastWritten = -1;
 
         /// <summary>Writes the binary hex records of a PROGRAM_FLASH command; false at a record whose checksum is wrong.</summary>
         bool ProgramFlash(byte[] command)
@@ -237,8 +243,8 @@ namespace StandIns
                     for (int i = 0; i < count; i++, address++)
                     {
                         if (address >= Flash.Length) continue;
-                        Flash[address] = corruptNext ? (byte)~command[r + 4 + i] : command[r + 4 + i];
-                        corruptNext = false;
+                        Flash[address] = command[r + 4 + i];
+                        lastWritten = address;
                     }
                 }
             }

@@ -220,10 +220,12 @@ namespace IntelHex
                 h.ExtendedSegment = 0;
                 h.LowestAddressSeen = UInt32.MaxValue;
 
-                // The loop also stops at the first empty line or line that fails to parse, not
-                // only at end of file; the type 1 record falls into the default case.
-                while (TryReadRecord(out HexBytes))
+                // Empty lines and lines that fail to parse are passed over, as ReadRecords passes
+                // over them; the type 1 record falls into the default case.
+                while (!FromFileStreamReader.EndOfStream)
                 {
+                    if (!TryReadRecord(out HexBytes))
+                        continue;
                     // The record bytes are count, address high, address low, type, then data; the
                     // trailing checksum byte stays at the end of Data_D.
                     h.ByteCount = HexBytes[0];

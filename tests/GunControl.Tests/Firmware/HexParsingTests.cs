@@ -46,9 +46,9 @@ namespace GunControl.Tests.Firmware
         }
 
         [Fact]
-        public void DspicHexFileBecomesProgramAndConfigurationRows()
+        public void DspicHexFileWithABlankLineBecomesProgramAndConfigurationRows()
         {
-            string path = Hex.WriteFile(Hex.Record(4, 0, 0, 0), Hex.Record(0, 0x400, 0x11, 0x22, 0x33, 0, 0x44, 0x55, 0x66, 0),
+            string path = Hex.WriteFile(Hex.Record(4, 0, 0, 0), Hex.Record(0, 0x400, 0x11, 0x22, 0x33, 0, 0x44, 0x55, 0x66, 0), "",
                 Hex.Record(4, 0, 0x01, 0xF0), Hex.Record(0, 0, 0xA7, 0xC3, 0, 0), Hex.Record(1, 0));
             object[] blocks = HexToRows(path);
             File.Delete(path);

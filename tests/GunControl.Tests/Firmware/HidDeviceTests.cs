@@ -49,5 +49,31 @@ namespace GunControl.Tests.Firmware
                 Assert.False(hid.IsOpen);
             }
         }
+
+        [Fact]
+        public void ReadsAgainAfterAReadTimedOut()
+        {
+            using (PtyLink device = new PtyLink(Path.Combine(Folder, "26cc_0001")))
+            {
+                HIDUSBDevice hid = new HIDUSBDevice(0x26CC, 1);
+                int received = 0;
+                hid.DataReceived += (s, e) => received++;
+                Assert.True(hid.Open());
+                hid.ReadData();
+                Thread.Sleep(hid.ReadTimeoutMillisec + 500);
+                Assert.False(hid.IsOpen);
+                Assert.True(hid.Open());
+                // Here the read left from before the timeout takes the first report.
+                for (int i = 0; i < 2; i++)
+                {
+                    hid.ReadData();
+                    Thread.Sleep(100);
+                    device.Write(new byte[65]);
+                    Thread.Sleep(300);
+                }
+                hid.Close();
+                Assert.NotEqual(0, received);
+            }
+        }
     }
 }

@@ -252,9 +252,11 @@ namespace Talvevex.BootloaderPIC32
         /// </summary>
         private void WaitUntilIsIODone()
         {
-            // This polls every millisecond and returns only after onHIDDataReceived sets the flag.
-            // It then clears the flag, so each command has to wait for its own response.
-            while (!IsIODone)
+            // This polls every millisecond until onHIDDataReceived sets the flag, or until the
+            // device's read timeout has passed with no response. It then clears the flag, so each
+            // command has to wait for its own response.
+            DateTime giveUp = DateTime.Now.AddMilliseconds(Device.ReadTimeoutMillisec);
+            while (!IsIODone && DateTime.Now < giveUp)
                 Thread.Sleep(1);
             // Reset for next use
             IsIODone = false;

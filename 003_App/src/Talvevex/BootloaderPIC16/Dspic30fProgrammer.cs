@@ -190,6 +190,8 @@ namespace Talvevex.BootloaderPIC16
 				string l;
 				while ((l = sr.ReadLine()) != null)
 				{
+					if (l.Trim().Length == 0)
+						continue;
 					b = byte.Parse(l.Substring(1, 2), System.Globalization.NumberStyles.HexNumber);
 					address = ushort.Parse(l.Substring(3, 4), System.Globalization.NumberStyles.HexNumber);
 					r = (State)byte.Parse(l.Substring(7, 2), System.Globalization.NumberStyles.HexNumber);

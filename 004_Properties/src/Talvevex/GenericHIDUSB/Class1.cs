@@ -274,13 +274,12 @@ namespace Talvevex.GenericHIDUSB
                     DataReceived(this, new DataReceivedEventArgs(readData));
                 else                
                     _error = Resources2.TheTransferDidNotComplete;
-                // Skipped when EndRead throws, so _ongoingRead stays true and ticks do nothing
-                // until StartReceivingData resets it.
                 _ongoingRead = false;
             }
             catch(Exception ex)
             {
                 _error = ex.Message;
+                _ongoingRead = false;
             }            
         }
 
