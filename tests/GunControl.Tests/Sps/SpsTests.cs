@@ -1,0 +1,75 @@
+using System;
+using System.Threading;
+using GunControl.Tests.Firmware;
+using StandIns;
+using Talvevex.CFSoftware;
+using Xunit;
+
+namespace GunControl.Tests.Sps
+{
+    [Collection("HID devices")]
+    public class SpsTests : HidDeviceFolder
+    {
+        [Fact]
+        public void PanelDataTakesEachFieldFromTheReport()
+        {
+            byte[] report = new byte[65];
+            byte[] fields = { 3, 5, 1, 0xB8, 0x0B, 0x0C, 0xFE, 1, 21 };
+            Array.Copy(fields, 0, report, 1, fields.Length);
+            SPSPanelData data = new SPSPanelData(report);
+
+            Assert.Equal(ArmKnobState.Calibrate, data.ArmKnobState);
+            Assert.Equal(DrumKnobState.Autofire, data.DrumKnobState);
+            Assert.True(data.IsFireEnabled);
+            Assert.False(data.IsPositive);
+            Assert.Equal(300f, data.Voltage);
+            Assert.Equal(-300f, data.ActualVoltage);
+            Assert.Equal(-0.5f, data.Amps);
+            Assert.Equal(1, data.MajorRevision);
+            Assert.Equal(21, data.MinorRevision);
+        }
+
+        [Fact]
+        public void PanelDataRefusesAShortOrMalformedReport()
+        {
+            Assert.Throws<ArgumentException>(() => new SPSPanelData(new byte[9]));
+            byte[] report = new byte[65];
+            report[2] = 6;
+            Assert.Throws<ArgumentException>(() => new SPSPanelData(report));
+        }
+
+        [Fact]
+        public void DeviceReceivesTheStandInsReadingsAndSwitchesItsFireRelay()
+        {
+            SPSPanelData last = null;
+            AutoResetEvent received = new AutoResetEvent(false);
+            SPSDevice device = new SPSDevice((s, e) => { last = new SPSPanelData(e.Data); received.Set(); });
+            device.Initialize();
+            using (SpsStandIn sps = new SpsStandIn())
+            {
+                sps.Set("arm", "Cancel");
+                sps.Set("drum", "Standby");
+                sps.Set("polarity", "-");
+                Thread.Sleep(200);
+                Assert.True(device.Connect());
+                Assert.True(received.WaitOne(2000));
+                Assert.True(received.WaitOne(2000));
+                Assert.Equal(ArmKnobState.Cancel, last.ArmKnobState);
+                Assert.Equal(DrumKnobState.Standby, last.DrumKnobState);
+                Assert.False(last.IsPositive || last.IsFireEnabled);
+                Assert.Equal(21, last.MinorRevision);
+
+                Assert.True(device.EnableFireRelay(true));
+                Thread.Sleep(800);
+                Assert.True(sps.FireRelay);
+                Assert.True(received.WaitOne(2000));
+                Assert.True(last.IsFireEnabled);
+                Assert.Equal(-300f, last.ActualVoltage);
+                Assert.True(last.Amps < 0);
+                Assert.True(device.Disconnect());
+            }
+            Assert.False(device.Connect());
+            device.Shutdown();
+        }
+    }
+}
