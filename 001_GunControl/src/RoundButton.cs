@@ -63,7 +63,7 @@ namespace GunControl
                 g.FillPie(lower, disc, 0, 180);
             using (var ring = new Pen(hot ? ButtonHoverColor : ButtonColor, 3))
                 g.DrawEllipse(ring, disc);
-            using (var brush = new SolidBrush(hot ? TextHoverColor : TextColor))
+            using (var brush = new SolidBrush(!Enabled ? Color.DimGray : hot ? TextHoverColor : TextColor))
             using (var topFont = new Font(FontFamilyName, TopGaugeTextSize, TextFontStyle))
             using (var bottomFont = new Font(FontFamilyName, FontSize, TextFontStyle))
             using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })

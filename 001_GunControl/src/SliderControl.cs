@@ -24,20 +24,21 @@ namespace GunControl
 
         public SliderControl()
         {
+            Size = new Size(320, 70);
             labelText.SetBounds(0, 0, 220, 20);
             labelValue.SetBounds(220, 0, 100, 20);
             labelValue.TextAlign = ContentAlignment.TopRight;
             labelValue.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             labelValue.Font = new Font(Font, FontStyle.Bold);
+            labelRange.SetBounds(0, 50, 320, 20);
+            labelRange.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            trackBar.AutoSize = false;
             trackBar.SetBounds(0, 20, 320, 30);
             trackBar.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             trackBar.TickStyle = TickStyle.None;
             trackBar.Enabled = false;
             trackBar.ValueChanged += (sender, e) => { sliderValue = trackBar.Value; ShowValues(); };
-            labelRange.SetBounds(0, 50, 320, 20);
-            labelRange.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            Controls.AddRange(new Control[] { labelText, labelValue, trackBar, labelRange });
-            Size = new Size(320, 70);
+            Controls.AddRange(new Control[] { labelText, labelValue, labelRange, trackBar });
         }
 
         public string LabelText { set { labelText.Text = value; } }
