@@ -469,7 +469,7 @@ namespace GunControl
                 this.m_objPort.IsMessageBoxSilent = true;
                 // The port is set silent before the MessageBox command; any failure is ignored so
                 // the closing sequence still runs.
-                var generic = new SequenceGeneric(this.m_objPort, CommandId.MessageBox, ref save);
+                var generic = new SequenceGeneric(this.m_objPort, CommandId.MessageBox, out save);
             }
             catch
             {
@@ -512,7 +512,7 @@ namespace GunControl
             {
                 SequenceGenericEventArgs turnGenericPowerOff = null;
                 var sequenceGeneric = new SequenceGeneric(m_objPort, CommandId.TurnOffGenericPower,
-                                                          ref turnGenericPowerOff);
+                                                          out turnGenericPowerOff);
                 // If the sequence leaves the result null, the resulting exception is caught below
                 // and reported as a failed power-off.
                 e.Passed = turnGenericPowerOff.Passed;

@@ -21,7 +21,7 @@ namespace Talvevex.CFSoftware
             private set { m_Error = value; }
         }
 
-        public bool Start(string portName, out string revision)
+        public bool Start(string portName, ref string revision)
         {
             var passed = false;
             // Callers always get a revision string, "0.0" when the board gives nothing usable.
