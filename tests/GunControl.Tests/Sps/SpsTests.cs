@@ -60,11 +60,8 @@ namespace GunControl.Tests.Sps
                 Assert.Equal(21, last.MinorRevision);
 
                 Assert.True(device.EnableFireRelay(true));
-                Thread.Sleep(800);
+                Assert.True(SpinWait.SpinUntil(() => last.IsFireEnabled && last.ActualVoltage == -300f, 3000));
                 Assert.True(sps.FireRelay);
-                Assert.True(received.WaitOne(2000));
-                Assert.True(last.IsFireEnabled);
-                Assert.Equal(-300f, last.ActualVoltage);
                 Assert.True(last.Amps < 0);
                 Assert.True(device.Disconnect());
             }
