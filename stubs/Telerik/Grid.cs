@@ -390,8 +390,17 @@ namespace Telerik.WinControls.UI
         public bool ShowGroupPanel { get; set; }
         public bool ReadOnly { get => Grid.ReadOnly; set => Grid.ReadOnly = value; }
         public IInputEditor ActiveEditor => comboEditor;
-        public GridViewRowInfo CurrentRow => Grid.CurrentCell != null && Grid.CurrentCell.RowIndex < Rows.Count ? Rows[Grid.CurrentCell.RowIndex] : null;
-        public GridViewDataColumn CurrentColumn => Grid.CurrentCell != null ? Columns[Grid.CurrentCell.ColumnIndex] : null;
+        public GridViewRowInfo CurrentRow
+        {
+            get => Grid.CurrentCell != null && Grid.CurrentCell.RowIndex < Rows.Count ? Rows[Grid.CurrentCell.RowIndex] : null;
+            set => Grid.CurrentCell = value == null ? null : Grid[Grid.CurrentCell?.ColumnIndex ?? Columns.IndexOf(Columns.First(c => c.IsVisible)), value.Index];
+        }
+
+        public GridViewDataColumn CurrentColumn
+        {
+            get => Grid.CurrentCell != null ? Columns[Grid.CurrentCell.ColumnIndex] : null;
+            set => Grid.CurrentCell = Grid[value.Index, Grid.CurrentCell?.RowIndex ?? 0];
+        }
         public override ContextMenuStrip ContextMenuStrip { get => Grid.ContextMenuStrip; set => Grid.ContextMenuStrip = value; }
         public void BeginInit() { }
         public void EndInit() { }

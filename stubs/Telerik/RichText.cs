@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using Telerik.WinControls.RichTextEditor.UI;
 using Telerik.WinForms.Documents.Layout;
@@ -127,28 +128,30 @@ namespace Telerik.WinControls.UI
         public void BeginInit() { }
         public void EndInit() { }
 
+        // The document is handed to the RichTextBox as RTF: sizes in half points, indents in twips (pixel = 15 twips).
         void Render()
         {
-            box.Clear();
-            bool first = true;
+            var spans = Paragraphs().SelectMany(p => p.Inlines).ToList();
+            var fonts = spans.Select(s => s.FontFamily.Source).Distinct().ToList();
+            var colors = spans.Select(s => (System.Drawing.Color)s.ForeColor).Distinct().ToList();
+            var rtf = new StringBuilder(@"{\rtf1\ansi{\fonttbl");
+            for (int i = 0; i < fonts.Count; i++) rtf.Append(@"{\f").Append(i).Append(' ').Append(fonts[i]).Append(";}");
+            rtf.Append(@"}{\colortbl;");
+            foreach (var c in colors) rtf.Append($@"\red{c.R}\green{c.G}\blue{c.B};");
+            rtf.Append('}');
             foreach (var p in Paragraphs())
             {
-                if (!first) box.AppendText("\n");
-                first = false;
-                int start = box.TextLength;
+                rtf.Append(@"\pard").Append(p.TextAlignment == RadTextAlignment.Center ? @"\qc" : p.TextAlignment == RadTextAlignment.Right ? @"\qr" : @"\ql").Append(@"\li").Append((int)(p.LeftIndent * 15));
                 foreach (var s in p.Inlines)
                 {
-                    box.SelectionStart = box.TextLength;
-                    box.SelectionLength = 0;
-                    box.SelectionFont = s.CreateFont();
-                    box.SelectionColor = (System.Drawing.Color)s.ForeColor;
-                    box.SelectedText = s.Text ?? "";
+                    rtf.Append(@"\f").Append(fonts.IndexOf(s.FontFamily.Source)).Append(@"\fs").Append((int)Math.Round(s.FontSize * 1.5)).Append(@"\cf").Append(colors.IndexOf((System.Drawing.Color)s.ForeColor) + 1)
+                        .Append(s.FontWeight.Weight >= 600 ? @"\b " : @"\b0 ");
+                    foreach (char ch in s.Text ?? "")
+                        rtf.Append(ch == '\\' || ch == '{' || ch == '}' ? "\\" + ch : ch == '\n' ? @"\line " : ch > 127 ? $@"\u{(int)ch}?" : ch.ToString());
                 }
-                box.Select(start, box.TextLength - start);
-                box.SelectionIndent = (int)p.LeftIndent;
-                box.SelectionAlignment = p.TextAlignment == RadTextAlignment.Center ? HorizontalAlignment.Center : p.TextAlignment == RadTextAlignment.Right ? HorizontalAlignment.Right : HorizontalAlignment.Left;
+                rtf.Append(@"\par");
             }
-            box.Select(0, 0);
+            box.Rtf = rtf.Append('}').ToString();
         }
 
         System.Collections.Generic.IEnumerable<Paragraph> Paragraphs() => document.Sections.SelectMany(s => s.Blocks);
