@@ -58,7 +58,7 @@ namespace GunControl
 
                         if (r == DialogResult.Yes)
                         {
-                            Program.DataDisplay.ShowStatusMessage("Arm - Start");
+                            Program.DataDisplay.LogMessage("Arm - Start");
 
                             // Resets the per-run counters before starting. The callbacks rely on
                             // baseSwitchCount starting at 0 and on errorLog being empty so they
@@ -246,7 +246,7 @@ namespace GunControl
                         Program.ControlFire.Abort(this.OnAbortCompleted);
                     }
 
-                    Program.DataDisplay.ShowStatusMessage("End of Arm");
+                    Program.DataDisplay.LogMessage("End of Arm");
                 }
             }
             catch { }
@@ -256,7 +256,7 @@ namespace GunControl
         {
             try
             {
-                Program.DataDisplay.ShowStatusMessage("Skip - Start");
+                Program.DataDisplay.LogMessage("Skip - Start");
 
                 Logger.ShowOperator("");
                 Logger.WriteOperator("Gun Control > Skip");

@@ -36,8 +36,8 @@ namespace GunControl
 		void TimerTick(object sender, EventArgs e)
 		{
 			timer.Stop();
-			Program.DataDisplay.Listen(false);
-			if(Program.DataDisplay.IsListening)
+			Program.DataDisplay.ResetConnection(false);
+			if(Program.DataDisplay.IsConnected)
 			{
 				progressBar.Value1 = progressBar.Maximum;
 				progressBar.Font = new Font("Segoe UI", 9.75f, FontStyle.Bold);
