@@ -20,8 +20,9 @@
 // Switch type: 0 gun, plug or release ballistic; 1 safety sub; 2 electronic release tool (the
 // value QueryToolType answers; the real codes are not known). The detonator value is what
 // QueryDetoStatus answers: ohms on V3 switches, bit 0 set for a connected one on V2.
-// A dsPIC30F bootloader side can be added to Serve: its commands (0x02-0x08, 38400 baud) never
-// clash with these ids, so it can take the bytes whose first one is below 0x50.
+// The panel's dsPIC30F bootloader is stubs/DspicStandIn, on a port of its own. To have one port
+// answer both, Serve can hand it the bytes whose first one is below 0x50: its commands (0x02-0x08,
+// 38400 baud) never clash with these ids; after its reset, Revision takes the new value.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
