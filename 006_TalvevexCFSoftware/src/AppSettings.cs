@@ -73,9 +73,9 @@ namespace Talvevex.CFSoftware
 		public SwitchType SecondFromTopSwitchType { get; set; }
 		public SwitchType BottomSwitchType { get; set; }
 		public bool IsDeltaCurrentExtended { get; set; }
-		public int RegularSwitchesDeltaCurrent { get; set; } = 20;
+		public int RegularSwitchesDeltaCurrent { get; set; } = 30;
 		public int ControlFireSafetySubDeltaCurrent { get; set; } = 20;
-		public int ReleaseToolBallisticDeltaCurrent { get; set; } = 20;
+		public int ReleaseToolBallisticDeltaCurrent { get; set; } = 30;
 
 		// PowerSet plug (set in the settings file only)
 		public string PlugPowerSetInfo { get; set; } = "";
