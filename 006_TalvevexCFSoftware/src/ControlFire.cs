@@ -92,14 +92,15 @@ namespace Talvevex.CFSoftware
 		#region Operations
 
 		/// <summary>
-		/// Scans an unknown tool string: each switch that answers is added to the active string
-		/// (a gun of its generation) before it is reported, then its detonator is read, it is
-		/// hibernated to power the next one and the current step is read; the first query without
-		/// an answer is the end of the string.
+		/// Scans an unknown tool string into the emptied active string: each switch that answers is
+		/// added to it (a gun of its generation) before it is reported, then its detonator is read,
+		/// it is hibernated to power the next one and the current step is read; the first query
+		/// without an answer is the end of the string.
 		/// </summary>
 		public void Create(EventHandler<PSEventArgs> started, EventHandler<QueryEventArgs> switchQueried, EventHandler<QueryDetoEventArgs> detoQueried,
 			EventHandler<SequenceEventArgs> hibernated, EventHandler<PSEventArgs> psData, EventHandler<PSEventArgs> finished)
 		{
+			ActiveString.Clear();
 			Run(() => WalkString(true, started, switchQueried, detoQueried, hibernated, psData, finished));
 		}
 
@@ -249,7 +250,8 @@ namespace Talvevex.CFSoftware
 			{
 				Stopwatch clock = Stopwatch.StartNew();
 				string error = "";
-				if (Port.IsOpen() || Port.Open())
+				string portName = AppSettings.Data.ComPort;
+				if (!string.IsNullOrEmpty(portName) && (Port.IsOpen() || Port.Open()))
 				{
 					SequenceEventArgs start = null;
 					new SequenceShootingCaptureStart(Port, (byte)firingDurationSec, (s, e) => start = e);
@@ -283,7 +285,7 @@ namespace Talvevex.CFSoftware
 					}
 				}
 				else
-					error = StringHelper.Format("{0}: {1}", Talvevex.Communication.Strings.Port_CannotOpenPort, Port.PortName);
+					error = StringHelper.Format("{0}: {1}", Talvevex.Communication.Strings.Port_CannotOpenPort, portName);
 				Raise(captured, new ShootingCaptureEventArgs(error.Length == 0, error, m_IsAbortRequested));
 			});
 		}
