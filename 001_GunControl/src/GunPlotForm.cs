@@ -511,7 +511,7 @@ namespace GunControl
             try
             {
                 SequenceGenericEventArgs turnGenericPowerOff = null;
-                var sequenceGeneric = new SequenceGeneric(m_objPort, CommandId.TurnOffGenericPower,
+                var sequenceGeneric = new SequenceGeneric(m_objPort, CommandId.TurnWLPSOff,
                                                           out turnGenericPowerOff);
                 // If the sequence leaves the result null, the resulting exception is caught below
                 // and reported as a failed power-off.
@@ -557,7 +557,7 @@ namespace GunControl
                     // Errors from the power-off command or from opening the port mean the perf
                     // board may still be powered, so the operator is told to power-cycle it.
                     if (!string.IsNullOrEmpty(e.Error) &&
-                        (e.Error.Contains(Command.GetDescription(CommandId.TurnOffGenericPower)) ||
+                        (e.Error.Contains(Command.GetDescription(CommandId.TurnWLPSOff)) ||
                          e.Error.ToUpperInvariant().Contains("OPEN PORT")))
                     {
                         Dialog.ShowError(Strings2.Plot_ErrorWhileTurningPsOffPowerCyclePerfBoard + "\n\n" + e.Error);

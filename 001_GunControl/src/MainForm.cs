@@ -11,6 +11,7 @@ namespace GunControl
     using System.Threading;
     using Telerik.WinControls.UI;
     using System.Diagnostics;
+    using System.Linq;
 
     /// <summary>
     /// Main form.
@@ -707,15 +708,20 @@ namespace GunControl
             bool isOther = true;
 
             Process currentProc = Process.GetCurrentProcess();
-            Process[] procByName = Process.GetProcessesByName(currentProc.ProcessName);
+            // Under Mono a program's process is the runtime's (its main module), so the candidates
+            // are the processes of that main module and the program is told by its executable's
+            // module; on Windows the main module is the program itself. Mono leaves this process
+            // out of the list, so one other process is enough to look at.
+            Process[] procByName = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(currentProc.MainModule.FileName));
 
-            if (procByName.Length > 1)
+            if (procByName.Length > 0)
             {
                 foreach (Process proc in procByName)
                 {
                     // Only a process running the same executable path counts as another instance.
                     // Same-named programs started from elsewhere are ignored.
-                    if ((proc.Id != currentProc.Id) && proc.MainModule.FileName == currentProc.MainModule.FileName)
+                    if ((proc.Id != currentProc.Id) && proc.MainModule.FileName == currentProc.MainModule.FileName
+                        && proc.Modules.Cast<ProcessModule>().Any(module => module.ModuleName == Path.GetFileName(Application.ExecutablePath)))
                     {
                         // The other instances still exist, exit out of this application
                         isOther = false;

@@ -184,6 +184,7 @@ namespace Telerik.WinControls.UI
 
         public RadApplicationMenu()
         {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             button.DropDownItems.Add(buttonSeparator);
             Items = new RadItemOwnerCollection(button.DropDownItems);
             bar.Items.Add(button);
