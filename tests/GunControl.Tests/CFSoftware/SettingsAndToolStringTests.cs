@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Talvevex.CFSoftware;
 using Talvevex.Communication;
@@ -5,11 +6,13 @@ using Xunit;
 
 namespace GunControl.Tests.CFSoftware
 {
-    public class SettingsAndToolStringTests
+    public class SettingsAndToolStringTests : IDisposable
     {
-        private static string NewFolder()
+        private readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+
+        public void Dispose()
         {
-            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            Directory.Delete(folder, true);
         }
 
         private static ActiveToolString NewString(string folder, params ToolNode[] tools)
@@ -23,7 +26,7 @@ namespace GunControl.Tests.CFSoftware
         [Fact]
         public void SettingsAreSavedAndReadBackInTheirDepthUnit()
         {
-            string fileName = Path.Combine(NewFolder(), AppSettingsFile.DefaultFileName);
+            string fileName = Path.Combine(folder, AppSettingsFile.DefaultFileName);
             var settings = new AppSettingsFile(fileName);
             settings.Data.IsDepthInFeet = false;
             settings.Data.DeltaWarriorDepthInInches = 120;
@@ -41,7 +44,6 @@ namespace GunControl.Tests.CFSoftware
         [Fact]
         public void ToolStringIsSavedToGsiAndOpenedWithItsToolsStatusesAndWellHeader()
         {
-            string folder = NewFolder();
             var gun = new GunV3Node("0Bh", "3.2") { ShotDepth = 1200, CclGrOffset = 60, FiringDurationSec = 30 };
             gun.SetFired();
             ActiveToolString saved = NewString(folder, new SafetySubNode("0Ah", "3.1"), gun, new PlugV3PowerSetReconNode("0Ch", "3.2"));
@@ -72,7 +74,7 @@ namespace GunControl.Tests.CFSoftware
         {
             var fired = new GunV2Node("0Ch", "2.1");
             fired.SetFired();
-            ActiveToolString toolString = NewString(NewFolder(), new SafetySwitchNode("0Ah", "1.1"), new GunV2Node("0Bh", "2.1"), fired, new GunV2Node("0Dh", "2.1"));
+            ActiveToolString toolString = NewString(folder, new SafetySwitchNode("0Ah", "1.1"), new GunV2Node("0Bh", "2.1"), fired, new GunV2Node("0Dh", "2.1"));
             Assert.Equal(2, toolString.AvailableTools);
             Assert.False(toolString.IsFireable(0));
             Assert.True(toolString.IsFireable(1));
