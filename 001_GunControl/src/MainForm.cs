@@ -721,7 +721,7 @@ namespace GunControl
                     // Only a process running the same executable path counts as another instance.
                     // Same-named programs started from elsewhere are ignored.
                     if ((proc.Id != currentProc.Id) && proc.MainModule.FileName == currentProc.MainModule.FileName
-                        && proc.Modules.Cast<ProcessModule>().Any(module => module.ModuleName == Path.GetFileName(Application.ExecutablePath)))
+                        && proc.Modules.Cast<ProcessModule>().Any(module => module.ModuleName == Path.GetFileName(typeof(MainForm).Assembly.Location)))
                     {
                         // The other instances still exist, exit out of this application
                         isOther = false;
