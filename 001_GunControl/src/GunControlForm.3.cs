@@ -102,6 +102,7 @@ namespace GunControl
                         abortButton.Enabled = false;
                         UpdateToolDisplay(true, -1);
                         break;
+                    case FormState.Option10:
                     case FormState.Option11:
                         skipButton.Enabled = false;
                         gunControlToggle.Enabled = false;

@@ -240,6 +240,18 @@ namespace GunControl
                 }
             }
 
+            // On-the-fly stays off until the operator has agreed to its terms.
+            if (isActive && !OnTheFlyAgreementForm.HasUserAlreadyAgreed)
+            {
+                using (var agreement = new OnTheFlyAgreementForm()) isActive = agreement.ShowDialog() == DialogResult.Yes;
+                if (!isActive)
+                {
+                    gunControlToggle.ValueChanged -= new EventHandler(OnOnTheFlyChanged);
+                    gunControlToggle.Value = false;
+                    gunControlToggle.ValueChanged += new EventHandler(OnOnTheFlyChanged);
+                }
+            }
+
             // The stored flag always reflects the value after the voltage check, not the raw
             // toggle state.
             Program.IsOnTheFlyEnabled = isActive;

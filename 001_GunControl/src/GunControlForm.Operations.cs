@@ -5,7 +5,7 @@ using Telerik.WinControls.UI;
 namespace GunControl
 {
     /// <summary>
-    /// The abort, skip and release steps of Gun Control that the other pieces hand to
+    /// The abort, skip, fire and release steps of Gun Control that the other pieces hand to
     /// ControlFire or wire to the buttons.
     /// </summary>
     public partial class GunControlForm : RadForm
@@ -32,7 +32,8 @@ namespace GunControl
             if (!e.Passed) Logger.ShowOperator(e.Error);
             ResetProgress();
             // The checked switches stay valid after an abort, so the string goes back to the
-            // checked state when it had any.
+            // checked state when it had any, with its bottom switch the one to arm.
+            baseSwitchCount = activeSwitchCount;
             CurrentFormState = activeSwitchCount > 0 ? FormState.Option3 : FormState.Option2;
         }
 
@@ -92,16 +93,22 @@ namespace GunControl
             ToggleOnTheFly();
         }
 
+        /// <summary>
+        /// The end of the attach command: the release tool's motor closes the fishing neck while
+        /// its plot shows.
+        /// </summary>
         private void OnAttachReleaseToolCompleted(object sender, SequenceGenericEventArgs e)
         {
+            // Begun, not invoked, so the operation ends before its plot is shown.
             if (InvokeRequired)
             {
-                Invoke(new EventHandler<SequenceGenericEventArgs>(OnAttachReleaseToolCompleted), sender, e);
+                BeginInvoke(new EventHandler<SequenceGenericEventArgs>(OnAttachReleaseToolCompleted), sender, e);
                 return;
             }
             if (e.Passed)
             {
                 CurrentFormState = FormState.Option12;
+                ShowErtPlot(false, ActiveString[baseSwitchCount - 1]);
             }
             else
             {
@@ -111,10 +118,80 @@ namespace GunControl
             }
         }
 
+        /// <summary>
+        /// The Enable / Fire (Release) button of the armed switch: its firing is enabled, or an
+        /// electronic release tool is opened.
+        /// </summary>
         private void OnReleaseClicked(object sender, EventArgs e)
         {
             Logger.ShowOperator("");
             Logger.WriteOperator("Gun Control > Enable / Fire");
+            StopArmTimer();
+            ToolNode tool = ActiveString[baseSwitchCount - 1];
+            CurrentFormState = FormState.Option1;
+            if (tool is MotorizedReleaseToolNode)
+                Program.ControlFire.OpenERT(tool, operationCounter, OnFireEnabled);
+            else
+                Program.ControlFire.EnableFire(tool, operationCounter, OnFireEnabled);
+        }
+
+        /// <summary>
+        /// The end of the enabling: the tool is marked fired and saved with the string while the
+        /// plot of its shot shows (an electronic release tool's plot shows its motor), then the
+        /// string is checked again. A failure is shown and the string aborted.
+        /// </summary>
+        private void OnFireEnabled(object sender, SequenceEventArgs e)
+        {
+            // Begun, not invoked: the capture of the shot waits for this operation to end.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new EventHandler<SequenceEventArgs>(OnFireEnabled), sender, e);
+                return;
+            }
+            int index = baseSwitchCount - 1;
+            ToolNode tool = ActiveString[index];
+            if (!e.Passed)
+            {
+                Logger.ShowOperator(e.Error);
+                ErrorForm.ShowErrorDialog(Strings2.Error_EnableFireError, e.Error, "", 0);
+                CurrentFormState = FormState.Option6;
+                Program.ControlFire.Abort(OnAbortCompleted);
+            }
+            else if (tool is MotorizedReleaseToolNode)
+            {
+                CurrentFormState = FormState.Option11;
+                ShowErtPlot(true, tool);
+            }
+            else
+            {
+                ((GunNode)tool).SetFired();
+                ActiveString.Save();
+                armPanel.UpdateNode(index, true);
+                CurrentFormState = ToolString.IsRelease(tool) ? FormState.Option11 : FormState.Option7;
+                using (var plot = new GunPlotForm(index))
+                {
+                    plot.ShowDialog(this);
+                    CurrentFormState = FormState.Option2;
+                    // A recon plug is checked once its delay is over; on the fly, Start checks
+                    // and arms the next switch.
+                    if (plot.ReconCheckDelayLeftMillisec > 0) StartBlinkTimer(plot.ReconCheckDelayLeftMillisec);
+                    else if (plot.OTFAction == OnTheFlyAction.Start) StartPollTimer();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The V/I plot of the electronic release tool's motor, on a port of its own, with the
+        /// tool's resistance from its voltage and current when armed; the plot ends the string's
+        /// power, so it is checked again.
+        /// </summary>
+        private void ShowErtPlot(bool isReleasing, ToolNode tool)
+        {
+            Program.ControlFire.CloseCaptureShootingDataPort();
+            short resistance = (short)(currentNow > 0 ? errorCount * 1000 / currentNow : 0);
+            using (var plot = new ErtPlotForm(isReleasing, (MotorizedReleaseToolNode)tool, MotorizedReleaseToolNode.VoltageMin, MotorizedReleaseToolNode.VoltageMax, resistance))
+                plot.ShowDialog(this);
+            CurrentFormState = FormState.Option2;
         }
     }
 }

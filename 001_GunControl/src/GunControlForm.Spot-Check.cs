@@ -139,8 +139,8 @@ namespace GunControl
                     // The sequence result replaces armInProgress outright rather than only
                     // clearing it, so a passing end can restore it.
                     armInProgress = e.Passed;
-                    // A passing end marks the last counted node as faulty.
-                    if (armInProgress) SetToolState(baseSwitchCount - 1, ToolState.Faulty, true);
+                    // A passing end marks the last counted node as hibernated, as the skip does.
+                    if (armInProgress) SetToolState(baseSwitchCount - 1, ToolState.StartCodeCheck, true);
                 }
             }
             catch { }

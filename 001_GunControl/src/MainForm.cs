@@ -488,7 +488,8 @@ namespace GunControl
             {
                 try
                 {
-                    this.IsGunControlOpen = false;
+                    // Only an opened Gun Control is closed again, so the port button is hooked once.
+                    if (this.IsGunControlOpen) this.IsGunControlOpen = false;
 
                     if (this.gunControlForm != null)
                     {
@@ -890,6 +891,10 @@ namespace GunControl
                 isCheked = false;
                 Dialog.ShowInfo(StringHelper.Format("{0} {1}.", Strings2.Main_OTFCannotBeEnabledVoltageAbove, 45));
             }
+
+            // On-the-fly stays off until the operator has agreed to its terms.
+            if (isCheked && !OnTheFlyAgreementForm.HasUserAlreadyAgreed)
+                using (var agreement = new OnTheFlyAgreementForm()) isCheked = agreement.ShowDialog() == DialogResult.Yes;
 
             Program.IsOnTheFlyEnabled = isCheked;
             Dialog.ShowInfo(Program.IsOnTheFlyEnabled ? Strings2.Main_OTFEnabled : Strings2.Main_OTFDisabled);

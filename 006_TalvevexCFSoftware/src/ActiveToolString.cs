@@ -216,9 +216,13 @@ namespace Talvevex.CFSoftware
 			return index >= 0 && index < Count;
 		}
 
+		/// <summary>
+		/// Whether the switch at index can be armed: a fireable tool, or the electronic release
+		/// tool, which is armed to be released.
+		/// </summary>
 		public bool IsFireable(int index)
 		{
-			return IsIndexValid(index) && ToolString.IsFireable(this[index]);
+			return IsIndexValid(index) && (ToolString.IsFireable(this[index]) || this[index] is MotorizedReleaseToolNode);
 		}
 
 		public bool IsDepthApplicable(int index)

@@ -195,6 +195,28 @@ namespace Talvevex.CFSoftware
 		}
 
 		/// <summary>
+		/// Opens the armed electronic release tool (releases it).
+		/// </summary>
+		public void OpenERT(ToolNode tool, byte stateId, EventHandler<SequenceGenericEventArgs> done)
+		{
+			Run(() =>
+			{
+				SequenceGenericEventArgs args;
+				new SequenceGeneric(tool, Port, CommandId.ProtBMotorizedReleaseToolOpen, stateId, out args);
+				Raise(done, args);
+			});
+		}
+
+		/// <summary>
+		/// Enables the firing of the armed switch at the communication voltage and the fire current
+		/// limit, for its firing time; the port stays open for the capture of the shot.
+		/// </summary>
+		public void EnableFire(ToolNode tool, byte stateId, EventHandler<SequenceEventArgs> done)
+		{
+			Run(() => new SequenceEnableFire(tool, Port, WLSettings.Voltage, WLSettings.FireCurrentLimit, stateId, (s, e) => Raise(done, e)));
+		}
+
+		/// <summary>
 		/// Skips switch number toolCount and every switch below it: the string down to it is walked
 		/// as in the switch check, then those switches are marked skipped and the power supply is
 		/// turned off.
