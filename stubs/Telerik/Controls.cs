@@ -117,6 +117,18 @@ namespace Telerik.WinControls.UI
         protected override void OnCheckStateChanged(EventArgs e)
         {
             base.OnCheckStateChanged(e);
+            FollowCheckState();
+        }
+
+        // Mono's Checked setter raises CheckedChanged only, not CheckStateChanged.
+        protected override void OnCheckedChanged(EventArgs e)
+        {
+            base.OnCheckedChanged(e);
+            FollowCheckState();
+        }
+
+        void FollowCheckState()
+        {
             var s = CheckState == CheckState.Checked ? ToggleState.On : CheckState == CheckState.Unchecked ? ToggleState.Off : ToggleState.Indeterminate;
             if (s != state) ToggleState = s;
         }
@@ -285,7 +297,7 @@ namespace Telerik.WinControls.UI
         public override Font Font { get => base.Font; set { base.Font = value; Combo.Font = value; } }
         protected override Size DefaultSize => new Size(125, 24);
         public RadElement GetChildAt(int index) => element;
-        public void ShowDropDown() => Combo.DroppedDown = true;
+        public void ShowDropDown() { if (Combo.Visible && Combo.FindForm()?.Visible == true) Combo.DroppedDown = true; } // a list not yet on screen opens no drop-down
         public void CloseDropDown() => Combo.DroppedDown = false;
         public void BeginInit() { }
         public void EndInit() { }
