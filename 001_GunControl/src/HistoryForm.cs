@@ -119,7 +119,7 @@ namespace GunControl
             foreach (RadTreeNode node in this.treeView.Nodes)
             {
                 // The name comparison ignores case.
-                if (string.Compare(node.Name, name, true) == 0)
+                if (string.Compare(node.Text, name, true) == 0)
                 {
                     this.treeView.SelectedNode = node;
                     break;
@@ -261,6 +261,8 @@ namespace GunControl
             // by anything and ".csv". Every saved result for that switch matches, and so does any
             // other switch whose text starts with the same characters.
             FileInfo[] Files = d.GetFiles(subFileName + "*.csv");
+            // Sorted by name as NTFS lists them (other file systems list them in no set order).
+            Array.Sort(Files, (a, b) => string.Compare(a.Name, b.Name, StringComparison.OrdinalIgnoreCase));
 
             int Count = Files.Length;
 

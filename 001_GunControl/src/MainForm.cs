@@ -671,6 +671,8 @@ namespace GunControl
                 // The wildcard matches every CSV whose name starts with "<string>_<node text>".
                 // The last entry of the returned array is opened.
                 FileInfo[] fi = di.GetFiles(gsiFile + "*.csv");
+                // Sorted by name as NTFS lists them (other file systems list them in no set order).
+                Array.Sort(fi, (a, b) => string.Compare(a.Name, b.Name, StringComparison.OrdinalIgnoreCase));
 
                 if (fi.Length != 0)
                 {

@@ -52,7 +52,13 @@ namespace Telerik.WinControls.UI
         public RadTreeNode Add(string text) { var n = new RadTreeNode(text); Add(n); return n; }
         public void Add(RadTreeNode node) { nodes.Add(node); (node.TreeView as RadTreeView)?.UpdateImages(); }
         public void Remove(RadTreeNode node) => nodes.Remove(node);
-        public void Clear() => nodes.Clear();
+        // Mono's TreeView selects (and raises) a neighbour of the selected node it removes; Telerik's clears the selection.
+        public void Clear()
+        {
+            for (TreeNode n = nodes.Count > 0 ? nodes[0].TreeView?.SelectedNode : null; n != null; n = n.Parent)
+                if (nodes.Contains(n)) { n.TreeView.SelectedNode = null; break; }
+            nodes.Clear();
+        }
         public IEnumerator<RadTreeNode> GetEnumerator() => nodes.Cast<RadTreeNode>().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
