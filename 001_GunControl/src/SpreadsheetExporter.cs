@@ -43,7 +43,7 @@ namespace GunControl
             {
                 // The process DPI mode is set to unaware before building the workbook; this call
                 // affects the whole process, not just the export, and its return code is ignored.
-                SetProcessDpiAwareness(DpiAwareness.Unaware);
+                try { SetProcessDpiAwareness(DpiAwareness.Unaware); } catch (DllNotFoundException) { }
 
                 using (Workbook workbook = CreateWorkbook(gridView, titanLogoPath))
                 {
@@ -70,7 +70,7 @@ namespace GunControl
 
             try
             {
-                SetProcessDpiAwareness(DpiAwareness.Unaware);
+                try { SetProcessDpiAwareness(DpiAwareness.Unaware); } catch (DllNotFoundException) { }
 
                 using (Workbook workbook = CreateWorkbook(gridView, titanLogoPath))
                 {
