@@ -31,9 +31,10 @@ namespace Talvevex.CFSoftware
 					string[] fields = line.Split(',');
 					float[] values = new float[4];
 					int count = 0;
-					while (count < fields.Length && count < 4 && float.TryParse(fields[count], NumberStyles.Float, CultureInfo.InvariantCulture, out values[count]))
+					while (count < fields.Length && count < 4 && float.TryParse(fields[count], NumberStyles.Float, CultureInfo.InvariantCulture, out values[count]) && !float.IsNaN(values[count]))
 						count++;
-					// The header and blank lines hold no numbers and are skipped.
+					// The header and blank lines hold no numbers and are skipped; a NaN depth (none
+					// taken) leaves the line without depth.
 					if (count < 3) continue;
 					IsDepthEnabled = count == 4;
 					Add(new VIPoint(values[0], values[1], values[2], IsDepthEnabled ? values[3] : float.NaN));
