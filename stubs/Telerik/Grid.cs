@@ -405,6 +405,13 @@ namespace Telerik.WinControls.UI
         public void BeginInit() { }
         public void EndInit() { }
 
+        // A disposed grid no longer follows its data source, which may outlive it (the open tool string).
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) MasterTemplate.DataSource = null;
+            base.Dispose(disposing);
+        }
+
         GridViewCellInfo CellAt(int row, int column) => row >= 0 && row < Rows.Count && column >= 0 && column < Columns.Count ? Rows[row].Cells[column] : null;
         GridViewCellEventArgs Args(int row, int column) => new GridViewCellEventArgs(row >= 0 && row < Rows.Count ? Rows[row] : null, column >= 0 && column < Columns.Count ? Columns[column] : null);
 
