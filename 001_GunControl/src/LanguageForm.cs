@@ -67,18 +67,19 @@ namespace GunControl
 
         void buttonEnglish_ToggleStateChanged(object sender, StateChangedEventArgs args)
         {
-            // English is stored as an empty string, not a code.
-            selectedLanguage = "";
+            // English is stored as an empty string, not a code. Only the button switched on
+            // chooses; the one switched off raises this too.
+            if (args.ToggleState == Telerik.WinControls.Enumerations.ToggleState.On) selectedLanguage = "";
         }
 
         void buttonChinese_ToggleStateChanged(object sender, StateChangedEventArgs args)
         {
-            selectedLanguage = "zh";
+            if (args.ToggleState == Telerik.WinControls.Enumerations.ToggleState.On) selectedLanguage = "zh";
         }
 
         void buttonSpanish_ToggleStateChanged(object sender, StateChangedEventArgs args)
         {
-            selectedLanguage = "es";
+            if (args.ToggleState == Telerik.WinControls.Enumerations.ToggleState.On) selectedLanguage = "es";
         }
 
         protected override void Dispose(bool disposing)

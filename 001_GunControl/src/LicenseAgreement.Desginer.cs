@@ -112,9 +112,8 @@ namespace GunControl
             Form owner = null;
 
             this.TopMost = false;
-            // The path is plain concatenation, so TitanDataPath must end with a separator. For
-            // example, "C:\Data\" gives "C:\Data\ControlFire_User_Manual.pdf".
-            string fileName = String.Format("{0}{1}", FileManager.TitanDataPath, "ControlFire_User_Manual.pdf");
+            // Built as the main window's Help builds it, so either finds the window the other opened.
+            string fileName = System.IO.Path.Combine(FileManager.TitanDataPath, "ControlFire_User_Manual.pdf");
             // if the form is already opened, bring it up, else open a new one.
             if (Program.TryFindOpenForm(fileName, out owner))
             {

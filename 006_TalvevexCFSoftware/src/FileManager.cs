@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Talvevex.Communication;
@@ -37,14 +38,14 @@ namespace Talvevex.CFSoftware
 
 		/// <summary>
 		/// A .pdf opens in the program's own viewer (its caption is the path, so the program finds
-		/// it again); any other file opens with the system's viewer.
+		/// it again); any other file opens with the system's viewer. The viewer is looked up in the
+		/// loaded assemblies, the program's or a host's that loaded it.
 		/// </summary>
 		public static void OpenFile(string fileName)
 		{
 			try
 			{
-				Assembly program = Assembly.GetEntryAssembly();
-				Type viewer = program == null ? null : program.GetType("GunControl.PdfViewerForm");
+				Type viewer = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType("GunControl.PdfViewerForm")).FirstOrDefault(t => t != null);
 				if (viewer != null && string.Equals(Path.GetExtension(fileName), ".pdf", StringComparison.OrdinalIgnoreCase))
 					((Form)Activator.CreateInstance(viewer, fileName)).Show();
 				else
