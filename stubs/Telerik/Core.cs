@@ -14,7 +14,8 @@ namespace Telerik.WinControls
     public enum RadDropDownStyle { DropDown, DropDownList }
     public enum RadAutoSizeMode { Auto, FitToAvailableSize, WrapAroundChildren }
     public enum RadFitToSizeMode { FitToParentBounds, FitToParentContent, FitToParentPadding }
-    public enum DisplayStyle { None, Image, Text, ImageAndText }
+    // In the order of ToolStripItemDisplayStyle, which the strip items cast it to.
+    public enum DisplayStyle { None, Text, Image, ImageAndText }
 
     /// <summary>Base of the element tree. Sizes and layout hints are kept; an element tied to a control or a
     /// strip item hands its text, tool tip, image and enabled state on to it.</summary>

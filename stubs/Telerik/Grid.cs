@@ -173,20 +173,20 @@ namespace Telerik.WinControls.UI
                 if (dataSource is IBindingList old) old.ListChanged -= OnListChanged;
                 dataSource = value;
                 if (dataSource is IBindingList list) list.ListChanged += OnListChanged;
-                grid.Rows.Rebuild();
+                grid.Rows.Rebuild(true);
             }
         }
 
         void OnListChanged(object sender, ListChangedEventArgs e)
         {
-            if (e.ListChangedType == ListChangedType.ItemChanged) grid.Grid.Invalidate(); else grid.Rows.Rebuild();
+            if (e.ListChangedType == ListChangedType.ItemChanged) grid.Grid.Invalidate(); else grid.Rows.Rebuild(e.ListChangedType == ListChangedType.Reset);
         }
         public void BeginInit() { }
         public void EndInit() { }
     }
 
-    /// <summary>The rows: one per item of the data source, in its order. A row keeps its own values across a
-    /// reset of the source, so values the grid holds itself stay with the row of the same index.</summary>
+    /// <summary>The rows: one per item of the data source, in its order. A row keeps the values the grid holds
+    /// itself while items are added or removed; a reset of the source makes new rows, without them.</summary>
     public class GridViewRowCollection : IEnumerable<GridViewRowInfo>
     {
         readonly RadGridView grid;
@@ -201,8 +201,9 @@ namespace Telerik.WinControls.UI
         public GridViewRowInfo AddNew() { var r = new GridViewRowInfo(grid, null); rows.Add(r); grid.ShowRows(); return r; }
         public void Clear() { rows.Clear(); grid.ShowRows(); }
 
-        internal void Rebuild()
+        internal void Rebuild(bool reset)
         {
+            if (reset) rows.Clear();
             var items = (grid.MasterTemplate.DataSource as IEnumerable)?.Cast<object>().ToList() ?? new List<object>();
             if (grid.MasterTemplate.DataSource is IListSource source) items = source.GetList().Cast<object>().ToList();
             rows.RemoveRange(Math.Min(items.Count, rows.Count), Math.Max(0, rows.Count - items.Count));
@@ -402,6 +403,8 @@ namespace Telerik.WinControls.UI
             set => Grid.CurrentCell = Grid[value.Index, Grid.CurrentCell?.RowIndex ?? 0];
         }
         public override ContextMenuStrip ContextMenuStrip { get => Grid.ContextMenuStrip; set => Grid.ContextMenuStrip = value; }
+        // A disposed grid no longer follows its data source, which may live on (the open tool string).
+        protected override void Dispose(bool disposing) { if (disposing) MasterTemplate.DataSource = null; base.Dispose(disposing); }
         public void BeginInit() { }
         public void EndInit() { }
 
@@ -464,6 +467,8 @@ namespace Telerik.WinControls.UI
             list.Text = Convert.ToString(cell.Value, CultureInfo.CurrentCulture);
             Grid.Controls.Add(list);
             list.Combo.Focus();
+            // Enter and Escape are the editor's keys, not the grid's (which would move to the next row).
+            list.Combo.PreviewKeyDown += (s, e) => e.IsInputKey |= e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape;
             list.Combo.KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape) { e.Handled = true; EndComboEdit(e.KeyCode == Keys.Enter); Grid.Focus(); }
@@ -482,6 +487,8 @@ namespace Telerik.WinControls.UI
             comboCell = null;
             editor.List.Parent?.Controls.Remove(editor.List);
             if (cell.RowInfo.Index < 0) return;
+            // Mono's grid moves its current cell to the first row when the editor's focus leaves it.
+            if (Grid.CurrentCell == null || Grid.CurrentCell.RowIndex != cell.RowInfo.Index) Grid.CurrentCell = Grid[cell.ColumnInfo.Index, cell.RowInfo.Index];
             if (commit && editor.EditorElement.SelectedIndex >= 0) Commit(cell, editor.Value);
             CellEndEdit?.Invoke(this, new GridViewCellEventArgs(cell.RowInfo, cell.ColumnInfo));
         }

@@ -29,7 +29,7 @@ namespace GunControl.Tests.TelerikParts
         }
 
         [Fact]
-        public void CellValuesTakeTheColumnTypeAndUnboundValuesOutliveAReset()
+        public void CellValuesTakeTheColumnTypeAndAResetRefillsUnboundValues()
         {
             var source = new BindingSource { DataSource = new List<Tool> { new Tool { Name = "Gun", FiringDurationSec = 12 }, new Tool { Name = "Plug", FiringDurationSec = 30 } } };
             var grid = Grid(source);
@@ -43,7 +43,7 @@ namespace GunControl.Tests.TelerikParts
             grid.Rows[0].Cells["Firing"].Value = 30;
             grid.Rows[0].Cells["ShotDepth"].Value = 1234.5m;
             source.ResetBindings(false);
-            Assert.Equal("30", grid.Rows[0].Cells["Firing"].Value);
+            Assert.Equal("12", grid.Rows[0].Cells["Firing"].Value);
             Assert.Equal(1234.5f, ((List<Tool>)source.DataSource)[0].ShotDepth);
             Assert.Equal(1234.5f, grid.Rows[0].Cells["shotdepth"].Value);
         }
