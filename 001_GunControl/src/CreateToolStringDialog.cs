@@ -280,14 +280,15 @@ namespace GunControl
 		}
 
 		/// <summary>
-		/// Returns Yes when nothing was modified. Answering Yes saves before continuing.
+		/// Returns Yes when nothing was modified. Answering Yes saves before continuing; Cancel
+		/// stops the caller.
 		/// </summary>
 		private DialogResult AskToSaveChanges()
 		{
 			DialogResult result = DialogResult.Yes;
 			if (IsGridModified)
 			{
-				result = Dialog.AskYesNo(Strings2.Create_DoYouWantToSaveToolString);
+				result = MessageBox.Show(Strings2.Create_DoYouWantToSaveToolString, "", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 				if (result == DialogResult.Yes)
 				{ buttonSave_Click(this, new EventArgs()); }
 			}

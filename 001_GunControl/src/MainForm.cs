@@ -25,6 +25,10 @@ namespace GunControl
         /// Firmware Revision
         /// </summary>
         private string performFirmwareRevision = "0.0";
+        /// <summary>
+        /// The saved port, kept for the next start while offline mode blanks it.
+        /// </summary>
+        private string offlineComPort = "";
 
         #endregion
 
@@ -172,6 +176,7 @@ namespace GunControl
                             if (form.IsOfflineEnabled)
                             {
                                 // no need to query the revision
+                                this.offlineComPort = MainForm.AppSettings.ComPort;
                                 MainForm.AppSettings.ComPort = "";
                                 this.SetPerfUsb(false);
                                 this.PopulatePortToolstrip();
@@ -232,7 +237,8 @@ namespace GunControl
                     // Stop Timer
                     this.timer.Stop();
 
-                    // Save settings
+                    // Save settings; a port blanked by offline mode and not chosen since stays saved
+                    if (!this.IsPortSelected) MainForm.AppSettings.ComPort = this.offlineComPort;
                     Program.ControlFire.AppSettings.Save();
 
                     Logger.WriteOperator(FileManager.Version + " > Exit");
@@ -721,7 +727,7 @@ namespace GunControl
                     // Only a process running the same executable path counts as another instance.
                     // Same-named programs started from elsewhere are ignored.
                     if ((proc.Id != currentProc.Id) && proc.MainModule.FileName == currentProc.MainModule.FileName
-                        && proc.Modules.Cast<ProcessModule>().Any(module => module.ModuleName == Path.GetFileName(typeof(MainForm).Assembly.Location)))
+                        && proc.Modules.Cast<ProcessModule>().Any(module => module.FileName == typeof(MainForm).Assembly.Location))
                     {
                         // The other instances still exist, exit out of this application
                         isOther = false;

@@ -224,7 +224,7 @@ namespace GunControl
 			if (disposing)
 			{
 				buttonItemOpen.Click -= new EventHandler(ButtonItemOpen_Click);
-				buttonItemAutoDetect.Click -= new EventHandler(ButtonRefresh_Click);
+				buttonItemAutoDetect.Click -= new EventHandler(ButtonItemAutoDetect_Click);
 				comboBoxPorts.SelectedIndexChanged -= new PositionChangedEventHandler(ComboBoxPorts_SelectedIndexChanged);
 				if (components != null)
 				{

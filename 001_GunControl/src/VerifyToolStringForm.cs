@@ -220,12 +220,12 @@ namespace GunControl {
                 } else if (IsToolStringVerified) {
                     Logger.WriteOperator("Verify String > Use");
                 }
+                // The closing handler is detached first so the confirm-and-reopen prompt does not
+                // undo the save or use just chosen (Mono closes the form as DialogResult is set).
+                FormClosing -= new FormClosingEventHandler(VerifyToolStringForm_FormClosing);
                 // The dialog result reports only verification. A string saved without a passed
                 // verify still returns No.
                 DialogResult = IsToolStringVerified ? DialogResult.Yes : DialogResult.No;
-                // The closing handler is detached first so the confirm-and-reopen prompt does not
-                // undo the save or use just chosen.
-                FormClosing -= new FormClosingEventHandler(VerifyToolStringForm_FormClosing);
                 Close();
             }
         }
@@ -320,7 +320,7 @@ namespace GunControl {
                     // The start sequence has no separate delta, so current-now is passed in the
                     // delta slot to record the baseline draw in row 0.
                     PSEventArgs startArgs = new PSEventArgs(e.Passed, e.Error, e.CurrentNow, e.CurrentMax, e.Voltage, e.CurrentNow);
-                    UpdateDeltaCurrent(0, startArgs);
+                    UpdateDeltaCurrent(-1, startArgs);
                     if (!e.Passed && switchIndex != ActiveString.AvailableTools)
                         errorLog = errorLog + "Query Start Sequence. " + e.Error + Environment.NewLine;
                 }
@@ -415,7 +415,7 @@ namespace GunControl {
 
         private void UpdateDeltaCurrent(int index, PSEventArgs e) {
             // The guard and the cell lookup use switchIndex, not index; index only selects the
-            // starred start-sequence form. A reading taken after the last row does nothing.
+            // starred start-sequence form (-1). A reading taken after the last row does nothing.
             if (switchIndex < grid.Rows.Count) {
                 GridViewCellInfo cell = grid.Rows[switchIndex].Cells["DeltaCurrent"];
                 // Once red, a cell stays red for the rest of the run. Only ClearResultCells resets
@@ -429,9 +429,9 @@ namespace GunControl {
                 // The cell keeps the largest delta seen for the row. For example, "12*" followed
                 // by a reading of 9 leaves 12.
                 cell.Value = Math.Max(previous, e.DeltaCurrent);
-                // Index 0 marks the start-sequence reading: it is starred and greyed so it reads
+                // Index -1 marks the start-sequence reading: it is starred and greyed so it reads
                 // as a baseline, not as a switch result.
-                if (index == 0) {
+                if (index == -1) {
                     cell.Value = string.Concat(cell.Value, "*");
                     cell.Style.ForeColor = Color.Gray;
                 }

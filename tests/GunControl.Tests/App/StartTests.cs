@@ -65,14 +65,14 @@ namespace GunControl.Tests.App
         }
 
         [Fact]
-        public void OfflineStartQueriesNoPort()
+        public void OfflineStartQueriesNoPortAndKeepsTheSavedOne()
         {
             // No panel answers on this port: a query would fail and open the port selector.
-            Program.ControlFire.AppSettings.Data.ComPort = "/dev/ttyUSB9" + new Random().Next(100000, 999999);
+            string port = "/dev/ttyUSB9" + new Random().Next(100000, 999999);
+            Program.ControlFire.AppSettings.Data.ComPort = port;
 
-            RunMainWindow(true, main => "");
-
-            Assert.Equal("", Program.ControlFire.AppSettings.Data.ComPort);
+            Assert.Equal("", RunMainWindow(true, main => Program.ControlFire.AppSettings.Data.ComPort));
+            Assert.Contains("<ComPort>" + port + "</ComPort>", File.ReadAllText(Path.Combine(app.DataFolder, AppSettingsFile.DefaultFileName)));
         }
 
         /// <summary>
