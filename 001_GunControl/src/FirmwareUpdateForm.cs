@@ -106,9 +106,9 @@ namespace GunControl
                 this.checkBoxFirmware.Enabled = false;
                 this.textBoxFileName.Enabled = false;
                 this.comboBoxPort.Enabled = false;
-                // The port is stored upper-cased in the settings before the transfer starts, so it
-                // is remembered whatever the outcome.
-                Program.ControlFire.AppSettings.Data.ComPort = this.comboBoxPort.Text.ToUpperInvariant();
+                // The port is stored in the settings before the transfer starts, so it is
+                // remembered whatever the outcome.
+                Program.ControlFire.AppSettings.Data.ComPort = this.comboBoxPort.Text;
                 if (!this.bootloader.Send(Program.ControlFire.AppSettings.Data.ComPort, this.textBoxFileName.Text, new EventHandler<ProgressEventArgs>(this.BootloaderProgress)))
                 {
                     Dialog.ShowError(Strings2.CouldNotStartBootloader + " " + this.bootloader.Error);

@@ -62,7 +62,7 @@ namespace GunControl
                 this.progressBar.Text = "0%";
                 this.buttonBrowse.Enabled = false;
                 this.buttonUpdate.Enabled = false;
-                _thread = new Thread(_firmware.Send);
+                _thread = new Thread(_firmware.Send) { IsBackground = true };
                 _thread.Start();
             }
         }

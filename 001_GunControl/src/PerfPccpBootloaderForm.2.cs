@@ -37,8 +37,8 @@ namespace GunControl
             textBoxFileName.Enabled = false;
             comboBoxPort.Enabled = false;
 
-            // The chosen port is stored upper-cased before it is used.
-            Program.ControlFire.AppSettings.Data.ComPort = comboBoxPort.Text.ToUpperInvariant();
+            // The chosen port is stored before it is used.
+            Program.ControlFire.AppSettings.Data.ComPort = comboBoxPort.Text;
             if (_ucBootloader.Send(Program.ControlFire.AppSettings.Data.ComPort, textBoxFileName.Text, Bootloader_UpdateProgress))
                 return;
             Dialog.ShowError($"{Strings2.PerfPccpBootloader_CouldNotStartBootloader}. {_ucBootloader.Error}");

@@ -41,12 +41,12 @@ namespace GunControl
 			var panelData = Program.DataDisplay.GetPanelDataSnapshot();
 			if(panelData != null)
 			{
-				// Calibrate stays enabled only while every check passes: arm knob at Run, fire
-				// disabled, voltage exactly zero, drum knob at Standby or Autofire.
-				var arm_ok = panelData.ArmKnobState == ArmKnobState.Run;
+				// Calibrate stays enabled only while every check passes: arm knob at Calibrate, fire
+				// disabled, voltage exactly zero, drum knob at Low or High.
+				var arm_ok = panelData.ArmKnobState == ArmKnobState.Calibrate;
 				var fire_ok = !panelData.IsFireEnabled;
 				var voltage_ok = panelData.Voltage == 0;
-				var drum_ok = panelData.DrumKnobState == DrumKnobState.Standby || panelData.DrumKnobState == DrumKnobState.Autofire;
+				var drum_ok = panelData.DrumKnobState == DrumKnobState.Low || panelData.DrumKnobState == DrumKnobState.High;
 				buttonCalibrate.Enabled = arm_ok && fire_ok && voltage_ok && drum_ok;
 				pictureBoxArm.Image = arm_ok ? ImageResources.Pass : ImageResources.Fail;
 				pictureBoxFire.Image = fire_ok ? ImageResources.Pass : ImageResources.Fail;

@@ -433,7 +433,7 @@ namespace GunControl
 
 		/// <summary>
 		/// Returns a copy so callers can read it without holding the lock. Returns null if the lock
-		/// is not taken within 100 ms.
+		/// is not taken within 100 ms, or before the first report.
 		/// </summary>
 		public SPSPanelData GetPanelDataSnapshot( )
 		{
@@ -445,7 +445,7 @@ namespace GunControl
 			{
 				try
 				{
-					ret = new SPSPanelData( panelData );
+					ret = panelData == null ? null : new SPSPanelData( panelData );
 				}
 				finally
 				{

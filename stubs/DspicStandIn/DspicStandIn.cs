@@ -25,6 +25,11 @@ namespace StandIns
         volatile bool running = true;
         int configWord = 7;
 
+        /// <summary>The bootloader side of a panel stand-in, which hands it its bytes (see TakeCommand).</summary>
+        public DspicStandIn()
+        {
+        }
+
         public DspicStandIn(string portLink)
         {
             link = new PtyLink(portLink);
@@ -41,13 +46,13 @@ namespace StandIns
                 for (int i = 0; i < n; i++)
                     pending.Add(buffer[i]);
                 byte[] reply;
-                while ((reply = TakeCommand()) != null)
+                while ((reply = TakeCommand(pending)) != null)
                     link.Write(reply);
             }
         }
 
-        /// <summary>Carries out the command at the head of the bytes received; null until it has all come.</summary>
-        byte[] TakeCommand()
+        /// <summary>Carries out the command at the head of the bytes received, taking it out of them; null until it has all come.</summary>
+        public byte[] TakeCommand(List<byte> pending)
         {
             if (pending.Count == 0)
                 return null;
@@ -105,8 +110,8 @@ namespace StandIns
         public void Dispose()
         {
             running = false;
-            worker.Join();
-            link.Dispose();
+            worker?.Join();
+            link?.Dispose();
         }
     }
 }

@@ -20,9 +20,10 @@
 // Switch type: 0 gun, plug or release ballistic; 1 safety sub; 2 electronic release tool (the
 // value QueryToolType answers; the real codes are not known). The detonator value is what
 // QueryDetoStatus answers: ohms on V3 switches, bit 0 set for a connected one on V2.
-// The panel's dsPIC30F bootloader is stubs/DspicStandIn, on a port of its own. To have one port
-// answer both, Serve can hand it the bytes whose first one is below 0x50: its commands (0x02-0x08,
-// 38400 baud) never clash with these ids; after its reset, Revision takes the new value.
+// The panel's dsPIC30F bootloader (stubs/DspicStandIn) answers on the same port: Serve hands it
+// the bytes whose first one is below 0x50, as its commands (0x02-0x08, 38400 baud) never clash
+// with these ids. After its reset the panel runs the new firmware, whose revision (in tenths) is
+// the low byte of its first EEPROM word, when it has one.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -50,6 +51,7 @@ namespace StandIns
         public int IdleCurrent = 2, SwitchCurrent = 20, ShootingVolts = 200, DetoOhms = 50;
         /// <summary>Line noise: this many next replies reach the host with a wrong CRC.</summary>
         public int CorruptReplies;
+        public readonly DspicStandIn Bootloader = new DspicStandIn();
 
         private readonly object sync = new object();
         private PtyLink pty;
@@ -111,7 +113,14 @@ namespace StandIns
                 }
                 for (int i = 0; i < n; i++)
                     pending.Add(buffer[i]);
-                while (pending.Count >= 7)
+                byte[] boot;
+                while (pending.Count > 0 && pending[0] < 0x50 && (boot = Bootloader.TakeCommand(pending)) != null)
+                {
+                    pty.Write(boot);
+                    if (boot.Length == 0 && Bootloader.Eeprom.TryGetValue(0x7FC000, out int word))
+                        Revision = (byte)word;
+                }
+                while (pending.Count >= 7 && pending[0] >= 0x50)
                 {
                     byte[] frame = pending.GetRange(0, 7).ToArray();
                     pending.RemoveRange(0, 7);

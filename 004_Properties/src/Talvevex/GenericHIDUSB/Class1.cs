@@ -266,11 +266,12 @@ namespace Talvevex.GenericHIDUSB
             try
             {
                 readData = (byte[])iResult.AsyncState;
-                _usbDeviceStream.EndRead(iResult);
+                int count = _usbDeviceStream.EndRead(iResult);
                 // Stopped only after EndRead returns; if EndRead throws, the timeout timer keeps
                 // running and later closes the device.
                 _readOperationTimeoutTimer.Stop();
-                if(iResult.IsCompleted && DataReceived != null)
+                // A read that ends with no bytes (the device is gone) did not complete.
+                if(iResult.IsCompleted && count > 0 && DataReceived != null)
                     DataReceived(this, new DataReceivedEventArgs(readData));
                 else                
                     _error = Resources2.TheTransferDidNotComplete;
