@@ -93,6 +93,7 @@ namespace StandIns
                     {
                         if (link != null) { link.Dispose(); close(slave); }
                         linkIsBootloader = InBootloader;
+                        FireRelay = false; // the board restarts
                         restartAt = DateTime.MaxValue;
                         received.Clear();
                         string name = string.Format("{0:x4}_{1:x4}", VendorId, InBootloader ? BootloaderProductId : ApplicationProductId);

@@ -121,6 +121,13 @@ namespace Telerik.WinControls.UI
             if (s != state) ToggleState = s;
         }
 
+        // Mono's Checked setter raises CheckedChanged alone.
+        protected override void OnCheckedChanged(EventArgs e)
+        {
+            base.OnCheckedChanged(e);
+            if (CheckState != CheckState.Indeterminate && Checked != IsChecked) IsChecked = Checked;
+        }
+
         protected override void OnClick(EventArgs e)
         {
             if (!ReadOnly) Toggle();

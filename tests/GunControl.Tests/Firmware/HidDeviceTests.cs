@@ -7,7 +7,7 @@ using Xunit;
 
 namespace GunControl.Tests.Firmware
 {
-    [Collection("HID devices")]
+    [Collection("App")]
     public class HidDeviceTests : HidDeviceFolder
     {
         [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace GunControl.Tests.Firmware
 {
-    [Collection("HID devices")]
+    [Collection("App")]
     public class Pic32UpdateTests : HidDeviceFolder
     {
         private static readonly byte[] Low = { 0x01, 0x04, 0x10, 0x22, 0x33, 0x44, 0x55, 0x66 };

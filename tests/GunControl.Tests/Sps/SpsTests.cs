@@ -7,7 +7,7 @@ using Xunit;
 
 namespace GunControl.Tests.Sps
 {
-    [Collection("HID devices")]
+    [Collection("App")]
     public class SpsTests : HidDeviceFolder
     {
         [Fact]
@@ -63,8 +63,12 @@ namespace GunControl.Tests.Sps
                 Assert.True(SpinWait.SpinUntil(() => last.IsFireEnabled && last.ActualVoltage == -300f, 3000));
                 Assert.True(sps.FireRelay);
                 Assert.True(last.Amps < 0);
-                Assert.True(device.Disconnect());
             }
+            // The SPS gone, its device hands on no more reports.
+            Thread.Sleep(300);
+            received.Reset();
+            Assert.False(received.WaitOne(1000));
+            Assert.True(device.Disconnect());
             Assert.False(device.Connect());
             device.Shutdown();
         }
