@@ -117,18 +117,6 @@ namespace Telerik.WinControls.UI
         protected override void OnCheckStateChanged(EventArgs e)
         {
             base.OnCheckStateChanged(e);
-            FollowCheckState();
-        }
-
-        // Mono's Checked setter raises CheckedChanged only, not CheckStateChanged.
-        protected override void OnCheckedChanged(EventArgs e)
-        {
-            base.OnCheckedChanged(e);
-            FollowCheckState();
-        }
-
-        void FollowCheckState()
-        {
             var s = CheckState == CheckState.Checked ? ToggleState.On : CheckState == CheckState.Unchecked ? ToggleState.Off : ToggleState.Indeterminate;
             if (s != state) ToggleState = s;
         }
