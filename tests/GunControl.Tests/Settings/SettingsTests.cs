@@ -268,7 +268,7 @@ namespace GunControl.Tests.Settings
         public void ManualsAndTheLicenceOpenOnceWhereverAskedForAndAboutShowsTheVersion()
         {
             string[] viewers = null, licences = null;
-            string about = "";
+            string about = "", licence = "";
             OnMainWindow("menuItemHelp_Click", null, main =>
             {
                 Handler(main, "menuItemHelp_Click");
@@ -277,6 +277,7 @@ namespace GunControl.Tests.Settings
                 Handler(main, "menuItemTroubleshooting_Click");
                 viewers = Application.OpenForms.OfType<PdfViewerForm>().Select(form => form.Text).ToArray();
                 licences = Application.OpenForms.OfType<LicenseForm>().Select(form => form.Text).ToArray();
+                licence = Ui.Text(Application.OpenForms.OfType<LicenseForm>().First());
                 Handler(main, "menuItemAbout_Click");
                 foreach (Form form in Application.OpenForms.OfType<PdfViewerForm>().Concat<Form>(Application.OpenForms.OfType<LicenseForm>()).ToList()) form.Close();
             },
@@ -284,6 +285,7 @@ namespace GunControl.Tests.Settings
 
             Assert.Equal(new[] { "ControlFire_User_Manual.pdf", "ControlFire_Troubleshooting_Guide.pdf" }.Select(name => Path.Combine(FileManager.TitanDataPath, name)), viewers);
             Assert.Equal(new[] { LicenseForm.LicenseTitle }, licences);
+            Assert.Contains("This agreement is between you and the maker", licence);
             Assert.Contains(Strings2.Main_IntelligentPerforatingSystem + "\n" + FileManager.Version, about);
         }
 
