@@ -121,6 +121,13 @@ namespace Telerik.WinControls.UI
             if (s != state) ToggleState = s;
         }
 
+        // Mono's Checked setter raises CheckedChanged alone.
+        protected override void OnCheckedChanged(EventArgs e)
+        {
+            base.OnCheckedChanged(e);
+            if (CheckState != CheckState.Indeterminate && Checked != IsChecked) IsChecked = Checked;
+        }
+
         protected override void OnClick(EventArgs e)
         {
             if (!ReadOnly) Toggle();
@@ -285,7 +292,7 @@ namespace Telerik.WinControls.UI
         public override Font Font { get => base.Font; set { base.Font = value; Combo.Font = value; } }
         protected override Size DefaultSize => new Size(125, 24);
         public RadElement GetChildAt(int index) => element;
-        public void ShowDropDown() => Combo.DroppedDown = true;
+        public void ShowDropDown() { if (Combo.Visible && Combo.FindForm()?.Visible == true) Combo.DroppedDown = true; } // a list not yet on screen opens no drop-down
         public void CloseDropDown() => Combo.DroppedDown = false;
         public void BeginInit() { }
         public void EndInit() { }
