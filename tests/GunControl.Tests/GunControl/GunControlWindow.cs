@@ -36,7 +36,11 @@ namespace GunControl.Tests.GunControl
             string link = "/dev/ttyUSB9" + new Random().Next(100000, 999999);
             Panel = Panel.Load(switches);
             Panel.Start(link);
-            Program.ControlFire.AppSettings.Data.ComPort = link;
+            var settings = Program.ControlFire.AppSettings.Data;
+            settings.ComPort = link;
+            // The settings the job's steps read, as they start (other tests change them).
+            settings.IsTemperatureInCelsius = settings.IsArmTimerExtended = settings.IsWarriorDepthEnabled = settings.IsWarriorStopDepthEnabled = false;
+            Sequence.IsSlowSpeedEnabled = false;
             var toolString = Program.ControlFire.ActiveString;
             toolString.Clear();
             foreach (ToolNode tool in tools) toolString.Tools.Add(tool);
