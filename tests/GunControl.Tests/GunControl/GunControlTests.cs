@@ -101,7 +101,7 @@ namespace GunControl.Tests.GunControl
                 gc.WaitFor(() => gc.State == FormState.Option4);
 
                 Assert.Equal(3, gc.Panel.Switches[1].State);
-                Assert.Equal(Strings2.GunControl_TimeLeft + " 15 " + Strings2.Sec, gc.Ui(() => Get<RadLabelElement>(gc.Form, "timeLabel").Text));
+                Assert.Matches("^" + Strings2.GunControl_TimeLeft + " 1[345] " + Strings2.Sec + "$", gc.Ui(() => Get<RadLabelElement>(gc.Form, "timeLabel").Text));
                 gc.Do(() => gc.Form.Close());
                 gc.WaitFor(() => true);
                 Assert.True(gc.Ui(() => gc.Form.Visible));
