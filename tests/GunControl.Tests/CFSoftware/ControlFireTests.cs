@@ -20,6 +20,7 @@ namespace GunControl.Tests.CFSoftware
         {
             panel.Start(link);
             controlFire.AppSettings.Data.ComPort = link;
+            controlFire.AppSettings.Data.IsTemperatureInCelsius = false; // the settings file may be another test's
         }
 
         public void Dispose()
