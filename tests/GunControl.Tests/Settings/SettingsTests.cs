@@ -77,6 +77,7 @@ namespace GunControl.Tests.Settings
             Data.IsDepthInFeet = true;
             bool verified = true;
             string delta = "", unit = "";
+            bool keyAdded = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Warrior") == null;
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Warrior"))
             {
                 object registered = key.GetValue("LibraryFileName");
@@ -104,6 +105,7 @@ namespace GunControl.Tests.Settings
                     if (registered == null) key.DeleteValue("LibraryFileName"); else key.SetValue("LibraryFileName", registered);
                 }
             }
+            if (keyAdded) Registry.LocalMachine.DeleteSubKey(@"SOFTWARE\Warrior");
             Program.ControlFire.AppSettings.Save();
 
             AppSettings saved = Saved;
