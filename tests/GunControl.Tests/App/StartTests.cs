@@ -31,7 +31,7 @@ namespace GunControl.Tests.App
         }
     }
 
-    [CollectionDefinition("App")]
+    [CollectionDefinition("App", DisableParallelization = true)]
     public class AppCollection : ICollectionFixture<AppFixture> { }
 
     /// <summary>

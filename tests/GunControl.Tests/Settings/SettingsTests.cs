@@ -21,9 +21,19 @@ namespace GunControl.Tests.Settings
     /// reads at its next start.
     /// </summary>
     [Collection("App")]
-    public class SettingsTests
+    public class SettingsTests : IDisposable
     {
         private static AppSettings Data => Program.ControlFire.AppSettings.Data;
+
+        private readonly AppSettings before = new AppSettings(Data);
+
+        /// <summary>The settings go back to what they were, in memory and in their file.</summary>
+        public void Dispose()
+        {
+            foreach (PropertyInfo property in typeof(AppSettings).GetProperties())
+                if (property.CanWrite) property.SetValue(Data, property.GetValue(before));
+            Program.ControlFire.AppSettings.Save();
+        }
 
         private static AppSettings Saved => new AppSettingsFile(Path.Combine(FileManager.TitanDataPath, AppSettingsFile.DefaultFileName)).Data;
 
@@ -117,8 +127,6 @@ namespace GunControl.Tests.Settings
             Assert.InRange(Program.ControlFire.WarriorDepth.DepthInFeet, 4000, 5000);
             Assert.False(verified);
             Program.ControlFire.WarriorDepth.Stop();
-            Data.IsWarriorDepthEnabled = Data.IsWarriorStopDepthEnabled = false;
-            Data.IsDepthInFeet = true;
         }
 
         [Fact]
@@ -153,7 +161,6 @@ namespace GunControl.Tests.Settings
             object gunControl = null;
             OnMainWindow("buttonGunControl_Click", null, main => gunControl = Field<object>(main, "gunControlForm"),
                 box => { refusal = box.Text; Press(box, "OK"); });
-            Data.IsWarriorStopDepthMandatory = Data.IsWarriorStopDepthEnabled = false;
 
             Assert.Equal(Strings.Common_Error, refusal);
             Assert.Null(gunControl);
@@ -220,7 +227,6 @@ namespace GunControl.Tests.Settings
 
             Assert.Equal((celsius, extended), (Data.IsTemperatureInCelsius, Data.IsArmTimerExtended));
             Assert.True(slow && Saved.IsSlowSpeedEnabled);
-            Data.IsSlowSpeedEnabled = false;
         }
 
         [Fact]
@@ -260,7 +266,6 @@ namespace GunControl.Tests.Settings
                         scanned.Start();
                     });
             }
-            Data.AreCustomSwitchTypesUsed = false;
 
             Assert.True(reloaded);
             Assert.Equal(new[] { "SafetySwitchV2Node", "ReleaseToolBallisticV2Node", "PlugV2PowerSetNode" }, created);
