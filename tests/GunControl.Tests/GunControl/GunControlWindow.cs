@@ -40,7 +40,7 @@ namespace GunControl.Tests.GunControl
             settings.ComPort = link;
             // The settings the job's steps read, as they start (other tests change them).
             settings.IsTemperatureInCelsius = settings.IsArmTimerExtended = settings.IsWarriorDepthEnabled = settings.IsWarriorStopDepthEnabled = false;
-            Sequence.IsSlowSpeedEnabled = false;
+            Sequence.IsSlowSpeedEnabled = Program.IsOnTheFlyEnabled = false;
             var toolString = Program.ControlFire.ActiveString;
             toolString.Clear();
             foreach (ToolNode tool in tools) toolString.Tools.Add(tool);
