@@ -45,7 +45,6 @@ namespace Talvevex.CFSoftware
 	public class ActiveToolString
 	{
 		public const string NoFileName = "NoGsiFileLoaded";
-		public const string FileExtension = ".gsi";
 		private const int MaxCsvFilesPerName = 9;
 
 		private readonly AppSettingsFile m_Settings;

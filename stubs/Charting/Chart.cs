@@ -111,8 +111,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
             Add(p);
             return Count - 1;
         }
-
-        public int AddY(params object[] yValue) => AddXY(Count + 1.0, yValue);
     }
 
     public class Series

@@ -26,7 +26,6 @@ namespace Telerik.Charting
     public interface IChartView
     {
         double ZoomWidth { get; }
-        double ZoomHeight { get; }
     }
 
     public class DataPoint { }
@@ -96,7 +95,6 @@ namespace Telerik.WinControls.UI
         public Padding Margin { get; set; }
         public ChartPalette Palette { get => Chart.Palette; set { Chart.Palette = value; Chart.Invalidate(); } }
         public double ZoomWidth => Chart.ZoomWidth;
-        public double ZoomHeight => 1;
     }
 
     public class UIChartElement : VisualElement

@@ -65,7 +65,6 @@ namespace Telerik.WinControls.UI
     {
         public string ThemeName { get; set; }
         public RootRadElement RootElement { get; } = new RootRadElement();
-        public string NullText { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
     }

@@ -135,7 +135,6 @@ namespace Telerik.WinControls.Data
     public class SortDescriptor
     {
         public string PropertyName { get; set; }
-        public ListSortDirection Direction { get; set; }
     }
 }
 

@@ -26,7 +26,6 @@ namespace Telerik.WinControls.UI
         public string ThemeName { get; set; }
         public RootRadElement RootElement { get; } = new RootRadElement();
         public float ThumbnailsScaleFactor { get; set; }
-        public bool ThumbnailsShown { get; private set; }
         public string FileName { get; private set; }
         public int PageCount { get; private set; }
 
@@ -41,8 +40,7 @@ namespace Telerik.WinControls.UI
             DocumentLoaded?.Invoke(this, EventArgs.Empty);
         }
 
-        public void ShowThubnails() { ThumbnailsShown = true; Invalidate(); }
-        public void HideThumbnails() { ThumbnailsShown = false; Invalidate(); }
+        public void ShowThubnails() { }
         internal string Caption => FileName == null ? "" : Path.GetFileName(FileName) + (PageCount > 0 ? " - " + PageCount + (PageCount == 1 ? " page" : " pages") : "");
 
         protected override void OnPaint(PaintEventArgs e)

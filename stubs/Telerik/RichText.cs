@@ -119,7 +119,6 @@ namespace Telerik.WinControls.UI
         public RadRichTextBoxElement RichTextBoxElement { get; }
         public System.Drawing.Color BorderColor { get; set; }
         public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
-        public ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
         public bool IsContextMenuEnabled { get; set; }
         public bool IsSelectionMiniToolBarEnabled { get; set; }
         public bool IsReadOnly { get => box.ReadOnly; set => box.ReadOnly = value; }

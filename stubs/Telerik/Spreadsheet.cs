@@ -67,7 +67,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
     {
         public ThemableColor(System.Windows.Media.Color color) { LocalValue = color; }
         public System.Windows.Media.Color LocalValue { get; }
-        internal Color ToDrawing() => Color.FromArgb(LocalValue.A, LocalValue.R, LocalValue.G, LocalValue.B);
     }
 
     public class CellBorder
