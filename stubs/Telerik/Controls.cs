@@ -292,7 +292,6 @@ namespace Telerik.WinControls.UI
         protected override Size DefaultSize => new Size(125, 24);
         public RadElement GetChildAt(int index) => element;
         public void ShowDropDown() { if (Combo.Visible && Combo.FindForm()?.Visible == true) Combo.DroppedDown = true; } // a list not yet on screen opens no drop-down
-        public void CloseDropDown() => Combo.DroppedDown = false;
         public void BeginInit() { }
         public void EndInit() { }
     }

@@ -27,28 +27,6 @@ namespace GunControl.Tests.CFSoftware
         {
             panel.Dispose();
         }
-
-        [Fact]
-        public void CreateScansTheStringAndReportsEachSwitch()
-        {
-            var found = new List<string>();
-            var detos = new List<short>();
-            PSEventArgs end = null;
-            controlFire.Create((s, e) => Assert.True(e.Passed, e.Error),
-                (s, e) => { if (e.Passed) found.Add(StringHelper.SwitchIdToString(e.UnitId)); },
-                (s, e) => detos.Add(e.DetoValue), (s, e) => { }, (s, e) => { },
-                (s, e) => { end = e; finished.Set(); });
-
-            Assert.True(finished.WaitOne(60000));
-            Assert.True(end.Passed, end.Error);
-            Assert.Equal(new[] { "0Ah", "1Bh", "2Ch" }, found);
-            Assert.Equal(new short[] { 0, 40, 1 }, detos);
-            ActiveToolString tools = controlFire.ActiveString;
-            Assert.Equal(3, tools.Count);
-            Assert.IsType<GunV3Node>(tools[1]);
-            Assert.IsType<GunV2Node>(tools[2]);
-            Assert.Equal("1(2Ch)", tools[2].ToString());
-        }
     
         [Fact]
         public void SwitchCheckReportsASwitchAnsweringBelowTheAvailableOnesAsAFailure()

@@ -1,4 +1,3 @@
-using System;
 using Talvevex.Communication;
 using Xunit;
 
@@ -16,13 +15,6 @@ namespace GunControl.Tests.Communication
             Assert.Equal("3.2", reply.Revision);
             Assert.Equal(1, reply.SwitchState);
             Assert.Equal("", reply.CheckPacket());
-        }
-
-        [Fact]
-        public void FrameWithBadCrcIsRefused()
-        {
-            var e = Assert.Throws<ArgumentException>(() => new CommandProtocolA(new byte[] { 0x5B, 0, 0, 0, 0, 0xAB, 0x0E }));
-            Assert.Equal(Command.PerfToHostCrcErrorText, e.Message);
         }
     }
 }

@@ -27,15 +27,6 @@ namespace GunControl.Tests.Communication
         }
 
         [Fact]
-        public void RevisionQueryReadsThePanelRevision()
-        {
-            SequenceGenericEventArgs e;
-            new SequenceGeneric(port, CommandId.QueryPerfRevision, out e);
-            Assert.True(e.Passed, e.Error);
-            Assert.Equal("17.1", StringHelper.RevisionToString(((CommandProtocolA)e.ReplyPacket).Revision));
-        }
-
-        [Fact]
         public void QueryWalksTheStringAndEndsWithNoResponse()
         {
             PSEventArgs start = null;

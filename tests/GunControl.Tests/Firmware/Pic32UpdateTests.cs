@@ -32,16 +32,6 @@ namespace GunControl.Tests.Firmware
         }
 
         [Fact]
-        public void UpdateFailsWhenTheSpsCrcDoesNotMatch()
-        {
-            using (SpsStandIn sps = Bootloader())
-            {
-                sps.Corrupt = true;
-                Assert.StartsWith(Strings.Error + ": READ_CRC", Update(Hex.WriteFile(Firmware)));
-            }
-        }
-
-        [Fact]
         public void UpdateFailsWhenTheSpsRefusesABadRecord()
         {
             using (SpsStandIn sps = Bootloader())

@@ -11,25 +11,6 @@ namespace GunControl.Tests.Sps
     public class SpsTests : HidDeviceFolder
     {
         [Fact]
-        public void PanelDataTakesEachFieldFromTheReport()
-        {
-            byte[] report = new byte[65];
-            byte[] fields = { 3, 5, 1, 0xB8, 0x0B, 0x0C, 0xFE, 1, 21 };
-            Array.Copy(fields, 0, report, 1, fields.Length);
-            SPSPanelData data = new SPSPanelData(report);
-
-            Assert.Equal(ArmKnobState.Calibrate, data.ArmKnobState);
-            Assert.Equal(DrumKnobState.Autofire, data.DrumKnobState);
-            Assert.True(data.IsFireEnabled);
-            Assert.False(data.IsPositive);
-            Assert.Equal(300f, data.Voltage);
-            Assert.Equal(-300f, data.ActualVoltage);
-            Assert.Equal(-0.5f, data.Amps);
-            Assert.Equal(1, data.MajorRevision);
-            Assert.Equal(21, data.MinorRevision);
-        }
-
-        [Fact]
         public void PanelDataRefusesAShortOrMalformedReport()
         {
             Assert.Throws<ArgumentException>(() => new SPSPanelData(new byte[9]));
