@@ -1,8 +1,8 @@
 // Surface firing panel stand-in (not a part of the product). It plays the panel and the string
 // of downhole switches behind it on a pseudo-terminal linked where the program looks for the
 // panel's serial port (e.g. /dev/ttyUSB90). Every 7-byte frame [id, flags1, flags2, d3, d4, d5,
-// crc] is checked (CRC-8, reflected 0x8C, start 0xFF, over bytes 0-5) and answered from the
-// request and the state below:
+// crc] is checked with the protocol's own CRC (CommandCrc) and answered from the request and
+// the state below:
 //  - protocol A (id < 0x80): the wireline supply (on/off, voltage, current limit; the current is
 //    the idle line current plus a draw per powered switch, with its peak), the OR, K1, K2, bias
 //    and SPS control relays, the revision, and the shooting V/I capture (0x63 streams 0x5D
@@ -28,6 +28,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
+using Talvevex.Communication;
 
 namespace StandIns
 {
@@ -136,7 +137,7 @@ namespace StandIns
         {
             lock (sync)
             {
-                MakeCrc(reply);
+                CommandCrc.MakeCrc(reply);
                 if (CorruptReplies > 0)
                 {
                     CorruptReplies--;
@@ -152,7 +153,7 @@ namespace StandIns
             lock (sync)
             {
                 byte[] reply = (byte[])frame.Clone();
-                if (reply[6] != MakeCrc((byte[])frame.Clone()))
+                if (!CommandCrc.IsCrcValid(frame))
                     return Reply(reply, 0x80, 0, 0, 0); // HostToPerfCrcError
                 return frame[0] >= 0x80 ? AnswerB(reply) : AnswerA(reply);
             }
@@ -324,16 +325,6 @@ namespace StandIns
             r[4] = (byte)d4;
             r[5] = (byte)d5;
             return r;
-        }
-
-        /// <summary>Writes the CRC of bytes 0-5 into byte 6 and returns it.</summary>
-        public static byte MakeCrc(byte[] frame)
-        {
-            int crc = 0xFF;
-            for (int i = 0; i < 6; i++)
-                for (int bit = 0, b = frame[i]; bit < 8; bit++, b >>= 1)
-                    crc = ((crc ^ b) & 1) != 0 ? (crc >> 1) ^ 0x8C : crc >> 1;
-            return frame[6] = (byte)crc;
         }
     }
 }

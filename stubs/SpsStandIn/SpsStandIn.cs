@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
+using IntelHex;
 
 namespace StandIns
 {
@@ -174,7 +175,7 @@ namespace StandIns
                 else if (b == Dle) escaped = true;
                 else if (b == Soh) frame.Clear();
                 else if (b != Eot) frame.Add(b);
-                else if (frame.Count >= 3 && Crc16(frame, frame.Count - 2) == (frame[frame.Count - 2] | frame[frame.Count - 1] << 8))
+                else if (frame.Count >= 3 && Crc16Calculator.ComputeCrc16(frame.GetRange(0, frame.Count - 2).ToArray()) == (frame[frame.Count - 2] | frame[frame.Count - 1] << 8))
                 {
                     byte[] reply = Execute(frame.GetRange(0, frame.Count - 2).ToArray());
                     frame.Clear();
@@ -207,7 +208,7 @@ namespace StandIns
                     List<byte> image = new List<byte>();
                     for (uint a = start - FlashStart; a < start - FlashStart + length; a++)
                         image.Add(a < Flash.Length ? Flash[a] : (byte)0xFF);
-                    ushort crc = Crc16(image, image.Count);
+                    ushort crc = Crc16Calculator.ComputeCrc16(image.ToArray());
                     Log(string.Format("CRC 0x{0:X4} over 0x{1:X8}, {2} bytes; power cycle in {3} ms", crc, start, length, PowerCycleMs));
                     restartAt = DateTime.UtcNow.AddMilliseconds(PowerCycleMs);
                     return new byte[] { 4, (byte)crc, (byte)(crc >> 8) };
@@ -254,7 +255,7 @@ namespace StandIns
 
         static byte[] Frame(byte[] body)
         {
-            ushort crc = Crc16(body, body.Length);
+            ushort crc = Crc16Calculator.ComputeCrc16(body);
             List<byte> bytes = new List<byte> { 0, Soh };
             foreach (byte b in new List<byte>(body) { (byte)crc, (byte)(crc >> 8) })
             {
@@ -263,19 +264,6 @@ namespace StandIns
             }
             bytes.Add(Eot);
             return bytes.ToArray().Pad();
-        }
-
-        /// <summary>CRC-16/XMODEM, as the PIC32 bootloader computes it.</summary>
-        static ushort Crc16(IList<byte> bytes, int count)
-        {
-            int crc = 0;
-            for (int i = 0; i < count; i++)
-            {
-                crc ^= bytes[i] << 8;
-                for (int bit = 0; bit < 8; bit++)
-                    crc = (crc & 0x8000) != 0 ? crc << 1 ^ 0x1021 : crc << 1;
-            }
-            return (ushort)crc;
         }
 
         public void Dispose()
