@@ -1,13 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Panel = StandIns.Panel;
 using Talvevex.CFSoftware;
 using Telerik.WinControls.UI;
 using Xunit;
+using static GunControl.Tests.Reflect;
 
 namespace GunControl.Tests.App
 {
@@ -129,11 +129,6 @@ namespace GunControl.Tests.App
             Assert.Null(failure);
             Assert.True(done, "The main window's load did not finish");
             return result;
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
     }
 }

@@ -8,6 +8,7 @@ using Talvevex.CFSoftware;
 using Telerik.WinControls.UI;
 using Xunit;
 using Panel = StandIns.Panel;
+using static GunControl.Tests.Reflect;
 
 namespace GunControl.Tests.Firmware
 {
@@ -30,9 +31,9 @@ namespace GunControl.Tests.Firmware
                 panel.Start(port);
                 List<string> messages = Windows.Run(() => { using (var form = new PerfPccpBootloaderForm()) form.ShowDialog(); }, (form, shown) =>
                 {
-                    Windows.Field<RadDropDownList>(form, "comboBoxPort").Text = port;
-                    Windows.Call(form, "UpdateTextBoxFilename", hexFile);
-                    Windows.Field<RadButton>(form, "buttonUpdate").PerformClick();
+                    Field<RadDropDownList>(form, "comboBoxPort").Text = port;
+                    Call(form, "UpdateTextBoxFilename", hexFile);
+                    Field<RadButton>(form, "buttonUpdate").PerformClick();
                     return true;
                 });
                 string revision = "";
@@ -61,9 +62,9 @@ namespace GunControl.Tests.Firmware
                     else if (!clicked)
                     {
                         clicked = true;
-                        Windows.Field<RadDropDownList>(form, "comboBoxPort").Text = port;
-                        Windows.Call(form, "SetFileName", hexFile);
-                        Windows.Field<RadButton>(form, "buttonUpdate").PerformClick();
+                        Field<RadDropDownList>(form, "comboBoxPort").Text = port;
+                        Call(form, "SetFileName", hexFile);
+                        Field<RadButton>(form, "buttonUpdate").PerformClick();
                     }
                     return shown.Count > 0;
                 });
@@ -82,7 +83,7 @@ namespace GunControl.Tests.Firmware
                 sps.Set("drum", "Low");
                 List<string> messages = UpdateSps(form =>
                 {
-                    RadButton calibrate = form is SpsCalibrateForm ? Windows.Field<RadButton>(form, "buttonCalibrate") : null;
+                    RadButton calibrate = form is SpsCalibrateForm ? Field<RadButton>(form, "buttonCalibrate") : null;
                     if (calibrate != null && calibrate.Enabled)
                         form.BeginInvoke(new Action(calibrate.PerformClick));
                     return calibrate != null && calibrate.Enabled;
@@ -131,8 +132,8 @@ namespace GunControl.Tests.Firmware
                 else if (!clicked)
                 {
                     clicked = true;
-                    Windows.Call(form, "setHexFileName", hexFile);
-                    Windows.Field<RadButton>(form, "buttonUpdate").PerformClick();
+                    Call(form, "setHexFileName", hexFile);
+                    Field<RadButton>(form, "buttonUpdate").PerformClick();
                 }
                 return shown.Count > 0;
             });
@@ -150,14 +151,14 @@ namespace GunControl.Tests.Firmware
                     foreach (string revision in new[] { "6.2", "6.3" })
                     {
                         typeof(MainForm).GetField("performFirmwareRevision", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(main, revision);
-                        Windows.Call(main, "CheckForBootloaderStatus");
+                        Call(main, "CheckForBootloaderStatus");
                     }
             }, (form, shown) =>
             {
                 if (form is PerfUnitFirmwareCheckForm)
                 {
                     prompts++;
-                    Windows.Field<RadCheckBox>(form, "checkBoxFirmware").IsChecked = false;
+                    Field<RadCheckBox>(form, "checkBoxFirmware").IsChecked = false;
                     form.Controls.OfType<RadButton>().Single(b => b.DialogResult == DialogResult.Yes).PerformClick();
                 }
                 else if (form is PerfPccpBootloaderForm)

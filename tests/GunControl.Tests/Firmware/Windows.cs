@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using static GunControl.Tests.Reflect;
 
 namespace GunControl.Tests.Firmware
 {
@@ -43,16 +43,6 @@ namespace GunControl.Tests.Firmware
             }
             Assert.Null(failure);
             return messages;
-        }
-
-        public static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
-        public static object Call(object owner, string name, params object[] args)
-        {
-            return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
         }
     }
 }

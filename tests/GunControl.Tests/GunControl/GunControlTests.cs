@@ -7,6 +7,7 @@ using Talvevex.Communication;
 using Telerik.WinControls.UI;
 using Xunit;
 using static GunControl.Tests.GunControl.GunControlWindow;
+using static GunControl.Tests.Reflect;
 
 namespace GunControl.Tests.GunControl
 {
@@ -29,15 +30,15 @@ namespace GunControl.Tests.GunControl
         {
             using (var gc = new GunControlWindow(ThreeSwitches, SafetySubAndTwoGuns()))
             {
-                Assert.Equal(new[] { Strings2.ToolString_PwrOff, "S1(0Ah)", "2(1Bh)", "1(2Ch)" }, gc.Ui(() => Get<TreeView>(Get<ToolStringControl>(gc.Form, "armPanel"), "treeView").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()));
-                Assert.Equal(Strings2.GunControl_GunsNotChecked, gc.Ui(() => Get<RadLabelElement>(gc.Form, "voltageLabel").Text));
-                Assert.False(gc.Ui(() => Get<Control>(gc.Main, "buttonVerify").Enabled));
+                Assert.Equal(new[] { Strings2.ToolString_PwrOff, "S1(0Ah)", "2(1Bh)", "1(2Ch)" }, gc.Ui(() => Field<TreeView>(Field<ToolStringControl>(gc.Form, "armPanel"), "treeView").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()));
+                Assert.Equal(Strings2.GunControl_GunsNotChecked, gc.Ui(() => Field<RadLabelElement>(gc.Form, "voltageLabel").Text));
+                Assert.False(gc.Ui(() => Field<Control>(gc.Main, "buttonVerify").Enabled));
 
                 gc.Do(() => gc.Form.Close());
                 gc.WaitFor(() => gc.Form.IsDisposed || !gc.Form.Visible);
 
-                Assert.True(gc.Ui(() => Get<Control>(gc.Main, "buttonVerify").Enabled));
-                Assert.True(gc.Ui(() => Get<Control>(gc.Main, "buttonGunControl").Enabled));
+                Assert.True(gc.Ui(() => Field<Control>(gc.Main, "buttonVerify").Enabled));
+                Assert.True(gc.Ui(() => Field<Control>(gc.Main, "buttonGunControl").Enabled));
             }
         }
 
@@ -50,13 +51,13 @@ namespace GunControl.Tests.GunControl
                 gc.Click("skipButton");
                 gc.WaitFor(() => gc.State == FormState.Option3);
 
-                Assert.Equal("76.81 °F", gc.Ui(() => Get<RadLabelElement>(gc.Form, "rightStatusLabel").Text));
-                Assert.Contains("12.0", gc.Ui(() => Get<RadTextBox>(gc.Form, "logTextBox").Text));
-                var results = gc.Ui(() => Get<System.Collections.Generic.List<NodeDetoResult>>(Get<ToolStringControl>(gc.Form, "armPanel"), "nodeResults"));
+                Assert.Equal("76.81 °F", gc.Ui(() => Field<RadLabelElement>(gc.Form, "rightStatusLabel").Text));
+                Assert.Contains("12.0", gc.Ui(() => Field<RadTextBox>(gc.Form, "logTextBox").Text));
+                var results = gc.Ui(() => Field<System.Collections.Generic.List<NodeDetoResult>>(Field<ToolStringControl>(gc.Form, "armPanel"), "nodeResults"));
                 Assert.Equal(new short[] { 0, 40, 40 }, results.Select(r => r.DetoOhms).ToArray());
                 Assert.True(File.Exists(Program.ControlFire.ActiveString.GSIFilePath));
                 Assert.All(Program.ControlFire.ActiveString.Items, tool => Assert.Equal(ToolState.Enabled, tool.NodeState));
-                Assert.True(gc.Ui(() => Get<RoundButton>(gc.Form, "hostControl").IsClickable));
+                Assert.True(gc.Ui(() => Field<RoundButton>(gc.Form, "hostControl").IsClickable));
             }
         }
 
@@ -71,7 +72,7 @@ namespace GunControl.Tests.GunControl
                 gc.WaitFor(() => error != null && gc.State == FormState.Option2);
 
                 Assert.Equal(nameof(NoSwitchResponseError), error);
-                Assert.False(gc.Ui(() => Get<RoundButton>(gc.Form, "hostControl").Enabled));
+                Assert.False(gc.Ui(() => Field<RoundButton>(gc.Form, "hostControl").Enabled));
             }
         }
 
@@ -83,7 +84,7 @@ namespace GunControl.Tests.GunControl
                 gc.Answer = text => "No";
                 gc.Click("skipButton");
                 // The switch answers as itself once the voltage is lowered for the second check.
-                gc.WaitFor(() => Get<CheckPhase>(gc.Form, "checkPhase") == CheckPhase.Complete);
+                gc.WaitFor(() => Field<CheckPhase>(gc.Form, "checkPhase") == CheckPhase.Complete);
                 gc.Panel.Switches[0].Id = 0x1B;
                 gc.WaitFor(() => gc.Messages.Count > 0 && gc.State == FormState.Option3);
 
@@ -101,7 +102,7 @@ namespace GunControl.Tests.GunControl
                 gc.WaitFor(() => gc.State == FormState.Option4);
 
                 Assert.Equal(3, gc.Panel.Switches[1].State);
-                Assert.Matches("^" + Strings2.GunControl_TimeLeft + " 1[345] " + Strings2.Sec + "$", gc.Ui(() => Get<RadLabelElement>(gc.Form, "timeLabel").Text));
+                Assert.Matches("^" + Strings2.GunControl_TimeLeft + " 1[345] " + Strings2.Sec + "$", gc.Ui(() => Field<RadLabelElement>(gc.Form, "timeLabel").Text));
                 gc.Do(() => gc.Form.Close());
                 gc.WaitFor(() => true);
                 Assert.True(gc.Ui(() => gc.Form.Visible));
@@ -109,7 +110,7 @@ namespace GunControl.Tests.GunControl
                 gc.Click("abortButton");
                 gc.WaitFor(() => gc.State == FormState.Option3);
                 Assert.Equal(0, gc.Panel.Switches[1].State);
-                Assert.True(gc.Ui(() => Get<RoundButton>(gc.Form, "hostControl").IsClickable));
+                Assert.True(gc.Ui(() => Field<RoundButton>(gc.Form, "hostControl").IsClickable));
             }
         }
 
@@ -132,7 +133,7 @@ namespace GunControl.Tests.GunControl
         {
             using (var gc = CheckedString(new[] { "switch 0A 1 3.1 25 12 0" }, new SafetySubNode("0Ah", "3.1")))
             {
-                Assert.False(gc.Ui(() => Get<RoundButton>(gc.Form, "hostControl").IsClickable));
+                Assert.False(gc.Ui(() => Field<RoundButton>(gc.Form, "hostControl").IsClickable));
                 gc.Do(() => Call(gc.Form, "OnArmClicked", gc.Form, EventArgs.Empty));
                 gc.WaitFor(() => gc.Messages.Count > 0 && gc.State == FormState.Option2);
 
@@ -147,7 +148,7 @@ namespace GunControl.Tests.GunControl
             using (var gc = CheckedString(TwoGuns, Guns()))
             {
                 GunPlotForm plot = null;
-                gc.OnWindow = form => (plot = form as GunPlotForm) != null && (!Get<bool>(plot, "IsDataCaptured") || Click(Get<Button>(plot, "radButton_Abort")));
+                gc.OnWindow = form => (plot = form as GunPlotForm) != null && (!Field<bool>(plot, "IsDataCaptured") || Click(Field<Button>(plot, "radButton_Abort")));
                 gc.Click("hostControl");
                 gc.WaitFor(() => gc.State == FormState.Option4);
                 gc.Click("dispatchPanel");
@@ -163,8 +164,8 @@ namespace GunControl.Tests.GunControl
 
                 gc.Click("skipButton");
                 gc.WaitFor(() => gc.State == FormState.Option3);
-                Assert.StartsWith("2(1Bh)", gc.Ui(() => Get<TextBox>(gc.Form, "operatorTextBox").Text));
-                Assert.True(gc.Ui(() => Get<RoundButton>(gc.Form, "hostControl").IsClickable));
+                Assert.StartsWith("2(1Bh)", gc.Ui(() => Field<TextBox>(gc.Form, "operatorTextBox").Text));
+                Assert.True(gc.Ui(() => Field<RoundButton>(gc.Form, "hostControl").IsClickable));
             }
         }
 
@@ -195,10 +196,10 @@ namespace GunControl.Tests.GunControl
                 ErtPlotForm plot = null;
                 gc.OnWindow = form => form is NameConfirmationForm && Confirm(form) || (plot = form as ErtPlotForm) != null && EndPlot(plot);
                 gc.RightClick(0);
-                gc.Do(() => Get<RadMenuItem>(gc.Form, "attachNeckMenuItem").PerformClick());
+                gc.Do(() => Field<RadMenuItem>(gc.Form, "attachNeckMenuItem").PerformClick());
                 gc.WaitFor(() => gc.State == FormState.Option12);
                 gc.WaitFor(() => gc.State == FormState.Option2);
-                Assert.False(Get<bool>(plot, "m_mineralized"));
+                Assert.False(Field<bool>(plot, "m_mineralized"));
 
                 gc.Click("skipButton");
                 gc.WaitFor(() => gc.State == FormState.Option3);
@@ -209,7 +210,7 @@ namespace GunControl.Tests.GunControl
                 gc.WaitFor(() => gc.State == FormState.Option11);
                 gc.WaitFor(() => gc.State == FormState.Option2);
 
-                Assert.True(Get<bool>(plot, "m_mineralized"));
+                Assert.True(Field<bool>(plot, "m_mineralized"));
                 string prefix = Path.Combine(Program.ControlFire.ActiveString.JobFolderPath, Program.ControlFire.ActiveString.Name + "_RM1(0Ah)_");
                 Assert.True(File.Exists(prefix + "attach_1.csv"));
                 Assert.True(File.Exists(prefix + "release_1.csv"));
@@ -226,19 +227,19 @@ namespace GunControl.Tests.GunControl
                 try
                 {
                     Program.ControlFire.WLSettings.Voltage = 50;
-                    gc.Do(() => Get<RadToggleSwitch>(gc.Form, "gunControlToggle").Value = true);
+                    gc.Do(() => Field<RadToggleSwitch>(gc.Form, "gunControlToggle").Value = true);
                     gc.WaitFor(() => gc.Messages.Count == 1);
                     Assert.False(Program.IsOnTheFlyEnabled);
 
                     Program.ControlFire.WLSettings.Voltage = 40;
-                    gc.Do(() => Get<RadToggleSwitch>(gc.Form, "gunControlToggle").Value = true);
-                    gc.WaitFor(() => !gc.Ui(() => Get<RadToggleSwitch>(gc.Form, "gunControlToggle").Value));
+                    gc.Do(() => Field<RadToggleSwitch>(gc.Form, "gunControlToggle").Value = true);
+                    gc.WaitFor(() => !gc.Ui(() => Field<RadToggleSwitch>(gc.Form, "gunControlToggle").Value));
                     Assert.False(Program.IsOnTheFlyEnabled);
 
                     agree = true;
-                    gc.Do(() => Get<RadToggleSwitch>(gc.Form, "gunControlToggle").Value = true);
+                    gc.Do(() => Field<RadToggleSwitch>(gc.Form, "gunControlToggle").Value = true);
                     gc.WaitFor(() => Program.IsOnTheFlyEnabled);
-                    Assert.Equal(Strings2.GunControl_Start, gc.Ui(() => Get<RadButton>(gc.Form, "skipButton").Text));
+                    Assert.Equal(Strings2.GunControl_Start, gc.Ui(() => Field<RadButton>(gc.Form, "skipButton").Text));
 
                     gc.Click("skipButton");
                     gc.WaitFor(() => gc.State == FormState.Option4);
@@ -266,20 +267,20 @@ namespace GunControl.Tests.GunControl
 
         private static bool Confirm(Form form)
         {
-            Get<RadTextBox>(form, "textBoxName").Text = "Tester";
-            return Click(Get<Button>(form, "buttonOK"));
+            Field<RadTextBox>(form, "textBoxName").Text = "Tester";
+            return Click(Field<Button>(form, "buttonOK"));
         }
 
         private static bool Agree(Form form, bool agree)
         {
-            Get<RadCheckBox>(form, "checkBox").IsChecked = agree;
-            return Click(Get<Button>(form, "button"));
+            Field<RadCheckBox>(form, "checkBox").IsChecked = agree;
+            return Click(Field<Button>(form, "button"));
         }
 
         /// <summary>Aborts the release tool's plot, then closes it once it has ended.</summary>
         private static bool EndPlot(ErtPlotForm plot)
         {
-            var button = Get<Button>(plot, "btnAbortContinue");
+            var button = Field<Button>(plot, "btnAbortContinue");
             return !button.Enabled || Click(button);
         }
 

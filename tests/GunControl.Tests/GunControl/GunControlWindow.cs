@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Talvevex.Communication;
 using Xunit;
 using Panel = StandIns.Panel;
+using static GunControl.Tests.Reflect;
 
 namespace GunControl.Tests.GunControl
 {
@@ -51,7 +51,7 @@ namespace GunControl.Tests.GunControl
                 var main = new MainForm();
                 IntPtr handle = main.Handle;
                 Call(main, "buttonGunControl_Click", null, EventArgs.Empty);
-                Form = Get<GunControlForm>(main, "gunControlForm");
+                Form = Field<GunControlForm>(main, "gunControlForm");
                 Main = main;
                 // Mono's quit message of a second UI thread would be lost, so the loop is its own.
                 while (!closed)
@@ -66,7 +66,7 @@ namespace GunControl.Tests.GunControl
             WaitFor(() => State == FormState.Option2);
         }
 
-        public FormState State => Ui(() => Get<FormState>(Form, "formState"));
+        public FormState State => Ui(() => Field<FormState>(Form, "formState"));
 
         public T Ui<T>(Func<T> read)
         {
@@ -81,7 +81,7 @@ namespace GunControl.Tests.GunControl
         {
             Main.BeginInvoke(new Action(() =>
             {
-                object c = Get<object>(Form, control);
+                object c = Field<object>(Form, control);
                 if (c is RoundButton) Call(c, "OnClick", EventArgs.Empty);
                 else ((Button)c).PerformClick();
             }));
@@ -92,7 +92,7 @@ namespace GunControl.Tests.GunControl
         {
             Main.BeginInvoke(new Action(() =>
             {
-                var tree = Get<TreeView>(Get<ToolStringControl>(Form, "armPanel"), "treeView");
+                var tree = Field<TreeView>(Field<ToolStringControl>(Form, "armPanel"), "treeView");
                 var bounds = tree.Nodes[index + 1].Bounds;
                 Call(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, bounds.X + 2, bounds.Y + 2, 0));
             }));
@@ -120,9 +120,9 @@ namespace GunControl.Tests.GunControl
             {
                 if (form.GetType().Name == "MessageBoxForm")
                 {
-                    string text = Get<string>(form, "msgbox_text");
+                    string text = Field<string>(form, "msgbox_text");
                     Messages.Add(text);
-                    Button[] buttons = Get<Button[]>(form, "buttons");
+                    Button[] buttons = Field<Button[]>(form, "buttons");
                     string answer = Answer(text);
                     buttons.First(b => b != null && (answer ?? "OK Yes").Split(' ').Contains(b.Text.Replace("&", ""))).PerformClick();
                 }
@@ -151,26 +151,6 @@ namespace GunControl.Tests.GunControl
                 Program.ControlFire.CloseCaptureShootingDataPort();
                 Panel.Dispose();
             }
-        }
-
-        public static T Get<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null) return (T)field.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
-        public static object Call(object owner, string name, params object[] args)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
-                if (method != null) return method.Invoke(owner, args);
-            }
-            throw new MissingMethodException(owner.GetType().Name, name);
         }
     }
 }

@@ -12,6 +12,7 @@ using Telerik.Charting;
 using Telerik.WinControls.UI;
 using Xunit;
 using X = DocumentFormat.OpenXml.Spreadsheet;
+using static GunControl.Tests.Reflect;
 
 namespace GunControl.Tests.History
 {
@@ -186,12 +187,7 @@ namespace GunControl.Tests.History
 
         private static CategoricalDataPoint[] Points(ControlChartBase chart, string series)
         {
-            return Field<LineSeries>(chart, series, typeof(ControlChartBase)).DataPoints.Cast<CategoricalDataPoint>().ToArray();
-        }
-
-        private static T Field<T>(object owner, string name, Type type = null)
-        {
-            return (T)(type ?? owner.GetType()).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+            return Field<LineSeries>(chart, series).DataPoints.Cast<CategoricalDataPoint>().ToArray();
         }
     }
 }

@@ -9,6 +9,7 @@ using Talvevex.Communication;
 using Telerik.WinControls.UI;
 using Xunit;
 using static GunControl.Tests.Jobs.MainWindow;
+using static GunControl.Tests.Reflect;
 
 namespace GunControl.Tests.Jobs
 {

@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using Xunit;
+using static GunControl.Tests.Reflect;
 
 namespace GunControl.Tests.Jobs
 {
@@ -95,21 +95,6 @@ namespace GunControl.Tests.Jobs
                 });
             On(() => main.Close());
             Assert.True(ui.Join(30000), "The main window did not close; open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
-        }
-
-        public static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (field != null) return (T)field.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
-        public static object Call(object owner, string name, params object[] args)
-        {
-            return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
         }
     }
 }

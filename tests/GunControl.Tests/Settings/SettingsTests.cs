@@ -12,6 +12,7 @@ using Xunit;
 using static GunControl.Tests.Settings.Ui;
 using Panel = StandIns.Panel;
 using Strings = Talvevex.Communication.Strings;
+using static GunControl.Tests.Reflect;
 
 namespace GunControl.Tests.Settings
 {

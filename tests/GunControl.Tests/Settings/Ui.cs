@@ -72,16 +72,6 @@ namespace GunControl.Tests.Settings
             owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { owner, EventArgs.Empty });
         }
 
-        /// <summary>A field of the owner's class or of a class it derives from.</summary>
-        public static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); ; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
-                if (field != null) return (T)field.GetValue(owner);
-            }
-        }
-
         public static string Text(Control owner)
         {
             return string.Join("\n", All(owner).Select(c => c.Text));

@@ -6,6 +6,7 @@ using Talvevex.CFSoftware;
 using Talvevex.GenericHIDUSB;
 using Telerik.WinControls.UI;
 using Xunit;
+using static GunControl.Tests.Reflect;
 
 namespace GunControl.Tests.Sps
 {
@@ -22,7 +23,7 @@ namespace GunControl.Tests.Sps
         public SpsDisplayTests(App.AppFixture app)
         {
             this.app = app;
-            Windows.Call(display, "SpsDataDisplayControl_Load", display, EventArgs.Empty);
+            Call(display, "SpsDataDisplayControl_Load", display, EventArgs.Empty);
         }
 
         private void Feed(int count, ArmKnobState arm, DrumKnobState drum, bool relay, int volts = 0)
@@ -36,7 +37,7 @@ namespace GunControl.Tests.Sps
             report[6] = relay ? (byte)0xF4 : (byte)0; // 500 mA
             report[7] = relay ? (byte)1 : (byte)0;
             for (int i = 0; i < count; i++)
-                Windows.Call(display, "OnDataReceived", display, new DataReceivedEventArgs(report));
+                Call(display, "OnDataReceived", display, new DataReceivedEventArgs(report));
         }
 
         [Fact]
@@ -80,9 +81,9 @@ namespace GunControl.Tests.Sps
                 foreach (var (arm, drum, relay, volts, ready) in cases)
                 {
                     Feed(5, arm, drum, relay, volts);
-                    Windows.Call(form, "TimerTick", form, EventArgs.Empty);
+                    Call(form, "TimerTick", form, EventArgs.Empty);
                     Assert.Equal(ready, display.IsReadyToCalibrate);
-                    Assert.Equal(ready, Windows.Field<RadButton>(form, "buttonCalibrate").Enabled);
+                    Assert.Equal(ready, Field<RadButton>(form, "buttonCalibrate").Enabled);
                 }
             }
         }
