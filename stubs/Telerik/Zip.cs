@@ -14,7 +14,6 @@ namespace Telerik.WinControls.Zip
         internal readonly Sys.ZipArchiveEntry Entry;
         internal ZipArchiveEntry(Sys.ZipArchiveEntry entry) { Entry = entry; }
         public string Name => Entry.Name;
-        public string FullName => Entry.FullName;
     }
 
     public class ZipArchive : System.IDisposable
