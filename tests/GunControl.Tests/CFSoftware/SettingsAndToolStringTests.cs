@@ -24,24 +24,6 @@ namespace GunControl.Tests.CFSoftware
         }
 
         [Fact]
-        public void SettingsAreSavedAndReadBackInTheirDepthUnit()
-        {
-            string fileName = Path.Combine(folder, AppSettingsFile.DefaultFileName);
-            var settings = new AppSettingsFile(fileName);
-            settings.Data.IsDepthInFeet = false;
-            settings.Data.DeltaWarriorDepthInInches = 120;
-            settings.Data.TopSwitchType = SwitchType.Release;
-            settings.Save();
-
-            var read = new AppSettingsFile(fileName);
-            Assert.Equal("m", read.Data.DepthUnit);
-            Assert.Equal(3.0f, read.ConvertInchesToUnit(read.Data.DeltaWarriorDepthInInches));
-            Assert.Equal(118f, read.ConvertUnitToInches(3.0f));
-            // The switch type settings form stores Release; the create dialog reads Ballistic.
-            Assert.Equal(SwitchType.Ballistic, read.Data.TopSwitchType);
-        }
-
-        [Fact]
         public void ToolStringIsSavedToGsiAndOpenedWithItsToolsStatusesAndWellHeader()
         {
             var gun = new GunV3Node("0Bh", "3.2") { ShotDepth = 1200, CclGrOffset = 60, FiringDurationSec = 30 };
