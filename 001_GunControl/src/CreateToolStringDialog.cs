@@ -675,8 +675,8 @@ namespace GunControl
 							// The temporary "GunString(New)" log and text files are renamed to the
 							// string's name as it stands after Save, so the scan log follows the
 							// saved string.
-							string text2 = AppSettings.JobFolderPath + "\\" + NewStringLogName;
-							string text3 = AppSettings.JobFolderPath + "\\" + ActiveString.Name;
+							string text2 = Path.Combine(AppSettings.JobFolderPath, NewStringLogName);
+							string text3 = Path.Combine(AppSettings.JobFolderPath, ActiveString.Name);
 							FileManager.RenameFile(text2 + ".log", text3 + ".log");
 							FileManager.RenameFile(text2 + ".txt", text3 + ".txt");
 
