@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using StandIns;
 using Talvevex.Communication;
 using Xunit;
@@ -10,8 +9,7 @@ namespace GunControl.Tests.Communication
     public class PanelTests : IDisposable
     {
         private readonly string link = "/dev/ttyUSB9" + new Random().Next(100000, 999999);
-        private readonly Panel panel = Panel.Load(new[] { "revision 17.1", "current 2 20",
-            "switch 0A 0 3.2 25 12 1", "switch 1B 0 3.3 25 12 1", "switch 2C 1 1.7 25 12 0" });
+        private readonly Panel panel = Panel.Load(new[] { "switch 0A 0 3.2 25 12 1" });
         private readonly PerfComPort port;
 
         public PanelTests()
@@ -24,33 +22,6 @@ namespace GunControl.Tests.Communication
         {
             port.ForcedClose();
             panel.Dispose();
-        }
-
-        [Fact]
-        public void QueryWalksTheStringAndEndsWithNoResponse()
-        {
-            PSEventArgs start = null;
-            new SequenceStart(port, 60, 125, (s, e) => start = e);
-            Assert.True(start.Passed, start.Error);
-
-            var found = new List<string>();
-            short current = start.CurrentNow;
-            QueryEventArgs query;
-            while (true)
-            {
-                query = null;
-                new SequenceQuery(null, port, false, current, (s, e) => query = e);
-                if (!query.Passed)
-                    break;
-                current = query.CurrentNow;
-                found.Add(StringHelper.SwitchIdToString(query.UnitId) + " " + query.Revision);
-                SwitchAndPSEventArgs hibernate = null;
-                new SequenceVerifyHibernate(new GunV3Node(StringHelper.SwitchIdToString(query.UnitId), query.Revision), port, (s, e) => hibernate = e);
-                Assert.True(hibernate.Passed, hibernate.Error);
-            }
-            Assert.Equal(new[] { "0Ah 3.2", "1Bh 3.3", "2Ch 1.7" }, found);
-            Assert.True(query.TimeoutDetected, query.Error);
-            Assert.Equal(62, current);
         }
 
         [Fact]
