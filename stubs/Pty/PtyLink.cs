@@ -64,34 +64,6 @@ namespace StandIns
             return n > 0 ? (int)n : 0;
         }
 
-        /// <summary>Reads exactly count bytes, or returns null when they do not come in time.</summary>
-        public byte[] ReadExactly(int count, int timeoutMs)
-        {
-            byte[] result = new byte[count];
-            byte[] one = new byte[count];
-            int got = 0;
-            DateTime end = DateTime.UtcNow.AddMilliseconds(timeoutMs);
-            while (got < count)
-            {
-                int left = (int)(end - DateTime.UtcNow).TotalMilliseconds;
-                if (left <= 0)
-                    return null;
-                int n = ReadSome(one, count - got, left);
-                Array.Copy(one, 0, result, got, n);
-                got += n;
-            }
-            return result;
-        }
-
-        private int ReadSome(byte[] buffer, int max, int timeoutMs)
-        {
-            short[] pfd = { (short)master, 0, 1, 0 };
-            if (poll(pfd, 1, timeoutMs) <= 0)
-                return 0;
-            long n = (long)read(master, buffer, (IntPtr)max);
-            return n > 0 ? (int)n : 0;
-        }
-
         public void Write(byte[] data)
         {
             if (master >= 0)

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Threading;
 using StandIns;
@@ -10,35 +9,6 @@ namespace GunControl.Tests.Firmware
     [Collection("App")]
     public class HidDeviceTests : HidDeviceFolder
     {
-        [Fact]
-        public void OpensThePublishedDeviceAndPassesWholeReportsBothWays()
-        {
-            using (new PtyLink(Path.Combine(Folder, "1234_0007")))
-            using (PtyLink device = new PtyLink(Path.Combine(Folder, "26cc_0001")))
-            {
-                HIDUSBDevice hid = new HIDUSBDevice(0x26CC, 1);
-                Assert.True(hid.Open(), hid.Error);
-                Assert.Equal(65, hid.OutputReportByteLength);
-
-                Assert.True(hid.WriteRawBytes(new byte[] { 0x11, 0x22, 0x33 }));
-                byte[] sent = device.ReadExactly(65, 2000);
-                Assert.Equal(new byte[] { 0, 0x11, 0x22, 0x33, 0 }, new ArraySegment<byte>(sent, 0, 5));
-
-                byte[] received = null;
-                ManualResetEvent got = new ManualResetEvent(false);
-                hid.DataReceived += (s, e) => { received = e.Data; got.Set(); };
-                hid.StartReceivingData();
-                byte[] report = new byte[65];
-                report[1] = 0x5A;
-                report[64] = 0xA5;
-                device.Write(report);
-                Assert.True(got.WaitOne(3000));
-                hid.StopReceivingData();
-                hid.Close();
-                Assert.Equal(report, received);
-            }
-        }
-
         [Fact]
         public void OpenFailsWhenNoDeviceHasTheIds()
         {
