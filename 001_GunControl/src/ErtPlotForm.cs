@@ -362,7 +362,7 @@ namespace GunControl
                     labelStatus.Text = Talvevex.Communication.StringHelper.Format("{0} {1}m {2}s", Strings2.GunControl_TimeLeft, ts2.Minutes, ts2.Seconds);
 
                     float volts, currentmA;
-                    SPSPanelData tan = Program.DataDisplay.GetPanelDataSnapshot();
+                    SPSPanelData tan = Program.DataDisplay.GetPanelDataSnapshot() ?? new SPSPanelData();
                     float vMonitor = Math.Abs(tan.Voltage);
                     float vQueried = Math.Abs(e.Voltage);
 

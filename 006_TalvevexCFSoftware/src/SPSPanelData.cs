@@ -72,6 +72,11 @@ namespace Talvevex.CFSoftware
             MinorRevision = report[SpsReport.MinorRevision];
         }
 
+        /// <summary>No reading: fire relay off, 0 V, as before the SPS's first report.</summary>
+        public SPSPanelData()
+        {
+        }
+
         public SPSPanelData(SPSPanelData data)
         {
             Update(data);

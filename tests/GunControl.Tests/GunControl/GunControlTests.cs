@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GunControl.Tests.App;
+using Talvevex.CFSoftware;
 using Talvevex.Communication;
 using Telerik.WinControls.UI;
 using Xunit;
@@ -277,11 +278,11 @@ namespace GunControl.Tests.GunControl
             return Click(Field<Button>(form, "button"));
         }
 
-        /// <summary>Aborts the release tool's plot, then closes it once it has ended.</summary>
+        /// <summary>Aborts the release tool's plot once it has a V/I point, then closes it once it has ended.</summary>
         private static bool EndPlot(ErtPlotForm plot)
         {
             var button = Field<Button>(plot, "btnAbortContinue");
-            return !button.Enabled || Click(button);
+            return !button.Enabled || Field<VIPointsFile>(plot, "m_vis").Count == 0 || Click(button);
         }
 
         private static bool Click(Button button)
