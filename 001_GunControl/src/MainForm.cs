@@ -719,8 +719,10 @@ namespace GunControl
             Process currentProc = Process.GetCurrentProcess();
             // Under Mono a program's process is the runtime's (its main module), so the candidates
             // are the processes of that main module and the program is told by its executable's
-            // module; on Windows the main module is the program itself. Mono leaves this process
-            // out of the list, so one other process is enough to look at.
+            // module; on Windows the main module is the program itself. Mono gives the runtime's
+            // path for every module of another process, so there the module's file is read from
+            // the process's memory map (Linux /proc). Mono leaves this process out of the list,
+            // so one other process is enough to look at.
             Process[] procByName = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(currentProc.MainModule.FileName));
 
             if (procByName.Length > 0)
@@ -730,7 +732,8 @@ namespace GunControl
                     // Only a process running the same executable path counts as another instance.
                     // Same-named programs started from elsewhere are ignored.
                     if ((proc.Id != currentProc.Id) && proc.MainModule.FileName == currentProc.MainModule.FileName
-                        && proc.Modules.Cast<ProcessModule>().Any(module => module.FileName == typeof(MainForm).Assembly.Location))
+                        && (proc.Modules.Cast<ProcessModule>().Any(module => module.FileName == typeof(MainForm).Assembly.Location)
+                            || File.Exists("/proc/" + proc.Id + "/maps") && File.ReadLines("/proc/" + proc.Id + "/maps").Any(line => line.EndsWith(" " + typeof(MainForm).Assembly.Location))))
                     {
                         // The other instances still exist, exit out of this application
                         isOther = false;

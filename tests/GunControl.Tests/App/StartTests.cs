@@ -1,6 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Panel = StandIns.Panel;
@@ -73,6 +75,28 @@ namespace GunControl.Tests.App
 
             Assert.Equal("", RunMainWindow(true, main => Program.ControlFire.AppSettings.Data.ComPort));
             Assert.Contains("<ComPort>" + port + "</ComPort>", File.ReadAllText(Path.Combine(app.DataFolder, AppSettingsFile.DefaultFileName)));
+        }
+
+        [Fact]
+        public void AnotherCopyOfTheProgramFromTheSameFolderIsFound()
+        {
+            MethodInfo isOnlyInstanceRunning = typeof(MainForm).GetMethod("IsOnlyInstanceRunning", BindingFlags.NonPublic | BindingFlags.Static);
+            var start = new ProcessStartInfo("mono", "\"" + typeof(MainForm).Assembly.Location + "\"") { UseShellExecute = false };
+            start.EnvironmentVariables["HOME"] = app.DataFolder;
+            using (Process copy = Process.Start(start))
+            {
+                try
+                {
+                    // The copy waits at its licence agreement; its program file is loaded first.
+                    for (int i = 0; i < 100 && (bool)isOnlyInstanceRunning.Invoke(null, null); i++) Thread.Sleep(100);
+                    Assert.False((bool)isOnlyInstanceRunning.Invoke(null, null));
+                }
+                finally
+                {
+                    copy.Kill();
+                    copy.WaitForExit();
+                }
+            }
         }
 
         /// <summary>
