@@ -407,7 +407,7 @@ namespace GunControl
 
                 dialog.FileName = "WDBase32.dll";
                 // The filter label names the expected library, but any .DLL file can be picked.
-                dialog.Filter = "WDBase32.dll|*.DLL";
+                dialog.Filter = "WDBase32.dll|*.DLL;*.dll";
 
                 // The chosen path is only shown. It is saved when depth tracking is next enabled
                 // successfully.

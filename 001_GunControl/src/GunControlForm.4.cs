@@ -192,7 +192,7 @@ namespace GunControl
                 skipButton.Font = new Font("Segoe UI", 9f);
                 skipButton.Image = null;
                 skipButton.Location = new Point(58, 40);
-                skipButton.Size = new Size(85, 32);
+                skipButton.Size = new Size(95, 32);
                 skipButton.Text = Strings2.GunControl_SwitchCheck;
                 skipButton.TextAlignment = ContentAlignment.MiddleCenter;
 

@@ -34,6 +34,7 @@ namespace GunControl.Tests.GunControl
                 Assert.Equal(new[] { Strings2.ToolString_PwrOff, "S1(0Ah)", "2(1Bh)", "1(2Ch)" }, gc.Ui(() => Field<TreeView>(Field<ToolStringControl>(gc.Form, "armPanel"), "treeView").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()));
                 Assert.Equal(Strings2.GunControl_GunsNotChecked, gc.Ui(() => Field<RadLabelElement>(gc.Form, "voltageLabel").Text));
                 Assert.False(gc.Ui(() => Field<Control>(gc.Main, "buttonVerify").Enabled));
+                Assert.True(gc.Ui(() => { var check = Field<Control>(gc.Form, "skipButton"); return TextRenderer.MeasureText(check.Text, check.Font).Width <= check.Width; }), "The switch check caption is cut");
 
                 gc.Do(() => gc.Form.Close());
                 gc.WaitFor(() => gc.Form.IsDisposed || !gc.Form.Visible);

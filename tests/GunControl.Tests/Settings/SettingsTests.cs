@@ -168,6 +168,22 @@ namespace GunControl.Tests.Settings
         }
 
         [Fact]
+        public void BrowseListsTheDepthLibraryInTheSavedLibrarysFolder()
+        {
+            Data.WarriorLibraryFileName = DepthLibrary;
+            string[] listed = null;
+            Run(() => { using (var form = new DepthSettingsForm(new SpsDataDisplayControl())) form.ShowDialog(); },
+                form => { Click(Field<Control>(form, "buttonBrowse")); form.Close(); },
+                dialog =>
+                {
+                    listed = All(dialog).OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                    Press(dialog, "Cancel");
+                });
+
+            Assert.Contains("WDBase32.dll", listed);
+        }
+
+        [Fact]
         public void ReleaseToolVoltageIsSavedAfterYesAndDefaultsTo50Volts()
         {
             float byDefault = 0;

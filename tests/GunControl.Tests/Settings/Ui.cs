@@ -77,7 +77,7 @@ namespace GunControl.Tests.Settings
             return string.Join("\n", All(owner).Select(c => c.Text));
         }
 
-        private static Control[] All(Control owner)
+        public static Control[] All(Control owner)
         {
             return owner.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c))).ToArray();
         }
