@@ -220,15 +220,13 @@ namespace GunControl
 
             //Table Rows
             int numRow = 18;
-            // Data cells are filtered only by column name, not by header text, so a column with a
-            // blank header but an allowed name still writes a data cell and shifts that row out of
-            // line with the headers.
+            // Data cells take the same filter as the headers, so each row stays in line with them.
             foreach (var row in gridView.Rows)
             {
                 numColumn = 0;
                 foreach (var cell in row.Cells)
                 {
-                    if(checkIfShouldBeVisibleOnGunSheet(cell.ColumnInfo.Name))
+                    if(!string.IsNullOrEmpty(cell.ColumnInfo.HeaderText) && checkIfShouldBeVisibleOnGunSheet(cell.ColumnInfo.Name))
                     {
                         cellRange = worksheet.Cells[new CellIndex(numRow, numColumn)];
 

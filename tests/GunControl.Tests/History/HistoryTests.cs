@@ -111,7 +111,8 @@ namespace GunControl.Tests.History
             ActiveToolString job = SaveJob(0);
             job.WellHeaderInfo.Well = "Well 7";
             var grid = new RadGridView();
-            grid.MasterTemplate.Columns.AddRange(new GridViewTextBoxColumn("Position"), new GridViewTextBoxColumn("Revision"), new GridViewTextBoxColumn("Id"));
+            // Name has no header text, so neither its header nor its cells go on the sheet.
+            grid.MasterTemplate.Columns.AddRange(new GridViewTextBoxColumn("Position"), new GridViewTextBoxColumn("Revision"), new GridViewTextBoxColumn("Name") { HeaderText = "" }, new GridViewTextBoxColumn("Id"));
             grid.MasterTemplate.DataSource = job.Tools;
             string xlsx = Path.Combine(jobFolder, "Job1.xlsx"), pdf = Path.Combine(jobFolder, "Job1.pdf");
 
@@ -125,7 +126,7 @@ namespace GunControl.Tests.History
                 Assert.Equal(Strings2.GunSheet_ToolString + ": " + Path.Combine(jobFolder, "Job1.gsi"), cells["A4"]);
                 Assert.Equal(Strings2.GunSheet_Well + ": Well 7", cells["A9"]);
                 Assert.Equal(new[] { "Position", "Id", "S1", "0Ah", "1", "0Bh" }, new[] { "A18", "B18", "A19", "B19", "A20", "B20" }.Select(c => cells[c]));
-                Assert.False(cells.ContainsKey("C18"));
+                Assert.False(cells.ContainsKey("C18") || cells.ContainsKey("C19"));
                 Assert.Single(part.DrawingsPart.ImageParts);
             }
             using (var doc = PdfReader.Open(pdf, PdfDocumentOpenMode.Import))
