@@ -271,7 +271,8 @@ namespace GunControl
                 if (string.IsNullOrEmpty(titanLogoPath))
                     bmp = ImageResources.talvevex_titan_logo;
                 else
-                    bmp = new Bitmap(Image.FromFile(titanLogoPath));
+                    using (Image logo = Image.FromFile(titanLogoPath))
+                        bmp = new Bitmap(logo);
                 
                 //load the memorystream to the imagesource 
                 using (MemoryStream memoryStream = new MemoryStream())
@@ -289,6 +290,7 @@ namespace GunControl
                 double height = 2 * (ws.DefaultRowHeight.Value);
                 image.Height = height;
                 image.Width = height / aspectRation;
+                bmp.Dispose();
 
                 ws.Shapes.Add(image);              
             }
