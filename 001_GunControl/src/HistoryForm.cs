@@ -315,8 +315,13 @@ namespace GunControl
             {
                 this.tabControl.TabPages.Insert(insertIndex, tabName, "");
 
+                // The chart's earlier page was taken off the tab control; it is freed once the
+                // chart has moved out of it.
+                Control oldPage = chart.Parent;
                 chart.Visible = true;
                 this.tabControl.TabPages[insertIndex].Controls.Add(chart);
+                if (oldPage != null)
+                    oldPage.Dispose();
             }
         }
 
