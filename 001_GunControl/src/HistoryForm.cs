@@ -491,8 +491,6 @@ namespace GunControl
 
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
-                        // The cursor is reset only on the normal path; an exception leaves the
-                        // wait cursor until the next cursor change.
                         Cursor.Current = Cursors.WaitCursor;
 
                         string import_File = dlg.FileName;
@@ -522,6 +520,8 @@ namespace GunControl
                             // select file in tree and open
                             SelectTreeNode(Program.ControlFire.ActiveString.Name);
                         }
+                        else
+                            Dialog.ShowError(Strings2.History_CannotExportToFolder + " " + AppSettings.Data.JobFolderPath + ".");
 
                         Cursor.Current = Cursors.Default;
                     }
@@ -531,9 +531,10 @@ namespace GunControl
                 GC.Collect(3, GCCollectionMode.Forced);
                 GC.WaitForPendingFinalizers();
             }
-            catch
+            catch (Exception ex)
             {
-                ;
+                Cursor.Current = Cursors.Default;
+                Dialog.ShowError(Strings2.Exception + " " + ex.Message);
             }
         }
 
