@@ -600,6 +600,8 @@ namespace GunControl
                             Dialog.ShowError(Strings2.History_CannotExportToFile + " " + dlg.FileName + ".");
                     }
                 }
+
+                Cursor.Current = Cursors.Default;
             }
             catch
             {
