@@ -315,8 +315,13 @@ namespace GunControl
             {
                 this.tabControl.TabPages.Insert(insertIndex, tabName, "");
 
+                // The chart's earlier page was taken off the tab control; it is freed once the
+                // chart has moved out of it.
+                Control oldPage = chart.Parent;
                 chart.Visible = true;
                 this.tabControl.TabPages[insertIndex].Controls.Add(chart);
+                if (oldPage != null)
+                    oldPage.Dispose();
             }
         }
 
@@ -486,8 +491,6 @@ namespace GunControl
 
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
-                        // The cursor is reset only on the normal path; an exception leaves the
-                        // wait cursor until the next cursor change.
                         Cursor.Current = Cursors.WaitCursor;
 
                         string import_File = dlg.FileName;
@@ -517,6 +520,8 @@ namespace GunControl
                             // select file in tree and open
                             SelectTreeNode(Program.ControlFire.ActiveString.Name);
                         }
+                        else
+                            Dialog.ShowError(Strings2.History_CannotExportToFolder + " " + AppSettings.Data.JobFolderPath + ".");
 
                         Cursor.Current = Cursors.Default;
                     }
@@ -526,9 +531,10 @@ namespace GunControl
                 GC.Collect(3, GCCollectionMode.Forced);
                 GC.WaitForPendingFinalizers();
             }
-            catch
+            catch (Exception ex)
             {
-                ;
+                Cursor.Current = Cursors.Default;
+                Dialog.ShowError(Strings2.Exception + " " + ex.Message);
             }
         }
 
@@ -594,6 +600,8 @@ namespace GunControl
                             Dialog.ShowError(Strings2.History_CannotExportToFile + " " + dlg.FileName + ".");
                     }
                 }
+
+                Cursor.Current = Cursors.Default;
             }
             catch
             {
