@@ -74,7 +74,7 @@ namespace GunControl
             // pdfNavigator
             pdfNavigator.AssociatedViewer = pdfViewer;
             pdfNavigator.BackColor = SystemColors.Control;
-            pdfNavigator.Dock = DockStyle.Fill;
+            pdfNavigator.Dock = DockStyle.Top;
             pdfNavigator.Location = new Point(0, 0);
             pdfNavigator.Name = "pdfNavigator";
             pdfNavigator.Size = new Size(792, 40);
@@ -95,8 +95,8 @@ namespace GunControl
             AutoScroll = true;
             BackColor = SystemColors.Control;
             ClientSize = new Size(792, 567);
-            Controls.Add(pdfNavigator);
             Controls.Add(pdfViewer);
+            Controls.Add(pdfNavigator);
             Font = new Font("Segoe UI", 9f, FontStyle.Regular, GraphicsUnit.Point, 0);
             Icon = (Icon)resources.GetObject("$this.Icon");
             Name = "FormPdfViewer";

@@ -292,6 +292,7 @@ namespace GunControl.Tests.Settings
         public void ManualsAndTheLicenceOpenOnceWhereverAskedForAndAboutShowsTheVersion()
         {
             string[] viewers = null, licences = null;
+            bool[] bars = null;
             string about = "", licence = "";
             OnMainWindow("menuItemHelp_Click", null, main =>
             {
@@ -300,6 +301,8 @@ namespace GunControl.Tests.Settings
                     foreach (string handler in new[] { "buttonHelp_Click", "License_Click", "License_Click" }) Handler(agreement, handler);
                 Handler(main, "menuItemTroubleshooting_Click");
                 viewers = Application.OpenForms.OfType<PdfViewerForm>().Select(form => form.Text).ToArray();
+                // The navigator is a bar at the top and the document fills the rest below it.
+                bars = Application.OpenForms.OfType<PdfViewerForm>().Select(form => Field<Control>(form, "pdfNavigator").Bounds.Bottom == Field<Control>(form, "pdfViewer").Top).ToArray();
                 licences = Application.OpenForms.OfType<LicenseForm>().Select(form => form.Text).ToArray();
                 licence = Ui.Text(Application.OpenForms.OfType<LicenseForm>().First());
                 Handler(main, "menuItemAbout_Click");
@@ -308,6 +311,7 @@ namespace GunControl.Tests.Settings
                 form => { about = Ui.Text(form); form.Close(); });
 
             Assert.Equal(new[] { "ControlFire_User_Manual.pdf", "ControlFire_Troubleshooting_Guide.pdf" }.Select(name => Path.Combine(FileManager.TitanDataPath, name)), viewers);
+            Assert.Equal(new[] { true, true }, bars);
             Assert.Equal(new[] { LicenseForm.LicenseTitle }, licences);
             Assert.Contains("This agreement is between you and the maker", licence);
             Assert.Contains(Strings2.Main_IntelligentPerforatingSystem + "\n" + FileManager.Version, about);
