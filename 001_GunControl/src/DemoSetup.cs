@@ -161,6 +161,9 @@ public class JobFolderSelector : UserControl
 
 	 public void RefreshFolders()
 {
+	 // Rebuilding the list reselects the shown job, which is no change of job, so the selection
+	 // handler is detached meanwhile.
+	 comboBox.SelectedIndexChanged -= OnSelectedIndexChanged;
 	 try
 {
 	 System.IO.DirectoryInfo dirInfo = new System.IO.DirectoryInfo(Talvevex.CFSoftware.FileManager.TitanDataPath);
@@ -192,6 +195,7 @@ public class JobFolderSelector : UserControl
 		catch
 {
 }
+	 comboBox.SelectedIndexChanged += OnSelectedIndexChanged;
 }
 
 	 private void OnSelectedIndexChanged(object sender,

@@ -243,7 +243,7 @@ namespace GunControl.Tests.Jobs
         }
 
         [Fact]
-        public void ChoosingAStringOpensItsToolsWithVerifyEnabledAndGunControlNot()
+        public void ChoosingAStringOpensItsToolsWithVerifyEnabledAndGunControlNot_ClickingTheJobListKeepsIt()
         {
             SaveString("Run2");
             using (var window = Start(ThreeSwitches))
@@ -254,6 +254,12 @@ namespace GunControl.Tests.Jobs
                 Assert.Equal(new[] { "Run2", "3" }, window.On(() => new[] { Field<RadLabel>(tools, "labelNameValue").Text, Field<RadLabel>(tools, "labelRIHValue").Text }));
                 Assert.True(IsEnabled(window, "buttonVerify"));
                 Assert.False(IsEnabled(window, "buttonGunControl"));
+
+                // Clicking the job list lists the folders anew and changes no job: the string stays open.
+                var selector = Field<JobFolderSelector>(window.Main, "controlJobFolderSelector");
+                window.On(() => Call(selector, "OnComboBoxClick", Field<RadDropDownList>(selector, "comboBox"), EventArgs.Empty));
+                Assert.Equal("Run2", Program.ControlFire.ActiveString.Name);
+                Assert.Equal("Run2", window.On(() => Field<RadLabel>(tools, "labelNameValue").Text));
             }
         }
 
