@@ -211,8 +211,10 @@ namespace GunControl
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.WriteOperator(FileManager.Version + " > Start failed. " + ex.Message);
+                Dialog.ShowError(ex.Message);
             }
         }
 
@@ -1162,6 +1164,9 @@ namespace GunControl
             }
             catch
             {
+                // A folder that cannot be read lists no strings, not those of the folder before.
+                label.Text = StringHelper.Format("{0} ({1})", Strings2.Common_ToolStrings, 0);
+                treeView.Nodes.Clear();
             }
         }
 
