@@ -62,7 +62,7 @@ else
 };
 
 	 openFileDialog.InitialDirectory = initialDirectory; 
-	 openFileDialog.DefaultExt = "jpg";
+	 openFileDialog.DefaultExt = "csv";
 	 openFileDialog.Title = Strings2.Common_Open;
 	 openFileDialog.Filter = "CSV (Comma Delimited)|" + filter;
 
