@@ -8,13 +8,17 @@ namespace Talvevex.Communication
     /// </summary>
     public class SequenceEnableFire : Sequence
     {
-        private static CommandId[] _commandSequence = {
+        private static CommandId[] _sequence = {
             CommandId.SetWLCurrentLimit,
             CommandId.SetWLVoltage,
             CommandId.ProtBEnableFire12Sec,
             CommandId.SetOrToOpen
 
             };
+
+        // Each instance has its own copy, so the firing window one sequence picks is not sent by
+        // another.
+        private CommandId[] _commandSequence = (CommandId[])_sequence.Clone();
 
         private event EventHandler<SequenceEventArgs> OnDone;
 
@@ -24,7 +28,7 @@ namespace Talvevex.Communication
 
         public SequenceEnableFire(ToolNode tool, PerfComPort port, short voltage, short fireCurrentLimit,
             byte stateId, EventHandler<SequenceEventArgs> OnSequenceDone)
-            : base(tool, port, _commandSequence)
+            : base(tool, port, _sequence)
         {
             // Only a GunNode carries a firing duration. Any other tool is refused before a command
             // is sent.
@@ -33,10 +37,8 @@ namespace Talvevex.Communication
             if (gunNode == null)
                 throw new InvalidOperationException(Strings.SwitchCannotBeFired);
 
-            // The array is static, so this write changes the shared table. It is rewritten on
-            // every construction, so each instance picks its own firing window before
-            // StartSequence runs. 30 s applies to any gun, 120 s only to GunV2Node, and anything
-            // else falls back to 12 s.
+            // Each instance picks its own firing window before StartSequence runs. 30 s applies
+            // to any gun, 120 s only to GunV2Node, and anything else falls back to 12 s.
             if (gunNode.FiringDurationSec == 30)
                 _commandSequence[2] = CommandId.ProtBEnableFire30Sec;
             else if (gunNode is GunV2Node && gunNode.FiringDurationSec == 120)

@@ -41,6 +41,8 @@ namespace StandIns
             public double Revision, Temperature, Voltage;
             public short Deto;
             public int State;
+            /// <summary>The firing window (s) of the last enable-fire command the switch took.</summary>
+            public int FireWindow;
             public bool Fired;
         }
 
@@ -212,6 +214,7 @@ namespace StandIns
                     if (s.State != Armed && s.State != Fire)
                         return Reply(r, 0, 0x20, 0x60 | s.State, s.Id); // CmdCannotExecuteFromPresentState
                     s.State = Fire;
+                    s.FireWindow = r[0] == 0x88 ? 12 : r[0] == 0x89 ? 30 : 120;
                     break;
                 case 0x8A: query = (int)Math.Round(s.Revision * 10) * 2; break;
                 case 0x8B:

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using StandIns;
 using Talvevex.Communication;
 using Xunit;
@@ -47,6 +48,35 @@ namespace GunControl.Tests.Communication
                 Assert.False(e.Passed);
                 Assert.Equal(Strings.TimeoutNoResponse, e.Error);
                 Assert.Null(e.ReplyPacket);
+            }
+        }
+
+        [Fact]
+        public void EnableFireSequencesRunTogetherEachEnableTheirOwnGunsWindow()
+        {
+            using (Panel panel2 = Panel.Load(new[] { "switch 1B 0 3.2 25 12 1" }))
+            {
+                panel2.Start(link + "2");
+                var port2 = new PerfComPort(link + "2") { IsMessageBoxSilent = true, IsRetryEnabled = false };
+                var gun12 = new GunV3Node("0Ah", "3.2");
+                var gun30 = new GunV3Node("1Bh", "3.2") { FiringDurationSec = 30 };
+                ArmEventArgs armed = null, armed2 = null;
+                new SequenceStart(port, 60, 125, (s, e) => { });
+                new SequenceGunArm(gun12, port, (s, e) => armed = e);
+                new SequenceStart(port2, 60, 125, (s, e) => { });
+                new SequenceGunArm(gun30, port2, (s, e) => armed2 = e);
+
+                SequenceEventArgs enabled = null, enabled2 = null;
+                var first = new Thread(() => new SequenceEnableFire(gun12, port, 60, 170, armed.StateId, (s, e) => enabled = e));
+                first.Start();
+                new SequenceEnableFire(gun30, port2, 60, 170, armed2.StateId, (s, e) => enabled2 = e);
+                first.Join();
+                port2.ForcedClose();
+
+                Assert.True(enabled.Passed, enabled.Error);
+                Assert.True(enabled2.Passed, enabled2.Error);
+                Assert.Equal(12, panel.Switches[0].FireWindow);
+                Assert.Equal(30, panel2.Switches[0].FireWindow);
             }
         }
     }
