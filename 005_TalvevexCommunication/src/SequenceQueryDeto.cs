@@ -25,10 +25,9 @@ namespace Talvevex.Communication
       private float m_SwitchVoltage;
       private short m_DetoStatus2;
       /// <summary>
-      /// Static, so building another instance replaces the list used by every live instance's
-      /// GetNextCommand.
+      /// The list this instance sends, so building another instance does not change it.
       /// </summary>
-      private static CommandId[] m_Commands;
+      private CommandId[] m_Commands;
 
       public SequenceQueryDeto(ToolNode tool, PerfComPort port, EventHandler<QueryDetoEventArgs> OnSequenceDone, bool isDetoOnlyQueried = false)
          : base(tool, port, isDetoOnlyQueried ? m_DetoStatus : m_SwitchVoltageDetoStatus)

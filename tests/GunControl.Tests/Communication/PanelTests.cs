@@ -79,5 +79,34 @@ namespace GunControl.Tests.Communication
                 Assert.Equal(30, panel2.Switches[0].FireWindow);
             }
         }
+
+        [Fact]
+        public void DetoOnlyQueryBuiltWhileAVoltageAndDetoQueryRunsLeavesItsCommandsAlone()
+        {
+            new SequenceStart(port, 60, 125, (s, e) => { });
+            var gun = new GunV3Node("0Ah", "3.2");
+            Thread thread = Thread.CurrentThread;
+            QueryDetoEventArgs detoOnly = null, both = null;
+            // The voltage reply is shown to the operator before the deto status is asked.
+            EventHandler<OperatorEventArgs> shown = (s, e) =>
+            {
+                if (Thread.CurrentThread == thread && detoOnly == null)
+                    new SequenceQueryDeto(gun, port, (s2, e2) => detoOnly = e2, true);
+            };
+            Logger.OperatorDone += shown;
+            try
+            {
+                new SequenceQueryDeto(gun, port, (s, e) => both = e);
+            }
+            finally
+            {
+                Logger.OperatorDone -= shown;
+            }
+
+            Assert.True(detoOnly.SequencePassed, detoOnly.ErrorMessage);
+            Assert.True(both.SequencePassed, both.ErrorMessage);
+            Assert.Equal(1, both.DetoValue);
+            Assert.InRange(both.SwitchVoltage, 11.9, 12.1);
+        }
     }
 }
