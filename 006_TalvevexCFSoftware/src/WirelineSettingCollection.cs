@@ -145,8 +145,9 @@ namespace Talvevex.CFSoftware
 							{
 								// Clear runs only after the file has been deserialized, so a read
 								// failure leaves the existing settings in place.
+								WirelineSettingCollection settings = (WirelineSettingCollection)ser.Deserialize(rdr);
 								Clear();
-								AddRange((WirelineSettingCollection)ser.Deserialize(rdr));
+								AddRange(settings);
 							}
 						}
 					}

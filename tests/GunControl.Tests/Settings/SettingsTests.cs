@@ -82,6 +82,25 @@ namespace GunControl.Tests.Settings
         }
 
         [Fact]
+        public void WirelineSettingsFileCutShortIsReportedAndTheSettingsStay()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            File.WriteAllText(file, "<WscSettings><WscSetting Name=\"PS Volt Setting\" Min=\"20\" Max=\"60\" Init=\"50\" /><WscSet");
+            var wsc = new WirelineSettingCollection();
+            wsc.CreateDefaultSettings();
+            try
+            {
+                Run(() => wsc.Open(file), box => Press(box, "OK"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+            Assert.Equal(40, wsc.Voltage);
+            Assert.Equal(170, wsc.FireCurrentLimit);
+        }
+
+        [Fact]
         public void DepthStartsWithTheRegisteredLibraryKeepsItsDeltaWithin2To240InchesAndRevokesVerification()
         {
             Data.WarriorLibraryFileName = "";
