@@ -346,7 +346,7 @@ namespace Talvevex.Communication
                   break;
                }
                byte[] psVoltCurrentPacket;
-               if (CheckPSVoltCurrrentPacket(res, CommandId.QueryShootingPSVoltCurrent, out psVoltCurrentPacket))
+               if (CheckPSVoltCurrrentPacket(res, CommandId.StartShootingPSVICapture, out psVoltCurrentPacket))
                {
                   result = new CommandProtocolA(psVoltCurrentPacket);
                   break;

@@ -54,6 +54,8 @@ namespace StandIns
         public int IdleCurrent = 2, SwitchCurrent = 20, ShootingVolts = 200, DetoOhms = 50;
         /// <summary>Line noise: this many next replies reach the host with a wrong CRC.</summary>
         public int CorruptReplies;
+        /// <summary>Line noise: this many stray bytes reach the host ahead of the next reply.</summary>
+        public int StrayBytes;
         public readonly DspicStandIn Bootloader = new DspicStandIn();
 
         private readonly object sync = new object();
@@ -140,6 +142,11 @@ namespace StandIns
             lock (sync)
             {
                 CommandCrc.MakeCrc(reply);
+                if (StrayBytes > 0)
+                {
+                    pty.Write(new byte[StrayBytes]);
+                    StrayBytes = 0;
+                }
                 if (CorruptReplies > 0)
                 {
                     CorruptReplies--;

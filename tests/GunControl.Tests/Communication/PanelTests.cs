@@ -37,6 +37,16 @@ namespace GunControl.Tests.Communication
         }
 
         [Fact]
+        public void CaptureStartEchoBehindStrayBytesIsFound()
+        {
+            panel.StrayBytes = 3;
+            SequenceGenericEventArgs e;
+            new SequenceGeneric(port, CommandId.StartShootingPSVICapture, out e);
+            Assert.True(e.Passed, e.Error);
+            Assert.Equal(CommandId.StartShootingPSVICapture, e.ReplyPacket.Id);
+        }
+
+        [Fact]
         public void SilentPanelTimesOut()
         {
             using (new PtyLink(link + "1"))
