@@ -418,9 +418,10 @@ namespace Talvevex.Communication
             // the port
 
             byte[] second = new byte[pos];
-            // Blocks up to ReadTimeout and may return fewer than pos bytes, leaving the tail of
-            // the packet zero.
-            m_Port.Read(second, 0, pos);
+            // Each read blocks up to ReadTimeout and may return fewer bytes, so reads go on until
+            // the pos bytes are in.
+            for (int read = 0; read < pos; )
+               read += m_Port.Read(second, read, pos - read);
             synchronizedPacket = new byte[PacketLength];
             Buffer.BlockCopy(packet, pos, synchronizedPacket, 0, packet.Length - pos);
             Buffer.BlockCopy(second, 0, synchronizedPacket, packet.Length - pos, second.Length);
