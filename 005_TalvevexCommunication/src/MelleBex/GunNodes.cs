@@ -204,9 +204,9 @@ namespace MelleBex
             xs.Serialize(sw, this);
             sw.Close();
 
-            // The Plug attribute is written back into the saved file when set, so the file is
-            // rewritten a second time.
-            if (GsiPlug)
+            // The Plug and W30 attributes are written back into the saved file when set, so the
+            // file is rewritten a second time.
+            if (GsiPlug || GsiW30)
             {
                XmlDocument doc = new XmlDocument();
                // A null resolver stops the reload from fetching any external entities or DTDs.
@@ -219,7 +219,10 @@ namespace MelleBex
                // Set its value.
                pa.Value = "true";
                // Add the node to the document.
-               doc.DocumentElement.SetAttributeNode(pa);
+               if (GsiPlug)
+                  doc.DocumentElement.SetAttributeNode(pa);
+               if (GsiW30)
+                  doc.DocumentElement.SetAttribute("W30", "true");
                doc.Save(path);
             }
 
@@ -250,6 +253,7 @@ namespace MelleBex
             GSIpath = path;
             // Before reloading the attributes are reset
             GsiPlug = false;
+            GsiW30 = false;
             StreamReader sr = new StreamReader(path);
             XmlTextReader xtr = new XmlTextReader(sr);
             // DTDs are ignored and external resolution is disabled while the file is parsed.
@@ -275,8 +279,8 @@ namespace MelleBex
             //Check for Attributes
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            // The file is parsed a second time just to read the Plug attribute. Only the exact
-            // text "true" sets it.
+            // The file is parsed a second time just to read the Plug and W30 attributes. Only
+            // the exact text "true" sets them.
             doc.Load(path);
             if(doc.SelectSingleNode("/Guns/@Plug")!=null)
             {
@@ -284,6 +288,8 @@ namespace MelleBex
                if (boolString == "true")
                   GsiPlug = true;
             }
+            if (doc.SelectSingleNode("/Guns/@W30") != null && doc.SelectSingleNode("/Guns/@W30").Value == "true")
+               GsiW30 = true;
 
             // Every load clears the verified flag, even when deserialization failed.
             GsiVerified = false;
