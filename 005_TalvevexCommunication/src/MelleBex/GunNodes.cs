@@ -200,9 +200,8 @@ namespace MelleBex
                GSIpath = path;
 
             XmlSerializer xs = new XmlSerializer(GetType());
-            StreamWriter sw = new StreamWriter(path);
-            xs.Serialize(sw, this);
-            sw.Close();
+            using (StreamWriter sw = new StreamWriter(path))
+               xs.Serialize(sw, this);
 
             // The Plug and W30 attributes are written back into the saved file when set, so the
             // file is rewritten a second time.
@@ -254,8 +253,9 @@ namespace MelleBex
             // Before reloading the attributes are reset
             GsiPlug = false;
             GsiW30 = false;
-            StreamReader sr = new StreamReader(path);
-            XmlTextReader xtr = new XmlTextReader(sr);
+            // Closed below, or on leaving this block when reading throws.
+            using StreamReader sr = new StreamReader(path);
+            using XmlTextReader xtr = new XmlTextReader(sr);
             // DTDs are ignored and external resolution is disabled while the file is parsed.
             xtr.DtdProcessing = DtdProcessing.Ignore;
             xtr.XmlResolver = null;
