@@ -25,6 +25,7 @@ namespace Talvevex.Communication
 		private byte mSwitchState;
 		private byte mSwitchId;
 		private short mLastCurrent;
+		private short mDeltaCurrent;
 		private string mRevision = "";
 
 		/// <summary>
@@ -113,6 +114,8 @@ namespace Talvevex.Communication
 						// The difference is cast to short before Math.Abs. For example, last 120
 						// and now 95 give 25.
 						deltaCurrent = Math.Abs((short)(txAComm.Data - mLastCurrent));
+						// Kept for the done event, which the revision reply raises.
+						mDeltaCurrent = deltaCurrent;
 						// The latest reading becomes the base for the next delta and is returned
 						// to the caller.
 						mLastCurrent = txAComm.Data;
@@ -144,7 +147,7 @@ namespace Talvevex.Communication
 			else
 			{
 				// End
-				SequenceDone(this, new QueryEventArgs(Passed, Error, mSwitchId, mRevision, mLastCurrent, -1, -1, deltaCurrent, -1));
+				SequenceDone(this, new QueryEventArgs(Passed, Error, mSwitchId, mRevision, mLastCurrent, -1, -1, mDeltaCurrent, -1));
 			}
 		}
 	}

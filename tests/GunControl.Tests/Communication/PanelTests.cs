@@ -26,6 +26,18 @@ namespace GunControl.Tests.Communication
         }
 
         [Fact]
+        public void QueryReportsTheSwitchAndTheCurrentStepFromTheLastReading()
+        {
+            new SequenceStart(port, 60, 125, (s, e) => { });
+            QueryEventArgs query = null;
+            new SequenceQuery(null, port, false, 2, (s, e) => query = e);
+            Assert.True(query.Passed, query.Error);
+            Assert.Equal("3.2", query.Revision);
+            Assert.Equal(22, query.CurrentNow);
+            Assert.Equal(20, query.DeltaCurrent);
+        }
+
+        [Fact]
         public void ReplyWithBadCrcFailsTheSequence()
         {
             new SequenceStart(port, 60, 125, (s, e) => { });
