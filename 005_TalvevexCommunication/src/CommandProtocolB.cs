@@ -159,9 +159,8 @@ namespace Talvevex.Communication
          }
          set
          {
-            // OR-ing only sets bits, so a previous state is never cleared from the nibble. The
-            // upper nibble of byte 4 is kept.
-            RawPacket[4] |= (byte)(value & 0x0f);
+            // The previous state is replaced. The upper nibble of byte 4 is kept.
+            RawPacket[4] = (byte)((RawPacket[4] & 0xf0) | (value & 0x0f));
             ComputeCrc();
          }
       }
