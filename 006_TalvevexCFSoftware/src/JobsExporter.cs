@@ -131,15 +131,8 @@ namespace Talvevex.CFSoftware
         {
             foreach (FileInfo fInfo in fileInfos)
             {
-                // A file that cannot be read is skipped without stopping the archive, and the
-                // unpack check cannot see it.
-                try
-                {
-                    zipArchive.CreateEntryFromFile(fInfo.FullName, fInfo.Name, CompressionLevel.Best);
-            }
-            catch
-            {
-                }
+                // A file that cannot be read fails the export.
+                zipArchive.CreateEntryFromFile(fInfo.FullName, fInfo.Name, CompressionLevel.Best);
             }
         }
         #endregion
