@@ -73,7 +73,10 @@ namespace Talvevex.CFSoftware
             }
             catch
             {
+                // A failed export leaves no partial archive nor test unpack behind.
                 b_Export = false;
+                FileManager.DeleteFile(zipFilePath);
+                FileManager.DeleteFolder(Path.Combine(Path.GetDirectoryName(zipFilePath), "Unzipped"));
             }
             return b_Export;
         }
