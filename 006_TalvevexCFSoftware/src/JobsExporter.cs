@@ -73,7 +73,10 @@ namespace Talvevex.CFSoftware
             }
             catch
             {
+                // A failed export leaves no partial archive nor test unpack behind.
                 b_Export = false;
+                FileManager.DeleteFile(zipFilePath);
+                FileManager.DeleteFolder(Path.Combine(Path.GetDirectoryName(zipFilePath), "Unzipped"));
             }
             return b_Export;
         }
@@ -131,15 +134,8 @@ namespace Talvevex.CFSoftware
         {
             foreach (FileInfo fInfo in fileInfos)
             {
-                // A file that cannot be read is skipped without stopping the archive, and the
-                // unpack check cannot see it.
-                try
-                {
-                    zipArchive.CreateEntryFromFile(fInfo.FullName, fInfo.Name, CompressionLevel.Best);
-            }
-            catch
-            {
-                }
+                // A file that cannot be read fails the export.
+                zipArchive.CreateEntryFromFile(fInfo.FullName, fInfo.Name, CompressionLevel.Best);
             }
         }
         #endregion

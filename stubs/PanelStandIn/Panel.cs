@@ -41,6 +41,8 @@ namespace StandIns
             public double Revision, Temperature, Voltage;
             public short Deto;
             public int State;
+            /// <summary>The firing window (s) of the last enable-fire command the switch took.</summary>
+            public int FireWindow;
             public bool Fired;
         }
 
@@ -52,6 +54,8 @@ namespace StandIns
         public int IdleCurrent = 2, SwitchCurrent = 20, ShootingVolts = 200, DetoOhms = 50;
         /// <summary>Line noise: this many next replies reach the host with a wrong CRC.</summary>
         public int CorruptReplies;
+        /// <summary>Line noise: this many stray bytes reach the host ahead of the next reply.</summary>
+        public int StrayBytes;
         public readonly DspicStandIn Bootloader = new DspicStandIn();
 
         private readonly object sync = new object();
@@ -138,6 +142,11 @@ namespace StandIns
             lock (sync)
             {
                 CommandCrc.MakeCrc(reply);
+                if (StrayBytes > 0)
+                {
+                    pty.Write(new byte[StrayBytes]);
+                    StrayBytes = 0;
+                }
                 if (CorruptReplies > 0)
                 {
                     CorruptReplies--;
@@ -212,6 +221,7 @@ namespace StandIns
                     if (s.State != Armed && s.State != Fire)
                         return Reply(r, 0, 0x20, 0x60 | s.State, s.Id); // CmdCannotExecuteFromPresentState
                     s.State = Fire;
+                    s.FireWindow = r[0] == 0x88 ? 12 : r[0] == 0x89 ? 30 : 120;
                     break;
                 case 0x8A: query = (int)Math.Round(s.Revision * 10) * 2; break;
                 case 0x8B:
