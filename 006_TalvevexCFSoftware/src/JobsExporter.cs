@@ -135,7 +135,14 @@ namespace Talvevex.CFSoftware
             foreach (FileInfo fInfo in fileInfos)
             {
                 // A file that cannot be read fails the export.
-                zipArchive.CreateEntryFromFile(fInfo.FullName, fInfo.Name, CompressionLevel.Best);
+                try
+                {
+                    zipArchive.CreateEntryFromFile(fInfo.FullName, fInfo.Name, CompressionLevel.Best);
+            }
+            catch
+            {
+                    throw;
+                }
             }
         }
         #endregion
