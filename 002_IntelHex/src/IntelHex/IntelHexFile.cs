@@ -289,9 +289,9 @@ namespace IntelHex
                 // Rounds the lowest address down to a multiple of 4, e.g. 0x9D000102 becomes
                 // 0x9D000100.
                 h.LowestAddressSeen -= h.LowestAddressSeen % 4;
-                // This adds the remainder instead of rounding up, e.g. 0x9D000106 becomes
-                // 0x9D000108, but 0x9D000107 becomes 0x9D00010A.
-                h.HighestAddressSeen += (h.HighestAddressSeen % 4);
+                // Rounds the highest address up to a multiple of 4, e.g. 0x9D000105 and
+                // 0x9D000107 both become 0x9D000108.
+                h.HighestAddressSeen += (4 - h.HighestAddressSeen % 4) % 4;
                 // With no data records, LowestAddressSeen is still UInt32.MaxValue, so this
                 // subtraction wraps and GetRange below throws.
                 sizeOfROMWritten = h.HighestAddressSeen - h.LowestAddressSeen;

@@ -25,8 +25,9 @@ namespace GunControl.Tests.Firmware
             Assert.True(hex.ReadImage(out uint start, out uint length, out uint crc));
             hex.Close();
             Assert.Equal(0x9D000100u, start);
-            Assert.Equal(10u, length);
-            Assert.Equal(Crc16Calculator.ComputeCrc16(new byte[] { 1, 2, 3, 4, 5, 0xFF, 0xFF, 0xFF, 9, 0xFF }), crc);
+            // The data ends at 0x9D000109; the image runs to the next multiple of 4.
+            Assert.Equal(12u, length);
+            Assert.Equal(Crc16Calculator.ComputeCrc16(new byte[] { 1, 2, 3, 4, 5, 0xFF, 0xFF, 0xFF, 9, 0xFF, 0xFF, 0xFF }), crc);
             File.Delete(path);
         }
 
