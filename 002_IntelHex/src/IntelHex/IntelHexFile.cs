@@ -265,9 +265,9 @@ namespace IntelHex
                             break;
                         case 2:
                             // A type 2 record gives a 16-bit segment times 16, e.g. data 12 34
-                            // gives 0x123400, which is shifted left 8 bits here.
-                            q = (uint)((h.Data_D[0] << 16) & 0xFF0000);
-                            w = (uint)((h.Data_D[1] << 8) & 0x00FF00);
+                            // gives 0x12340.
+                            q = (uint)((h.Data_D[0] << 12) & 0xFF000);
+                            w = (uint)((h.Data_D[1] << 4) & 0x00FF0);
                             h.ExtendedSegment = q | w;    //addressed in full  ..
                             h.Segment = 0;
                             break;
