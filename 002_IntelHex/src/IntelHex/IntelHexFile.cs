@@ -65,6 +65,7 @@ namespace IntelHex
             {
                 if (File.Exists(fromHexFilePath))
                 {
+                    Close();
                     FromFileStreamReader = new StreamReader(fromHexFilePath);
 
                     string line;
@@ -86,6 +87,10 @@ namespace IntelHex
                 retValue = false;
                 TotalLines = 0;
             }
+
+            // Callers close the file only after a successful Open.
+            if (!retValue)
+                Close();
 
             return retValue;
         }
