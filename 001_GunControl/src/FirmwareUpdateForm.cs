@@ -99,8 +99,8 @@ namespace GunControl
                 // done.
                 this.progressBar.Style = ProgressBarStyle.Marquee;
                 this.progressBar.MarqueeAnimationSpeed = 0x19;
-                // Inputs stay locked until a done report re-enables them, so file and port cannot
-                // change mid-transfer.
+                // Inputs stay locked until a done report re-enables them, or until Send fails to
+                // start, so file and port cannot change mid-transfer.
                 this.buttonBrowse.Enabled = false;
                 this.buttonUpdate.Enabled = false;
                 this.checkBoxFirmware.Enabled = false;
@@ -111,6 +111,13 @@ namespace GunControl
                 Program.ControlFire.AppSettings.Data.ComPort = this.comboBoxPort.Text;
                 if (!this.bootloader.Send(Program.ControlFire.AppSettings.Data.ComPort, this.textBoxFileName.Text, new EventHandler<ProgressEventArgs>(this.BootloaderProgress)))
                 {
+                    this.buttonBrowse.Enabled = true;
+                    this.buttonUpdate.Enabled = true;
+                    this.checkBoxFirmware.Enabled = true;
+                    this.textBoxFileName.Enabled = true;
+                    this.comboBoxPort.Enabled = true;
+                    this.progressBar.Style = ProgressBarStyle.Continuous;
+                    this.progressBar.MarqueeAnimationSpeed = 0;
                     Dialog.ShowError(Strings2.CouldNotStartBootloader + " " + this.bootloader.Error);
                 }
             }

@@ -29,8 +29,8 @@ namespace GunControl
             progressBar.Style = ProgressBarStyle.Marquee;
             progressBar.MarqueeAnimationSpeed = 25;
 
-            // Inputs stay disabled until a report with IsDone arrives; if Send fails to start,
-            // nothing here enables them again.
+            // Inputs stay disabled until a report with IsDone arrives, or until Send fails to
+            // start.
             buttonBrowse.Enabled = false;
             buttonUpdate.Enabled = false;
             checkBoxFirmware.Enabled = false;
@@ -41,6 +41,13 @@ namespace GunControl
             Program.ControlFire.AppSettings.Data.ComPort = comboBoxPort.Text;
             if (_ucBootloader.Send(Program.ControlFire.AppSettings.Data.ComPort, textBoxFileName.Text, Bootloader_UpdateProgress))
                 return;
+            buttonBrowse.Enabled = true;
+            buttonUpdate.Enabled = true;
+            checkBoxFirmware.Enabled = true;
+            textBoxFileName.Enabled = true;
+            comboBoxPort.Enabled = true;
+            progressBar.Style = ProgressBarStyle.Continuous;
+            progressBar.MarqueeAnimationSpeed = 0;
             Dialog.ShowError($"{Strings2.PerfPccpBootloader_CouldNotStartBootloader}. {_ucBootloader.Error}");
         }
 
