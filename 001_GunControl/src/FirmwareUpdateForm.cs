@@ -85,7 +85,7 @@ namespace GunControl
 
         private void ButtonUpdateClick(object sender, EventArgs e)
         {
-            if (string.IsNullOrEmpty(this.textBoxFileName.Text))
+            if (string.IsNullOrEmpty(this.textBoxFileName.Text) || this.textBoxFileName.Text == Talvevex.BootloaderPIC32.Strings.FileNotFound)
             {
                 Dialog.ShowError(Strings2.YouMustFirstSelectValidFile);
             }

@@ -14,8 +14,8 @@ namespace GunControl
 
         private void ButtonUpdate_Click(object sender, EventArgs e)
         {
-            // The not-found placeholder is not empty, so it passes this check and reaches Send.
-            if (string.IsNullOrEmpty(textBoxFileName.Text))
+            // The not-found placeholder counts as no file.
+            if (string.IsNullOrEmpty(textBoxFileName.Text) || textBoxFileName.Text == Talvevex.BootloaderPIC32.Strings.FileNotFound)
             {
                 Dialog.ShowError(Strings2.PerfPccpBootloader_YouMustFirstSelectAFile);
                 return;
