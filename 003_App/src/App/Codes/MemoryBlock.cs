@@ -219,7 +219,10 @@ namespace App.Codes
 			}
 			catch
 			{
+				// The write error ends the transfer with its own message, as the programmer's
+				// other port writes do, instead of a later read timeout.
 				f = false;
+				throw;
 			}
 			return f;
 		}
