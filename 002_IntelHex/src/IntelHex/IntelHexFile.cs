@@ -65,6 +65,7 @@ namespace IntelHex
             {
                 if (File.Exists(fromHexFilePath))
                 {
+                    Close();
                     FromFileStreamReader = new StreamReader(fromHexFilePath);
 
                     string line;
@@ -86,6 +87,10 @@ namespace IntelHex
                 retValue = false;
                 TotalLines = 0;
             }
+
+            // Callers close the file only after a successful Open.
+            if (!retValue)
+                Close();
 
             return retValue;
         }
@@ -265,9 +270,9 @@ namespace IntelHex
                             break;
                         case 2:
                             // A type 2 record gives a 16-bit segment times 16, e.g. data 12 34
-                            // gives 0x123400, which is shifted left 8 bits here.
-                            q = (uint)((h.Data_D[0] << 16) & 0xFF0000);
-                            w = (uint)((h.Data_D[1] << 8) & 0x00FF00);
+                            // gives 0x12340.
+                            q = (uint)((h.Data_D[0] << 12) & 0xFF000);
+                            w = (uint)((h.Data_D[1] << 4) & 0x00FF0);
                             h.ExtendedSegment = q | w;    //addressed in full  ..
                             h.Segment = 0;
                             break;
@@ -289,9 +294,9 @@ namespace IntelHex
                 // Rounds the lowest address down to a multiple of 4, e.g. 0x9D000102 becomes
                 // 0x9D000100.
                 h.LowestAddressSeen -= h.LowestAddressSeen % 4;
-                // This adds the remainder instead of rounding up, e.g. 0x9D000106 becomes
-                // 0x9D000108, but 0x9D000107 becomes 0x9D00010A.
-                h.HighestAddressSeen += (h.HighestAddressSeen % 4);
+                // Rounds the highest address up to a multiple of 4, e.g. 0x9D000105 and
+                // 0x9D000107 both become 0x9D000108.
+                h.HighestAddressSeen += (4 - h.HighestAddressSeen % 4) % 4;
                 // With no data records, LowestAddressSeen is still UInt32.MaxValue, so this
                 // subtraction wraps and GetRange below throws.
                 sizeOfROMWritten = h.HighestAddressSeen - h.LowestAddressSeen;
