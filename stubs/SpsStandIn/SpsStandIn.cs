@@ -237,7 +237,7 @@ namespace StandIns
                 }
                 int type = command[r + 3];
                 if (type == 4) { extended = (uint)(command[r + 4] << 24 | command[r + 5] << 16); segment = 0; }
-                else if (type == 2) { segment = (uint)(command[r + 4] << 16 | command[r + 5] << 8); extended = 0; }
+                else if (type == 2) { segment = (uint)(command[r + 4] << 12 | command[r + 5] << 4); extended = 0; }
                 else if (type != 0) extended = segment = 0;
                 else
                 {
