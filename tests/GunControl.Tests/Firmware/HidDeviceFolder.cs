@@ -4,9 +4,9 @@ using System.IO;
 namespace GunControl.Tests.Firmware
 {
     /// <summary>
-    /// A HID stand-in folder of one test's own. The folder is read from the environment and
-    /// HIDUSBDevice's timers are static, so the tests that open HID devices (the program's windows
-    /// open the SPS) run one at a time, in the App collection.
+    /// A HID stand-in folder of one test's own. The folder is read from the environment, so the
+    /// tests that open HID devices (the program's windows open the SPS) run one at a time, in the
+    /// App collection.
     /// </summary>
     public class HidDeviceFolder : IDisposable
     {

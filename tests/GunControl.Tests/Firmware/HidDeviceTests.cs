@@ -1,6 +1,8 @@
 using System.IO;
 using System.Threading;
 using StandIns;
+using Talvevex.BootloaderPIC32;
+using Talvevex.CFSoftware;
 using Talvevex.GenericHIDUSB;
 using Xunit;
 
@@ -17,6 +19,23 @@ namespace GunControl.Tests.Firmware
                 HIDUSBDevice hid = new HIDUSBDevice(0x26CC, 1);
                 Assert.False(hid.Open());
                 Assert.False(hid.IsOpen);
+            }
+        }
+
+        [Fact]
+        public void TheSpsIsPolledWhileTheFirmwareUpdatersDeviceExists()
+        {
+            using (new SpsStandIn())
+            {
+                int received = 0;
+                SPSDevice sps = new SPSDevice((s, e) => received++);
+                sps.Initialize();
+                // The SPS update's programmer makes a HID device of its own after the SPS's.
+                new PIC32(null);
+                Assert.True(SpinWait.SpinUntil(() => File.Exists(Path.Combine(Folder, "26cc_0002")), 2000));
+                Assert.True(sps.Connect());
+                Assert.True(SpinWait.SpinUntil(() => received > 0, 2000));
+                sps.Shutdown();
             }
         }
 

@@ -44,11 +44,11 @@ namespace Talvevex.GenericHIDUSB
         SafeFileHandle _usbDeviceHandle = null;
 
         /// <summary>
-        /// These timers are static, so a second instance replaces them and every instance then
-        /// shares the last one's timers and tick handlers.
+        /// Each instance has timers of its own, so a second device does not take over the first
+        /// one's ticks and timeouts.
         /// </summary>
-        static Timer _readTimer = null;
-        static Timer _readOperationTimeoutTimer = null;
+        Timer _readTimer = null;
+        Timer _readOperationTimeoutTimer = null;
 
         public HIDUSBDevice(int vendorId, int productId)
         {
