@@ -1,4 +1,5 @@
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using StandIns;
 using Talvevex.BootloaderPIC32;
@@ -20,6 +21,20 @@ namespace GunControl.Tests.Firmware
                 Assert.False(hid.Open());
                 Assert.False(hid.IsOpen);
             }
+        }
+
+        [Fact]
+        public void OpenFailsWhenTheDeviceRefusesReadingAndWriting()
+        {
+            string path = Path.Combine(Folder, "26cc_0001");
+            HIDUSBDevice hid = new HIDUSBDevice(0x26CC, 1);
+            using (new PtyLink(path))
+                Assert.True(hid.Open());
+            // Found by its ids, but a read-only file: the reopen for reading and writing fails.
+            symlink("/sys/devices/system/cpu/online", path);
+            Assert.False(hid.Open());
+            Assert.False(hid.IsOpen);
+            Assert.False(hid.WriteRawBytes(new byte[] { 1 }));
         }
 
         [Fact]
@@ -64,5 +79,7 @@ namespace GunControl.Tests.Firmware
                 Assert.NotEqual(0, received);
             }
         }
+
+        [DllImport("libc")] private static extern int symlink(string target, string link);
     }
 }

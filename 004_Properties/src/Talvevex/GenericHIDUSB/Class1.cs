@@ -130,7 +130,7 @@ namespace Talvevex.GenericHIDUSB
                     win32Api._caps = win32Api.Get_PreparsedData(_usbDeviceHandle);
                     _usbDeviceHandle.Close();
                     _usbDeviceHandle = CreateFile(devicePath, 0xC0000000, FileShare.Read | FileShare.Write, IntPtr.Zero, System.IO.FileMode.Open, 0, 0);
-                    if (!_usbDeviceHandle.IsInvalid)
+                    if (_isOpen = !_usbDeviceHandle.IsInvalid)
                     {
                         // SET capabilities
                         _inputReportByteLength = win32Api._caps.InputReportByteLength;
@@ -150,8 +150,7 @@ namespace Talvevex.GenericHIDUSB
             {
                 _error = e.Message;
             }
-            // True as soon as a matching device is found, even if the read and write reopen then
-            // fails.
+            // True only when a matching device was found and reopened for reading and writing.
             return _isOpen;
         }
 
@@ -298,11 +297,12 @@ namespace Talvevex.GenericHIDUSB
                     for (int index = 0; index < data.Length; index++)
                         writeData[index + 1] = data[index];
 
+                    // Reported as success only when the report was written.
                     if (_usbDeviceStream.CanWrite)
+                    {
                         _usbDeviceStream.Write(writeData, 0, writeData.Length);
-
-                    // Also reported as success when the stream cannot write and nothing was sent.
-                    success = true;
+                        success = true;
+                    }
                 }
             }
             catch (Exception e)
