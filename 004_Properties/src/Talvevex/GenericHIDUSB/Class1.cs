@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Timers;
 using Properties;
@@ -135,10 +136,11 @@ namespace Talvevex.GenericHIDUSB
                         // SET capabilities
                         _inputReportByteLength = win32Api._caps.InputReportByteLength;
                         _outputReportByteLength = win32Api._caps.OutputReportByteLength;
-                        // open device stream if possible
-                        if (win32Api._caps.InputReportByteLength > 0)
+                        // open device stream if possible; a device with output reports only still
+                        // needs it for writing
+                        if (win32Api._caps.InputReportByteLength > 0 || win32Api._caps.OutputReportByteLength > 0)
                         {
-                            _usbDeviceStream = new FileStream(_usbDeviceHandle, System.IO.FileAccess.ReadWrite, win32Api._caps.InputReportByteLength, false);
+                            _usbDeviceStream = new FileStream(_usbDeviceHandle, System.IO.FileAccess.ReadWrite, Math.Max(win32Api._caps.InputReportByteLength, win32Api._caps.OutputReportByteLength), false);
                         }
                         // free unmanaged memory
                         win32Api.Free_PreparsedData(_usbDeviceHandle);
@@ -198,6 +200,9 @@ namespace Talvevex.GenericHIDUSB
             _readOperationTimeoutTimer.Stop();
         }
 
+        // Synchronized, as timer ticks on pool threads can overlap and must not both find no read
+        // outstanding.
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void ReadData()
         {
             try
