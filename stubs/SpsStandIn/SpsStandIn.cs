@@ -27,6 +27,8 @@ namespace StandIns
         public int Arm, Drum;
         /// <summary>Corrupt: the last byte programmed is inverted before the CRC read.</summary>
         public bool IsPositive = true, FireRelay, Audio, Corrupt, InBootloader;
+        /// <summary>The board takes no report after it answers the erase, as one being unplugged: the host's writes wait until Dispose.</summary>
+        public bool HangAfterErase;
         public double Volts = 300, Amps = 0.8;
         public int Major = 1, Minor = 21, Calibrations;
         public readonly byte[] Flash = new byte[512 * 1024];
@@ -38,6 +40,7 @@ namespace StandIns
         readonly List<byte> received = new List<byte>(), frame = new List<byte>();
         volatile bool running = true;
         bool escaped, corruptNext;
+        int slave = -1;
         DateTime relayOn, restartAt = DateTime.MaxValue;
 
         public SpsStandIn()
@@ -78,7 +81,6 @@ namespace StandIns
         {
             PtyLink link = null;
             bool linkIsBootloader = false;
-            int slave = -1;
             byte[] buffer = new byte[ReportLength];
             DateTime nextReport = DateTime.UtcNow;
             while (running)
@@ -196,6 +198,8 @@ namespace StandIns
                     for (int i = 0; i < Flash.Length; i++) Flash[i] = 0xFF;
                     corruptNext = Corrupt;
                     lastWritten = -1;
+                    if (HangAfterErase)
+                        tcflow(slave, 0 /* TCOOFF */);
                     Log("Flash erased");
                     return new byte[] { 2 };
                 case 3:
@@ -275,6 +279,7 @@ namespace StandIns
         [DllImport("libc")] static extern int open(string path, int flags);
         [DllImport("libc")] static extern int close(int fd);
         [DllImport("libc")] static extern int tcflush(int fd, int queue);
+        [DllImport("libc")] static extern int tcflow(int fd, int action);
     }
 
     static class ReportExtensions

@@ -42,6 +42,24 @@ namespace GunControl.Tests.Firmware
             }
         }
 
+        [Fact]
+        public void UpdateFailsWhenTheSpsStopsAnswering()
+        {
+            // No answer at all: the update gives up after the device's read timeout.
+            using (new PtyLink(Path.Combine(Folder, "26cc_0001")))
+                Assert.StartsWith(Strings.Error + ": READ_BOOT_INFO", Update(Hex.WriteFile(Firmware)));
+
+            // Unplugged after the erase while a program packet of several reports goes out.
+            byte[] data = Enumerable.Range(0, 16).Select(i => (byte)i).ToArray();
+            using (SpsStandIn sps = Bootloader())
+            {
+                sps.HangAfterErase = true;
+                sps.Log = s => { if (s == "Flash erased") new Thread(() => { Thread.Sleep(500); sps.Dispose(); }).Start(); };
+                Assert.StartsWith(Strings.Error + ": PROGRAM_FLASH", Update(Hex.WriteFile(Hex.Record(4, 0, 0x1D, 0x00),
+                    Hex.Record(0, 0, data), Hex.Record(0, 0x10, data), Hex.Record(0, 0x20, data), Hex.Record(0, 0x30, data), Hex.Record(1, 0))));
+            }
+        }
+
         private SpsStandIn Bootloader()
         {
             SpsStandIn sps = new SpsStandIn { InBootloader = true };

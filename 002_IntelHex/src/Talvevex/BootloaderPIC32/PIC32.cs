@@ -279,8 +279,11 @@ namespace Talvevex.BootloaderPIC32
                 byte[] byteSubset = new byte[currentByteLength];
                 Array.Copy(messageBytes, byteOffset, byteSubset, 0, currentByteLength);
                 byteOffset += currentByteLength;
+                // A failed chunk ends the message, so no later bytes are sent in its place.
                 if ((success = Device.WriteRawBytes(byteSubset)) == true)
                     remainingByteLength -= success ? currentByteLength : 0;
+                else
+                    break;
             }
             return success && remainingByteLength == 0;
         }
