@@ -383,8 +383,9 @@ namespace Talvevex.BootloaderPIC32
                 }
                 finally
                 {
-                    // This runs after a failure or an exception as well, so the device is always
-                    // released.
+                    // This runs after a failure or an exception as well, so the device and the hex
+                    // file are always released.
+                    HexFileParser.Close();
                     Disconnect();
                 }
             }
