@@ -312,9 +312,18 @@ namespace GunControl
 	            {
 	                if ( viPointsFile.Count >= 10 )
 	                {
-	                    var plotFile = viPointsFile.SaveToVIPlots();
+	                    // A failed save is shown, and the points are still cleared so that they do
+	                    // not roll into the next firing.
+	                    try
+	                    {
+	                        var plotFile = viPointsFile.SaveToVIPlots();
 
-	                    BackupFile( plotFile );
+	                        BackupFile( plotFile );
+	                    }
+	                    catch( Exception ex )
+	                    {
+	                        Dialog.ShowError( ex.Message );
+	                    }
 
 	                    viPointsFile.Clear();
 	                }
