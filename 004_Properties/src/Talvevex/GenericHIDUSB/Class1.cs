@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Timers;
 using Properties;
@@ -44,11 +45,11 @@ namespace Talvevex.GenericHIDUSB
         SafeFileHandle _usbDeviceHandle = null;
 
         /// <summary>
-        /// These timers are static, so a second instance replaces them and every instance then
-        /// shares the last one's timers and tick handlers.
+        /// Each instance has timers of its own, so a second device does not take over the first
+        /// one's ticks and timeouts.
         /// </summary>
-        static Timer _readTimer = null;
-        static Timer _readOperationTimeoutTimer = null;
+        Timer _readTimer = null;
+        Timer _readOperationTimeoutTimer = null;
 
         public HIDUSBDevice(int vendorId, int productId)
         {
@@ -130,15 +131,16 @@ namespace Talvevex.GenericHIDUSB
                     win32Api._caps = win32Api.Get_PreparsedData(_usbDeviceHandle);
                     _usbDeviceHandle.Close();
                     _usbDeviceHandle = CreateFile(devicePath, 0xC0000000, FileShare.Read | FileShare.Write, IntPtr.Zero, System.IO.FileMode.Open, 0, 0);
-                    if (!_usbDeviceHandle.IsInvalid)
+                    if (_isOpen = !_usbDeviceHandle.IsInvalid)
                     {
                         // SET capabilities
                         _inputReportByteLength = win32Api._caps.InputReportByteLength;
                         _outputReportByteLength = win32Api._caps.OutputReportByteLength;
-                        // open device stream if possible
-                        if (win32Api._caps.InputReportByteLength > 0)
+                        // open device stream if possible; a device with output reports only still
+                        // needs it for writing
+                        if (win32Api._caps.InputReportByteLength > 0 || win32Api._caps.OutputReportByteLength > 0)
                         {
-                            _usbDeviceStream = new FileStream(_usbDeviceHandle, System.IO.FileAccess.ReadWrite, win32Api._caps.InputReportByteLength, false);
+                            _usbDeviceStream = new FileStream(_usbDeviceHandle, System.IO.FileAccess.ReadWrite, Math.Max(win32Api._caps.InputReportByteLength, win32Api._caps.OutputReportByteLength), false);
                         }
                         // free unmanaged memory
                         win32Api.Free_PreparsedData(_usbDeviceHandle);
@@ -150,8 +152,7 @@ namespace Talvevex.GenericHIDUSB
             {
                 _error = e.Message;
             }
-            // True as soon as a matching device is found, even if the read and write reopen then
-            // fails.
+            // True only when a matching device was found and reopened for reading and writing.
             return _isOpen;
         }
 
@@ -199,6 +200,9 @@ namespace Talvevex.GenericHIDUSB
             _readOperationTimeoutTimer.Stop();
         }
 
+        // Synchronized, as timer ticks on pool threads can overlap and must not both find no read
+        // outstanding.
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void ReadData()
         {
             try
@@ -298,11 +302,12 @@ namespace Talvevex.GenericHIDUSB
                     for (int index = 0; index < data.Length; index++)
                         writeData[index + 1] = data[index];
 
+                    // Reported as success only when the report was written.
                     if (_usbDeviceStream.CanWrite)
+                    {
                         _usbDeviceStream.Write(writeData, 0, writeData.Length);
-
-                    // Also reported as success when the stream cannot write and nothing was sent.
-                    success = true;
+                        success = true;
+                    }
                 }
             }
             catch (Exception e)
