@@ -89,8 +89,10 @@ namespace GunControl
             catch (System.Exception ex)
             {
                 // A failure during load is shown to the operator before the dialog is asked to
-                // close.
+                // close; the button is given the close text first, as the closing handler refuses
+                // while it reads Abort.
                 Dialog.ShowError(ex.Message);
+                this.btnAbortContinue.Text = Strings2.Common_CloseDialog;
                 this.Close();
             }
         }
@@ -190,8 +192,8 @@ namespace GunControl
         private void FormERTPlot_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
             // While the button still reads Abort, the capture is running, so closing is refused.
-            // The window can only close after the final tick has switched the button to the close
-            // text.
+            // The window can only close after the final tick (or a failed load) has switched the
+            // button to the close text.
             if (this.btnAbortContinue.Text == Strings2.Common_Abort)
             {
                 e.Cancel = true;
