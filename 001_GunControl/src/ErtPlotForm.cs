@@ -300,12 +300,14 @@ namespace GunControl
             {
                 this.m_response = false;
                 // Constructing the sequence object issues the end command. The loop then waits for
-                // CommandComplete to set m_response.
+                // CommandComplete to set m_response, handling the UI's messages so that a
+                // completion invoked from another thread can run.
                 SequenceEnd cmdObject = new SequenceEnd(this.m_perfCom, this.CommandComplete);
-                while (!this.m_response) System.Threading.Thread.Sleep(5);
+                while (!this.m_response) { Application.DoEvents(); System.Threading.Thread.Sleep(5); }
             }
-            catch
+            catch (System.Exception ex)
             {
+                Dialog.ShowError(ex.Message);
             }
         }
 
@@ -335,10 +337,11 @@ namespace GunControl
 
                 SequenceQueryVI cmdObject = new SequenceQueryVI(this.m_perfCom, this.QueryCommandComplete);
 
-                while (!this.m_response) System.Threading.Thread.Sleep(2);
+                while (!this.m_response) { Application.DoEvents(); System.Threading.Thread.Sleep(2); }
             }
-            catch
+            catch (System.Exception ex)
             {
+                Logger.ShowOperator(ex.Message);
             }
         }
 
