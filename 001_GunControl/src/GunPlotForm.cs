@@ -130,8 +130,13 @@ namespace GunControl
                 if (AppSettings.IsWarriorStopDepthEnabled)
                     Program.DataDisplay.SetIsStopDebugEnabled(true);
             }
-            catch
+            catch (Exception ex)
             {
+                // The closing handler waits for a capture to end, which after a failure here may
+                // never come, so the error is shown and the form may be closed.
+                Logger.WriteOperator(ex.Message);
+                this.Error = ex.Message;
+                this.IsDataCaptured = true;
             }
         }
 
@@ -146,8 +151,8 @@ namespace GunControl
                     return;
                 }
 
-                // Closing is refused until Event_Shooting_End has set IsDataCaptured, so the form
-                // cannot be dismissed mid-capture or mid-recovery.
+                // Closing is refused until Event_Shooting_End (or a failed load) has set
+                // IsDataCaptured, so the form cannot be dismissed mid-capture or mid-recovery.
                 e.Cancel = true;
             }
             catch
