@@ -416,11 +416,10 @@ namespace GunControl
         {
             try
             {
-                // TimeSpan.Seconds is only the 0-59 seconds component, not the total, so a gap of
-                // 65 s counts as 5 and restarts most of the wait. With iAbortDelay 8 and 3 s
-                // elapsed, iFalls is 5 and the loop below shows 5,4,3,2,1,0 and sleeps six
-                // seconds.
-                int iElapsedSec = (DateTime.Now - this.m_TimeOfMisfire).Seconds;
+                // The whole seconds since the failure, so a gap of 65 s (an error dialog left
+                // open) needs no more wait. With iAbortDelay 8 and 3 s elapsed, iFalls is 5 and
+                // the loop below shows 5,4,3,2,1,0 and sleeps six seconds.
+                int iElapsedSec = (int)(DateTime.Now - this.m_TimeOfMisfire).TotalSeconds;
                 int iFalls = iAbortDelay - iElapsedSec;
 
                 if (iFalls > 0)
