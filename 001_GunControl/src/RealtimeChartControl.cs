@@ -44,15 +44,19 @@ namespace GunControl
 
         /// <summary>
         /// Must be called before AppendData; it resets the bitmap, scales and lastIndex, and only
-        /// then enables appending. Each call allocates a new bitmap and graphics.
+        /// then enables appending. Each call allocates a new bitmap and graphics, and frees the
+        /// previous ones.
         /// </summary>
         public void RenderChart(string title, int timeRange)
         {
+            if (graphics != null) graphics.Dispose();
+            if (bitmap != null) bitmap.Dispose();
             // Width and Height are fixed at 650x530 by the min and max sizes, so the bitmap
             // matches the picture box.
             bitmap = new Bitmap(Width, Height);
             graphics = Graphics.FromImage(bitmap);
-            graphics.FillRectangle(new SolidBrush(Program.FormBackColor), 0, 0, Width, Height);
+            using (SolidBrush brush = new SolidBrush(Program.FormBackColor))
+                graphics.FillRectangle(brush, 0, 0, Width, Height);
             DrawAxes();
             // Sets timeScale before any data is drawn; drawing segments before this would use the
             // previous range's scale.
