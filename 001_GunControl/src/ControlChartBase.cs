@@ -235,7 +235,7 @@ namespace GunControl
         }
 
         /// <summary>
-        /// Does nothing if the file does not exist. Any failure during the load is swallowed,
+        /// Does nothing if the file does not exist. Any failure during the load is shown,
         /// leaving the chart in whatever partial state it had reached.
         /// </summary>
         public virtual void LoadFile(string fileName, string title)
@@ -262,7 +262,8 @@ namespace GunControl
                     // The last sample's time, truncated to whole seconds, sets the axis end and
                     // picks the label scale. Over 60 s gives minute ticks, over 30 s gives
                     // 2-second ticks, otherwise 1-second ticks. An empty file makes this index -1
-                    // and throws, and the empty catch below then leaves the chart cleared.
+                    // and throws; the catch below then leaves the chart cleared and shows the
+                    // error.
                     int lastTime = (int)points[points.Count - 1].Time;
                     this.TimeAxis.Maximum = Dst_datetimeBase.AddSeconds(lastTime);
                     if (lastTime > 60)
@@ -354,8 +355,10 @@ namespace GunControl
                     Cursor.Current = Cursors.Default;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Cursor.Current = Cursors.Default;
+                Dialog.ShowError(ex.Message);
             }
         }
 
