@@ -130,8 +130,13 @@ namespace GunControl
                 if (AppSettings.IsWarriorStopDepthEnabled)
                     Program.DataDisplay.SetIsStopDebugEnabled(true);
             }
-            catch
+            catch (Exception ex)
             {
+                // The closing handler waits for a capture to end, which after a failure here may
+                // never come, so the error is shown and the form may be closed.
+                Logger.WriteOperator(ex.Message);
+                this.Error = ex.Message;
+                this.IsDataCaptured = true;
             }
         }
 
@@ -146,8 +151,8 @@ namespace GunControl
                     return;
                 }
 
-                // Closing is refused until Event_Shooting_End has set IsDataCaptured, so the form
-                // cannot be dismissed mid-capture or mid-recovery.
+                // Closing is refused until Event_Shooting_End (or a failed load) has set
+                // IsDataCaptured, so the form cannot be dismissed mid-capture or mid-recovery.
                 e.Cancel = true;
             }
             catch
@@ -411,11 +416,10 @@ namespace GunControl
         {
             try
             {
-                // TimeSpan.Seconds is only the 0-59 seconds component, not the total, so a gap of
-                // 65 s counts as 5 and restarts most of the wait. With iAbortDelay 8 and 3 s
-                // elapsed, iFalls is 5 and the loop below shows 5,4,3,2,1,0 and sleeps six
-                // seconds.
-                int iElapsedSec = (DateTime.Now - this.m_TimeOfMisfire).Seconds;
+                // The whole seconds since the failure, so a gap of 65 s (an error dialog left
+                // open) needs no more wait. With iAbortDelay 8 and 3 s elapsed, iFalls is 5 and
+                // the loop below shows 5,4,3,2,1,0 and sleeps six seconds.
+                int iElapsedSec = (int)(DateTime.Now - this.m_TimeOfMisfire).TotalSeconds;
                 int iFalls = iAbortDelay - iElapsedSec;
 
                 if (iFalls > 0)
