@@ -318,13 +318,15 @@ namespace GunControl
             labelDelta.Enabled = Settings.IsWarriorStopDepthEnabled;
             textBoxDelta.Enabled = Settings.IsWarriorStopDepthEnabled;
 
-            if (!isTogglingWarriorDepth)
+            // The fire switch is given back whenever stop depth goes off, also when the depth box
+            // forces it off; only the messages are kept quiet then.
+            if (Settings.IsWarriorStopDepthEnabled)
             {
-                if (Settings.IsWarriorStopDepthEnabled)
+                if (!isTogglingWarriorDepth)
                     Dialog.ShowInfo(Strings2.Depth_SpsFireSwitchWillBeDisabled);
-                else if (spsDataDisplay.SetFireRelay(true))
-                    Dialog.ShowInfo(Strings2.Depth_SpsFireSwitchIsEnabled);
             }
+            else if (spsDataDisplay.SetFireRelay(true) && !isTogglingWarriorDepth)
+                Dialog.ShowInfo(Strings2.Depth_SpsFireSwitchIsEnabled);
         }
 
         // ***********************************************************************

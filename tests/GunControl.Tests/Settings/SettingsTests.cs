@@ -3,12 +3,14 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Talvevex.CFSoftware;
 using Talvevex.Communication;
 using Telerik.WinControls.UI;
 using Xunit;
+using GunControl.Tests.Firmware;
 using static GunControl.Tests.Settings.Ui;
 using Panel = StandIns.Panel;
 using Strings = Talvevex.Communication.Strings;
@@ -165,6 +167,26 @@ namespace GunControl.Tests.Settings
 
             Assert.Equal(Strings.Common_Error, refusal);
             Assert.Null(gunControl);
+        }
+
+        [Fact]
+        public void TurningDepthOffWithStopDepthOnGivesTheSpsFireSwitchBack()
+        {
+            Data.IsWarriorStopDepthMandatory = false;
+            Data.IsWarriorDepthEnabled = Data.IsWarriorStopDepthEnabled = true;
+            using (new HidDeviceFolder())
+            using (var sps = new StandIns.SpsStandIn())
+            using (var display = new SpsDataDisplayControl())
+            {
+                Thread.Sleep(200);
+                Call(display, "SpsDataDisplayControl_Load", display, EventArgs.Empty);
+                Assert.True(display.IsConnected && !sps.FireRelay);
+                Run(() => { using (var form = new DepthSettingsForm(display)) form.ShowDialog(); },
+                    form => { Click(Field<Control>(form, "checkBoxWarriorDepth")); form.Close(); });
+
+                Assert.False(Data.IsWarriorDepthEnabled || Data.IsWarriorStopDepthEnabled);
+                Assert.True(SpinWait.SpinUntil(() => sps.FireRelay, 3000));
+            }
         }
 
         [Fact]
