@@ -165,8 +165,9 @@ namespace GunControl
                 // Show the dialog, that will give the user an option to switch to the lowest common current limit:
                 using (SwitchCheckForm dialogBox = new SwitchCheckForm(lowestSafeCurrentLimit_local))
                 {
-                    dialogBox.ShowDialog();
-                    Dialog.ShowInfo(Strings2.SettingsAppliedResetToDefaults);
+                    // Only the Use button applies the limit; Cancel or closing changes nothing.
+                    if (dialogBox.ShowDialog() == DialogResult.Yes)
+                        Dialog.ShowInfo(Strings2.SettingsAppliedResetToDefaults);
                 }
             }
             else

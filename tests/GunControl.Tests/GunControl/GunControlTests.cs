@@ -96,6 +96,27 @@ namespace GunControl.Tests.GunControl
         }
 
         [Fact]
+        public void CancellingTheLowerCurrentLimitOfferedAfterAnOvercurrentSaysNothingWasApplied()
+        {
+            // A fired gun that still answers closes the first check; the second, at 45 V and
+            // 75 mA, finds the line drawing 100 mA.
+            var fired = new GunV3Node("1Bh", "3.2");
+            fired.SetFired();
+            using (var gc = new GunControlWindow(new[] { "current 80 20", "switch 1B 0 3.2 25 12 40" }, fired))
+            {
+                Program.ControlFire.WLSettings.Voltage = 40;
+                Program.ControlFire.WLSettings.CurrentLimit = 125;
+                bool offered = false;
+                gc.OnWindow = form => form is SwitchCheckForm && (offered = Click(form.Controls.OfType<RadButton>().Single(b => b.Text == "Cancel")));
+                gc.Click("skipButton");
+                gc.WaitFor(() => offered && gc.State == FormState.Option3 && Field<CheckPhase>(gc.Form, "checkPhase") == CheckPhase.Pending);
+
+                Assert.DoesNotContain(Strings2.SettingsAppliedResetToDefaults, gc.Messages);
+                Assert.Equal(125, Program.ControlFire.WLSettings.CurrentLimit);
+            }
+        }
+
+        [Fact]
         public void ArmedGunShowsItsTimerCannotBeClosedAndAbortReturnsToTheCheckedState()
         {
             using (var gc = CheckedString(TwoGuns, Guns()))
