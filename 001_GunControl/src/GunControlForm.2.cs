@@ -169,8 +169,12 @@ namespace GunControl
                         {
                             // The completion counts as the last switch. Arming is accepted only
                             // when the count then equals the number of tools requested. With 3
-                            // tools, two switch results plus this one give 3.
+                            // tools, two switch results plus this one give 3. A short count fails
+                            // the arm, as not every switch above the tool was hibernated.
                             this.baseSwitchCount++;
+                            this.armInProgress = this.availableToolCount == this.baseSwitchCount;
+                            if (!this.armInProgress)
+                                this.errorLog = this.errorLog + " " + StringHelper.Format("{0} {1}. {2} {3}.", Strings2.Verify_StringCountMismatchExpectedSwitches, this.availableToolCount, Strings2.Verify_SwitchesFound, this.baseSwitchCount);
                             if (this.availableToolCount == this.baseSwitchCount && !this.isOperationRunning)
                             {
                                 int index = this.baseSwitchCount - 1;
