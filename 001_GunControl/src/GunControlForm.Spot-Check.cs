@@ -136,9 +136,9 @@ namespace GunControl
                 {
                     if (!string.IsNullOrEmpty(e.Error)) errorLog += " " + e.Error;
 
-                    // The sequence result replaces armInProgress outright rather than only
-                    // clearing it, so a passing end can restore it.
-                    armInProgress = e.Passed;
+                    // As with a reading, the sequence result can only clear armInProgress, so a
+                    // failure seen earlier stays in force.
+                    if (armInProgress) armInProgress = e.Passed;
                     // A passing end marks the last counted node as hibernated, as the skip does.
                     if (armInProgress) SetToolState(baseSwitchCount - 1, ToolState.StartCodeCheck, true);
                 }
