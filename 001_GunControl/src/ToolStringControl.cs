@@ -246,7 +246,11 @@ namespace GunControl
                 var toolNode = ActiveString.Items[itemIndex];
                 // The + 1 skips the power header node.
                 var treeNode = this.treeView.Nodes[itemIndex + 1];
+                // The image list hands out a new bitmap each time, so the node's last one is
+                // disposed once replaced.
+                var previous = treeNode.Image;
                 treeNode.Image = this.GetStateIcon(toolNode);
+                previous?.Dispose();
                 var image = treeNode.Image;
                 // Draw the detonator test result over the display icon.
                 this.DrawDetoFlag(image, this.nodeResults[itemIndex], toolNode);
@@ -294,8 +298,11 @@ namespace GunControl
         {
             using (Graphics g = Graphics.FromImage(image))
             {
-                g.DrawLine(new Pen(Color.Red, 2), new Point(5 + offset, 11), new Point(21 + offset, 27));
-                g.DrawLine(new Pen(Color.Red, 2), new Point(5 + offset, 27), new Point(21 + offset, 11));
+                using (Pen pen = new Pen(Color.Red, 2))
+                {
+                    g.DrawLine(pen, new Point(5 + offset, 11), new Point(21 + offset, 27));
+                    g.DrawLine(pen, new Point(5 + offset, 27), new Point(21 + offset, 11));
+                }
             }
         }
 
