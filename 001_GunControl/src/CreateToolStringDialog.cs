@@ -978,6 +978,8 @@ namespace GunControl
 				RadDropDownListEditorElement radDropDownListEditorElement = (RadDropDownListEditorElement)radDropDownListEditor.EditorElement;
 				radDropDownListEditorElement.DefaultItemsCountInDropDown = 20;
 				radDropDownListEditorElement.DataSource = dataSource;
+				// The grid reuses its editor, so the handler is removed before it is added again.
+				radDropDownListEditorElement.PopupClosed -= dropDownEditor_PopupClosed;
 				radDropDownListEditorElement.PopupClosed += dropDownEditor_PopupClosed;
 				radDropDownListEditorElement.ShowPopup();
 				dropDownItemCount = count;
@@ -1178,7 +1180,9 @@ namespace GunControl
 			else
 			{ status = Strings2.Create_ScanNeeded; }
 
-			labelStatus.Font = new Font(labelStatus.Font.FontFamily.Name, labelStatus.Font.Size, fontStyle);
+			// A font is made only when the style changes, not on every tick of the working timer.
+			if (labelStatus.Font.Style != fontStyle)
+				labelStatus.Font = new Font(labelStatus.Font.FontFamily.Name, labelStatus.Font.Size, fontStyle);
 			labelStatus.Text = status;
 		}
 
