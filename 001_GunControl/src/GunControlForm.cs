@@ -205,8 +205,12 @@ namespace GunControl
                 // and current limits in use.
                 Logger.WriteOperator(StringHelper.Format("Communication Voltage={0} V, Current Limit={1} mA, Enable Fire Current Limit={2} mA", WLSettings.Voltage, WLSettings.CurrentLimit, WLSettings.FireCurrentLimit));
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.WriteOperator(ex.Message);
+                Dialog.ShowError(ex.Message);
+                // The form still opens in the guns not checked state, so it can be closed.
+                CurrentFormState = FormState.Option2;
             }
         }
 
@@ -233,8 +237,12 @@ namespace GunControl
                     if (Completed != null) Completed.Invoke(this, EventArgs.Empty);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.WriteOperator(ex.Message);
+                Dialog.ShowError(ex.Message);
+                // The form still closes, so the caller is told as on a clean close.
+                if (!e.Cancel && Completed != null) Completed.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -364,8 +372,12 @@ namespace GunControl
                     Program.ControlFire.GunCheck(OnSequenceUpdate, HandleSwitchAndPs, HandleAllSwitches, HandleQueryDeto, HandleSequenceEnd, HandlePsReading, HandleQueryResponse, HandlePsEnd, DisableReleaseButton);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.WriteOperator(ex.Message);
+                Dialog.ShowError(ex.Message);
+                // Nothing runs, so the form leaves the operation-in-progress state it was put in.
+                CurrentFormState = FormState.Option2;
             }
         }
 
