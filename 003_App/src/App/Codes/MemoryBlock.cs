@@ -221,7 +221,6 @@ namespace App.Codes
 			{
 				// The write error ends the transfer with its own message, as the programmer's
 				// other port writes do, instead of a later read timeout.
-				f = false;
 				throw;
 			}
 			return f;
