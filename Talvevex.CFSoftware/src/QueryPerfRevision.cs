@@ -42,7 +42,7 @@ namespace Talvevex.CFSoftware
                     com.ReadRetries = 100;
 
                     // We don't pass parentSequenceMessage because we don't want the display strings to get decorated.
-                    SequenceGeneric query = new SequenceGeneric(com, CommandId.QueryPerfRevision, out e);
+                    new SequenceGeneric(com, CommandId.QueryPerfRevision, out e);
                     if (!e.Passed)
                         Error = e.Error;
 
