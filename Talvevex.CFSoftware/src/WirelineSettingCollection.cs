@@ -97,14 +97,14 @@ namespace Talvevex.CFSoftware
 		{
 			get
 			{
-				int i = GetItem(name);
+				int i = GetIndex(name);
 				return i < 0 ? null : this[i];
 			}
 			set
 			{
 				// A missing name gives index -1, so assigning to an unknown name throws
 				// ArgumentOutOfRangeException instead of adding a setting.
-				this[GetItem(name)] = value;
+				this[GetIndex(name)] = value;
 			}
 		}
 		#endregion
@@ -113,7 +113,7 @@ namespace Talvevex.CFSoftware
 		/// Matching is exact and case-sensitive. With duplicate names the first one wins, which is
 		/// why the indexer and the shorts only ever see the first entry.
 		/// </summary>
-		private int GetItem(string name)
+		private int GetIndex(string name)
 		{
 			for (int i = 0; i < Count; ++i)
 			{
