@@ -13,9 +13,8 @@ namespace Talvevex.CFSoftware
 						// The patterns can overlap (the first one, name + ".*", can match files
 						// that a later one also matches), so the same file may be copied or zipped
 						// more than once.
-						string[] l_FileTypes = new string[6] { a_JobName + ".*", a_JobName + "_*(*h)?.csv", a_JobName + "_*-*-*_*-*-*.csv",
+						return new string[6] { a_JobName + ".*", a_JobName + "_*(*h)?.csv", a_JobName + "_*-*-*_*-*-*.csv",
 																																	 a_JobName + "_SpsLog_*_*.bin", a_JobName + "_*(*h)_release_?.csv", a_JobName + "_*(*h)_attach_?.csv" };
-						return l_FileTypes;
         }
 
         public static bool CopyToFolder(string jobName, string jobFolderPath, string toFolderPath)
