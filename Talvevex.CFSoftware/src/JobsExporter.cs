@@ -134,14 +134,7 @@ namespace Talvevex.CFSoftware
             foreach (FileInfo fInfo in fileInfos)
             {
                 // A file that cannot be read fails the export.
-                try
-                {
-                    zipArchive.CreateEntryFromFile(fInfo.FullName, fInfo.Name, CompressionLevel.Best);
-            }
-            catch
-            {
-                    throw;
-                }
+                zipArchive.CreateEntryFromFile(fInfo.FullName, fInfo.Name, CompressionLevel.Best);
             }
         }
         #endregion
