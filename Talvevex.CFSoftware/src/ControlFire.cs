@@ -279,7 +279,7 @@ namespace Talvevex.CFSoftware
 					new SequenceShootingCaptureStart(Port, (byte)firingDurationSec, (s, e) => start = e);
 					error = start.Error;
 					clock.Restart();
-					byte[] packet = new byte[7];
+					byte[] packet = new byte[Command.PacketSize];
 					while (start.Passed && error.Length == 0 && !m_IsAbortRequested && clock.Elapsed.TotalSeconds < firingDurationSec)
 					{
 						if (Port.BytesToRead < packet.Length)
