@@ -21,7 +21,7 @@ namespace Talvevex.CFSoftware
 		[DllImport("libdl.so.2")] private static extern IntPtr dlopen(string fileName, int flags);
 		[DllImport("libdl.so.2")] private static extern IntPtr dlsym(IntPtr module, string name);
 
-		private const string RegistryKey = @"SOFTWARE\Warrior";
+		private const string RegistryKeyPath = @"SOFTWARE\Warrior";
 		private const string RegistryValue = "LibraryFileName";
 
 		private DepthFunction m_GetDepth;
@@ -76,7 +76,7 @@ namespace Talvevex.CFSoftware
 			fileName = "";
 			try
 			{
-				using (RegistryKey key = Registry.LocalMachine.OpenSubKey(RegistryKey))
+				using (RegistryKey key = Registry.LocalMachine.OpenSubKey(RegistryKeyPath))
 					fileName = key == null ? "" : key.GetValue(RegistryValue, "") as string ?? "";
 			}
 			catch
