@@ -101,7 +101,7 @@ namespace IntelHex
                 FromFileStreamReader.Close();
         }
 
-        public int ReadRecords(int lineSps, out List<byte> linesRead)
+        public int ReadRecords(int maxRecords, out List<byte> linesRead)
         {
             int counter = 0;
             linesRead = new List<byte>();
@@ -109,9 +109,9 @@ namespace IntelHex
             try
             {
                 byte[] bArray;
-                // Lines that fail to read still use up an iteration, so fewer than lineSps records
+                // Lines that fail to read still use up an iteration, so fewer than maxRecords records
                 // can come back before end of file.
-                for (int i = 0; i < lineSps; i++)
+                for (int i = 0; i < maxRecords; i++)
                 {
                     if (TryReadRecord(out bArray))
                     {
@@ -197,15 +197,15 @@ namespace IntelHex
         /// <summary>
         /// This is the one method which extracts all pertinent information from a Hex File and also computes the CheckSum
         /// </summary>
-        /// <param name="JumpAddress"></param>
+        /// <param name="StartAddress"></param>
         /// <param name="sizeOfROMWritten"></param>
         /// <param name="CheckSum"></param>
         /// <returns></returns>
-        internal bool ReadImage(out UInt32 JumpAddress, out UInt32 sizeOfROMWritten, out UInt32 CheckSum)
+        internal bool ReadImage(out UInt32 StartAddress, out UInt32 sizeOfROMWritten, out UInt32 CheckSum)
         {
             bool retValue = true;
 
-            sizeOfROMWritten = CheckSum = JumpAddress = 0;
+            sizeOfROMWritten = CheckSum = StartAddress = 0;
             UInt32 q, w, addrCandidate;
             byte[] HexBytes;
             HEXLINE h = new HEXLINE();
@@ -261,11 +261,11 @@ namespace IntelHex
 
                                 if (h.LowestAddressSeen > addrCandidate) h.LowestAddressSeen = addrCandidate;
 
-                                uint iii = AddressHelper.ToPhysicalAddress(addrCandidate);
+                                uint physicalOffset = AddressHelper.ToPhysicalAddress(addrCandidate);
 
                                 // Copies ByteCount bytes and leaves out the record's checksum byte
                                 // that comes after them.
-                                Array.Copy(h.Data_D, 0, progmem, iii, h.ByteCount);                    //fill this in memory
+                                Array.Copy(h.Data_D, 0, progmem, physicalOffset, h.ByteCount);                    //fill this in memory
                             }
                             break;
                         case 2:
@@ -300,13 +300,13 @@ namespace IntelHex
                 // With no data records, LowestAddressSeen is still UInt32.MaxValue, so this
                 // subtraction wraps and GetRange below throws.
                 sizeOfROMWritten = h.HighestAddressSeen - h.LowestAddressSeen;
-                JumpAddress = h.LowestAddressSeen;
+                StartAddress = h.LowestAddressSeen;
 
                 // Converts through ToPhysicalAddress, so an address below ProgramFlashStart wraps
                 // and the range read fails.
                 uint PARTIAL_SET_BEGIN = AddressHelper.ToPhysicalAddress(h.LowestAddressSeen);
-                List<byte> DOC = new List<byte>(progmem);
-                byte[] ptr_data = DOC.GetRange((int)PARTIAL_SET_BEGIN, (int)sizeOfROMWritten).ToArray();
+                List<byte> progmemList = new List<byte>(progmem);
+                byte[] ptr_data = progmemList.GetRange((int)PARTIAL_SET_BEGIN, (int)sizeOfROMWritten).ToArray();
 
                 CheckSum = Crc16Calculator.ComputeCrc16(ptr_data);
             }
