@@ -242,7 +242,7 @@ namespace IntelHex
 
                     switch (h.HexType)
                     {
-                        case 0:
+                        case (byte)RecordTypes.Data_0:
                             q = (uint)((HexBytes[1] << 8) & 0xFF00);
                             w = (uint)(HexBytes[2] & 0xFF);
                             h.Offset = (q | w) & 0xffff;
@@ -252,7 +252,7 @@ namespace IntelHex
 
                             // Setting bit 31 maps the address into the cached virtual range, e.g.
                             // 0x1D000100 becomes 0x9D000100, physical offset 0x100.
-                            addrCandidate = h.Offset | 0x80000000;
+                            addrCandidate = AddressHelper.ToVirtualAddress(h.Offset);
                             // Records at or above boot flash are left out of the image, the range
                             // and the checksum.
                             if (addrCandidate < AddressHelper.BootFlashStart)
@@ -268,7 +268,7 @@ namespace IntelHex
                                 Array.Copy(h.Data_D, 0, progmem, physicalOffset, h.ByteCount);                    //fill this in memory
                             }
                             break;
-                        case 2:
+                        case (byte)RecordTypes.ExtSegmentAddress_2:
                             // A type 2 record gives a 16-bit segment times 16, e.g. data 12 34
                             // gives 0x12340.
                             q = (uint)((h.Data_D[0] << 12) & 0xFF000);
@@ -276,7 +276,7 @@ namespace IntelHex
                             h.ExtendedSegment = q | w;    //addressed in full  ..
                             h.Segment = 0;
                             break;
-                        case 4:
+                        case (byte)RecordTypes.ExtLinearAddress_4:
                             // A type 4 record gives the upper 16 address bits, e.g. data 1D 00
                             // gives 0x1D000000.
                             q = (uint)((h.Data_D[0] << 24) & 0xFF000000);
