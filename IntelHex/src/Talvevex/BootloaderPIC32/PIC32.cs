@@ -40,12 +40,12 @@ namespace Talvevex.BootloaderPIC32
         }
 
         /// <summary>
-        /// This is used together with the interface index to choose which HID device to open.
+        /// This is used together with the bootloader product ID to choose which HID device to open.
         /// </summary>
         private const int VendorID = 0x26CC;
-        private const int BootloaderIFIndex = 1;
-        /// <summary>Number of bytes of data contained within each .hex-file packet</summary>
-        private const int HexPacketDataLength = 10;
+        private const int BootloaderProductID = 1;
+        /// <summary>Number of .hex-file records contained within each packet</summary>
+        private const int HexRecordsPerPacket = 10;
         private bool IsIODone = false;
         private bool Success = false;
         private uint DeviceFlashCRC = 0x00u;
@@ -61,7 +61,7 @@ namespace Talvevex.BootloaderPIC32
         public PIC32(EventHandler<ProgressEventArgs> OnProgress)
         {
             // Create the underlying HID object
-            Device = new HIDUSBDevice(VendorID, BootloaderIFIndex);
+            Device = new HIDUSBDevice(VendorID, BootloaderProductID);
             if (Device != null)
                 Device.DataReceived += new EventHandler<DataReceivedEventArgs>(onHIDDataReceived);
             // Create the parser
@@ -435,7 +435,7 @@ namespace Talvevex.BootloaderPIC32
                     List<byte> pktBytes;
                     // ReadRecords returns how many records it read. Zero means the file is used
                     // up, so no message is built and the ProgramFlash loop ends.
-                    success = (HexFileParser.ReadRecords(HexPacketDataLength, out pktBytes) > 0);
+                    success = (HexFileParser.ReadRecords(HexRecordsPerPacket, out pktBytes) > 0);
                     if (success)
                         outBytes.AddRange(pktBytes);
                     else
