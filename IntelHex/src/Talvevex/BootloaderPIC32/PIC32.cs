@@ -48,7 +48,7 @@ namespace Talvevex.BootloaderPIC32
         private const int HexRecordsPerPacket = 10;
         private bool IsIODone = false;
         private bool Success = false;
-        private uint DeviceFlashCRC = 0x00u;
+        private uint HexImageCRC = 0x00u;
         private byte[] ResponseBytes = null;
         private HIDUSBDevice Device = null;
         private IntelHexFile HexFileParser = null;
@@ -172,7 +172,7 @@ namespace Talvevex.BootloaderPIC32
             {
                 // This is cleared so that a CRC left over from an earlier run cannot match a reply
                 // in which the image read failed.
-                DeviceFlashCRC = 0u;
+                HexImageCRC = 0u;
                 IsIODone = false;
                 ResponseBytes = null;
                 byte[] messageBytes;
@@ -187,8 +187,8 @@ namespace Talvevex.BootloaderPIC32
                         // position 2. Only these 16 bits are compared.
                         success = TryParseHidMessage(out receivedBytes) &&
                                   receivedBytes[0] == (byte)BootCommand.READ_CRC &&
-                                  receivedBytes[1] == (byte)(DeviceFlashCRC      ) &&
-                                  receivedBytes[2] == (byte)(DeviceFlashCRC >>  8);
+                                  receivedBytes[1] == (byte)(HexImageCRC      ) &&
+                                  receivedBytes[2] == (byte)(HexImageCRC >>  8);
                     }
                 }
                 HexFileParser.Close();
@@ -444,20 +444,20 @@ namespace Talvevex.BootloaderPIC32
 
                 case BootCommand.READ_CRC:
                     uint appStartAddress = 0u;
-                    uint appEndAddress   = 0u;
-                    // DeviceFlashCRC is filled here with the CRC the host calculates over the
+                    uint appLength       = 0u;
+                    // HexImageCRC is filled here with the CRC the host calculates over the
                     // image. DoCRCCheck compares its low two bytes with the device's reply.
-                    success = HexFileParser.ReadImage(out appStartAddress, out appEndAddress, out DeviceFlashCRC);
-                    // Both addresses are sent little-endian, four bytes each. For example,
+                    success = HexFileParser.ReadImage(out appStartAddress, out appLength, out HexImageCRC);
+                    // Both values are sent little-endian, four bytes each. For example,
                     // 0x9D001000 is sent as 00 10 00 9D.
                     outBytes.Add((byte)appStartAddress);
                     outBytes.Add((byte)(appStartAddress >>  8));
                     outBytes.Add((byte)(appStartAddress >> 16));
                     outBytes.Add((byte)(appStartAddress >> 24));
-                    outBytes.Add((byte)(appEndAddress));
-                    outBytes.Add((byte)(appEndAddress >> 8));
-                    outBytes.Add((byte)(appEndAddress >> 16));
-                    outBytes.Add((byte)(appEndAddress >> 24));
+                    outBytes.Add((byte)(appLength));
+                    outBytes.Add((byte)(appLength >> 8));
+                    outBytes.Add((byte)(appLength >> 16));
+                    outBytes.Add((byte)(appLength >> 24));
                     break;
             }
             // Add checksum to the final message
