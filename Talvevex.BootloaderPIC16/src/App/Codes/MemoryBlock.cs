@@ -33,7 +33,7 @@ namespace App.Codes
 			isEmpty = true;
 
 			// dependend on memory type, one should adjust max allowable block data transfer
-			int n = 3 * 32;
+			int n = 3 * RowSizes.SmallRowSize;
 			if (level == Level.Low)
 			{
 				if (mode == Mode.First)

@@ -156,7 +156,7 @@ namespace Talvevex.BootloaderPIC16
 			byte[] data = new byte[32 * 128];
 			data[0] = 0x02;
 			data[1] = data[2] = data[3] = 0;
-			port.Write(data, 0, (int)4);
+			port.Write(data, 0, 4);
 			ReadBytes(port, ref data, n);
 
 			// With a little-endian BitConverter, read bytes 0x12,0x34,0x56 become word 0x5634 at
