@@ -278,7 +278,7 @@ namespace Talvevex.GenericHIDUSB
                 if(iResult.IsCompleted && count > 0 && DataReceived != null)
                     DataReceived(this, new DataReceivedEventArgs(readData));
                 else                
-                    _error = Resources2.TheTransferDidNotComplete;
+                    _error = Resources.TheTransferDidNotComplete;
                 _ongoingRead = false;
             }
             catch(Exception ex)

@@ -8,7 +8,7 @@ namespace Properties {
     // with the /str option, or rebuild your VS project.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal class Resources2 {
+    internal class Resources {
         
         /// <summary>
         /// Created on first use by ResourceManager and then reused; the check is not locked, so two
@@ -22,7 +22,7 @@ namespace Properties {
         /// </summary>
         private static global::System.Globalization.CultureInfo resourceCulture;
         
-        internal Resources2() {
+        internal Resources() {
         }
         
         /// <summary>
@@ -34,7 +34,7 @@ namespace Properties {
                 if (object.ReferenceEquals(resourceMan, null)) {
                     // The name must match the resource root namespace and file name, or every
                     // GetString lookup fails at run time.
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Properties.Resources2", typeof(Resources2).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Properties.Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
