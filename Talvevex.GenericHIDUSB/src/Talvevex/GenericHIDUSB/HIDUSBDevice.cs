@@ -87,7 +87,6 @@ namespace Talvevex.GenericHIDUSB
                 {
                     // parse all actually opened devices and close their handles
                     int usbFullDevicesIndex = 0;                    
-                    List<int> usbFullDevicesIndexes = new List<int>();
                     // Stops at the first device whose vendor and product match, leaving its handle
                     // open; every other handle is closed. The loop assumes at least one entry
                     // exists, since index 0 is tried before the bound is checked.
