@@ -101,7 +101,7 @@ namespace IntelHex
                 FromFileStreamReader.Close();
         }
 
-        public int ReadRecords(int lineSps, out List<byte> linesRead)
+        public int ReadRecords(int maxRecords, out List<byte> linesRead)
         {
             int counter = 0;
             linesRead = new List<byte>();
@@ -109,9 +109,9 @@ namespace IntelHex
             try
             {
                 byte[] bArray;
-                // Lines that fail to read still use up an iteration, so fewer than lineSps records
+                // Lines that fail to read still use up an iteration, so fewer than maxRecords records
                 // can come back before end of file.
-                for (int i = 0; i < lineSps; i++)
+                for (int i = 0; i < maxRecords; i++)
                 {
                     if (TryReadRecord(out bArray))
                     {
@@ -197,15 +197,15 @@ namespace IntelHex
         /// <summary>
         /// This is the one method which extracts all pertinent information from a Hex File and also computes the CheckSum
         /// </summary>
-        /// <param name="JumpAddress"></param>
+        /// <param name="StartAddress"></param>
         /// <param name="sizeOfROMWritten"></param>
         /// <param name="CheckSum"></param>
         /// <returns></returns>
-        internal bool ReadImage(out UInt32 JumpAddress, out UInt32 sizeOfROMWritten, out UInt32 CheckSum)
+        internal bool ReadImage(out UInt32 StartAddress, out UInt32 sizeOfROMWritten, out UInt32 CheckSum)
         {
             bool retValue = true;
 
-            sizeOfROMWritten = CheckSum = JumpAddress = 0;
+            sizeOfROMWritten = CheckSum = StartAddress = 0;
             UInt32 q, w, addrCandidate;
             byte[] HexBytes;
             HEXLINE h = new HEXLINE();
@@ -242,7 +242,7 @@ namespace IntelHex
 
                     switch (h.HexType)
                     {
-                        case 0:
+                        case (byte)RecordTypes.Data_0:
                             q = (uint)((HexBytes[1] << 8) & 0xFF00);
                             w = (uint)(HexBytes[2] & 0xFF);
                             h.Offset = (q | w) & 0xffff;
@@ -252,7 +252,7 @@ namespace IntelHex
 
                             // Setting bit 31 maps the address into the cached virtual range, e.g.
                             // 0x1D000100 becomes 0x9D000100, physical offset 0x100.
-                            addrCandidate = h.Offset | 0x80000000;
+                            addrCandidate = AddressHelper.ToVirtualAddress(h.Offset);
                             // Records at or above boot flash are left out of the image, the range
                             // and the checksum.
                             if (addrCandidate < AddressHelper.BootFlashStart)
@@ -261,14 +261,14 @@ namespace IntelHex
 
                                 if (h.LowestAddressSeen > addrCandidate) h.LowestAddressSeen = addrCandidate;
 
-                                uint iii = AddressHelper.ToPhysicalAddress(addrCandidate);
+                                uint physicalOffset = AddressHelper.ToPhysicalAddress(addrCandidate);
 
                                 // Copies ByteCount bytes and leaves out the record's checksum byte
                                 // that comes after them.
-                                Array.Copy(h.Data_D, 0, progmem, iii, h.ByteCount);                    //fill this in memory
+                                Array.Copy(h.Data_D, 0, progmem, physicalOffset, h.ByteCount);                    //fill this in memory
                             }
                             break;
-                        case 2:
+                        case (byte)RecordTypes.ExtSegmentAddress_2:
                             // A type 2 record gives a 16-bit segment times 16, e.g. data 12 34
                             // gives 0x12340.
                             q = (uint)((h.Data_D[0] << 12) & 0xFF000);
@@ -276,7 +276,7 @@ namespace IntelHex
                             h.ExtendedSegment = q | w;    //addressed in full  ..
                             h.Segment = 0;
                             break;
-                        case 4:
+                        case (byte)RecordTypes.ExtLinearAddress_4:
                             // A type 4 record gives the upper 16 address bits, e.g. data 1D 00
                             // gives 0x1D000000.
                             q = (uint)((h.Data_D[0] << 24) & 0xFF000000);
@@ -300,13 +300,13 @@ namespace IntelHex
                 // With no data records, LowestAddressSeen is still UInt32.MaxValue, so this
                 // subtraction wraps and GetRange below throws.
                 sizeOfROMWritten = h.HighestAddressSeen - h.LowestAddressSeen;
-                JumpAddress = h.LowestAddressSeen;
+                StartAddress = h.LowestAddressSeen;
 
                 // Converts through ToPhysicalAddress, so an address below ProgramFlashStart wraps
                 // and the range read fails.
                 uint PARTIAL_SET_BEGIN = AddressHelper.ToPhysicalAddress(h.LowestAddressSeen);
-                List<byte> DOC = new List<byte>(progmem);
-                byte[] ptr_data = DOC.GetRange((int)PARTIAL_SET_BEGIN, (int)sizeOfROMWritten).ToArray();
+                List<byte> progmemList = new List<byte>(progmem);
+                byte[] ptr_data = progmemList.GetRange((int)PARTIAL_SET_BEGIN, (int)sizeOfROMWritten).ToArray();
 
                 CheckSum = Crc16Calculator.ComputeCrc16(ptr_data);
             }

@@ -40,15 +40,15 @@ namespace Talvevex.BootloaderPIC32
         }
 
         /// <summary>
-        /// This is used together with the interface index to choose which HID device to open.
+        /// This is used together with the bootloader product ID to choose which HID device to open.
         /// </summary>
         private const int VendorID = 0x26CC;
-        private const int BootloaderIFIndex = 1;
-        /// <summary>Number of bytes of data contained within each .hex-file packet</summary>
-        private const int HexPacketDataLength = 10;
+        private const int BootloaderProductID = 1;
+        /// <summary>Number of .hex-file records contained within each packet</summary>
+        private const int HexRecordsPerPacket = 10;
         private bool IsIODone = false;
         private bool Success = false;
-        private uint DeviceFlashCRC = 0x00u;
+        private uint HexImageCRC = 0x00u;
         private byte[] ResponseBytes = null;
         private HIDUSBDevice Device = null;
         private IntelHexFile HexFileParser = null;
@@ -61,7 +61,7 @@ namespace Talvevex.BootloaderPIC32
         public PIC32(EventHandler<ProgressEventArgs> OnProgress)
         {
             // Create the underlying HID object
-            Device = new HIDUSBDevice(VendorID, BootloaderIFIndex);
+            Device = new HIDUSBDevice(VendorID, BootloaderProductID);
             if (Device != null)
                 Device.DataReceived += new EventHandler<DataReceivedEventArgs>(onHIDDataReceived);
             // Create the parser
@@ -172,7 +172,7 @@ namespace Talvevex.BootloaderPIC32
             {
                 // This is cleared so that a CRC left over from an earlier run cannot match a reply
                 // in which the image read failed.
-                DeviceFlashCRC = 0u;
+                HexImageCRC = 0u;
                 IsIODone = false;
                 ResponseBytes = null;
                 byte[] messageBytes;
@@ -187,8 +187,8 @@ namespace Talvevex.BootloaderPIC32
                         // position 2. Only these 16 bits are compared.
                         success = TryParseHidMessage(out receivedBytes) &&
                                   receivedBytes[0] == (byte)BootCommand.READ_CRC &&
-                                  receivedBytes[1] == (byte)(DeviceFlashCRC      ) &&
-                                  receivedBytes[2] == (byte)(DeviceFlashCRC >>  8);
+                                  receivedBytes[1] == (byte)(HexImageCRC      ) &&
+                                  receivedBytes[2] == (byte)(HexImageCRC >>  8);
                     }
                 }
                 HexFileParser.Close();
@@ -435,7 +435,7 @@ namespace Talvevex.BootloaderPIC32
                     List<byte> pktBytes;
                     // ReadRecords returns how many records it read. Zero means the file is used
                     // up, so no message is built and the ProgramFlash loop ends.
-                    success = (HexFileParser.ReadRecords(HexPacketDataLength, out pktBytes) > 0);
+                    success = (HexFileParser.ReadRecords(HexRecordsPerPacket, out pktBytes) > 0);
                     if (success)
                         outBytes.AddRange(pktBytes);
                     else
@@ -444,20 +444,20 @@ namespace Talvevex.BootloaderPIC32
 
                 case BootCommand.READ_CRC:
                     uint appStartAddress = 0u;
-                    uint appEndAddress   = 0u;
-                    // DeviceFlashCRC is filled here with the CRC the host calculates over the
+                    uint appLength       = 0u;
+                    // HexImageCRC is filled here with the CRC the host calculates over the
                     // image. DoCRCCheck compares its low two bytes with the device's reply.
-                    success = HexFileParser.ReadImage(out appStartAddress, out appEndAddress, out DeviceFlashCRC);
-                    // Both addresses are sent little-endian, four bytes each. For example,
+                    success = HexFileParser.ReadImage(out appStartAddress, out appLength, out HexImageCRC);
+                    // Both values are sent little-endian, four bytes each. For example,
                     // 0x9D001000 is sent as 00 10 00 9D.
                     outBytes.Add((byte)appStartAddress);
                     outBytes.Add((byte)(appStartAddress >>  8));
                     outBytes.Add((byte)(appStartAddress >> 16));
                     outBytes.Add((byte)(appStartAddress >> 24));
-                    outBytes.Add((byte)(appEndAddress));
-                    outBytes.Add((byte)(appEndAddress >> 8));
-                    outBytes.Add((byte)(appEndAddress >> 16));
-                    outBytes.Add((byte)(appEndAddress >> 24));
+                    outBytes.Add((byte)(appLength));
+                    outBytes.Add((byte)(appLength >> 8));
+                    outBytes.Add((byte)(appLength >> 16));
+                    outBytes.Add((byte)(appLength >> 24));
                     break;
             }
             // Add checksum to the final message
