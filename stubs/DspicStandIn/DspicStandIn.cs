@@ -1,5 +1,5 @@
 // Stand-in for the firing panel's dsPIC30F serial bootloader (not a part of the product), the
-// other end of Dspic30fProgrammer (003) at 38400 baud on a pseudo-terminal linked where the program
+// other end of Dspic30fProgrammer (Talvevex.BootloaderPIC16) at 38400 baud on a pseudo-terminal linked where the program
 // looks for a serial port. It answers the read of row 0 with its own reset goto, acknowledges
 // (0x01) each program row, EEPROM row and configuration word, keeps what it was sent, and counts
 // the resets (0x08, no answer). An unknown command byte is answered 0x00, which makes the host

@@ -2,7 +2,7 @@
 // itself through the HID stand-in (stubs/HidNative) as vendor 0x26CC and plays one of two sides:
 // - the application (product 2): sends a data report every 100 ms from its state (knobs, polarity,
 //   fire relay, and while the relay is on a simple shot curve of volts and amps), laid out as
-//   SPSPanelData.cs (006) says, and acts on SPSDevice's commands (fire relay, audio, calibrate);
+//   SPSPanelData.cs (Talvevex.CFSoftware) says, and acts on SPSDevice's commands (fire relay, audio, calibrate);
 // - the PIC32 bootloader (product 1): takes PIC32.cs's frames (SOH, DLE escapes, CRC-16, EOT),
 //   answers each command with one report, keeps what is programmed in its flash, and after the
 //   CRC read restarts its application side as a power cycle would.

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace GunControl.Tests.Communication
 {
-    /// <summary>Part 005's sequences over the panel stand-in, on a port of their own.</summary>
+    /// <summary>Talvevex.Communication's sequences over the panel stand-in, on a port of their own.</summary>
     public class PanelTests : IDisposable
     {
         private readonly string link = "/dev/ttyUSB9" + new Random().Next(100000, 999999);
