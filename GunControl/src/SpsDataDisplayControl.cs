@@ -669,7 +669,7 @@ namespace GunControl
 			AreIndicatorsVisible = false;
 			isChartUpdating = false;
 
-			using( var updateForm = new FirmwareUpdateForm2() )
+			using( var updateForm = new SpsFirmwareUpdateForm() )
 			{
 				updateForm.ShowDialog();
 

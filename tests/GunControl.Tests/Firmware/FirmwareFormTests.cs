@@ -125,7 +125,7 @@ namespace GunControl.Tests.Firmware
                 }
             }, (form, shown) =>
             {
-                if (!(form is FirmwareUpdateForm2))
+                if (!(form is SpsFirmwareUpdateForm))
                     return form.GetType() == typeof(Form) || answer(form);
                 if (shown.Count > 0)
                     form.Close();

@@ -67,7 +67,7 @@ namespace GunControl.Tests.Firmware
             return sps;
         }
 
-        /// <summary>Runs PIC32.Send on a thread of its own, as FirmwareUpdateForm2 does; returns the final message.</summary>
+        /// <summary>Runs PIC32.Send on a thread of its own, as SpsFirmwareUpdateForm does; returns the final message.</summary>
         private static string Update(string hexFile)
         {
             ProgressEventArgs last = null;

@@ -10,7 +10,7 @@ using Strings = Talvevex.BootloaderPIC32.Strings;
 
 namespace GunControl
 {
-    public class FirmwareUpdateForm2 : RadForm
+    public class SpsFirmwareUpdateForm : RadForm
     {
         private Telerik.WinControls.UI.RadButton buttonUpdate;
         private Telerik.WinControls.UI.RadButton buttonBrowse;
@@ -27,7 +27,7 @@ namespace GunControl
         private PIC32 _firmware = null;
         private System.ComponentModel.IContainer components = null;
 
-        public FirmwareUpdateForm2()
+        public SpsFirmwareUpdateForm()
         {
             this.InitializeComponent();
         }
@@ -166,7 +166,7 @@ namespace GunControl
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FirmwareUpdateForm2));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SpsFirmwareUpdateForm));
             this.buttonUpdate = new Telerik.WinControls.UI.RadButton();
             this.buttonBrowse = new Telerik.WinControls.UI.RadButton();
             this.textBoxFileName = new Telerik.WinControls.UI.RadTextBox();
@@ -271,7 +271,7 @@ namespace GunControl
             this.pictureBox1.Name = "pictureBox1";
             this.pictureBox1.TabStop = false;
             // 
-            // FirmwareUpdateForm2
+            // SpsFirmwareUpdateForm
             // 
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
