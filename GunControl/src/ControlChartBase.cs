@@ -44,9 +44,9 @@ namespace GunControl
 
         private readonly LineSeries ohms = new LineSeries();
 
-        private readonly LineSeries seriesB = new LineSeries();
+        private readonly LineSeries seriesAmps = new LineSeries();
 
-        private readonly LineSeries seriesA = new LineSeries();
+        private readonly LineSeries seriesVolts = new LineSeries();
 
         private readonly DateTimeContinuousAxis verticalAxis = new DateTimeContinuousAxis();
 
@@ -206,15 +206,15 @@ namespace GunControl
             this.axisOhms.IsVisible = false;
 
             // Series
-            this.seriesA.HorizontalAxis = this.TimeAxis;
-            this.seriesA.VerticalAxis = this.VoltsAxis;
-            this.seriesA.Name = VOLTS_STRING;
-            this.chart.Series.Add(this.seriesA);
+            this.seriesVolts.HorizontalAxis = this.TimeAxis;
+            this.seriesVolts.VerticalAxis = this.VoltsAxis;
+            this.seriesVolts.Name = VOLTS_STRING;
+            this.chart.Series.Add(this.seriesVolts);
 
-            this.seriesB.HorizontalAxis = this.TimeAxis;
-            this.seriesB.VerticalAxis = this.AmpsAxis;
-            this.seriesB.Name = AMPS_STRING;
-            this.chart.Series.Add(this.seriesB);
+            this.seriesAmps.HorizontalAxis = this.TimeAxis;
+            this.seriesAmps.VerticalAxis = this.AmpsAxis;
+            this.seriesAmps.Name = AMPS_STRING;
+            this.chart.Series.Add(this.seriesAmps);
 
             this.depth.HorizontalAxis = this.TimeAxis;
             this.depth.VerticalAxis = this.axisDepth;
@@ -249,8 +249,8 @@ namespace GunControl
 
                     // All four series are emptied before the new file is read, so a reload never
                     // mixes data from two files.
-                    this.seriesA.DataPoints.Clear();
-                    this.seriesB.DataPoints.Clear();
+                    this.seriesVolts.DataPoints.Clear();
+                    this.seriesAmps.DataPoints.Clear();
                     this.depth.DataPoints.Clear();
                     this.ohms.DataPoints.Clear();
 
@@ -305,8 +305,8 @@ namespace GunControl
                         double amps = point.Current / 1000f;
                         double resistance = amps == 0 ? 0 : point.Voltage / amps;
 
-                        this.seriesA.DataPoints.Add(new CategoricalDataPoint(point.Voltage, time));
-                        this.seriesB.DataPoints.Add(new CategoricalDataPoint(amps, time));
+                        this.seriesVolts.DataPoints.Add(new CategoricalDataPoint(point.Voltage, time));
+                        this.seriesAmps.DataPoints.Add(new CategoricalDataPoint(amps, time));
                         this.ohms.DataPoints.Add(new CategoricalDataPoint(resistance, time));
 
                         if (points.IsDepthEnabled)

@@ -77,7 +77,7 @@ namespace GunControl.Tests.History
 
                     var tabs = Field<TabControl>(form, "tabControl").TabPages.Cast<TabPage>().Take(3).Select(page => page.Text);
                     Assert.Equal(new[] { "Job1_1(0Bh)4", "Job1_1(0Bh)3", "Job1_1(0Bh)2" }, tabs);
-                    Assert.Equal(new double?[] { 400, 0.5 }, new[] { "seriesA", "seriesB" }.Select(s => Points(Field<CsvImportChartView>(form, "chart1"), s)[0].Value));
+                    Assert.Equal(new double?[] { 400, 0.5 }, new[] { "seriesVolts", "seriesAmps" }.Select(s => Points(Field<CsvImportChartView>(form, "chart1"), s)[0].Value));
                     Assert.Empty(Points(Field<CsvImportChartView>(form, "chart1"), "depth"));
                     Assert.Equal(1000, Points(Field<CsvImportChartView>(form, "chart2"), "depth")[0].Value);
                 }
