@@ -48,7 +48,7 @@ namespace GunControl
 
         private readonly LineSeries seriesVolts = new LineSeries();
 
-        private readonly DateTimeContinuousAxis verticalAxis = new DateTimeContinuousAxis();
+        private readonly DateTimeContinuousAxis timeAxis = new DateTimeContinuousAxis();
 
         private readonly ChartTrackballController myChartTrackballController = new ChartTrackballController();
 
@@ -80,7 +80,7 @@ namespace GunControl
         {
             get
             {
-                return this.verticalAxis;
+                return this.timeAxis;
             }
         }
        
