@@ -128,8 +128,8 @@ namespace GunControl
 
         #region Methods
 
-        private static readonly Font Arial8_5 = new Font("Segoe UI", 8.5f);
-        private static readonly Font Arial9_75 = new Font("Segoe UI", 9.75f);
+        private static readonly Font SegoeUI8_5 = new Font("Segoe UI", 8.5f);
+        private static readonly Font SegoeUI9_75 = new Font("Segoe UI", 9.75f);
         private static readonly DateTime Dst_datetimeBase = new DateTime(2014, 1, 1, 0, 0, 0);
 
         public abstract void OnOpenClicked(object sender, EventArgs e);
@@ -142,7 +142,7 @@ namespace GunControl
             this.chart.ShowPanZoom = true;
             ((Telerik.WinControls.UI.UIChartElement)(this.chart.Area)).View.Palette = new PrimaryChartPalette();
             this.chart.ShowTitle = true;
-            ((Telerik.WinControls.VisualElement)(this.chart.ChartElement.TitleElement)).Font = Arial9_75;
+            ((Telerik.WinControls.VisualElement)(this.chart.ChartElement.TitleElement)).Font = SegoeUI9_75;
             this.chart.ShowLegend = false;
             ((Telerik.WinControls.UI.UIChartElement)(this.chart.Area)).Size = this.chart.Size;
             var area = this.chart.GetArea<Telerik.WinControls.UI.CartesianArea>();
@@ -164,7 +164,7 @@ namespace GunControl
             // Time axis
             this.TimeAxis.AxisType = Telerik.Charting.AxisType.First;
             this.TimeAxis.ShowLabels = true;
-            this.TimeAxis.Font = Arial8_5;
+            this.TimeAxis.Font = SegoeUI8_5;
             this.TimeAxis.PlotMode = Telerik.Charting.AxisPlotMode.OnTicks;
             // Every sample time is plotted as an offset in seconds from this base date. Only the
             // minute, second and millisecond parts appear in labels and readouts.
@@ -177,7 +177,7 @@ namespace GunControl
             this.VoltsAxis.AxisType = Telerik.Charting.AxisType.Second;
             this.VoltsAxis.MajorStep = 50;
             this.VoltsAxis.Title = Strings2.Common_Voltage + " " + VOLTS_STRING;
-            this.VoltsAxis.Font = Arial9_75;
+            this.VoltsAxis.Font = SegoeUI9_75;
             this.VoltsAxis.ForeColor = System.Drawing.Color.Blue;
             this.VoltsAxis.IsVisible = false;
 
@@ -185,14 +185,14 @@ namespace GunControl
             this.AmpsAxis.AxisType = Telerik.Charting.AxisType.Second;
             this.AmpsAxis.MajorStep = 0.5;
             this.AmpsAxis.Title = Strings2.Common_Current + " " + AMPS_STRING;
-            this.AmpsAxis.Font = Arial9_75;
+            this.AmpsAxis.Font = SegoeUI9_75;
             this.AmpsAxis.ForeColor = System.Drawing.Color.Red;
             this.AmpsAxis.HorizontalLocation = Telerik.Charting.AxisHorizontalLocation.Right;
             this.AmpsAxis.IsVisible = false;
 
             // 3 Depth
             this.axisDepth.AxisType = Telerik.Charting.AxisType.Second;
-            this.axisDepth.Font = Arial9_75;
+            this.axisDepth.Font = SegoeUI9_75;
             this.axisDepth.ForeColor = System.Drawing.Color.Green;
             this.axisDepth.HorizontalLocation = Telerik.Charting.AxisHorizontalLocation.Left;
             this.axisDepth.IsVisible = false;
@@ -200,7 +200,7 @@ namespace GunControl
             // 4 Resistance
             this.axisOhms.AxisType = Telerik.Charting.AxisType.Second;
             this.axisOhms.Title = Strings2.Resistance + " " + OHMS_STRING;
-            this.axisOhms.Font = Arial9_75;
+            this.axisOhms.Font = SegoeUI9_75;
             this.axisOhms.ForeColor = System.Drawing.Color.Gray;
             this.axisOhms.HorizontalLocation = Telerik.Charting.AxisHorizontalLocation.Left;
             this.axisOhms.IsVisible = false;
