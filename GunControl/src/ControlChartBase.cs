@@ -130,7 +130,7 @@ namespace GunControl
 
         private static readonly Font SegoeUI8_5 = new Font("Segoe UI", 8.5f);
         private static readonly Font SegoeUI9_75 = new Font("Segoe UI", 9.75f);
-        private static readonly DateTime Dst_datetimeBase = new DateTime(2014, 1, 1, 0, 0, 0);
+        private static readonly DateTime TimeBase = new DateTime(2014, 1, 1, 0, 0, 0);
 
         public abstract void OnOpenClicked(object sender, EventArgs e);
 
@@ -168,7 +168,7 @@ namespace GunControl
             this.TimeAxis.PlotMode = Telerik.Charting.AxisPlotMode.OnTicks;
             // Every sample time is plotted as an offset in seconds from this base date. Only the
             // minute, second and millisecond parts appear in labels and readouts.
-            this.TimeAxis.Minimum = Dst_datetimeBase;
+            this.TimeAxis.Minimum = TimeBase;
             this.TimeAxis.IsVisible = false;
 
             // Value axes
@@ -265,7 +265,7 @@ namespace GunControl
                     // and throws; the catch below then leaves the chart cleared and shows the
                     // error.
                     int lastTime = (int)points[points.Count - 1].Time;
-                    this.TimeAxis.Maximum = Dst_datetimeBase.AddSeconds(lastTime);
+                    this.TimeAxis.Maximum = TimeBase.AddSeconds(lastTime);
                     if (lastTime > 60)
                     {
                         this.TimeAxis.MajorStep = 1;
@@ -298,7 +298,7 @@ namespace GunControl
                         // 3.01 with NaN volts, amps and depth.
                         InsertGap(points, i);
                         VIPoint point = points[i];
-                        DateTime time = Dst_datetimeBase.AddSeconds(point.Time);
+                        DateTime time = TimeBase.AddSeconds(point.Time);
                         // Current is scaled down by 1000 before plotting against the amps axis, so
                         // 1500 becomes 1.5 A. Resistance is then volts over amps, with 0 amps
                         // plotted as 0 Ω rather than dividing by zero.
@@ -439,7 +439,7 @@ namespace GunControl
             {
                 // Only the volts line carries the time prefix. Under a minute it shows seconds and
                 // milliseconds, otherwise minutes and seconds. The category is the DateTime built
-                // from Dst_datetimeBase plus the sample time.
+                // from TimeBase plus the sample time.
                 DateTime dt = (DateTime)(pd.Category);
                 if (dt.Minute > 0)
                     text = StringHelper.Format("{0}m {1}s\n", dt.Minute, dt.Second);
