@@ -381,8 +381,8 @@ namespace GunControl
         {
             string text = "";
 
-            bool isDataAdded = false;
-            bool isEdgeAdded = false;
+            bool isVoltsAdded = false;
+            bool isAmpsAdded = false;
 
             // Depth and ohms readouts count as already added when they have nothing to show. This
             // lets the loop below stop as soon as every visible series has contributed one line.
@@ -391,24 +391,24 @@ namespace GunControl
 
             // Each series adds at most one line, taken from the first point the trackball reports
             // for it, and the loop ends early once all needed lines exist.
-            for (int i = 0; i < e.Points.Count && (!isDataAdded || !isEdgeAdded || isDepthAdded == false || !isOhmsAdded); i++)
+            for (int i = 0; i < e.Points.Count && (!isVoltsAdded || !isAmpsAdded || isDepthAdded == false || !isOhmsAdded); i++)
             {
                 DataPointInfo point = e.Points[i];
 
                 switch (point.Series.Name)
                 {
                     case VOLTS_STRING:
-                        if (!isDataAdded)
+                        if (!isVoltsAdded)
                         {
                             text += StringHelper.Format("{0} {1}\n", GetTimeInTrackBallInfo(point, true), VOLTS_STRING);
-                            isDataAdded = true;
+                            isVoltsAdded = true;
                         }
                         break;
                     case AMPS_STRING:
-                        if (!isEdgeAdded)
+                        if (!isAmpsAdded)
                         {
                             text += StringHelper.Format("{0} {1}\n", GetTimeInTrackBallInfo(point, false), AMPS_STRING);
-                            isEdgeAdded = true;
+                            isAmpsAdded = true;
                         }
                         break;
                     case DEPTH_STRING:
