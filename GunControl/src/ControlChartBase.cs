@@ -551,15 +551,15 @@ namespace GunControl
         {
             // The zoom factor grows in steps of 2 from the current width, and zoom out below
             // subtracts 2.
-            ZoomIn(ZoomWidth + 2);
+            ZoomTo(ZoomWidth + 2);
         }
 
         private void PictureBoxZoomOut_Click(object sender, EventArgs e)
         {
-            ZoomIn(ZoomWidth - 2);
+            ZoomTo(ZoomWidth - 2);
         }
 
-        private void ZoomIn(double width)
+        private void ZoomTo(double width)
         {
             // The zoom factor is held between 1 and 100. UpdateZoomButtons hides each button at
             // its limit.
