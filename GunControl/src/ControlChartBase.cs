@@ -431,11 +431,11 @@ namespace GunControl
             e.Text = text;
         }
 
-        private static string GetTimeInTrackBallInfo(DataPointInfo info, bool displayMilliseconds)
+        private static string GetTimeInTrackBallInfo(DataPointInfo info, bool showTime)
         {
             var text = "";
             var pd = info.DataPoint as CategoricalDataPoint;
-            if (displayMilliseconds)
+            if (showTime)
             {
                 // Only the volts line carries the time prefix. Under a minute it shows seconds and
                 // milliseconds, otherwise minutes and seconds. The category is the DateTime built
