@@ -38,7 +38,7 @@ namespace GunControl
         private static readonly System.Drawing.Font m_chartFont = new System.Drawing.Font("Segoe UI", 9.75F);
         private static readonly DateTime CHART_ZERO = new DateTime(2014, 1, 1, 0, 0, 0);
         private const int MAX_TIME_SECONDS = 1200;
-        private const double MAX_VOLTS_EXTERNALPS = 0500;
+        private const double MAX_CURRENT_MA = 500;
         private const int MAX_EXTPS_VOLTS = 150;
         private const int MIN_EXTPS_VOLTS = 90;
         private bool m_mineralized, m_abortPlot, m_pss;
@@ -144,7 +144,7 @@ namespace GunControl
             this.m_axisCurrent.Minimum = 0;
             // Current shares the second axis type, drawn on the right with a fixed 0 to 500 mA
             // range.
-            this.m_axisCurrent.Maximum = MAX_VOLTS_EXTERNALPS;
+            this.m_axisCurrent.Maximum = MAX_CURRENT_MA;
 
             this.m_axisVolts.AxisType = Telerik.Charting.AxisType.Second;
             this.m_axisVolts.ShowLabels = true;
