@@ -367,12 +367,12 @@ namespace GunControl
                     labelStatus.Text = Talvevex.Communication.StringHelper.Format("{0} {1}m {2}s", Strings2.GunControl_TimeLeft, ts2.Minutes, ts2.Seconds);
 
                     float volts, currentmA;
-                    SPSPanelData tan = Program.DataDisplay.GetPanelDataSnapshot() ?? new SPSPanelData();
-                    float vMonitor = Math.Abs(tan.Voltage);
+                    SPSPanelData panelData = Program.DataDisplay.GetPanelDataSnapshot() ?? new SPSPanelData();
+                    float vMonitor = Math.Abs(panelData.Voltage);
                     float vQueried = Math.Abs(e.Voltage);
 
                     // use max of SP PS voltage or external PS voltage
-                    if (tan.IsFireEnabled && !tan.IsPositive && vMonitor >= vQueried)
+                    if (panelData.IsFireEnabled && !panelData.IsPositive && vMonitor >= vQueried)
                     {
                         // -0- Show the PS.
                         if (!m_pss)
