@@ -227,9 +227,9 @@ namespace GunControl
 
             // -1- Check if time expired.
             System.TimeSpan ts = System.DateTime.Now - this.m_startTime;
-            // 1200 seconds is the same twenty-minute limit as MAX_TIME_SECONDS. An abort request
+            // MAX_TIME_SECONDS is the twenty-minute limit of the capture. An abort request
             // is only acted on here, at the next tick, never in the click handler.
-            if (!m_abortPlot && (ts.TotalSeconds < 1200))
+            if (!m_abortPlot && (ts.TotalSeconds < MAX_TIME_SECONDS))
             {
                 // -1- Do regular update.
                 this.QueryPS();
