@@ -342,7 +342,7 @@ namespace GunControl
             {
                 // True here means no board reset, so the end-of-capture sequence is sent;
                 // otherwise the capture is ended as passed with a reset notice instead.
-                if (IsBoardResetOccurred())
+                if (CanTalkToBoard())
                 {
                     m_objPort = new PerfComPort(AppSettings.ComPort);
                     EnableMessageBox();
@@ -369,7 +369,7 @@ namespace GunControl
         {
             try
             {
-                if (IsBoardResetOccurred())
+                if (CanTalkToBoard())
                 {
                     m_objPort = new PerfComPort(AppSettings.ComPort);
                     EnableMessageBox();
@@ -442,7 +442,7 @@ namespace GunControl
                 // The capture port is closed before a new PerfComPort is opened on the same COM
                 // port, so the recovery sequence can own it.
                 Program.ControlFire.CloseCaptureShootingDataPort();
-                if (IsBoardResetOccurred())
+                if (CanTalkToBoard())
                 {
                     m_objPort = new PerfComPort(AppSettings.ComPort);
                     EnableMessageBox();
@@ -480,7 +480,7 @@ namespace GunControl
             }
         }
 
-        private bool IsBoardResetOccurred()
+        private bool CanTalkToBoard()
         {
             bool bBoardResetOccurred = this.WasPerfPoweredOff;
 
@@ -498,7 +498,7 @@ namespace GunControl
             }
             if (bBoardResetOccurred) Logger.ShowOperator(Strings2.BoardResetDetected);
 
-            // Returns the inverse of its name: true means no reset was seen and it is fine to talk
+            // True means no reset was seen and it is fine to talk
             // to the board, false means a reset or an unarmed/off panel was detected.
             return !bBoardResetOccurred;
         }
