@@ -719,7 +719,7 @@ namespace GunControl
 
         #endregion
 
-        private void radLabelElement_Status_DoubleClick(object sender, EventArgs e)
+        private void m_RecoverTimer_Tick(object sender, EventArgs e)
         {
             // Toggled by m_RecoverTimer every 500 ms, this blinks the status label during
             // recovery; m_bCodeDriven holds the blink phase.
@@ -744,7 +744,7 @@ namespace GunControl
             if (disposing)
             {
                 this.m_RunTimer.Tick -= new EventHandler(this.ReadSPSData_Tick);
-                this.m_RecoverTimer.Tick -= new EventHandler(this.radLabelElement_Status_DoubleClick);
+                this.m_RecoverTimer.Tick -= new EventHandler(this.m_RecoverTimer_Tick);
                 if (components != null) components.Dispose();
             }
             base.Dispose(disposing);
@@ -849,7 +849,7 @@ namespace GunControl
             // m_RecoverTimer
             // 
             this.m_RecoverTimer.Interval = 500;
-            this.m_RecoverTimer.Tick += new System.EventHandler(this.radLabelElement_Status_DoubleClick);
+            this.m_RecoverTimer.Tick += new System.EventHandler(this.m_RecoverTimer_Tick);
             // 
             // radButton_Abort
             // 
