@@ -17,7 +17,7 @@ namespace GunControl
     {
         private bool IsClosing;
         private bool IsDataCaptured;
-        private bool m_bCodeDriven;
+        private bool m_bShowStatusNext;
         private bool m_bIsReconCheck;
         private const int iAbortDelay = 8;
         private PerfComPort m_objPort = null;
@@ -722,11 +722,11 @@ namespace GunControl
         private void m_RecoverTimer_Tick(object sender, EventArgs e)
         {
             // Toggled by m_RecoverTimer every 500 ms, this blinks the status label during
-            // recovery; m_bCodeDriven holds the blink phase.
-            this.radLabelElement_Status.Visibility = this.m_bCodeDriven
+            // recovery; m_bShowStatusNext holds the blink phase.
+            this.radLabelElement_Status.Visibility = this.m_bShowStatusNext
                                                          ? ElementVisibility.Visible
                                                          : ElementVisibility.Hidden;
-            this.m_bCodeDriven = !this.m_bCodeDriven;
+            this.m_bShowStatusNext = !this.m_bShowStatusNext;
         }
 
         private bool IsModernWarrior(ToolNode toolObj)
