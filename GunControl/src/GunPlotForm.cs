@@ -417,16 +417,16 @@ namespace GunControl
             try
             {
                 // The whole seconds since the failure, so a gap of 65 s (an error dialog left
-                // open) needs no more wait. With iAbortDelay 8 and 3 s elapsed, iFalls is 5 and
+                // open) needs no more wait. With iAbortDelay 8 and 3 s elapsed, iWaitSec is 5 and
                 // the loop below shows 5,4,3,2,1,0 and sleeps six seconds.
                 int iElapsedSec = (int)(DateTime.Now - this.m_TimeOfMisfire).TotalSeconds;
-                int iFalls = iAbortDelay - iElapsedSec;
+                int iWaitSec = iAbortDelay - iElapsedSec;
 
-                if (iFalls > 0)
+                if (iWaitSec > 0)
                 {
-                    // The loop runs iFalls+1 times because it counts down to zero inclusive, so
-                    // the wait is one second longer than iFalls.
-                    for (int i = iFalls; i >= 0; --i)
+                    // The loop runs iWaitSec+1 times because it counts down to zero inclusive, so
+                    // the wait is one second longer than iWaitSec.
+                    for (int i = iWaitSec; i >= 0; --i)
                     {
                         Event_Shooting_MessageProgress(this,
                                                        new MessageEventArgs(
