@@ -31,7 +31,7 @@ namespace GunControl
             try
             {
                 pdfViewer.LoadDocument(PdfFile); // Give it the PDF file
-                pdfViewer.ShowThubnails();
+                pdfViewer.ShowThumbnails();
             }
             catch (Exception except)
             {

@@ -40,7 +40,7 @@ namespace Telerik.WinControls.UI
             DocumentLoaded?.Invoke(this, EventArgs.Empty);
         }
 
-        public void ShowThubnails() { }
+        public void ShowThumbnails() { }
         internal string Caption => FileName == null ? "" : Path.GetFileName(FileName) + (PageCount > 0 ? " - " + PageCount + (PageCount == 1 ? " page" : " pages") : "");
 
         protected override void OnPaint(PaintEventArgs e)
