@@ -33,7 +33,7 @@ namespace GunControl
         /// <summary>
         /// Translates Telerik's [answer] to what I need.
         /// </summary>
-        private void ButtonEndEdit_Click(object sender, EventArgs e)
+        private void Button_Click(object sender, EventArgs e)
         {
             // An unchecked box still closes the window, returning No.
             if (checkBox.Checked)
@@ -93,7 +93,7 @@ namespace GunControl
             resources.ApplyResources(button, "button");
             button.Name = "button";
             button.ThemeName = "Office2010Blue";
-            button.Click += new EventHandler(ButtonEndEdit_Click);
+            button.Click += new EventHandler(Button_Click);
             // pictureBox
             resources.ApplyResources(pictureBox, "pictureBox");
             pictureBox.Image = ImageResources.OTF;
