@@ -61,9 +61,9 @@ namespace GunControl
         {
             // initialize checkboxes and radiobuttons
             if (Settings.AreCustomSwitchTypesUsed)
-                ((RadToggleButton)radioButtonCustom).IsChecked = true;
+                radioButtonCustom.IsChecked = true;
             else
-                ((RadToggleButton)radioButtonDefault).IsChecked = true;
+                radioButtonDefault.IsChecked = true;
 
             // Safety on top with Release second is the only stored pair that maps back to "both";
             // test it before the single Safety case, or a saved "both" would reload as Safety
@@ -102,9 +102,9 @@ namespace GunControl
                 // selected item's value.
                 if (checkBoxPlug.Checked && comboBoxPlugs.SelectedIndex == -1)
                     Dialog.ShowError(Strings2.Create_InvalidPlug);
-                else if (((RadToggleButton)radioButtonCustom).IsChecked && !checkBoxSafety.Checked && !checkBoxRelease.Checked && !checkBoxBoth.Checked && !checkBoxPlug.Checked)
+                else if (radioButtonCustom.IsChecked && !checkBoxSafety.Checked && !checkBoxRelease.Checked && !checkBoxBoth.Checked && !checkBoxPlug.Checked)
                 {
-                    ((RadToggleButton)radioButtonDefault).IsChecked = true;
+                    radioButtonDefault.IsChecked = true;
                     // An empty custom setup is turned back to default, and the dialog stays open
                     // so the user sees the switch.
                     Dialog.ShowError(Strings2.InvalidValue + " " + Strings.TheSoftwareWillUseTheDefaultSettings);
@@ -113,7 +113,7 @@ namespace GunControl
                 {
                     // The switch types are saved even when Default is selected, so they are still
                     // there if Custom is chosen later.
-                    Settings.AreCustomSwitchTypesUsed = ((RadToggleButton)radioButtonCustom).IsChecked;
+                    Settings.AreCustomSwitchTypesUsed = radioButtonCustom.IsChecked;
                     // The three top boxes clear each other, so at most one of these branches
                     // matches a real choice.
                     if (checkBoxSafety.Checked)
@@ -151,7 +151,7 @@ namespace GunControl
 
         private void radioButton_ToggleStateChanged(object sender, StateChangedEventArgs e)
         {
-            bool c = ((RadToggleButton)radioButtonCustom).IsChecked;
+            bool c = radioButtonCustom.IsChecked;
             groupBoxOuter.Enabled = c;
             groupBoxInner.Enabled = c;
             checkBoxSafety.Enabled = c;
@@ -226,7 +226,7 @@ namespace GunControl
             int c = MinRequiredSwitches;
             // The count is shown only for a custom setup that needs at least one switch; a count
             // of 1 uses the singular word.
-            textBoxSwitches.Visible = ((RadToggleButton)radioButtonCustom).IsChecked && c > 0;
+            textBoxSwitches.Visible = radioButtonCustom.IsChecked && c > 0;
             textBoxSwitches.Text = StringHelper.Format("{0} {1} {2}", Strings2.CustomizationAppliedWhenStringHasAtLeast, c, c == 1 ? Strings2.SwitchTypeSettings_Switch : Strings2.SwitchTypeSettings_Switches);
         }
 
