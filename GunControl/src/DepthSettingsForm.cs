@@ -123,7 +123,7 @@ namespace GunControl
             textBoxDelta.Enabled = Settings.IsWarriorStopDepthEnabled;
             // The stored value is in inches and is shown in the current unit, formatted with the
             // invariant culture to match the parsing in textBoxDelta_Leave.
-            textBoxDelta.Text = SettingsFile.ConvertInchesToUnit((float)Settings.DeltaWarriorDepthInInches)
+            textBoxDelta.Text = SettingsFile.ConvertInchesToUnit(Settings.DeltaWarriorDepthInInches)
                 .ToString(StringHelper.InvariantCulture);
         }
 
@@ -187,7 +187,7 @@ namespace GunControl
                     // The setting is written only when the typed value differs from the stored one
                     // shown in the current unit. Leaving the box unchanged never triggers the
                     // range check.
-                    if (SettingsFile.ConvertInchesToUnit((float)Settings.DeltaWarriorDepthInInches) != delta)
+                    if (SettingsFile.ConvertInchesToUnit(Settings.DeltaWarriorDepthInInches) != delta)
                     {
                         float deltaInInches = Program.ControlFire.AppSettings
                             .ConvertUnitToInches(delta);
