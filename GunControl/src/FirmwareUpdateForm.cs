@@ -207,7 +207,7 @@ namespace GunControl
             // each poll and ticks cannot overlap.
             this.timerArmState.Stop();
             SPSPanelData data = Program.DataDisplay.GetPanelDataSnapshot();
-            if (data != (SPSPanelData) null)
+            if (data != null)
             {
                 // Only the Cancel knob position shows the pass image; any other state shows fail.
                 // When no panel data is available, the previous image stays.
