@@ -95,10 +95,10 @@ namespace GunControl
             }
             else
             {
-                // 0x19 is a 25 ms marquee step; the bar spins until the bootloader reports it is
+                // The marquee steps every 25 ms; the bar spins until the bootloader reports it is
                 // done.
                 this.progressBar.Style = ProgressBarStyle.Marquee;
-                this.progressBar.MarqueeAnimationSpeed = 0x19;
+                this.progressBar.MarqueeAnimationSpeed = 25;
                 // Inputs stay locked until a done report re-enables them, or until Send fails to
                 // start, so file and port cannot change mid-transfer.
                 this.buttonBrowse.Enabled = false;
