@@ -63,15 +63,15 @@ namespace GunControl
             string[] array = portNames;
 			for (int i = 0; i < array.Length; i++)
 			{
-				string text = array[i];
-				bool flag = IsFtdiPort(text);
-				string value = flag ? StringHelper.Format("{0} ({1})", new object[]
+				string portName = array[i];
+				bool isFtdi = IsFtdiPort(portName);
+				string displayText = isFtdi ? StringHelper.Format("{0} ({1})", new object[]
 				{
-					text,
+					portName,
 					"FTDI"
-				}) : text;
-				RadListDataItem radListDataItem = new RadListDataItem(value, text);
-				if (flag)
+				}) : portName;
+				RadListDataItem radListDataItem = new RadListDataItem(displayText, portName);
+				if (isFtdi)
 				{
 					// Adapter ports go to the front, so with several adapters they end up in
 					// reverse of GetPortNames order.
@@ -81,7 +81,7 @@ namespace GunControl
 				{
 					comboBoxPorts.Items.Add(radListDataItem);
 				}
-				if (text == Program.ControlFire.AppSettings.Data.ComPort)
+				if (portName == Program.ControlFire.AppSettings.Data.ComPort)
 				{
 					comboBoxPorts.SelectedItem = radListDataItem;
 				}
@@ -109,11 +109,11 @@ namespace GunControl
 						while (enumerator.MoveNext())
 						{
 							ManagementObject obj = (ManagementObject)enumerator.Current;
-							string text = (string)obj["InstanceName"];
-							string text2 = (string)obj["PortName"];
+							string instanceName = (string)obj["InstanceName"];
+							string portName = (string)obj["PortName"];
 							// A repeated PortName makes Add throw, and the catch then empties the
 							// whole map.
-							portInstanceNames.Add(text2, text);
+							portInstanceNames.Add(portName, instanceName);
 						}
 					}
 				}
@@ -140,11 +140,11 @@ namespace GunControl
 			}
 			else
 			{
-				string text = (string)comboBoxPorts.SelectedItem.Value;
+				string portName = (string)comboBoxPorts.SelectedItem.Value;
 				QueryPerfRevision queryPerfRevision = new QueryPerfRevision();
-				if (queryPerfRevision.Start(text, ref revision))
+				if (queryPerfRevision.Start(portName, ref revision))
 				{
-					Program.ControlFire.AppSettings.Data.ComPort = text;
+					Program.ControlFire.AppSettings.Data.ComPort = portName;
 					// The dialog has closed once ComPort is set, so auto-detect also calls Close
 					// after its loop.
 					Close();
@@ -154,7 +154,7 @@ namespace GunControl
 					Dialog.ShowError(StringHelper.Format("{0} {1}. {2}", new object[]
 					{
 						Strings2.CannotQueryFirmwareFollowingPortNotResponding,
-						text,
+						portName,
 						queryPerfRevision.Error
 					}));
 					comboBoxPorts.Text = "";
