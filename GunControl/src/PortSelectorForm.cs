@@ -60,10 +60,9 @@ namespace GunControl
             LoadPortInstanceNames();
             string[] portNames = SerialPort.GetPortNames();
             comboBoxPorts.Items.Clear();
-            string[] array = portNames;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < portNames.Length; i++)
 			{
-				string portName = array[i];
+				string portName = portNames[i];
 				bool isFtdi = IsFtdiPort(portName);
 				string displayText = isFtdi ? StringHelper.Format("{0} ({1})", new object[]
 				{
@@ -93,8 +92,7 @@ namespace GunControl
 			string instanceName;
 			// A port missing from the WMI map counts as non-adapter, so every port lists plainly
 			// when the query failed.
-			bool flag = portInstanceNames.TryGetValue(portName, out instanceName) && instanceName.ToUpperInvariant().Contains(FtdiMarker);
-			return flag;
+			return portInstanceNames.TryGetValue(portName, out instanceName) && instanceName.ToUpperInvariant().Contains(FtdiMarker);
 		}
 
 		private void LoadPortInstanceNames()
