@@ -91,11 +91,11 @@ namespace GunControl
         // keeps the dialog open and saves nothing.
         if (sliderVoltage.SliderValue > FireVoltageLimit)
         {
-          string text = string.Format("{0} {1}. ",
+          string warning = string.Format("{0} {1}. ",
             Strings2.EnableFireCouldFailIfVoltageAbove,
             FireVoltageLimit);
 
-          string text2 = string.Format("\n\n{0} {1}?",
+          string question = string.Format("\n\n{0} {1}?",
             Strings2.PSSettings_AreYouSureSetVoltageTo,
             sliderVoltage.SliderValue);
 
@@ -103,9 +103,9 @@ namespace GunControl
           if (Program.IsOnTheFlyEnabled)
           {
             result = Dialog.AskYesNo(string.Format("{0}{1}{2}",
-              text,
+              warning,
               Strings2.PSSettings_AlsoOTFWillBeDisabled,
-              text2));
+              question));
 
             if (result == DialogResult.Yes)
               Program.IsOnTheFlyEnabled = false;
@@ -113,8 +113,8 @@ namespace GunControl
           else
           {
             result = Dialog.AskYesNo(string.Format("{0}{1}",
-              text,
-              text2));
+              warning,
+              question));
           }
         }
 
@@ -186,18 +186,18 @@ namespace GunControl
     {
       try
       {
-        string text = Path.Combine(FileManager.AssemblyPath, "WscSettings.xml");
-        string text2 = Path.Combine(Program.ControlFire.AppSettings.Data.JobFolderPath, "WscSettings.xml");
+        string defaultFile = Path.Combine(FileManager.AssemblyPath, "WscSettings.xml");
+        string jobFile = Path.Combine(Program.ControlFire.AppSettings.Data.JobFolderPath, "WscSettings.xml");
 
         // The settings are read only once, by whichever slider loads first; the other sliders
         // reuse the same collection. If the job folder has no WscSettings.xml, the copy beside the
         // assembly is placed there first, so later saves overwrite a job-local file.
         if (wirelineSettings.Count == 0)
         {
-          if (!File.Exists(text2) && File.Exists(text))
-            File.Copy(text, text2);
+          if (!File.Exists(jobFile) && File.Exists(defaultFile))
+            File.Copy(defaultFile, jobFile);
 
-          wirelineSettings.Open(text2);
+          wirelineSettings.Open(jobFile);
         }
 
         SliderControl slider = (SliderControl)sender;
