@@ -68,7 +68,7 @@ namespace GunControl
     #endregion
 
 
-    #region Methodes
+    #region Methods
 
     private void LocalizeControls()
     {
