@@ -44,11 +44,11 @@ namespace GunControl
 
         private readonly LineSeries ohms = new LineSeries();
 
-        private readonly LineSeries seriesB = new LineSeries();
+        private readonly LineSeries seriesAmps = new LineSeries();
 
-        private readonly LineSeries seriesA = new LineSeries();
+        private readonly LineSeries seriesVolts = new LineSeries();
 
-        private readonly DateTimeContinuousAxis verticalAxis = new DateTimeContinuousAxis();
+        private readonly DateTimeContinuousAxis timeAxis = new DateTimeContinuousAxis();
 
         private readonly ChartTrackballController myChartTrackballController = new ChartTrackballController();
 
@@ -80,7 +80,7 @@ namespace GunControl
         {
             get
             {
-                return this.verticalAxis;
+                return this.timeAxis;
             }
         }
        
@@ -128,9 +128,9 @@ namespace GunControl
 
         #region Methods
 
-        private static readonly Font Arial8_5 = new Font("Segoe UI", 8.5f);
-        private static readonly Font Arial9_75 = new Font("Segoe UI", 9.75f);
-        private static readonly DateTime Dst_datetimeBase = new DateTime(2014, 1, 1, 0, 0, 0);
+        private static readonly Font SegoeUI8_5 = new Font("Segoe UI", 8.5f);
+        private static readonly Font SegoeUI9_75 = new Font("Segoe UI", 9.75f);
+        private static readonly DateTime TimeBase = new DateTime(2014, 1, 1, 0, 0, 0);
 
         public abstract void OnOpenClicked(object sender, EventArgs e);
 
@@ -142,7 +142,7 @@ namespace GunControl
             this.chart.ShowPanZoom = true;
             ((Telerik.WinControls.UI.UIChartElement)(this.chart.Area)).View.Palette = new PrimaryChartPalette();
             this.chart.ShowTitle = true;
-            ((Telerik.WinControls.VisualElement)(this.chart.ChartElement.TitleElement)).Font = Arial9_75;
+            ((Telerik.WinControls.VisualElement)(this.chart.ChartElement.TitleElement)).Font = SegoeUI9_75;
             this.chart.ShowLegend = false;
             ((Telerik.WinControls.UI.UIChartElement)(this.chart.Area)).Size = this.chart.Size;
             var area = this.chart.GetArea<Telerik.WinControls.UI.CartesianArea>();
@@ -164,11 +164,11 @@ namespace GunControl
             // Time axis
             this.TimeAxis.AxisType = Telerik.Charting.AxisType.First;
             this.TimeAxis.ShowLabels = true;
-            this.TimeAxis.Font = Arial8_5;
+            this.TimeAxis.Font = SegoeUI8_5;
             this.TimeAxis.PlotMode = Telerik.Charting.AxisPlotMode.OnTicks;
             // Every sample time is plotted as an offset in seconds from this base date. Only the
             // minute, second and millisecond parts appear in labels and readouts.
-            this.TimeAxis.Minimum = Dst_datetimeBase;
+            this.TimeAxis.Minimum = TimeBase;
             this.TimeAxis.IsVisible = false;
 
             // Value axes
@@ -177,7 +177,7 @@ namespace GunControl
             this.VoltsAxis.AxisType = Telerik.Charting.AxisType.Second;
             this.VoltsAxis.MajorStep = 50;
             this.VoltsAxis.Title = Strings2.Common_Voltage + " " + VOLTS_STRING;
-            this.VoltsAxis.Font = Arial9_75;
+            this.VoltsAxis.Font = SegoeUI9_75;
             this.VoltsAxis.ForeColor = System.Drawing.Color.Blue;
             this.VoltsAxis.IsVisible = false;
 
@@ -185,14 +185,14 @@ namespace GunControl
             this.AmpsAxis.AxisType = Telerik.Charting.AxisType.Second;
             this.AmpsAxis.MajorStep = 0.5;
             this.AmpsAxis.Title = Strings2.Common_Current + " " + AMPS_STRING;
-            this.AmpsAxis.Font = Arial9_75;
+            this.AmpsAxis.Font = SegoeUI9_75;
             this.AmpsAxis.ForeColor = System.Drawing.Color.Red;
             this.AmpsAxis.HorizontalLocation = Telerik.Charting.AxisHorizontalLocation.Right;
             this.AmpsAxis.IsVisible = false;
 
             // 3 Depth
             this.axisDepth.AxisType = Telerik.Charting.AxisType.Second;
-            this.axisDepth.Font = Arial9_75;
+            this.axisDepth.Font = SegoeUI9_75;
             this.axisDepth.ForeColor = System.Drawing.Color.Green;
             this.axisDepth.HorizontalLocation = Telerik.Charting.AxisHorizontalLocation.Left;
             this.axisDepth.IsVisible = false;
@@ -200,21 +200,21 @@ namespace GunControl
             // 4 Resistance
             this.axisOhms.AxisType = Telerik.Charting.AxisType.Second;
             this.axisOhms.Title = Strings2.Resistance + " " + OHMS_STRING;
-            this.axisOhms.Font = Arial9_75;
+            this.axisOhms.Font = SegoeUI9_75;
             this.axisOhms.ForeColor = System.Drawing.Color.Gray;
             this.axisOhms.HorizontalLocation = Telerik.Charting.AxisHorizontalLocation.Left;
             this.axisOhms.IsVisible = false;
 
             // Series
-            this.seriesA.HorizontalAxis = this.TimeAxis;
-            this.seriesA.VerticalAxis = this.VoltsAxis;
-            this.seriesA.Name = VOLTS_STRING;
-            this.chart.Series.Add(this.seriesA);
+            this.seriesVolts.HorizontalAxis = this.TimeAxis;
+            this.seriesVolts.VerticalAxis = this.VoltsAxis;
+            this.seriesVolts.Name = VOLTS_STRING;
+            this.chart.Series.Add(this.seriesVolts);
 
-            this.seriesB.HorizontalAxis = this.TimeAxis;
-            this.seriesB.VerticalAxis = this.AmpsAxis;
-            this.seriesB.Name = AMPS_STRING;
-            this.chart.Series.Add(this.seriesB);
+            this.seriesAmps.HorizontalAxis = this.TimeAxis;
+            this.seriesAmps.VerticalAxis = this.AmpsAxis;
+            this.seriesAmps.Name = AMPS_STRING;
+            this.chart.Series.Add(this.seriesAmps);
 
             this.depth.HorizontalAxis = this.TimeAxis;
             this.depth.VerticalAxis = this.axisDepth;
@@ -249,8 +249,8 @@ namespace GunControl
 
                     // All four series are emptied before the new file is read, so a reload never
                     // mixes data from two files.
-                    this.seriesA.DataPoints.Clear();
-                    this.seriesB.DataPoints.Clear();
+                    this.seriesVolts.DataPoints.Clear();
+                    this.seriesAmps.DataPoints.Clear();
                     this.depth.DataPoints.Clear();
                     this.ohms.DataPoints.Clear();
 
@@ -265,7 +265,7 @@ namespace GunControl
                     // and throws; the catch below then leaves the chart cleared and shows the
                     // error.
                     int lastTime = (int)points[points.Count - 1].Time;
-                    this.TimeAxis.Maximum = Dst_datetimeBase.AddSeconds(lastTime);
+                    this.TimeAxis.Maximum = TimeBase.AddSeconds(lastTime);
                     if (lastTime > 60)
                     {
                         this.TimeAxis.MajorStep = 1;
@@ -298,15 +298,15 @@ namespace GunControl
                         // 3.01 with NaN volts, amps and depth.
                         InsertGap(points, i);
                         VIPoint point = points[i];
-                        DateTime time = Dst_datetimeBase.AddSeconds(point.Time);
+                        DateTime time = TimeBase.AddSeconds(point.Time);
                         // Current is scaled down by 1000 before plotting against the amps axis, so
                         // 1500 becomes 1.5 A. Resistance is then volts over amps, with 0 amps
                         // plotted as 0 Ω rather than dividing by zero.
                         double amps = point.Current / 1000f;
                         double resistance = amps == 0 ? 0 : point.Voltage / amps;
 
-                        this.seriesA.DataPoints.Add(new CategoricalDataPoint(point.Voltage, time));
-                        this.seriesB.DataPoints.Add(new CategoricalDataPoint(amps, time));
+                        this.seriesVolts.DataPoints.Add(new CategoricalDataPoint(point.Voltage, time));
+                        this.seriesAmps.DataPoints.Add(new CategoricalDataPoint(amps, time));
                         this.ohms.DataPoints.Add(new CategoricalDataPoint(resistance, time));
 
                         if (points.IsDepthEnabled)
@@ -381,8 +381,8 @@ namespace GunControl
         {
             string text = "";
 
-            bool isDataAdded = false;
-            bool isEdgeAdded = false;
+            bool isVoltsAdded = false;
+            bool isAmpsAdded = false;
 
             // Depth and ohms readouts count as already added when they have nothing to show. This
             // lets the loop below stop as soon as every visible series has contributed one line.
@@ -391,24 +391,24 @@ namespace GunControl
 
             // Each series adds at most one line, taken from the first point the trackball reports
             // for it, and the loop ends early once all needed lines exist.
-            for (int i = 0; i < e.Points.Count && (!isDataAdded || !isEdgeAdded || isDepthAdded == false || !isOhmsAdded); i++)
+            for (int i = 0; i < e.Points.Count && (!isVoltsAdded || !isAmpsAdded || isDepthAdded == false || !isOhmsAdded); i++)
             {
                 DataPointInfo point = e.Points[i];
 
                 switch (point.Series.Name)
                 {
                     case VOLTS_STRING:
-                        if (!isDataAdded)
+                        if (!isVoltsAdded)
                         {
                             text += StringHelper.Format("{0} {1}\n", GetTimeInTrackBallInfo(point, true), VOLTS_STRING);
-                            isDataAdded = true;
+                            isVoltsAdded = true;
                         }
                         break;
                     case AMPS_STRING:
-                        if (!isEdgeAdded)
+                        if (!isAmpsAdded)
                         {
                             text += StringHelper.Format("{0} {1}\n", GetTimeInTrackBallInfo(point, false), AMPS_STRING);
-                            isEdgeAdded = true;
+                            isAmpsAdded = true;
                         }
                         break;
                     case DEPTH_STRING:
@@ -431,15 +431,15 @@ namespace GunControl
             e.Text = text;
         }
 
-        private static string GetTimeInTrackBallInfo(DataPointInfo info, bool displayMilliseconds)
+        private static string GetTimeInTrackBallInfo(DataPointInfo info, bool showTime)
         {
             var text = "";
             var pd = info.DataPoint as CategoricalDataPoint;
-            if (displayMilliseconds)
+            if (showTime)
             {
                 // Only the volts line carries the time prefix. Under a minute it shows seconds and
                 // milliseconds, otherwise minutes and seconds. The category is the DateTime built
-                // from Dst_datetimeBase plus the sample time.
+                // from TimeBase plus the sample time.
                 DateTime dt = (DateTime)(pd.Category);
                 if (dt.Minute > 0)
                     text = StringHelper.Format("{0}m {1}s\n", dt.Minute, dt.Second);
@@ -551,15 +551,15 @@ namespace GunControl
         {
             // The zoom factor grows in steps of 2 from the current width, and zoom out below
             // subtracts 2.
-            ZoomIn(ZoomWidth + 2);
+            ZoomTo(ZoomWidth + 2);
         }
 
         private void PictureBoxZoomOut_Click(object sender, EventArgs e)
         {
-            ZoomIn(ZoomWidth - 2);
+            ZoomTo(ZoomWidth - 2);
         }
 
-        private void ZoomIn(double width)
+        private void ZoomTo(double width)
         {
             // The zoom factor is held between 1 and 100. UpdateZoomButtons hides each button at
             // its limit.

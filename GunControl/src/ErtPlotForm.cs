@@ -38,7 +38,7 @@ namespace GunControl
         private static readonly System.Drawing.Font m_chartFont = new System.Drawing.Font("Segoe UI", 9.75F);
         private static readonly DateTime CHART_ZERO = new DateTime(2014, 1, 1, 0, 0, 0);
         private const int MAX_TIME_SECONDS = 1200;
-        private const double MAX_VOLTS_EXTERNALPS = 0500;
+        private const double MAX_CURRENT_MA = 500;
         private const int MAX_EXTPS_VOLTS = 150;
         private const int MIN_EXTPS_VOLTS = 90;
         private bool m_mineralized, m_abortPlot, m_pss;
@@ -144,7 +144,7 @@ namespace GunControl
             this.m_axisCurrent.Minimum = 0;
             // Current shares the second axis type, drawn on the right with a fixed 0 to 500 mA
             // range.
-            this.m_axisCurrent.Maximum = MAX_VOLTS_EXTERNALPS;
+            this.m_axisCurrent.Maximum = MAX_CURRENT_MA;
 
             this.m_axisVolts.AxisType = Telerik.Charting.AxisType.Second;
             this.m_axisVolts.ShowLabels = true;
@@ -227,9 +227,9 @@ namespace GunControl
 
             // -1- Check if time expired.
             System.TimeSpan ts = System.DateTime.Now - this.m_startTime;
-            // 1200 seconds is the same twenty-minute limit as MAX_TIME_SECONDS. An abort request
+            // MAX_TIME_SECONDS is the twenty-minute limit of the capture. An abort request
             // is only acted on here, at the next tick, never in the click handler.
-            if (!m_abortPlot && (ts.TotalSeconds < 1200))
+            if (!m_abortPlot && (ts.TotalSeconds < MAX_TIME_SECONDS))
             {
                 // -1- Do regular update.
                 this.QueryPS();
@@ -367,12 +367,12 @@ namespace GunControl
                     labelStatus.Text = Talvevex.Communication.StringHelper.Format("{0} {1}m {2}s", Strings2.GunControl_TimeLeft, ts2.Minutes, ts2.Seconds);
 
                     float volts, currentmA;
-                    SPSPanelData tan = Program.DataDisplay.GetPanelDataSnapshot() ?? new SPSPanelData();
-                    float vMonitor = Math.Abs(tan.Voltage);
+                    SPSPanelData panelData = Program.DataDisplay.GetPanelDataSnapshot() ?? new SPSPanelData();
+                    float vMonitor = Math.Abs(panelData.Voltage);
                     float vQueried = Math.Abs(e.Voltage);
 
                     // use max of SP PS voltage or external PS voltage
-                    if (tan.IsFireEnabled && !tan.IsPositive && vMonitor >= vQueried)
+                    if (panelData.IsFireEnabled && !panelData.IsPositive && vMonitor >= vQueried)
                     {
                         // -0- Show the PS.
                         if (!m_pss)

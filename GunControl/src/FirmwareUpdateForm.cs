@@ -95,10 +95,10 @@ namespace GunControl
             }
             else
             {
-                // 0x19 is a 25 ms marquee step; the bar spins until the bootloader reports it is
+                // The marquee steps every 25 ms; the bar spins until the bootloader reports it is
                 // done.
                 this.progressBar.Style = ProgressBarStyle.Marquee;
-                this.progressBar.MarqueeAnimationSpeed = 0x19;
+                this.progressBar.MarqueeAnimationSpeed = 25;
                 // Inputs stay locked until a done report re-enables them, or until Send fails to
                 // start, so file and port cannot change mid-transfer.
                 this.buttonBrowse.Enabled = false;
@@ -207,7 +207,7 @@ namespace GunControl
             // each poll and ticks cannot overlap.
             this.timerArmState.Stop();
             SPSPanelData data = Program.DataDisplay.GetPanelDataSnapshot();
-            if (data != (SPSPanelData) null)
+            if (data != null)
             {
                 // Only the Cancel knob position shows the pass image; any other state shows fail.
                 // When no panel data is available, the previous image stays.

@@ -17,7 +17,7 @@ namespace GunControl
     {
         private bool IsClosing;
         private bool IsDataCaptured;
-        private bool m_bCodeDriven;
+        private bool m_bShowStatusNext;
         private bool m_bIsReconCheck;
         private const int iAbortDelay = 8;
         private PerfComPort m_objPort = null;
@@ -342,7 +342,7 @@ namespace GunControl
             {
                 // True here means no board reset, so the end-of-capture sequence is sent;
                 // otherwise the capture is ended as passed with a reset notice instead.
-                if (IsBoardResetOccurred())
+                if (CanTalkToBoard())
                 {
                     m_objPort = new PerfComPort(AppSettings.ComPort);
                     EnableMessageBox();
@@ -369,7 +369,7 @@ namespace GunControl
         {
             try
             {
-                if (IsBoardResetOccurred())
+                if (CanTalkToBoard())
                 {
                     m_objPort = new PerfComPort(AppSettings.ComPort);
                     EnableMessageBox();
@@ -417,16 +417,16 @@ namespace GunControl
             try
             {
                 // The whole seconds since the failure, so a gap of 65 s (an error dialog left
-                // open) needs no more wait. With iAbortDelay 8 and 3 s elapsed, iFalls is 5 and
+                // open) needs no more wait. With iAbortDelay 8 and 3 s elapsed, iWaitSec is 5 and
                 // the loop below shows 5,4,3,2,1,0 and sleeps six seconds.
                 int iElapsedSec = (int)(DateTime.Now - this.m_TimeOfMisfire).TotalSeconds;
-                int iFalls = iAbortDelay - iElapsedSec;
+                int iWaitSec = iAbortDelay - iElapsedSec;
 
-                if (iFalls > 0)
+                if (iWaitSec > 0)
                 {
-                    // The loop runs iFalls+1 times because it counts down to zero inclusive, so
-                    // the wait is one second longer than iFalls.
-                    for (int i = iFalls; i >= 0; --i)
+                    // The loop runs iWaitSec+1 times because it counts down to zero inclusive, so
+                    // the wait is one second longer than iWaitSec.
+                    for (int i = iWaitSec; i >= 0; --i)
                     {
                         Event_Shooting_MessageProgress(this,
                                                        new MessageEventArgs(
@@ -442,7 +442,7 @@ namespace GunControl
                 // The capture port is closed before a new PerfComPort is opened on the same COM
                 // port, so the recovery sequence can own it.
                 Program.ControlFire.CloseCaptureShootingDataPort();
-                if (IsBoardResetOccurred())
+                if (CanTalkToBoard())
                 {
                     m_objPort = new PerfComPort(AppSettings.ComPort);
                     EnableMessageBox();
@@ -480,7 +480,7 @@ namespace GunControl
             }
         }
 
-        private bool IsBoardResetOccurred()
+        private bool CanTalkToBoard()
         {
             bool bBoardResetOccurred = this.WasPerfPoweredOff;
 
@@ -498,7 +498,7 @@ namespace GunControl
             }
             if (bBoardResetOccurred) Logger.ShowOperator(Strings2.BoardResetDetected);
 
-            // Returns the inverse of its name: true means no reset was seen and it is fine to talk
+            // True means no reset was seen and it is fine to talk
             // to the board, false means a reset or an unarmed/off panel was detected.
             return !bBoardResetOccurred;
         }
@@ -719,14 +719,14 @@ namespace GunControl
 
         #endregion
 
-        private void radLabelElement_Status_DoubleClick(object sender, EventArgs e)
+        private void m_RecoverTimer_Tick(object sender, EventArgs e)
         {
             // Toggled by m_RecoverTimer every 500 ms, this blinks the status label during
-            // recovery; m_bCodeDriven holds the blink phase.
-            this.radLabelElement_Status.Visibility = this.m_bCodeDriven
+            // recovery; m_bShowStatusNext holds the blink phase.
+            this.radLabelElement_Status.Visibility = this.m_bShowStatusNext
                                                          ? ElementVisibility.Visible
                                                          : ElementVisibility.Hidden;
-            this.m_bCodeDriven = !this.m_bCodeDriven;
+            this.m_bShowStatusNext = !this.m_bShowStatusNext;
         }
 
         private bool IsModernWarrior(ToolNode toolObj)
@@ -744,7 +744,7 @@ namespace GunControl
             if (disposing)
             {
                 this.m_RunTimer.Tick -= new EventHandler(this.ReadSPSData_Tick);
-                this.m_RecoverTimer.Tick -= new EventHandler(this.radLabelElement_Status_DoubleClick);
+                this.m_RecoverTimer.Tick -= new EventHandler(this.m_RecoverTimer_Tick);
                 if (components != null) components.Dispose();
             }
             base.Dispose(disposing);
@@ -849,7 +849,7 @@ namespace GunControl
             // m_RecoverTimer
             // 
             this.m_RecoverTimer.Interval = 500;
-            this.m_RecoverTimer.Tick += new System.EventHandler(this.radLabelElement_Status_DoubleClick);
+            this.m_RecoverTimer.Tick += new System.EventHandler(this.m_RecoverTimer_Tick);
             // 
             // radButton_Abort
             // 
