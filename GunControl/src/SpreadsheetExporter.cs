@@ -286,10 +286,10 @@ namespace GunControl
                 // The image is scaled to two default row heights, keeping its proportions; for
                 // example, a 200 by 100 logo gives a ratio of 0.5, so with a 20-point row it comes
                 // out 40 high and 80 wide.
-                double aspectRation = ((double)bmp.Height) / ((double)bmp.Width);
+                double aspectRatio = ((double)bmp.Height) / ((double)bmp.Width);
                 double height = 2 * (ws.DefaultRowHeight.Value);
                 image.Height = height;
-                image.Width = height / aspectRation;
+                image.Width = height / aspectRatio;
                 bmp.Dispose();
 
                 ws.Shapes.Add(image);              
@@ -299,12 +299,11 @@ namespace GunControl
 
         /// <summary>
         /// Returns true when the column should appear on the sheet. Empty names and the listed
-        /// internal columns, compared without regard to case, are left out; the variable name says
-        /// the opposite of what it holds.
+        /// internal columns, compared without regard to case, are left out.
         /// </summary>
         private static bool checkIfShouldBeVisibleOnGunSheet(string columnName)
         {
-            bool IsInValid = !string.IsNullOrEmpty(columnName) &&
+            bool isVisible = !string.IsNullOrEmpty(columnName) &&
                             (!StringHelper.AreEqualNoCase(columnName, "Revision")
                             && !StringHelper.AreEqualNoCase(columnName, "ActualID")
                             && !StringHelper.AreEqualNoCase(columnName, "Type")
@@ -313,7 +312,7 @@ namespace GunControl
                             && !StringHelper.AreEqualNoCase(columnName, "StopDepth")
                             && !StringHelper.AreEqualNoCase(columnName, "DeltaCurrent"));
 
-            return IsInValid;
+            return isVisible;
         }
     }
 }
