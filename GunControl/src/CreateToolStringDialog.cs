@@ -786,7 +786,7 @@ namespace GunControl
 						// "as GunNode" also matches subclasses of GunNode. Other tools keep their
 						// duration.
 						GunNode gunNode = item as GunNode;
-						if (gunNode != null) ((ToolNode)gunNode).FiringDurationSec = duration;
+						if (gunNode != null) gunNode.FiringDurationSec = duration;
 					}
 					// Depth cells are refreshed 250 ms later through timerStringLength_Tick.
 					timerStringLength.Start();
@@ -1140,7 +1140,7 @@ namespace GunControl
 		/// </summary>
 		private void gridView_Pasting(object sender, GridViewClipboardEventArgs e)
 		{
-			((CancelEventArgs)e).Cancel = true;
+			e.Cancel = true;
 		}
 
 		/// <summary>

@@ -881,7 +881,7 @@ namespace GunControl {
         #region Root
         private void InitializeComponent()
         {
-            this.components = (System.ComponentModel.IContainer)(new System.ComponentModel.Container());
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GunControl.VerifyToolStringForm));
             Telerik.WinControls.UI.GridViewTextBoxColumn gridViewTextBoxColumn1 = new Telerik.WinControls.UI.GridViewTextBoxColumn();
             Telerik.WinControls.UI.GridViewTextBoxColumn gridViewTextBoxColumn2 = new Telerik.WinControls.UI.GridViewTextBoxColumn();
