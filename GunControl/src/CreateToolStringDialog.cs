@@ -652,17 +652,17 @@ namespace GunControl
 			try
 			{
 				Logger.WriteOperator("Create String  > Save");
-				string text;
-				bool flag = true;
+				string message;
+				bool proceed = true;
 				// Saving goes ahead when the string validates with no message, or when the
-				// operator answers No to fixing it now. A message with flag2 true means warnings
+				// operator answers No to fixing it now. A message with isValid true means warnings
 				// only.
-				bool flag2 = ValidateToolString(out text);
-				if (!flag2 || !string.IsNullOrEmpty(text))
+				bool isValid = ValidateToolString(out message);
+				if (!isValid || !string.IsNullOrEmpty(message))
 				{
-					flag = DialogResult.No == Dialog.AskYesNo(text + "\n" + Strings2.DoYouWantToFixGunSheetNow);
+					proceed = DialogResult.No == Dialog.AskYesNo(message + "\n" + Strings2.DoYouWantToFixGunSheetNow);
 				}
-				if (flag)
+				if (proceed)
 				{
 					saveFileDialog.InitialDirectory = AppSettings.JobFolderPath;
 					if (saveFileDialog.ShowDialog() == DialogResult.OK)
@@ -671,28 +671,28 @@ namespace GunControl
 						// compared as a plain string.
 						if (Path.GetDirectoryName(saveFileDialog.FileName) == AppSettings.JobFolderPath)
 						{
-							bool flag3 = ActiveString.Save(saveFileDialog.FileName);
+							bool isSaved = ActiveString.Save(saveFileDialog.FileName);
 							// The temporary "GunString(New)" log and text files are renamed to the
 							// string's name as it stands after Save, so the scan log follows the
 							// saved string.
-							string text2 = Path.Combine(AppSettings.JobFolderPath, NewStringLogName);
-							string text3 = Path.Combine(AppSettings.JobFolderPath, ActiveString.Name);
-							FileManager.RenameFile(text2 + ".log", text3 + ".log");
-							FileManager.RenameFile(text2 + ".txt", text3 + ".txt");
+							string newLogPath = Path.Combine(AppSettings.JobFolderPath, NewStringLogName);
+							string savedLogPath = Path.Combine(AppSettings.JobFolderPath, ActiveString.Name);
+							FileManager.RenameFile(newLogPath + ".log", savedLogPath + ".log");
+							FileManager.RenameFile(newLogPath + ".txt", savedLogPath + ".txt");
 
 							Logger.FileName = ActiveString.Name;
 							Logger.FolderPath = ActiveString.JobFolderPath;
 							// Setting DialogResult on a modal form closes it, so the dialog closes
 							// on both branches. Yes is returned only when the file was saved,
 							// validation passed and the scan found the expected count.
-							if (flag3 && flag2 && isScanValid)
+							if (isSaved && isValid && isScanValid)
 							{
 								DialogResult = DialogResult.Yes;
 								IsGridModified = false;
 							}
 							else
 							{
-								if (!flag3)
+								if (!isSaved)
 								{ Dialog.ShowError(Strings2.Create_SaveToolStringError); }
 								DialogResult = DialogResult.No;
 							}
@@ -1271,63 +1271,63 @@ namespace GunControl
 		public static bool ValidateToolString(out string message)
 		{
 			message = "";
-			string text = "";
-			string text2 = "";
+			string errors = "";
+			string warnings = "";
 
 			if (ActiveString.Count >= 2)
 			{
 				ToolNode toolNode = null;
-				ToolNode toolNode2 = null;
+				ToolNode toolNodeAbove = null;
 				for (int i = 1; i < ActiveString.Count; i++)
 				{
 					toolNode = ActiveString[i];
-					toolNode2 = ActiveString[i - 1];
-					if (toolNode.CclGrOffset < toolNode2.CclGrOffset)
+					toolNodeAbove = ActiveString[i - 1];
+					if (toolNode.CclGrOffset < toolNodeAbove.CclGrOffset)
 					{
-						text += StringHelper.Format("{0} offset {1} < {2} offset {3}.\n", ((object)toolNode).ToString(), AppSettingsFile.ConvertInchesToUnit(toolNode.CclGrOffset), ((object)toolNode2).ToString(), AppSettingsFile.ConvertInchesToUnit(toolNode2.CclGrOffset));
+						errors += StringHelper.Format("{0} offset {1} < {2} offset {3}.\n", toolNode.ToString(), AppSettingsFile.ConvertInchesToUnit(toolNode.CclGrOffset), toolNodeAbove.ToString(), AppSettingsFile.ConvertInchesToUnit(toolNodeAbove.CclGrOffset));
 					}
 
 					// A tool without a settable depth is skipped. Its neighbour below is compared
 					// with the nearest depth tool above it. Example: depth, no-depth, depth at 0,
 					// 1, 2, so i = 2 compares tool 2 with tool 0.
 					toolNode = GetDepthTool(i);
-					toolNode2 = FindDepthToolAbove(i - 1);
+					toolNodeAbove = FindDepthToolAbove(i - 1);
 					//if null is returned, it is for a tool with no setable depth.
 					//we must find the depth of the tool, toward the top, that does save a tool depth.
-					if (toolNode != null && toolNode2 != null && toolNode.ShotDepth < toolNode2.ShotDepth)
+					if (toolNode != null && toolNodeAbove != null && toolNode.ShotDepth < toolNodeAbove.ShotDepth)
 					{
-						text2 += StringHelper.Format("{0} shot depth {1} < {2} shot depth {3}.\n", ((object)toolNode).ToString(), AppSettingsFile.ConvertInchesToUnit(toolNode.ShotDepth), ((object)toolNode2).ToString(), AppSettingsFile.ConvertInchesToUnit(toolNode2.ShotDepth));
+						warnings += StringHelper.Format("{0} shot depth {1} < {2} shot depth {3}.\n", toolNode.ToString(), AppSettingsFile.ConvertInchesToUnit(toolNode.ShotDepth), toolNodeAbove.ToString(), AppSettingsFile.ConvertInchesToUnit(toolNodeAbove.ShotDepth));
 					}
 				}
 			}
 
-			if (!string.IsNullOrEmpty(text))
-			{ text = StringHelper.Format("{0}\n{1}", Strings2.Create_ErrorOffsetsNotInAscendingOrder, text); }
+			if (!string.IsNullOrEmpty(errors))
+			{ errors = StringHelper.Format("{0}\n{1}", Strings2.Create_ErrorOffsetsNotInAscendingOrder, errors); }
 
 			//check what depth tools have the wrong depth
 			if (AppSettings.IsWarriorStopDepthEnabled || AppSettings.IsWarriorStopDepthMandatory)
 			{
 				// Reported once, however many tools have a non-positive depth.
-				foreach (ToolNode tn1 in ActiveString.Items)
+				foreach (ToolNode tool in ActiveString.Items)
 				{
-					if (ToolString.IsDepthApplicable(tn1.Name) && tn1.ShotDepth <= 0)
+					if (ToolString.IsDepthApplicable(tool.Name) && tool.ShotDepth <= 0)
 					{
-						text += "\n" + Strings2.ErrorShotDepthsMustBePositive + "\n";
+						errors += "\n" + Strings2.ErrorShotDepthsMustBePositive + "\n";
 						break;
 					}
 				}
 			}
 
-			bool flag = !string.IsNullOrEmpty(text);
-			bool flag2 = !string.IsNullOrEmpty(text2);
+			bool hasErrors = !string.IsNullOrEmpty(errors);
+			bool hasWarnings = !string.IsNullOrEmpty(warnings);
 
-			if (flag2)
-				text2 = StringHelper.Format("\n{0}\n{1}", Strings2.Create_WarningShotDepthsNotInAscendingOrder, text2);
+			if (hasWarnings)
+				warnings = StringHelper.Format("\n{0}\n{1}", Strings2.Create_WarningShotDepthsNotInAscendingOrder, warnings);
 
-			if (flag || flag2)
-				message = text + "\n" + text2;
+			if (hasErrors || hasWarnings)
+				message = errors + "\n" + warnings;
 
-			return !flag;
+			return !hasErrors;
 		}
 
 		/* scan tools from the index toward the top; find tool that saves depth */
