@@ -811,8 +811,8 @@ namespace GunControl
 		{
 			try
 			{
-				bool flag = checkBoxDepth.Checked;
-				if (flag) // resize form larger
+				bool isChecked = checkBoxDepth.Checked;
+				if (isChecked) // resize form larger
 				{
 					Width = Width + DepthColumnsWidth;
 					MinimumSize = Size;
@@ -835,9 +835,9 @@ namespace GunControl
 					MinimumSize = new Size(Width - DepthColumnsWidth, Height);
 					Width = Width - DepthColumnsWidth;
 				}
-				gridView.Columns["ShotDepthShown"].IsVisible = flag;
-				gridView.Columns["StopDepthShown"].IsVisible = flag;
-				gridView.Columns["CclGrOffsetShown"].IsVisible = flag;
+				gridView.Columns["ShotDepthShown"].IsVisible = isChecked;
+				gridView.Columns["StopDepthShown"].IsVisible = isChecked;
+				gridView.Columns["CclGrOffsetShown"].IsVisible = isChecked;
 				Refresh();
 				timerStringLength.Start();
 			}
@@ -859,14 +859,14 @@ namespace GunControl
 			{
 				// Widened by both the Deto and Voltage widths, 100 + 85 = 185, even when the
 				// Voltage column stays hidden. This runs only once, while Deto is still hidden.
-				int num = gridView.MasterTemplate.Columns["Deto"].Width + gridView.MasterTemplate.Columns["Voltage"].Width;
+				int extraWidth = gridView.MasterTemplate.Columns["Deto"].Width + gridView.MasterTemplate.Columns["Voltage"].Width;
 
-				Width = Width + num;
-				gridView.Width += num;
+				Width = Width + extraWidth;
+				gridView.Width += extraWidth;
 
-				buttonScan.Location = new Point(buttonScan.Location.X + num, buttonScan.Location.Y);
-				buttonSave.Location = new Point(buttonSave.Location.X + num, buttonSave.Location.Y);
-				buttonSwitchTypes.Location = new Point(buttonSwitchTypes.Location.X + num, buttonSwitchTypes.Location.Y);
+				buttonScan.Location = new Point(buttonScan.Location.X + extraWidth, buttonScan.Location.Y);
+				buttonSave.Location = new Point(buttonSave.Location.X + extraWidth, buttonSave.Location.Y);
+				buttonSwitchTypes.Location = new Point(buttonSwitchTypes.Location.X + extraWidth, buttonSwitchTypes.Location.Y);
 				// The summary button sits right of the firing button and moves a further 280 when
 				// the depth columns are shown.
 				int depthOffset = checkBoxDepth.Checked ? DepthColumnsWidth : 0;
@@ -916,7 +916,7 @@ namespace GunControl
 				{
 					List<string> list;
 					int index = gridView.CurrentRow.Index;
-					bool flag = index == gridView.RowCount - 1;
+					bool isLastRow = index == gridView.RowCount - 1;
 					string text = gridView.CurrentRow.Cells["Type"].Value.ToString();
 					// Order matters because the match is a case-insensitive substring test. "V3a"
 					// and "V3B" both contain "V3", so they must be tested before the plain "V3"
@@ -928,17 +928,17 @@ namespace GunControl
 					else if (StringHelper.ContainsNoCase(text, "V3B"))
 					{
 						list = new List<string>() { "Gun (V3B)", "Talvevex Release Tool - Ballistic (V3B)" };
-						if (flag) list.Add("Plug (V3B) - PowerSet Recon");
+						if (isLastRow) list.Add("Plug (V3B) - PowerSet Recon");
 					}
 					else if (StringHelper.ContainsNoCase(text, "V3"))
 					{
 						list = new List<string>() { "Gun (V3)", "Talvevex Release Tool - Ballistic (V3)" };
-						if (flag) list.Add("Plug (V3) - PowerSet Recon");
+						if (isLastRow) list.Add("Plug (V3) - PowerSet Recon");
 					}
 					else if (StringHelper.ContainsNoCase(text, "V2"))
 					{
 						list = new List<string>() { "Gun (V2)", "Talvevex Release Tool - Ballistic (V2)", "Safety Switch (V2)" };
-						if (flag) { list.Add("Plug (V2)"); list.Add("Plug (V2) - PowerSet Solo"); }
+						if (isLastRow) { list.Add("Plug (V2)"); list.Add("Plug (V2) - PowerSet Solo"); }
 					}
 					else
 					{
@@ -946,24 +946,24 @@ namespace GunControl
 						// Tractor Safety Sub is offered only for the first three rows. Plug types
 						// are offered only on the last row.
 						if(index < 3) list.Add("Tractor Safety Sub");
-						if(flag) { list.Add("Plug"); list.Add("Plug - PowerSet Solo"); }
+						if(isLastRow) { list.Add("Plug"); list.Add("Plug - PowerSet Solo"); }
 					}
 					ShowDropDownList(list, list.IndexOf(text), list.Count);
 				}
 				else if (e.Column.Name == "Firing" && gridView.CurrentRow.Cells["Firing"].Value != null)
 				{
-					List<int> list2;
+					List<int> list;
 					// The Firing cell value is expected to be a string holding an integer.
 					int num = int.Parse((string)gridView.CurrentRow.Cells["Firing"].Value);
-					string text2 = gridView.CurrentRow.Cells["Type"].Value.ToString();
+					string text = gridView.CurrentRow.Cells["Type"].Value.ToString();
 					// Exact names are tested before the "Plug" and "Safety" substring tests. For
 					// example, "Talvevex Release Tool - Ballistic (V2)" gets 12, 30 or 120 s.
-					if (text2 == "Talvevex Release Tool - Ballistic (V2)") { list2 = new List<int>() { 12, 30, 120 }; }
-					else if (text2 == "Talvevex Release Tool - Electronic") { list2 = new List<int>() { 1200 }; }
-					else if (StringHelper.ContainsNoCase(text2, "Plug")) { list2 = new List<int>() { 30 }; }
-					else if (StringHelper.ContainsNoCase(text2, "Safety")) { list2 = new List<int>() { 0 }; }
-					else { list2 = new List<int>() { 12, 30 }; }
-					ShowDropDownList(list2, list2.IndexOf(num), list2.Count);
+					if (text == "Talvevex Release Tool - Ballistic (V2)") { list = new List<int>() { 12, 30, 120 }; }
+					else if (text == "Talvevex Release Tool - Electronic") { list = new List<int>() { 1200 }; }
+					else if (StringHelper.ContainsNoCase(text, "Plug")) { list = new List<int>() { 30 }; }
+					else if (StringHelper.ContainsNoCase(text, "Safety")) { list = new List<int>() { 0 }; }
+					else { list = new List<int>() { 12, 30 }; }
+					ShowDropDownList(list, list.IndexOf(num), list.Count);
 				}
 			}
 			catch
@@ -1055,8 +1055,8 @@ namespace GunControl
 				}
 				else if (e.Column.Name == "Firing" && gridView.CurrentRow.Cells["Firing"].Value != null)
 				{
-					string text2 = (string)gridView.CurrentRow.Cells["Firing"].Value;
-					ActiveString[e.RowIndex].FiringDurationSec = int.Parse(text2);
+					string text = (string)gridView.CurrentRow.Cells["Firing"].Value;
+					ActiveString[e.RowIndex].FiringDurationSec = int.Parse(text);
 				}
 			}
 			catch
@@ -1126,9 +1126,9 @@ namespace GunControl
 							gridDataCellElement.RowInfo.Cells["CclGrOffset"].Value = Convert.ToDecimal(offset);
 							break;
 					}
-					float num = Convert.ToSingle(gridDataCellElement.RowInfo.Cells["StopDepth"].Value, StringHelper.InvariantCulture);
-					float num2 = AppSettingsFile.ConvertInchesToUnit(num);
-					gridDataCellElement.RowInfo.Cells["StopDepthShown"].Value = Convert.ToDecimal(num2);
+					float stopDepth = Convert.ToSingle(gridDataCellElement.RowInfo.Cells["StopDepth"].Value, StringHelper.InvariantCulture);
+					float stopDepthShown = AppSettingsFile.ConvertInchesToUnit(stopDepth);
+					gridDataCellElement.RowInfo.Cells["StopDepthShown"].Value = Convert.ToDecimal(stopDepthShown);
 				}
 			}
 			catch
