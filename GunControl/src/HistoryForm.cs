@@ -134,7 +134,7 @@ namespace GunControl
                 // Update "select all" to match state of individual
                 this.checkBoxSelectAll.ToggleStateChanged -= new Telerik.WinControls.UI.StateChangedEventHandler(this.checkBoxSelectAll_ToggleStateChanged);
 
-                this.ReadUISettings(SelectedJobsCount);
+                this.UpdateExportState(SelectedJobsCount);
 
                 this.checkBoxSelectAll.ToggleStateChanged += new Telerik.WinControls.UI.StateChangedEventHandler(this.checkBoxSelectAll_ToggleStateChanged);
             }
@@ -145,7 +145,7 @@ namespace GunControl
         }
 
 
-        private void ReadUISettings(int count)
+        private void UpdateExportState(int count)
         {
             buttonExport.Enabled = count > 0;
             this.buttonExport.Text = count > 0 ? string.Format("{0} ({1})", Strings2.History_Export, count) : Strings2.History_Export;
@@ -165,7 +165,7 @@ namespace GunControl
             try
             {
                 // Opening a job is suppressed while any job is checked for export. This works
-                // together with ReadUISettings, which disables browsing whenever the export count
+                // together with UpdateExportState, which disables browsing whenever the export count
                 // is above zero.
                 if (e.Node != null && SelectedJobsCount == 0)
                 {
@@ -206,22 +206,22 @@ namespace GunControl
         {
             // Each log is cleared first so a job with no log file does not show the previous job's
             // text. A missing file leaves the box empty.
-            string toolstringFile = fileName + ".txt";
+            string logFile = fileName + ".txt";
             this.textBoxOperatorLog.Text = "";
-            if (File.Exists(toolstringFile))
+            if (File.Exists(logFile))
             {
                 // If ReadToEnd throws, Close is skipped, and the exception goes to the caller's
                 // empty catch.
-                StreamReader reader = new StreamReader(toolstringFile);
+                StreamReader reader = new StreamReader(logFile);
                 this.textBoxOperatorLog.Text = reader.ReadToEnd();
                 reader.Close();
             }
 
-            toolstringFile = fileName + ".log";
+            logFile = fileName + ".log";
             this.textBoxPortCommandsLog.Text = "";
-            if (File.Exists(toolstringFile))
+            if (File.Exists(logFile))
             {
-                StreamReader reader = new StreamReader(toolstringFile);
+                StreamReader reader = new StreamReader(logFile);
                 this.textBoxPortCommandsLog.Text = reader.ReadToEnd();
                 reader.Close();
             }
@@ -442,7 +442,7 @@ namespace GunControl
             try
             {
                 // The tree handler is detached while all nodes are set. Otherwise each node change
-                // would re-run ReadUISettings and recheck the select-all box in the middle of the
+                // would re-run UpdateExportState and recheck the select-all box in the middle of the
                 // loop.
                 this.treeView.NodeCheckedChanged -= new Telerik.WinControls.UI.TreeNodeCheckedEventHandler(this.treeView_NodeCheckedChanged);
 
@@ -452,7 +452,7 @@ namespace GunControl
 
                 // The count is taken from the box state instead of recounting nodes, because every
                 // top-level node has just been set to match it.
-                this.ReadUISettings(this.checkBoxSelectAll.Checked ? this.treeView.GetNodeCount(false) : 0);
+                this.UpdateExportState(this.checkBoxSelectAll.Checked ? this.treeView.GetNodeCount(false) : 0);
 
                 this.treeView.NodeCheckedChanged += new Telerik.WinControls.UI.TreeNodeCheckedEventHandler(this.treeView_NodeCheckedChanged);
             }
@@ -495,11 +495,11 @@ namespace GunControl
 
                         string import_File = dlg.FileName;
                         string import_Folder = Path.GetDirectoryName(dlg.FileName);
-                        string copyTochCpy = Path.Combine(AppSettings.Data.JobFolderPath, Path.GetFileName(dlg.FileName));
+                        string jobFilePath = Path.Combine(AppSettings.Data.JobFolderPath, Path.GetFileName(dlg.FileName));
 
                         // Import never overwrites. If a job file with the same name is already in
                         // the job folder, the import stops before anything is copied.
-                        if (File.Exists(copyTochCpy))
+                        if (File.Exists(jobFilePath))
                         {
                             // Error - file already in job folder
                             Logger.ShowOperator("Aborting Import! File exists in Job Folder");
@@ -508,7 +508,7 @@ namespace GunControl
                         else if (JobsExporter.CopyToFolder(Path.GetFileNameWithoutExtension(import_File), import_Folder, AppSettings.Data.JobFolderPath))
                         {
                             // Open "recreated" file
-                            Program.ControlFire.ActiveString.Open(copyTochCpy);
+                            Program.ControlFire.ActiveString.Open(jobFilePath);
 
                             Logger.ShowOperator("Imported " + Program.ControlFire.ActiveString.Name + " with " + Program.ControlFire.ActiveString.Count + " switches");
 
