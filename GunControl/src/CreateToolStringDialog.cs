@@ -652,17 +652,17 @@ namespace GunControl
 			try
 			{
 				Logger.WriteOperator("Create String  > Save");
-				string text;
-				bool flag = true;
+				string message;
+				bool proceed = true;
 				// Saving goes ahead when the string validates with no message, or when the
-				// operator answers No to fixing it now. A message with flag2 true means warnings
+				// operator answers No to fixing it now. A message with isValid true means warnings
 				// only.
-				bool flag2 = ValidateToolString(out text);
-				if (!flag2 || !string.IsNullOrEmpty(text))
+				bool isValid = ValidateToolString(out message);
+				if (!isValid || !string.IsNullOrEmpty(message))
 				{
-					flag = DialogResult.No == Dialog.AskYesNo(text + "\n" + Strings2.DoYouWantToFixGunSheetNow);
+					proceed = DialogResult.No == Dialog.AskYesNo(message + "\n" + Strings2.DoYouWantToFixGunSheetNow);
 				}
-				if (flag)
+				if (proceed)
 				{
 					saveFileDialog.InitialDirectory = AppSettings.JobFolderPath;
 					if (saveFileDialog.ShowDialog() == DialogResult.OK)
@@ -671,28 +671,28 @@ namespace GunControl
 						// compared as a plain string.
 						if (Path.GetDirectoryName(saveFileDialog.FileName) == AppSettings.JobFolderPath)
 						{
-							bool flag3 = ActiveString.Save(saveFileDialog.FileName);
+							bool isSaved = ActiveString.Save(saveFileDialog.FileName);
 							// The temporary "GunString(New)" log and text files are renamed to the
 							// string's name as it stands after Save, so the scan log follows the
 							// saved string.
-							string text2 = Path.Combine(AppSettings.JobFolderPath, NewStringLogName);
-							string text3 = Path.Combine(AppSettings.JobFolderPath, ActiveString.Name);
-							FileManager.RenameFile(text2 + ".log", text3 + ".log");
-							FileManager.RenameFile(text2 + ".txt", text3 + ".txt");
+							string newLogPath = Path.Combine(AppSettings.JobFolderPath, NewStringLogName);
+							string savedLogPath = Path.Combine(AppSettings.JobFolderPath, ActiveString.Name);
+							FileManager.RenameFile(newLogPath + ".log", savedLogPath + ".log");
+							FileManager.RenameFile(newLogPath + ".txt", savedLogPath + ".txt");
 
 							Logger.FileName = ActiveString.Name;
 							Logger.FolderPath = ActiveString.JobFolderPath;
 							// Setting DialogResult on a modal form closes it, so the dialog closes
 							// on both branches. Yes is returned only when the file was saved,
 							// validation passed and the scan found the expected count.
-							if (flag3 && flag2 && isScanValid)
+							if (isSaved && isValid && isScanValid)
 							{
 								DialogResult = DialogResult.Yes;
 								IsGridModified = false;
 							}
 							else
 							{
-								if (!flag3)
+								if (!isSaved)
 								{ Dialog.ShowError(Strings2.Create_SaveToolStringError); }
 								DialogResult = DialogResult.No;
 							}
@@ -786,7 +786,7 @@ namespace GunControl
 						// "as GunNode" also matches subclasses of GunNode. Other tools keep their
 						// duration.
 						GunNode gunNode = item as GunNode;
-						if (gunNode != null) ((ToolNode)gunNode).FiringDurationSec = duration;
+						if (gunNode != null) gunNode.FiringDurationSec = duration;
 					}
 					// Depth cells are refreshed 250 ms later through timerStringLength_Tick.
 					timerStringLength.Start();
@@ -811,8 +811,8 @@ namespace GunControl
 		{
 			try
 			{
-				bool flag = checkBoxDepth.Checked;
-				if (flag) // resize form larger
+				bool isChecked = checkBoxDepth.Checked;
+				if (isChecked) // resize form larger
 				{
 					Width = Width + DepthColumnsWidth;
 					MinimumSize = Size;
@@ -835,9 +835,9 @@ namespace GunControl
 					MinimumSize = new Size(Width - DepthColumnsWidth, Height);
 					Width = Width - DepthColumnsWidth;
 				}
-				gridView.Columns["ShotDepthShown"].IsVisible = flag;
-				gridView.Columns["StopDepthShown"].IsVisible = flag;
-				gridView.Columns["CclGrOffsetShown"].IsVisible = flag;
+				gridView.Columns["ShotDepthShown"].IsVisible = isChecked;
+				gridView.Columns["StopDepthShown"].IsVisible = isChecked;
+				gridView.Columns["CclGrOffsetShown"].IsVisible = isChecked;
 				Refresh();
 				timerStringLength.Start();
 			}
@@ -859,14 +859,14 @@ namespace GunControl
 			{
 				// Widened by both the Deto and Voltage widths, 100 + 85 = 185, even when the
 				// Voltage column stays hidden. This runs only once, while Deto is still hidden.
-				int num = gridView.MasterTemplate.Columns["Deto"].Width + gridView.MasterTemplate.Columns["Voltage"].Width;
+				int extraWidth = gridView.MasterTemplate.Columns["Deto"].Width + gridView.MasterTemplate.Columns["Voltage"].Width;
 
-				Width = Width + num;
-				gridView.Width += num;
+				Width = Width + extraWidth;
+				gridView.Width += extraWidth;
 
-				buttonScan.Location = new Point(buttonScan.Location.X + num, buttonScan.Location.Y);
-				buttonSave.Location = new Point(buttonSave.Location.X + num, buttonSave.Location.Y);
-				buttonSwitchTypes.Location = new Point(buttonSwitchTypes.Location.X + num, buttonSwitchTypes.Location.Y);
+				buttonScan.Location = new Point(buttonScan.Location.X + extraWidth, buttonScan.Location.Y);
+				buttonSave.Location = new Point(buttonSave.Location.X + extraWidth, buttonSave.Location.Y);
+				buttonSwitchTypes.Location = new Point(buttonSwitchTypes.Location.X + extraWidth, buttonSwitchTypes.Location.Y);
 				// The summary button sits right of the firing button and moves a further 280 when
 				// the depth columns are shown.
 				int depthOffset = checkBoxDepth.Checked ? DepthColumnsWidth : 0;
@@ -916,7 +916,7 @@ namespace GunControl
 				{
 					List<string> list;
 					int index = gridView.CurrentRow.Index;
-					bool flag = index == gridView.RowCount - 1;
+					bool isLastRow = index == gridView.RowCount - 1;
 					string text = gridView.CurrentRow.Cells["Type"].Value.ToString();
 					// Order matters because the match is a case-insensitive substring test. "V3a"
 					// and "V3B" both contain "V3", so they must be tested before the plain "V3"
@@ -928,17 +928,17 @@ namespace GunControl
 					else if (StringHelper.ContainsNoCase(text, "V3B"))
 					{
 						list = new List<string>() { "Gun (V3B)", "Talvevex Release Tool - Ballistic (V3B)" };
-						if (flag) list.Add("Plug (V3B) - PowerSet Recon");
+						if (isLastRow) list.Add("Plug (V3B) - PowerSet Recon");
 					}
 					else if (StringHelper.ContainsNoCase(text, "V3"))
 					{
 						list = new List<string>() { "Gun (V3)", "Talvevex Release Tool - Ballistic (V3)" };
-						if (flag) list.Add("Plug (V3) - PowerSet Recon");
+						if (isLastRow) list.Add("Plug (V3) - PowerSet Recon");
 					}
 					else if (StringHelper.ContainsNoCase(text, "V2"))
 					{
 						list = new List<string>() { "Gun (V2)", "Talvevex Release Tool - Ballistic (V2)", "Safety Switch (V2)" };
-						if (flag) { list.Add("Plug (V2)"); list.Add("Plug (V2) - PowerSet Solo"); }
+						if (isLastRow) { list.Add("Plug (V2)"); list.Add("Plug (V2) - PowerSet Solo"); }
 					}
 					else
 					{
@@ -946,24 +946,24 @@ namespace GunControl
 						// Tractor Safety Sub is offered only for the first three rows. Plug types
 						// are offered only on the last row.
 						if(index < 3) list.Add("Tractor Safety Sub");
-						if(flag) { list.Add("Plug"); list.Add("Plug - PowerSet Solo"); }
+						if(isLastRow) { list.Add("Plug"); list.Add("Plug - PowerSet Solo"); }
 					}
 					ShowDropDownList(list, list.IndexOf(text), list.Count);
 				}
 				else if (e.Column.Name == "Firing" && gridView.CurrentRow.Cells["Firing"].Value != null)
 				{
-					List<int> list2;
+					List<int> list;
 					// The Firing cell value is expected to be a string holding an integer.
 					int num = int.Parse((string)gridView.CurrentRow.Cells["Firing"].Value);
-					string text2 = gridView.CurrentRow.Cells["Type"].Value.ToString();
+					string text = gridView.CurrentRow.Cells["Type"].Value.ToString();
 					// Exact names are tested before the "Plug" and "Safety" substring tests. For
 					// example, "Talvevex Release Tool - Ballistic (V2)" gets 12, 30 or 120 s.
-					if (text2 == "Talvevex Release Tool - Ballistic (V2)") { list2 = new List<int>() { 12, 30, 120 }; }
-					else if (text2 == "Talvevex Release Tool - Electronic") { list2 = new List<int>() { 1200 }; }
-					else if (StringHelper.ContainsNoCase(text2, "Plug")) { list2 = new List<int>() { 30 }; }
-					else if (StringHelper.ContainsNoCase(text2, "Safety")) { list2 = new List<int>() { 0 }; }
-					else { list2 = new List<int>() { 12, 30 }; }
-					ShowDropDownList(list2, list2.IndexOf(num), list2.Count);
+					if (text == "Talvevex Release Tool - Ballistic (V2)") { list = new List<int>() { 12, 30, 120 }; }
+					else if (text == "Talvevex Release Tool - Electronic") { list = new List<int>() { 1200 }; }
+					else if (StringHelper.ContainsNoCase(text, "Plug")) { list = new List<int>() { 30 }; }
+					else if (StringHelper.ContainsNoCase(text, "Safety")) { list = new List<int>() { 0 }; }
+					else { list = new List<int>() { 12, 30 }; }
+					ShowDropDownList(list, list.IndexOf(num), list.Count);
 				}
 			}
 			catch
@@ -1055,8 +1055,8 @@ namespace GunControl
 				}
 				else if (e.Column.Name == "Firing" && gridView.CurrentRow.Cells["Firing"].Value != null)
 				{
-					string text2 = (string)gridView.CurrentRow.Cells["Firing"].Value;
-					ActiveString[e.RowIndex].FiringDurationSec = int.Parse(text2);
+					string text = (string)gridView.CurrentRow.Cells["Firing"].Value;
+					ActiveString[e.RowIndex].FiringDurationSec = int.Parse(text);
 				}
 			}
 			catch
@@ -1126,9 +1126,9 @@ namespace GunControl
 							gridDataCellElement.RowInfo.Cells["CclGrOffset"].Value = Convert.ToDecimal(offset);
 							break;
 					}
-					float num = Convert.ToSingle(gridDataCellElement.RowInfo.Cells["StopDepth"].Value, StringHelper.InvariantCulture);
-					float num2 = AppSettingsFile.ConvertInchesToUnit(num);
-					gridDataCellElement.RowInfo.Cells["StopDepthShown"].Value = Convert.ToDecimal(num2);
+					float stopDepth = Convert.ToSingle(gridDataCellElement.RowInfo.Cells["StopDepth"].Value, StringHelper.InvariantCulture);
+					float stopDepthShown = AppSettingsFile.ConvertInchesToUnit(stopDepth);
+					gridDataCellElement.RowInfo.Cells["StopDepthShown"].Value = Convert.ToDecimal(stopDepthShown);
 				}
 			}
 			catch
@@ -1140,7 +1140,7 @@ namespace GunControl
 		/// </summary>
 		private void gridView_Pasting(object sender, GridViewClipboardEventArgs e)
 		{
-			((CancelEventArgs)e).Cancel = true;
+			e.Cancel = true;
 		}
 
 		/// <summary>
@@ -1271,63 +1271,63 @@ namespace GunControl
 		public static bool ValidateToolString(out string message)
 		{
 			message = "";
-			string text = "";
-			string text2 = "";
+			string errors = "";
+			string warnings = "";
 
 			if (ActiveString.Count >= 2)
 			{
 				ToolNode toolNode = null;
-				ToolNode toolNode2 = null;
+				ToolNode toolNodeAbove = null;
 				for (int i = 1; i < ActiveString.Count; i++)
 				{
 					toolNode = ActiveString[i];
-					toolNode2 = ActiveString[i - 1];
-					if (toolNode.CclGrOffset < toolNode2.CclGrOffset)
+					toolNodeAbove = ActiveString[i - 1];
+					if (toolNode.CclGrOffset < toolNodeAbove.CclGrOffset)
 					{
-						text += StringHelper.Format("{0} offset {1} < {2} offset {3}.\n", ((object)toolNode).ToString(), AppSettingsFile.ConvertInchesToUnit(toolNode.CclGrOffset), ((object)toolNode2).ToString(), AppSettingsFile.ConvertInchesToUnit(toolNode2.CclGrOffset));
+						errors += StringHelper.Format("{0} offset {1} < {2} offset {3}.\n", toolNode.ToString(), AppSettingsFile.ConvertInchesToUnit(toolNode.CclGrOffset), toolNodeAbove.ToString(), AppSettingsFile.ConvertInchesToUnit(toolNodeAbove.CclGrOffset));
 					}
 
 					// A tool without a settable depth is skipped. Its neighbour below is compared
 					// with the nearest depth tool above it. Example: depth, no-depth, depth at 0,
 					// 1, 2, so i = 2 compares tool 2 with tool 0.
 					toolNode = GetDepthTool(i);
-					toolNode2 = FindDepthToolAbove(i - 1);
+					toolNodeAbove = FindDepthToolAbove(i - 1);
 					//if null is returned, it is for a tool with no setable depth.
 					//we must find the depth of the tool, toward the top, that does save a tool depth.
-					if (toolNode != null && toolNode2 != null && toolNode.ShotDepth < toolNode2.ShotDepth)
+					if (toolNode != null && toolNodeAbove != null && toolNode.ShotDepth < toolNodeAbove.ShotDepth)
 					{
-						text2 += StringHelper.Format("{0} shot depth {1} < {2} shot depth {3}.\n", ((object)toolNode).ToString(), AppSettingsFile.ConvertInchesToUnit(toolNode.ShotDepth), ((object)toolNode2).ToString(), AppSettingsFile.ConvertInchesToUnit(toolNode2.ShotDepth));
+						warnings += StringHelper.Format("{0} shot depth {1} < {2} shot depth {3}.\n", toolNode.ToString(), AppSettingsFile.ConvertInchesToUnit(toolNode.ShotDepth), toolNodeAbove.ToString(), AppSettingsFile.ConvertInchesToUnit(toolNodeAbove.ShotDepth));
 					}
 				}
 			}
 
-			if (!string.IsNullOrEmpty(text))
-			{ text = StringHelper.Format("{0}\n{1}", Strings2.Create_ErrorOffsetsNotInAscendingOrder, text); }
+			if (!string.IsNullOrEmpty(errors))
+			{ errors = StringHelper.Format("{0}\n{1}", Strings2.Create_ErrorOffsetsNotInAscendingOrder, errors); }
 
 			//check what depth tools have the wrong depth
 			if (AppSettings.IsWarriorStopDepthEnabled || AppSettings.IsWarriorStopDepthMandatory)
 			{
 				// Reported once, however many tools have a non-positive depth.
-				foreach (ToolNode tn1 in ActiveString.Items)
+				foreach (ToolNode tool in ActiveString.Items)
 				{
-					if (ToolString.IsDepthApplicable(tn1.Name) && tn1.ShotDepth <= 0)
+					if (ToolString.IsDepthApplicable(tool.Name) && tool.ShotDepth <= 0)
 					{
-						text += "\n" + Strings2.ErrorShotDepthsMustBePositive + "\n";
+						errors += "\n" + Strings2.ErrorShotDepthsMustBePositive + "\n";
 						break;
 					}
 				}
 			}
 
-			bool flag = !string.IsNullOrEmpty(text);
-			bool flag2 = !string.IsNullOrEmpty(text2);
+			bool hasErrors = !string.IsNullOrEmpty(errors);
+			bool hasWarnings = !string.IsNullOrEmpty(warnings);
 
-			if (flag2)
-				text2 = StringHelper.Format("\n{0}\n{1}", Strings2.Create_WarningShotDepthsNotInAscendingOrder, text2);
+			if (hasWarnings)
+				warnings = StringHelper.Format("\n{0}\n{1}", Strings2.Create_WarningShotDepthsNotInAscendingOrder, warnings);
 
-			if (flag || flag2)
-				message = text + "\n" + text2;
+			if (hasErrors || hasWarnings)
+				message = errors + "\n" + warnings;
 
-			return !flag;
+			return !hasErrors;
 		}
 
 		/* scan tools from the index toward the top; find tool that saves depth */
