@@ -40,7 +40,7 @@ namespace Talvevex.Communication
                                                   CommandId.SetWLCurrentLimit,
                                                   CommandId.TurnWLPSOff};
 
-        internal override Command getCommandFromSequence(int i)
+        internal override Command GetNextCommand(int i)
         {
             CommandId commandId = commandIDs[i];
 

@@ -7,8 +7,8 @@ namespace Talvevex.Communication
     /// Base of the Sequence* classes: sends the commands of a sequence one at a time over the
     /// port and hands each reply to the subclass on the caller's thread, through whichever of
     /// the four hooks the subclass uses. The subclass's handler calls SendNextCommand for the next
-    /// step, or ends the sequence. A subclass builds each command in one of the four per-step
-    /// methods; a step none of them builds is sent without data.
+    /// step, or ends the sequence. A subclass builds each command in GetNextCommand; a step it does
+    /// not build is sent without data.
     /// </summary>
     public class Sequence
     {
@@ -48,10 +48,7 @@ namespace Talvevex.Communication
         protected event EventHandler<SequenceEventArgs> Replied;
         protected event EventHandler<CommandEventArgs> OnCommandResponse;
 
-        internal virtual Talvevex.Communication.Command SetCommand(int commandIndex) { return null; }
-        internal virtual Talvevex.Communication.Command Command(int pos) { return null; }
-        internal virtual Talvevex.Communication.Command GetNextCommand(int index) { return null; }
-        internal virtual Talvevex.Communication.Command getCommandFromSequence(int i) { return null; }
+        internal virtual Command GetNextCommand(int index) { return null; }
 
         /// <summary>
         /// Opens the port when it is closed and sends the first command. When the port cannot be
@@ -74,18 +71,18 @@ namespace Talvevex.Communication
         protected void SendNextCommand()
         {
             index++;
-            Talvevex.Communication.Command packet = SetCommand(index) ?? Command(index) ?? GetNextCommand(index) ?? getCommandFromSequence(index);
+            Command packet = GetNextCommand(index);
             if (packet == null)
             {
                 CommandId id = commandIds[index];
-                packet = Talvevex.Communication.Command.CheckIfProtocolB(id) ? (Talvevex.Communication.Command)new CommandProtocolB(id) : new CommandProtocolA(id);
+                packet = Command.CheckIfProtocolB(id) ? (Command)new CommandProtocolB(id) : new CommandProtocolA(id);
             }
-            LogText = Talvevex.Communication.Command.GetDescription(packet.Id);
+            LogText = Command.GetDescription(packet.Id);
             if (IsSlowSpeedEnabled)
                 Thread.Sleep(SlowSpeedDelayMillisec);
 
             string portError;
-            Talvevex.Communication.Command reply = Port.Send(packet, out portError);
+            Command reply = Port.Send(packet, out portError);
             bool last = index >= commandIds.Length - 1;
             if (reply == null)
             {
@@ -106,7 +103,7 @@ namespace Talvevex.Communication
             Reply(reply, last);
         }
 
-        private void Reply(Talvevex.Communication.Command reply, bool last)
+        private void Reply(Command reply, bool last)
         {
             var e = new CommandEventArgs(index, last, reply, Passed, Error);
             BufferObj.Raise(this, e);

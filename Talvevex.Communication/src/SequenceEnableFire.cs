@@ -59,14 +59,14 @@ namespace Talvevex.Communication
             StartSequence();
         }
 
-        internal override Command Command(int pos)
+        internal override Command GetNextCommand(int pos)
         {
             Command command = null;
             CommandId id = _commandSequence[pos];
 
             // Protocol B commands go to the switch and carry the switch state. Protocol A commands
             // go to the wireline supply.
-            if (Talvevex.Communication.Command.CheckIfProtocolB(id))
+            if (Command.CheckIfProtocolB(id))
             {
                 command = new CommandProtocolB(id);
                 (command as CommandProtocolB).SwitchState = _switchState;

@@ -38,7 +38,7 @@ namespace Talvevex.Communication
             StartSequence();
         }
 
-        internal override Command Command(int pos)
+        internal override Command GetNextCommand(int pos)
         {
             CommandProtocolA command = new CommandProtocolA(_commandSequence[pos]);
             return command;

@@ -40,7 +40,7 @@ namespace Talvevex.Communication
             out SequenceGenericEventArgs args) :
             base(null, port, new CommandId[] { protocolA })
         {
-            // The field name aside, this holds a Protocol A id, and Command() picks the protocol
+            // The field name aside, this holds a Protocol A id, and GetNextCommand picks the protocol
             // from the id itself.
             this.protocolB = protocolA;
             base.OnPacketReceived += this.OnPacketReceived;
@@ -56,11 +56,11 @@ namespace Talvevex.Communication
             args = m_args;
         }
 
-        internal override Command Command(int pos)
+        internal override Command GetNextCommand(int pos)
         {
             Command command = null;
 
-            if (Talvevex.Communication.Command.CheckIfProtocolB(protocolB))
+            if (Command.CheckIfProtocolB(protocolB))
             {
                 command = new CommandProtocolB(protocolB);
                 (command as CommandProtocolB).SwitchState = m_switchState;

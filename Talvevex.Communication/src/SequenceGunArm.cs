@@ -27,7 +27,7 @@ namespace Talvevex.Communication
             StartSequence();
         }
 
-        internal override Command Command(int pos)
+        internal override Command GetNextCommand(int pos)
         {
             CommandProtocolB command = new CommandProtocolB(_commandSequence[pos]);
             // The state echoed by the previous reply is sent back with the next command. The first

@@ -55,14 +55,14 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Sets the mCommand to send
 		/// </summary>
-		internal override Command SetCommand(int commandIndex)
+		internal override Command GetNextCommand(int commandIndex)
 		{
 			Command txCmd = null;
 			CommandId id = mSequenceOfCommandIds[commandIndex];
 
 			// Protocol B commands carry the switch state from the last status reply. Before any
 			// reply it is zero.
-			if (Talvevex.Communication.Command.CheckIfProtocolB(id))
+			if (Command.CheckIfProtocolB(id))
 			{
 				txCmd = new CommandProtocolB(id);
 				// First command requires the switch state

@@ -34,7 +34,7 @@ namespace Talvevex.Communication
 
         private event EventHandler<PSEventArgs> OnSequenceDone;
 
-        internal override Command getCommandFromSequence(int i)
+        internal override Command GetNextCommand(int i)
         {
             Command commandA = new CommandProtocolA(commandIDs[i]);
 

@@ -5,7 +5,7 @@ namespace Talvevex.Communication
 	public class SequenceSetVoltage : Sequence
 	{
 		/// <summary>
-		/// Each entry is one step, sent in order and indexed by SetCommand. The same command is
+		/// Each entry is one step, sent in order and indexed by GetNextCommand. The same command is
 		/// sent three times.
 		/// </summary>
 		static private CommandId[] mSequenceOfCommandIds =
@@ -41,7 +41,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Sets the mCommand to send
 		/// </summary>
-		internal override Command SetCommand(int commandIndex)
+		internal override Command GetNextCommand(int commandIndex)
 		{
 			CommandProtocolA txCmd = new CommandProtocolA(mSequenceOfCommandIds[commandIndex]);
 			

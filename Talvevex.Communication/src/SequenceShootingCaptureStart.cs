@@ -50,7 +50,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Sets the mCommand to send
 		/// </summary>
-		internal override Command SetCommand(int commandIndex)
+		internal override Command GetNextCommand(int commandIndex)
 		{
 			CommandProtocolA txCmd = new CommandProtocolA(mSequenceOfCommandIds[commandIndex]);
 

@@ -57,7 +57,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Sets the mCommand to send
 		/// </summary>
-		internal override Command SetCommand(int commandIndex)
+		internal override Command GetNextCommand(int commandIndex)
 		{
 			CommandId id = mSequenceOfCommandIds[commandIndex];
 			CommandProtocolA txCmd = new CommandProtocolA(id);

@@ -54,14 +54,14 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Sets the mCommand to send
 		/// </summary>
-		internal override Command SetCommand(int commandIndex)
+		internal override Command GetNextCommand(int commandIndex)
 		{
 			Command txCmd = null;
 			// Indexing the long array is correct for both forms, because the short array is its
 			// prefix.
 			CommandId id = mSequenceOfCommandsLong[commandIndex];
 
-			if (Talvevex.Communication.Command.CheckIfProtocolB(id))
+			if (Command.CheckIfProtocolB(id))
 			{
 				txCmd = new CommandProtocolB(id);
 				// First command requires the switch state

@@ -39,7 +39,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Sets the mCommand to send
 		/// </summary>
-		internal override Command SetCommand(int commandIndex)
+		internal override Command GetNextCommand(int commandIndex)
 		{
 			CommandProtocolB txCmd = new CommandProtocolB(mSequenceOfCommandIds[commandIndex]);
 			// Last command I sent requires the switch state
