@@ -6,14 +6,17 @@ namespace Talvevex.Communication
     /// Carries one reply from the port. Index is the position in the command array, and last marks
     /// the final reply. Packet may be null, and every handler checks for that.
     /// </summary>
-    public class PacketEventArgs : SequenceEventArgs
+    internal class PacketReceivedEventArgs : EventArgs
     {
-        public PacketEventArgs(int index, bool last, Talvevex.Communication.Command packet, bool passed, string error)
-            : base(passed, error)
+        public PacketReceivedEventArgs(int index, bool last, Talvevex.Communication.Command packet)
         {
             this.SequenceIndex = index;
             this.IsSequenceDone = last;
             this.Packet = packet;
         }
+
+        public Talvevex.Communication.Command Packet { get; private set; }
+        public bool IsSequenceDone { get; set; }
+        public int SequenceIndex { get; private set; }
     }
 }

@@ -14,14 +14,6 @@ namespace Talvevex.Communication
         public string Error { get; set; }
 
         /// <summary>
-        /// The reply of one step of a sequence (null when none came), its index, and whether it
-        /// is the last step.
-        /// </summary>
-        public Talvevex.Communication.Command Packet { get; internal set; }
-        public bool IsSequenceDone { get; set; }
-        public int SequenceIndex { get; internal set; }
-
-        /// <summary>
         /// The end of the string counts as reached on a timeout or on either kind of short.
         /// </summary>
         public bool EndOfStringDetected

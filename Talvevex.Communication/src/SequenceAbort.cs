@@ -22,7 +22,7 @@ namespace Talvevex.Communication
         {
             this.currentLimit = currentLimit;
 
-            this.OnCommandResponse += SequenceAbort_OnCommandResponse;
+            this.OnPacketReceived += SequenceAbort_OnCommandResponse;
 
             this.OnSequenceDone += OnSequenceDone;
 
@@ -54,7 +54,7 @@ namespace Talvevex.Communication
             return commandA;
         }
 
-        void SequenceAbort_OnCommandResponse(object sender, CommandEventArgs e)
+        void SequenceAbort_OnCommandResponse(object sender, PacketReceivedEventArgs e)
         {
             if(e.Packet != null)
             {

@@ -5,10 +5,10 @@ namespace Talvevex.Communication
 {
     /// <summary>
     /// Base of the Sequence* classes: sends the commands of a sequence one at a time over the
-    /// port and hands each reply to the subclass on the caller's thread, through whichever of
-    /// the four hooks the subclass uses. The subclass's handler calls SendNextCommand for the next
-    /// step, or ends the sequence. A subclass builds each command in GetNextCommand; a step it does
-    /// not build is sent without data.
+    /// port and hands each reply to the subclass on the caller's thread, through OnPacketReceived.
+    /// The subclass's handler calls SendNextCommand for the next step, or ends the sequence. A
+    /// subclass builds each command in GetNextCommand; a step it does not build is sent without
+    /// data.
     /// </summary>
     public class Sequence
     {
@@ -23,7 +23,6 @@ namespace Talvevex.Communication
             TargetTool = tool;
             Port = port;
             this.commandIds = commandIds;
-            BufferObj = new SequenceBuffer();
             Logger = new SequenceLogger();
             LogText = "";
             ClearError();
@@ -41,12 +40,9 @@ namespace Talvevex.Communication
         /// <summary>The description of the command just sent; handlers add the reading to it.</summary>
         protected string LogText { get; set; }
 
-        protected SequenceBuffer BufferObj { get; private set; }
         protected SequenceLogger Logger { get; private set; }
 
-        protected event EventHandler<PacketEventArgs> OnPacketReceived;
-        protected event EventHandler<SequenceEventArgs> Replied;
-        protected event EventHandler<CommandEventArgs> OnCommandResponse;
+        internal event EventHandler<PacketReceivedEventArgs> OnPacketReceived;
 
         internal virtual Command GetNextCommand(int index) { return null; }
 
@@ -105,11 +101,7 @@ namespace Talvevex.Communication
 
         private void Reply(Command reply, bool last)
         {
-            var e = new CommandEventArgs(index, last, reply, Passed, Error);
-            BufferObj.Raise(this, e);
-            OnPacketReceived?.Invoke(this, e);
-            Replied?.Invoke(this, e);
-            OnCommandResponse?.Invoke(this, e);
+            OnPacketReceived?.Invoke(this, new PacketReceivedEventArgs(index, last, reply));
         }
 
         /// <summary>Fails the sequence; a later error is added to the first.</summary>
@@ -132,31 +124,12 @@ namespace Talvevex.Communication
         }
     }
 
-    /// <summary>Raises the replies of a sequence to the handlers that read them as port data.</summary>
-    public class SequenceBuffer
-    {
-        public event EventHandler<PacketEventArgs> OnPortData;
-
-        internal void Raise(object sender, PacketEventArgs e)
-        {
-            OnPortData?.Invoke(sender, e);
-        }
-    }
-
     /// <summary>The sequences' view of the static Logger.</summary>
     public class SequenceLogger
     {
         public void Write(string text) { Talvevex.Communication.Logger.Write(text); }
         public void WriteOperator(string text) { Talvevex.Communication.Logger.WriteOperator(text); }
         public void ShowOperator(string text) { Talvevex.Communication.Logger.ShowOperator(text); }
-    }
-
-    public class CommandEventArgs : PacketEventArgs
-    {
-        public CommandEventArgs(int index, bool last, Talvevex.Communication.Command packet, bool passed, string error)
-            : base(index, last, packet, passed, error)
-        {
-        }
     }
 
     /// <summary>A text for the operator, such as the progress or the error of a capture.</summary>

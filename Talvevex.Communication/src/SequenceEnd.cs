@@ -44,7 +44,7 @@ namespace Talvevex.Communication
             return command;
         }
 
-        private void OnPacketReceived(object sender, PacketEventArgs e)
+        private void OnPacketReceived(object sender, PacketReceivedEventArgs e)
         {
             if (e.Packet != null)
             {

@@ -73,7 +73,7 @@ namespace Talvevex.Communication
             return command;
         }
 
-        private void OnPacketReceived(object sender, PacketEventArgs e)
+        private void OnPacketReceived(object sender, PacketReceivedEventArgs e)
         {
             Logger.Write(LogText);
 

@@ -45,7 +45,7 @@ namespace Talvevex.Communication
 
 			mIsDeltaChecked = isDeltaChecked;
 			mLastCurrent = lastCurrent;
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 			SequenceDone += OnSequenceDone;
 			StartSequence();
 		}
@@ -79,7 +79,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			short deltaCurrent = 0;
 

@@ -36,7 +36,7 @@ namespace Talvevex.Communication
             DeltaCurrentLimit = tool.DeltaCurrentLimit;
 
          m_Commands = isDetoOnlyQueried ? m_DetoStatus : m_SwitchVoltageDetoStatus;
-         Replied += OnSequence_Replied;
+         OnPacketReceived += OnSequence_Replied;
          SequenceDone += OnSequenceDone;
 
          StartSequence();
@@ -61,7 +61,7 @@ namespace Talvevex.Communication
       #region Event Handling
       event EventHandler<QueryDetoEventArgs> SequenceDone;
 
-      private void OnSequence_Replied(object sender, SequenceEventArgs e)
+      private void OnSequence_Replied(object sender, PacketReceivedEventArgs e)
       {
          // Report to operator
          if (e.Packet != null)

@@ -18,7 +18,7 @@ namespace Talvevex.Communication
       public SequenceQueryTemperatureVoltage(ToolNode tool, PerfComPort port, EventHandler<TemperatureVoltageEventArgs> OnSequenceDone)
          : base(tool, port, m_Temperature_Voltage)
       {
-         Replied += OnSequence_Replied;
+         OnPacketReceived += OnSequence_Replied;
          SequenceDone += OnSequenceDone;
 
          StartSequence();
@@ -40,7 +40,7 @@ namespace Talvevex.Communication
       #region Event Handling
       event EventHandler<TemperatureVoltageEventArgs> SequenceDone;
 
-      private void OnSequence_Replied(object sender, SequenceEventArgs e)
+      private void OnSequence_Replied(object sender, PacketReceivedEventArgs e)
       {
          // It starts as Passed. A failed voltage query re-sets it to true only when the error is
          // the no-response timeout.

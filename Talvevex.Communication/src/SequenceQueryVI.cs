@@ -30,7 +30,7 @@ namespace Talvevex.Communication
          // delta there equals the current itself.
          m_CurrentNow = lastCurrent;
          m_ShowOperator = isLogged;
-         Replied += OnSequence_Replied;
+         OnPacketReceived += OnSequence_Replied;
          SequenceDone += OnSequenceDone;
 
          StartSequence();
@@ -51,7 +51,7 @@ namespace Talvevex.Communication
       #region Event Handling
       event EventHandler<PSEventArgs> SequenceDone;
 
-      private void OnSequence_Replied(object sender, SequenceEventArgs e)
+      private void OnSequence_Replied(object sender, PacketReceivedEventArgs e)
       {
          short deltaI  = 0;
          if (e.Packet != null)

@@ -23,7 +23,7 @@ namespace Talvevex.Communication
             this.DeltaCurrentLimit = deltaLimit;
             this.lastCurrent = lastCurrent;
 
-            this.OnCommandResponse += SequenceQueryWL_I_OnCommandResponse;
+            this.OnPacketReceived += SequenceQueryWL_I_OnCommandResponse;
 
             this.OnSequenceDone += OnSequenceDone;
 
@@ -41,7 +41,7 @@ namespace Talvevex.Communication
             return commandA;
         }
 
-        void SequenceQueryWL_I_OnCommandResponse(object sender, CommandEventArgs e)
+        void SequenceQueryWL_I_OnCommandResponse(object sender, PacketReceivedEventArgs e)
         {
             short deltaCurrent = 0;
             if (e.Packet != null)

@@ -30,7 +30,7 @@ namespace Talvevex.Communication
 		{
 			// The handler is attached before StartSequence so the reply to the first command is
 			// not missed.
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 			mVoltage = voltage;
 			SequenceDone += OnSequenceDone;
 			StartSequence();
@@ -54,7 +54,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			if (e.Packet != null)
 			{

@@ -33,7 +33,7 @@ namespace Talvevex.Communication
 			: base(null, port, mSequenceOfCommandIds)
 		{
 			mCurrentLimit = current;
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 
 			SequenceDone += OnSequenceDone;
 
@@ -59,7 +59,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			if (e.Packet != null)
 			{

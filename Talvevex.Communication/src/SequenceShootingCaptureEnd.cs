@@ -41,7 +41,7 @@ namespace Talvevex.Communication
 			: base(null, port, mSequenceOfCommandIds)
 		{
 			mCurrentLimit = currentLimit;
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 
 			SequenceDone += OnSequenceDone;
 
@@ -65,7 +65,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			if (e.Packet != null)
 			{

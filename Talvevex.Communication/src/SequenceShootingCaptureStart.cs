@@ -38,7 +38,7 @@ namespace Talvevex.Communication
 			: base(null, port, mSequenceOfCommandIds)
 		{
 			mDurationSec = durationSec;
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 
 			SequenceDone += OnSequenceDone;
 
@@ -68,7 +68,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			// The reply is only logged here. The packet contents are not checked.
 			Logger.Write(LogText);

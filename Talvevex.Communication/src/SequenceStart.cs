@@ -43,7 +43,7 @@ namespace Talvevex.Communication
 		public SequenceStart(PerfComPort port, short voltage, short currentLimit, EventHandler<PSEventArgs> OnSequenceDone, bool isCurrentChecked = true)
 			: base(null, port, mSequenceOfCommandIds)
 		{
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 			SequenceDone += OnSequenceDone;
 			mCurrentLimit = currentLimit;
 			mVoltage = voltage;
@@ -84,7 +84,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			if (e.Packet != null)
 			{

@@ -44,7 +44,7 @@ namespace Talvevex.Communication
 			if (tool != null)
 				DeltaCurrentLimit = tool.DeltaCurrentLimit;
 
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 			SequenceDone += OnSequenceDone;
 			StartSequence();
 		}
@@ -78,7 +78,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			short deltaCurrent = 0;
 

@@ -29,7 +29,7 @@ namespace Talvevex.Communication
 		public SequenceVerifyHibernate(ToolNode tool, PerfComPort port, EventHandler<SwitchAndPSEventArgs> OnSequenceDone)
 			: base(tool, port, mSequenceOfCommandIds)
 		{
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 			SequenceDone += OnSequenceDone;
 			StartSequence();
 		}
@@ -51,7 +51,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			if (e.Packet != null)
 			{
