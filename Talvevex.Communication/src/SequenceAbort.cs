@@ -82,7 +82,7 @@ namespace Talvevex.Communication
                         break;
                 }
 
-                this.Logger.Write(this.LogText);
+                Logger.Write(this.LogText);
             }
 
             // Completion reports -1 in place of a present current and 0 as the delta, since this

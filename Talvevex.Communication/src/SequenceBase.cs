@@ -23,7 +23,6 @@ namespace Talvevex.Communication
             TargetTool = tool;
             Port = port;
             this.commandIds = commandIds;
-            Logger = new SequenceLogger();
             LogText = "";
             ClearError();
         }
@@ -39,8 +38,6 @@ namespace Talvevex.Communication
 
         /// <summary>The description of the command just sent; handlers add the reading to it.</summary>
         protected string LogText { get; set; }
-
-        protected SequenceLogger Logger { get; private set; }
 
         internal event EventHandler<PacketReceivedEventArgs> OnPacketReceived;
 
@@ -122,14 +119,6 @@ namespace Talvevex.Communication
             if (deltaCurrent > DeltaCurrentLimit)
                 SetError(StringHelper.Format("{0} {1} mA. {2} {3} mA", Strings.TheDeltaCurrentIs, deltaCurrent, Strings.TheAdjustableMaxIs, DeltaCurrentLimit));
         }
-    }
-
-    /// <summary>The sequences' view of the static Logger.</summary>
-    public class SequenceLogger
-    {
-        public void Write(string text) { Talvevex.Communication.Logger.Write(text); }
-        public void WriteOperator(string text) { Talvevex.Communication.Logger.WriteOperator(text); }
-        public void ShowOperator(string text) { Talvevex.Communication.Logger.ShowOperator(text); }
     }
 
     /// <summary>A text for the operator, such as the progress or the error of a capture.</summary>

@@ -49,7 +49,7 @@ namespace Talvevex.Communication
                 CommandProtocolA response = (CommandProtocolA)e.Packet;
 
                 this.LogText += ": " + response.Data + " mA";
-                this.Logger.Write(this.LogText);
+                Logger.Write(this.LogText);
 
                 // The difference is cast to short before Math.Abs, so it wraps when the readings
                 // are far apart; for example, 100 mA after 80 mA gives 20 mA.
@@ -65,13 +65,13 @@ namespace Talvevex.Communication
                 else if(!this.Passed)
                 {
                     if (!string.IsNullOrEmpty(this.Error))
-                        this.Logger.WriteOperator(this.Error);
+                        Logger.WriteOperator(this.Error);
 
                     this.ClearError();
                 }
 
                 if (!string.IsNullOrEmpty(str))
-                    this.Logger.ShowOperator(str);
+                    Logger.ShowOperator(str);
 
                 if (this.isDeltaChecked)
                     SetErrorIfDeltaExceedsLimit(deltaCurrent);
