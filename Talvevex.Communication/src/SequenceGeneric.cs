@@ -12,13 +12,13 @@ namespace Talvevex.Communication
         byte m_switchState;
         SequenceGenericEventArgs m_args;
 
-        CommandId protocolB = CommandId.None;
+        CommandId m_commandId = CommandId.None;
 
         public SequenceGeneric(ToolNode tool, PerfComPort port, CommandId protocolB, byte stateId,
             out SequenceGenericEventArgs args) :
             base(tool, port, new CommandId[] { protocolB })
         {
-            this.protocolB = protocolB;
+            this.m_commandId = protocolB;
             this.m_switchState = stateId;
 
             base.OnPacketReceived += this.OnPacketReceived;
@@ -40,9 +40,9 @@ namespace Talvevex.Communication
             out SequenceGenericEventArgs args) :
             base(null, port, new CommandId[] { protocolA })
         {
-            // The field name aside, this holds a Protocol A id, and GetNextCommand picks the protocol
-            // from the id itself.
-            this.protocolB = protocolA;
+            // Here the id is a Protocol A one, and GetNextCommand picks the protocol from the id
+            // itself.
+            this.m_commandId = protocolA;
             base.OnPacketReceived += this.OnPacketReceived;
 
             m_done = false;
@@ -60,14 +60,14 @@ namespace Talvevex.Communication
         {
             Command command = null;
 
-            if (Command.CheckIfProtocolB(protocolB))
+            if (Command.CheckIfProtocolB(m_commandId))
             {
-                command = new CommandProtocolB(protocolB);
+                command = new CommandProtocolB(m_commandId);
                 (command as CommandProtocolB).SwitchState = m_switchState;
             }
             else
             {
-                command = new CommandProtocolA(protocolB);
+                command = new CommandProtocolA(m_commandId);
             }
 
             return command;
