@@ -44,7 +44,7 @@ namespace Talvevex.Communication
       {
          // It starts as Passed. A failed voltage query re-sets it to true only when the error is
          // the no-response timeout.
-         bool hasErrorInVoltage = Passed;
+         bool passed = Passed;
          // Report to operator
          if (e.Packet != null)
          {
@@ -66,7 +66,7 @@ namespace Talvevex.Communication
                   }
                   else
                   {
-                     hasErrorInVoltage = string.Compare(Error, Strings.TimeoutNoResponse, true, StringHelper.InvariantCulture) == 0;
+                     passed = string.Compare(Error, Strings.TimeoutNoResponse, true, StringHelper.InvariantCulture) == 0;
                   }
                   break;
             }
@@ -78,7 +78,7 @@ namespace Talvevex.Communication
          if (!e.IsSequenceDone && Passed)
             SendNextCommand();
          else
-            SequenceDone(this, new TemperatureVoltageEventArgs(hasErrorInVoltage, Error, m_SwitchVoltage, m_SwitchTemperature));
+            SequenceDone(this, new TemperatureVoltageEventArgs(passed, Error, m_SwitchVoltage, m_SwitchTemperature));
       }
       #endregion
 
