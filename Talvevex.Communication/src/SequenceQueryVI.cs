@@ -7,7 +7,7 @@ namespace Talvevex.Communication
    /// </summary>
    public class SequenceQueryVI : Sequence
    {
-      static CommandId[] m_VI_Current_First = new CommandId[]
+      static CommandId[] m_Voltage_Current = new CommandId[]
       {
          CommandId.QueryWLVoltage,
          CommandId.QueryWLCurrentNow,
@@ -22,7 +22,7 @@ namespace Talvevex.Communication
 
       public SequenceQueryVI(PerfComPort port, bool isDeltaChecked, int deltaLimit, 
          short lastCurrent, EventHandler<PSEventArgs> OnSequenceDone, bool isLogged = true)
-         : base(null, port, m_VI_Current_First)
+         : base(null, port, m_Voltage_Current)
       {
          m_IsDeltaChecked = isDeltaChecked;
          DeltaCurrentLimit = deltaLimit;
@@ -43,7 +43,7 @@ namespace Talvevex.Communication
 
       internal override Command GetNextCommand(int index)
       {
-         Command com_ = new CommandProtocolA(m_VI_Current_First[index]);
+         Command com_ = new CommandProtocolA(m_Voltage_Current[index]);
 
          return com_;
       }
