@@ -23,7 +23,7 @@ namespace Talvevex.Communication
       #endregion
 
       private float m_SwitchVoltage;
-      private short m_DetoStatus2;
+      private short m_DetoValue;
       /// <summary>
       /// The list this instance sends, so building another instance does not change it.
       /// </summary>
@@ -50,10 +50,10 @@ namespace Talvevex.Communication
          return com_;
       }
 
-      private float CalculateVoltageSwitch(short detoStatus)
+      private float CalculateVoltageSwitch(short adValue)
       {
          // Linear scale of the raw value: for example 100 * 0.06998698 + 0.536 gives about 7.53 V.
-         float result = detoStatus * B + A;
+         float result = adValue * B + A;
 
          return result;
       }
@@ -67,17 +67,17 @@ namespace Talvevex.Communication
          if (e.Packet != null)
          {
             string operatorResult = "";
-            var detoStatusPacket = (CommandProtocolB)e.Packet;
-            switch (detoStatusPacket.Id)
+            var packet = (CommandProtocolB)e.Packet;
+            switch (packet.Id)
             {
                case CommandId.ProtBQuerySwitchVoltage:
-                  m_SwitchVoltage = CalculateVoltageSwitch(detoStatusPacket.DataShifted);
+                  m_SwitchVoltage = CalculateVoltageSwitch(packet.DataShifted);
                   operatorResult = StringHelper.Format("{0} {1:0.0} V", Strings.TheSwitchVoltageIs, m_SwitchVoltage);
                   break;
                case CommandId.ProtBQueryDetoStatus:
-                  m_DetoStatus2 = detoStatusPacket.DataShifted;
+                  m_DetoValue = packet.DataShifted;
                   // Only the lowest bit of the status is logged apart from the full value.
-                  LogText += StringHelper.Format(": Value={0} (LSB={1})", m_DetoStatus2, m_DetoStatus2 & 0x0001);
+                  LogText += StringHelper.Format(": Value={0} (LSB={1})", m_DetoValue, m_DetoValue & 0x0001);
                   break;
             }
             Logger.Write(LogText);
@@ -88,7 +88,7 @@ namespace Talvevex.Communication
          if (!e.IsSequenceDone && Passed)
             SendNextCommand();
          else
-            SequenceDone(this, new QueryDetoEventArgs(Passed, Error, m_DetoStatus2, m_SwitchVoltage, ""));
+            SequenceDone(this, new QueryDetoEventArgs(Passed, Error, m_DetoValue, m_SwitchVoltage, ""));
       }
       #endregion
    }
