@@ -346,7 +346,7 @@ namespace Talvevex.Communication
                   break;
                }
                byte[] psVoltCurrentPacket;
-               if (CheckPSVoltCurrrentPacket(res, CommandId.StartShootingPSVICapture, out psVoltCurrentPacket))
+               if (CheckPSVoltCurrentPacket(res, CommandId.StartShootingPSVICapture, out psVoltCurrentPacket))
                {
                   result = new CommandProtocolA(psVoltCurrentPacket);
                   break;
@@ -375,7 +375,7 @@ namespace Talvevex.Communication
                   break;
                }
                byte[] psVoltCurrentPacket;
-               if (CheckPSVoltCurrrentPacket(res, CommandId.StopShootingPSVICapture, out psVoltCurrentPacket))
+               if (CheckPSVoltCurrentPacket(res, CommandId.StopShootingPSVICapture, out psVoltCurrentPacket))
                {
                   result = new CommandProtocolA(psVoltCurrentPacket);
                   Logger.WriteOperator("Synchronized packet: " + BitConverter.ToString(psVoltCurrentPacket));
@@ -396,7 +396,7 @@ namespace Talvevex.Communication
       /// Example: a match at index 3 keeps bytes 3..6 and reads 3 more. A match at index 0, or no
       /// match, returns false.
       /// </summary>
-      private bool CheckPSVoltCurrrentPacket(byte[] packet, CommandId cmdId, out byte[] synchronizedPacket)
+      private bool CheckPSVoltCurrentPacket(byte[] packet, CommandId cmdId, out byte[] synchronizedPacket)
       {
          bool result = false;
          int pos = 0;
