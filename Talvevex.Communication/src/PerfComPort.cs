@@ -274,7 +274,7 @@ namespace Talvevex.Communication
                m_Port.DiscardInBuffer();
                m_Port.DiscardOutBuffer();
                // The length is fixed at 7, matching PacketLength.
-               m_Port.Write(command.GetRawPacketCopy(), 0, 7);
+               m_Port.Write(command.GetRawPacketCopy(), 0, PacketLength);
                // Start/stop capture replies can be interleaved with streamed measurement packets,
                // so they need readers that resynchronise on the command byte.
                if (command.Id == CommandId.StartShootingPSVICapture)

@@ -33,11 +33,11 @@ namespace Talvevex.Communication
             {
                 // Ignores the base and the 12/30 choice; IsDetoWin30Sec therefore always reads
                 // true for a plug.
-                return 30; //always 30 seconds 
+                return DetoWin30Sec; //always 30 seconds 
             }
             set
             {
-                base.FiringDurationSec = 30; //always 30 seconds 
+                base.FiringDurationSec = DetoWin30Sec; //always 30 seconds 
             }
         }
 

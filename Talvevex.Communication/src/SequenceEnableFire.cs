@@ -39,7 +39,7 @@ namespace Talvevex.Communication
 
             // Each instance picks its own firing window before StartSequence runs. 30 s applies
             // to any gun, 120 s only to GunV2Node, and anything else falls back to 12 s.
-            if (gunNode.FiringDurationSec == 30)
+            if (gunNode.FiringDurationSec == GunNode.DetoWin30Sec)
                 _commandSequence[2] = CommandId.ProtBEnableFire30Sec;
             else if (gunNode is GunV2Node && gunNode.FiringDurationSec == 120)
                 _commandSequence[2] = CommandId.ProtBEnableFire120Sec;
