@@ -41,7 +41,7 @@ namespace Talvevex.Communication
       {
          for (int x = 0; x < bitsToDo; x++)
          {
-            bool xorResult = (((previousCRC ^ inputByte) & 0x1) == 1) ? true : false;
+            bool xorResult = ((previousCRC ^ inputByte) & 0x1) == 1;
             previousCRC >>= 1;
             inputByte >>= 1;
             if (xorResult)

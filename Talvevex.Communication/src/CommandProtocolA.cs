@@ -67,7 +67,7 @@ namespace Talvevex.Communication
          // Example: bytes 0xC5 and 0x12 give 0x512.
          get
          {
-            short data = (short)RawPacket[5];
+            short data = RawPacket[5];
             short temp = (short)(RawPacket[4] & 0x0F);
             temp <<= 8;
             data |= temp;

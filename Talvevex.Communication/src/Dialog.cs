@@ -12,7 +12,7 @@ namespace Talvevex.Communication
         public static void ShowError(string text)
         {
             // The result is discarded because only an OK button is shown.
-            DialogResult result = MessageBox.Show(text, Strings.Common_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBox.Show(text, Strings.Common_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
 

@@ -95,7 +95,7 @@ namespace Talvevex.Communication
          // Converts the divider reading to a resistance against 1000 on a 12-bit scale, then turns
          // it into degrees linearly. Example: 2100 gives about 1052.1, which gives (1.0521 - 1) /
          // 0.003908, about 13.3 °C. A reading of 4096 divides by zero.
-         double rt = (double)(((double)(thermAd) * 1000.0) / (double)(4096.0 - (double)thermAd));
+         double rt = (thermAd * 1000.0) / (4096.0 - thermAd);
          double result = ((rt / 1000.0 - 1.0) / A);
 
          return result;

@@ -266,7 +266,6 @@ namespace MelleBex
             if (xs.CanDeserialize(xtr))
             {
                object obj = xs.Deserialize(xtr);
-               Type t = GetType();
                this.AddRange((GunNodes)obj);
                //get the filename
                string name = path.Substring(path.LastIndexOf('\\')+1);
