@@ -30,13 +30,13 @@ namespace MelleBex
       (
          string name,
          string status,
-         string values,
+         string unitId,
          string swrev
       )
       {
          this.GunId = name;
          this.GunStatus = status;
-         this.UnitId = values;
+         this.UnitId = unitId;
          this.UnitRev = swrev;
       }
 
