@@ -55,7 +55,7 @@ namespace Talvevex.Communication
 		//- Private member functions
 
 		/// <summary>
-		/// Sets the mCommand to send
+		/// Gets the command to send
 		/// </summary>
 		internal override Command GetNextCommand(int commandIndex)
 		{
