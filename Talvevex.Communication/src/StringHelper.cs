@@ -97,7 +97,7 @@ namespace Talvevex.Communication
             {
                 result = text;
                 // A zero or negative count adds nothing and returns the text unchanged.
-                for (int answer = 0; answer < newLines; answer++)
+                for (int i = 0; i < newLines; i++)
                     result += Environment.NewLine;
             }
             return result;
