@@ -274,7 +274,7 @@ namespace Talvevex.Communication
                m_Port.DiscardInBuffer();
                m_Port.DiscardOutBuffer();
                // The length is fixed at 7, matching PacketLength.
-               m_Port.Write(command.GetRawPacketCopy(), 0, 7);
+               m_Port.Write(command.GetRawPacketCopy(), 0, PacketLength);
                // Start/stop capture replies can be interleaved with streamed measurement packets,
                // so they need readers that resynchronise on the command byte.
                if (command.Id == CommandId.StartShootingPSVICapture)
@@ -346,7 +346,7 @@ namespace Talvevex.Communication
                   break;
                }
                byte[] psVoltCurrentPacket;
-               if (CheckPSVoltCurrrentPacket(res, CommandId.StartShootingPSVICapture, out psVoltCurrentPacket))
+               if (CheckPSVoltCurrentPacket(res, CommandId.StartShootingPSVICapture, out psVoltCurrentPacket))
                {
                   result = new CommandProtocolA(psVoltCurrentPacket);
                   break;
@@ -375,7 +375,7 @@ namespace Talvevex.Communication
                   break;
                }
                byte[] psVoltCurrentPacket;
-               if (CheckPSVoltCurrrentPacket(res, CommandId.StopShootingPSVICapture, out psVoltCurrentPacket))
+               if (CheckPSVoltCurrentPacket(res, CommandId.StopShootingPSVICapture, out psVoltCurrentPacket))
                {
                   result = new CommandProtocolA(psVoltCurrentPacket);
                   Logger.WriteOperator("Synchronized packet: " + BitConverter.ToString(psVoltCurrentPacket));
@@ -396,7 +396,7 @@ namespace Talvevex.Communication
       /// Example: a match at index 3 keeps bytes 3..6 and reads 3 more. A match at index 0, or no
       /// match, returns false.
       /// </summary>
-      private bool CheckPSVoltCurrrentPacket(byte[] packet, CommandId cmdId, out byte[] synchronizedPacket)
+      private bool CheckPSVoltCurrentPacket(byte[] packet, CommandId cmdId, out byte[] synchronizedPacket)
       {
          bool result = false;
          int pos = 0;

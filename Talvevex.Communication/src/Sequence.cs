@@ -1,216 +1,145 @@
 using System;
+using System.Threading;
 
 namespace Talvevex.Communication
 {
-    public class SequenceEventArgs : EventArgs
-    {
-        public SequenceEventArgs(bool passed, string error)
-        {
-            Passed = passed;
-            Error = error;
-        }
-
-        public bool Passed { get; set; }
-        public string Error { get; set; }
-
-        /// <summary>
-        /// The reply of one step of a sequence (null when none came), its index, and whether it
-        /// is the last step.
-        /// </summary>
-        public Talvevex.Communication.Command Packet { get; internal set; }
-        public bool IsSequenceDone { get; set; }
-        public int SequenceIndex { get; internal set; }
-
-        /// <summary>
-        /// The end of the string counts as reached on a timeout or on either kind of short.
-        /// </summary>
-        public bool EndOfStringDetected
-        {
-            get
-            {
-                return TimeoutDetected || ShortDetected;
-            }
-        }
-
-        public bool TimeoutDetected
-        {
-            get
-            {
-                // Each flag is a case-insensitive search for a fixed marker inside Error. The
-                // marker text, including its trailing ". ", must match what is written into Error
-                // exactly, or the flag stays false.
-                return StringHelper.ContainsNoCase(Error, "TimeoutNoResponse=true. ");
-            }
-        }
-
-        public bool ShortDetected
-        {
-            get
-            {
-                return DetoShortedDetected || OvercurrentDetected;
-            }
-        }
-
-        public bool OvercurrentDetected
-        {
-            get
-            {
-                return StringHelper.ContainsNoCase(Error, "OvercurrentDetected=true. ");
-            }
-        }
-
-        public bool DetoShortedDetected
-        {
-            get
-            {
-                return StringHelper.ContainsNoCase(Error, "DetoShorted=true. ");
-            }
-        }
-
-        /// <summary>
-        /// This matches the localized text, so it depends on the current language resource.
-        /// </summary>
-        public bool DeltaCurrentExceedsLimit
-        {
-            get
-            {
-                return StringHelper.ContainsNoCase(Error, Strings.TheAdjustableMaxIs);
-            }
-        }
-    }
-
-    // Sequence of Voltage, CurrentNow, CurrentMax and DeltaCurrent
-    public class PSEventArgs : SequenceEventArgs
-    {
-        /// <summary>
-        /// Sequences that skip a reading pass -1 for it. SequenceEnd, for example, passes -1 for
-        /// CurrentNow and DeltaCurrent.
-        /// </summary>
-        public PSEventArgs(bool passed, string error, short currentNow, short currentMax, short voltage, short deltaCurrent)
-            : base(passed, error)
-        {
-            CurrentNow = currentNow;
-            CurrentMax = currentMax;
-            Voltage = voltage;
-            DeltaCurrent = deltaCurrent;
-        }
-
-        public short Voltage { get; private set; }
-        public short CurrentNow { get; private set; }
-        public short CurrentMax { get; private set; }
-        public short DeltaCurrent { get; private set; }
-    }
-
-    // Sequence of Voltage, CurrentNow, CurrentMax and DeltaCurrent
-    public class SwitchAndPSEventArgs : PSEventArgs
-    {
-        public SwitchAndPSEventArgs(bool passed, string error, byte unitId, short currentNow, short currentMax, short voltage, short deltaCurrent)
-            : base(passed, error, currentNow, currentMax, voltage, deltaCurrent)
-        {
-            UnitId = unitId;
-        }
-
-        public byte UnitId { get; private set; }
-    }
-
-    public class SequenceGenericEventArgs : SequenceEventArgs
-    {
-        private Command m_replyPacket;
-
-        public SequenceGenericEventArgs(bool passed, string error, Command reply)
-            : base(passed, error)
-        {
-            this.m_replyPacket = reply;
-        }
-
-        public Command ReplyPacket
-        {
-            get
-            {
-                return this.m_replyPacket;
-            }
-        }
-    }
-
-    public class TemperatureVoltageEventArgs : SequenceEventArgs
-    {
-        public TemperatureVoltageEventArgs(bool passed, string error, double volts, double celsius)
-            : base(passed, error)
-        {
-            Volts = volts;
-            Celsius = celsius;
-        }
-
-        public double Volts { get; private set; }
-        public double Celsius { get; private set; }
-    }
-
-    public class AllSwitchesEventArgs : SwitchAndPSEventArgs
-    {
-        public AllSwitchesEventArgs(bool passed, string error, byte unitId,
-            short currentNow, short currentMax, short voltage, short deltaCurrent,
-            double safetySubVoltage, double safetySubTemperature) :
-            base(passed, error, unitId, currentNow, currentMax, voltage, deltaCurrent)
-        {
-            SafetySubVoltage = safetySubVoltage;
-            SafetySubTemperature = safetySubTemperature;
-        }
-
-        public double SafetySubVoltage { get; private set; }
-        public double SafetySubTemperature { get; private set; }
-    }
-
-    public class ArmEventArgs : SwitchAndPSEventArgs
-    {
-        /// <summary>
-        /// DeltaCurrent is always 0 here, and the remaining supply readings are whatever the caller
-        /// passes, such as -1.
-        /// </summary>
-        public ArmEventArgs(bool passed, string error, byte unitId, byte stateId,
-            short currentNow, short currentMax, short voltage) :
-            base(passed, error, unitId, currentNow, currentMax, voltage, 0)
-        {
-            StateId = stateId;
-        }
-
-        public byte StateId { get; private set; }
-    }
-
-    public class QueryEventArgs : PSEventArgs
-    {
-        public QueryEventArgs(bool passed, string error, byte unitId,
-            string revision, short currentNow, short currentMax, short voltage, short delta, short detoValue) :
-            base(passed, error, currentNow, currentMax, voltage, delta)
-        {
-            UnitId = unitId;
-            Revision = revision;
-            DetoValue = detoValue;
-        }
-
-        public byte UnitId { get; private set; }
-        public string Revision { get; private set; }
-        public short DetoValue { get; private set; }
-    }
-
     /// <summary>
-    /// This does not derive from SequenceEventArgs, so the timeout and short flags are not
-    /// available on it.
+    /// Base of the Sequence* classes: sends the commands of a sequence one at a time over the
+    /// port and hands each reply to the subclass on the caller's thread, through OnPacketReceived.
+    /// The subclass's handler calls SendNextCommand for the next step, or ends the sequence. A
+    /// subclass builds each command in GetNextCommand; a step it does not build is sent without
+    /// data.
     /// </summary>
-    public class QueryDetoEventArgs : EventArgs
+    public class Sequence
     {
-        public QueryDetoEventArgs(bool passed, string error, short detoValue, float switchVoltage, string detoSummary = "")
+        /// <summary>Pause before each command while the communication is slowed down.</summary>
+        private const int SlowSpeedDelayMillisec = 500;
+
+        private readonly CommandId[] commandIds;
+        private int index = -1;
+
+        protected Sequence(ToolNode tool, PerfComPort port, CommandId[] commandIds)
         {
-            SequencePassed = passed;
-            ErrorMessage = error;
-            DetoValue = detoValue;
-            SwitchVoltage = switchVoltage;
-            DetoText = detoSummary;
+            TargetTool = tool;
+            Port = port;
+            this.commandIds = commandIds;
+            LogText = "";
+            ClearError();
         }
 
-        public string DetoText { get; private set; }
-        public string ErrorMessage { get; private set; }
-        public short DetoValue { get; private set; }
-        public bool SequencePassed { get; private set; }
-        public float SwitchVoltage { get; private set; }
+        public static bool IsSlowSpeedEnabled { get; set; }
+
+        public bool Passed { get; private set; }
+        public string Error { get; private set; }
+
+        protected ToolNode TargetTool { get; private set; }
+        protected PerfComPort Port { get; private set; }
+        protected int DeltaCurrentLimit { get; set; }
+
+        /// <summary>The description of the command just sent; handlers add the reading to it.</summary>
+        protected string LogText { get; set; }
+
+        internal event EventHandler<PacketReceivedEventArgs> OnPacketReceived;
+
+        internal virtual Command GetNextCommand(int index) { return null; }
+
+        /// <summary>
+        /// Opens the port when it is closed and sends the first command. When the port cannot be
+        /// opened, the one reply is empty and ends the sequence.
+        /// </summary>
+        protected void StartSequence()
+        {
+            if (Port.IsOpen() || Port.Open())
+            {
+                SendNextCommand();
+            }
+            else
+            {
+                SetError(StringHelper.Format("{0}: {1}", Strings.Port_CannotOpenPort, Port.PortName));
+                index = commandIds.Length - 1;
+                Reply(null, true);
+            }
+        }
+
+        protected void SendNextCommand()
+        {
+            index++;
+            Command packet = GetNextCommand(index);
+            if (packet == null)
+            {
+                CommandId id = commandIds[index];
+                packet = Command.CheckIfProtocolB(id) ? (Command)new CommandProtocolB(id) : new CommandProtocolA(id);
+            }
+            LogText = Command.GetDescription(packet.Id);
+            if (IsSlowSpeedEnabled)
+                Thread.Sleep(SlowSpeedDelayMillisec);
+
+            string portError;
+            Command reply = Port.Send(packet, out portError);
+            bool last = index >= commandIds.Length - 1;
+            if (reply == null)
+            {
+                // No reply: a timeout, or the port's own error for this command. An abort ends
+                // the sequence.
+                if (string.IsNullOrEmpty(portError))
+                    SetError(Strings.TimeoutNoResponse);
+                else
+                    SetError(StringHelper.Format("{0}: {1}", LogText, portError));
+                last |= StringHelper.ContainsNoCase(portError, Strings.AbortReceived);
+            }
+            else
+            {
+                string status = reply.CheckPacket();
+                if (!string.IsNullOrEmpty(status))
+                    SetError(status);
+            }
+            Reply(reply, last);
+        }
+
+        private void Reply(Command reply, bool last)
+        {
+            OnPacketReceived?.Invoke(this, new PacketReceivedEventArgs(index, last, reply));
+        }
+
+        /// <summary>Fails the sequence; a later error is added to the first.</summary>
+        protected void SetError(string error)
+        {
+            Passed = false;
+            Error = string.IsNullOrEmpty(Error) ? error : Error + " " + error;
+        }
+
+        protected void ClearError()
+        {
+            Passed = true;
+            Error = "";
+        }
+
+        protected void SetErrorIfDeltaExceedsLimit(short deltaCurrent)
+        {
+            if (deltaCurrent > DeltaCurrentLimit)
+                SetError(StringHelper.Format("{0} {1} mA. {2} {3} mA", Strings.TheDeltaCurrentIs, deltaCurrent, Strings.TheAdjustableMaxIs, DeltaCurrentLimit));
+        }
+    }
+
+    /// <summary>A text for the operator, such as the progress or the error of a capture.</summary>
+    public class MessageEventArgs : EventArgs
+    {
+        public MessageEventArgs(string text)
+        {
+            Text = text;
+        }
+
+        public string Text { get; private set; }
+    }
+
+    public class ShootingCaptureEventArgs : SequenceEventArgs
+    {
+        public ShootingCaptureEventArgs(bool passed, string error, bool isAbortRequested)
+            : base(passed, error)
+        {
+            IsAbortRequested = isAbortRequested;
+        }
+
+        public bool IsAbortRequested { get; private set; }
     }
 }

@@ -22,7 +22,7 @@ namespace Talvevex.Communication
         {
             this.currentLimit = currentLimit;
 
-            this.OnCommandResponse += SequenceAbort_OnCommandResponse;
+            this.OnPacketReceived += SequenceAbort_OnCommandResponse;
 
             this.OnSequenceDone += OnSequenceDone;
 
@@ -40,7 +40,7 @@ namespace Talvevex.Communication
                                                   CommandId.SetWLCurrentLimit,
                                                   CommandId.TurnWLPSOff};
 
-        internal override Command getCommandFromSequence(int i)
+        internal override Command GetNextCommand(int i)
         {
             CommandId commandId = commandIDs[i];
 
@@ -54,7 +54,7 @@ namespace Talvevex.Communication
             return commandA;
         }
 
-        void SequenceAbort_OnCommandResponse(object sender, CommandEventArgs e)
+        void SequenceAbort_OnCommandResponse(object sender, PacketReceivedEventArgs e)
         {
             if(e.Packet != null)
             {
@@ -82,7 +82,7 @@ namespace Talvevex.Communication
                         break;
                 }
 
-                this.Logger.Write(this.LogText);
+                Logger.Write(this.LogText);
             }
 
             // Completion reports -1 in place of a present current and 0 as the delta, since this

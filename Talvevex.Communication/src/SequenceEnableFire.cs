@@ -39,7 +39,7 @@ namespace Talvevex.Communication
 
             // Each instance picks its own firing window before StartSequence runs. 30 s applies
             // to any gun, 120 s only to GunV2Node, and anything else falls back to 12 s.
-            if (gunNode.FiringDurationSec == 30)
+            if (gunNode.FiringDurationSec == GunNode.DetoWin30Sec)
                 _commandSequence[2] = CommandId.ProtBEnableFire30Sec;
             else if (gunNode is GunV2Node && gunNode.FiringDurationSec == 120)
                 _commandSequence[2] = CommandId.ProtBEnableFire120Sec;
@@ -59,14 +59,14 @@ namespace Talvevex.Communication
             StartSequence();
         }
 
-        internal override Command Command(int pos)
+        internal override Command GetNextCommand(int pos)
         {
             Command command = null;
             CommandId id = _commandSequence[pos];
 
             // Protocol B commands go to the switch and carry the switch state. Protocol A commands
             // go to the wireline supply.
-            if (Talvevex.Communication.Command.CheckIfProtocolB(id))
+            if (Command.CheckIfProtocolB(id))
             {
                 command = new CommandProtocolB(id);
                 (command as CommandProtocolB).SwitchState = _switchState;
@@ -91,7 +91,7 @@ namespace Talvevex.Communication
             return command;
         }
 
-        private void OnPacketReceived(object sender, PacketEventArgs e)
+        private void OnPacketReceived(object sender, PacketReceivedEventArgs e)
         {
             if (e.Packet != null)
             {

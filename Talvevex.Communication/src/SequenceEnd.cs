@@ -38,13 +38,13 @@ namespace Talvevex.Communication
             StartSequence();
         }
 
-        internal override Command Command(int pos)
+        internal override Command GetNextCommand(int pos)
         {
             CommandProtocolA command = new CommandProtocolA(_commandSequence[pos]);
             return command;
         }
 
-        private void OnPacketReceived(object sender, PacketEventArgs e)
+        private void OnPacketReceived(object sender, PacketReceivedEventArgs e)
         {
             if (e.Packet != null)
             {

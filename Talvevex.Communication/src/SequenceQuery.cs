@@ -45,7 +45,7 @@ namespace Talvevex.Communication
 
 			mIsDeltaChecked = isDeltaChecked;
 			mLastCurrent = lastCurrent;
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 			SequenceDone += OnSequenceDone;
 			StartSequence();
 		}
@@ -53,16 +53,16 @@ namespace Talvevex.Communication
 		//- Private member functions
 
 		/// <summary>
-		/// Sets the mCommand to send
+		/// Gets the command to send
 		/// </summary>
-		internal override Command SetCommand(int commandIndex)
+		internal override Command GetNextCommand(int commandIndex)
 		{
 			Command txCmd = null;
 			CommandId id = mSequenceOfCommandIds[commandIndex];
 
 			// Protocol B commands carry the switch state from the last status reply. Before any
 			// reply it is zero.
-			if (Talvevex.Communication.Command.CheckIfProtocolB(id))
+			if (Command.CheckIfProtocolB(id))
 			{
 				txCmd = new CommandProtocolB(id);
 				// First command requires the switch state
@@ -79,7 +79,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			short deltaCurrent = 0;
 

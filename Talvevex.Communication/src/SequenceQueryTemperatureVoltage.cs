@@ -18,7 +18,7 @@ namespace Talvevex.Communication
       public SequenceQueryTemperatureVoltage(ToolNode tool, PerfComPort port, EventHandler<TemperatureVoltageEventArgs> OnSequenceDone)
          : base(tool, port, m_Temperature_Voltage)
       {
-         Replied += OnSequence_Replied;
+         OnPacketReceived += OnSequence_Replied;
          SequenceDone += OnSequenceDone;
 
          StartSequence();
@@ -40,11 +40,11 @@ namespace Talvevex.Communication
       #region Event Handling
       event EventHandler<TemperatureVoltageEventArgs> SequenceDone;
 
-      private void OnSequence_Replied(object sender, SequenceEventArgs e)
+      private void OnSequence_Replied(object sender, PacketReceivedEventArgs e)
       {
          // It starts as Passed. A failed voltage query re-sets it to true only when the error is
          // the no-response timeout.
-         bool hasErrorInVoltage = Passed;
+         bool passed = Passed;
          // Report to operator
          if (e.Packet != null)
          {
@@ -66,7 +66,7 @@ namespace Talvevex.Communication
                   }
                   else
                   {
-                     hasErrorInVoltage = string.Compare(Error, Strings.TimeoutNoResponse, true, StringHelper.InvariantCulture) == 0;
+                     passed = string.Compare(Error, Strings.TimeoutNoResponse, true, StringHelper.InvariantCulture) == 0;
                   }
                   break;
             }
@@ -78,7 +78,7 @@ namespace Talvevex.Communication
          if (!e.IsSequenceDone && Passed)
             SendNextCommand();
          else
-            SequenceDone(this, new TemperatureVoltageEventArgs(hasErrorInVoltage, Error, m_SwitchVoltage, m_SwitchTemperature));
+            SequenceDone(this, new TemperatureVoltageEventArgs(passed, Error, m_SwitchVoltage, m_SwitchTemperature));
       }
       #endregion
 
@@ -95,7 +95,7 @@ namespace Talvevex.Communication
          // Converts the divider reading to a resistance against 1000 on a 12-bit scale, then turns
          // it into degrees linearly. Example: 2100 gives about 1052.1, which gives (1.0521 - 1) /
          // 0.003908, about 13.3 °C. A reading of 4096 divides by zero.
-         double rt = (double)(((double)(thermAd) * 1000.0) / (double)(4096.0 - (double)thermAd));
+         double rt = (thermAd * 1000.0) / (4096.0 - thermAd);
          double result = ((rt / 1000.0 - 1.0) / A);
 
          return result;

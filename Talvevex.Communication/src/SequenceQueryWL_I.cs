@@ -23,7 +23,7 @@ namespace Talvevex.Communication
             this.DeltaCurrentLimit = deltaLimit;
             this.lastCurrent = lastCurrent;
 
-            this.OnCommandResponse += SequenceQueryWL_I_OnCommandResponse;
+            this.OnPacketReceived += SequenceQueryWL_I_OnCommandResponse;
 
             this.OnSequenceDone += OnSequenceDone;
 
@@ -34,14 +34,14 @@ namespace Talvevex.Communication
 
         private event EventHandler<PSEventArgs> OnSequenceDone;
 
-        internal override Command getCommandFromSequence(int i)
+        internal override Command GetNextCommand(int i)
         {
             Command commandA = new CommandProtocolA(commandIDs[i]);
 
             return commandA;
         }
 
-        void SequenceQueryWL_I_OnCommandResponse(object sender, CommandEventArgs e)
+        void SequenceQueryWL_I_OnCommandResponse(object sender, PacketReceivedEventArgs e)
         {
             short deltaCurrent = 0;
             if (e.Packet != null)
@@ -49,7 +49,7 @@ namespace Talvevex.Communication
                 CommandProtocolA response = (CommandProtocolA)e.Packet;
 
                 this.LogText += ": " + response.Data + " mA";
-                this.Logger.Write(this.LogText);
+                Logger.Write(this.LogText);
 
                 // The difference is cast to short before Math.Abs, so it wraps when the readings
                 // are far apart; for example, 100 mA after 80 mA gives 20 mA.
@@ -65,13 +65,13 @@ namespace Talvevex.Communication
                 else if(!this.Passed)
                 {
                     if (!string.IsNullOrEmpty(this.Error))
-                        this.Logger.WriteOperator(this.Error);
+                        Logger.WriteOperator(this.Error);
 
                     this.ClearError();
                 }
 
                 if (!string.IsNullOrEmpty(str))
-                    this.Logger.ShowOperator(str);
+                    Logger.ShowOperator(str);
 
                 if (this.isDeltaChecked)
                     SetErrorIfDeltaExceedsLimit(deltaCurrent);

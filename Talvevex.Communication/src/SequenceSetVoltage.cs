@@ -5,7 +5,7 @@ namespace Talvevex.Communication
 	public class SequenceSetVoltage : Sequence
 	{
 		/// <summary>
-		/// Each entry is one step, sent in order and indexed by SetCommand. The same command is
+		/// Each entry is one step, sent in order and indexed by GetNextCommand. The same command is
 		/// sent three times.
 		/// </summary>
 		static private CommandId[] mSequenceOfCommandIds =
@@ -30,7 +30,7 @@ namespace Talvevex.Communication
 		{
 			// The handler is attached before StartSequence so the reply to the first command is
 			// not missed.
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 			mVoltage = voltage;
 			SequenceDone += OnSequenceDone;
 			StartSequence();
@@ -39,9 +39,9 @@ namespace Talvevex.Communication
 		//- Private member functions
 
 		/// <summary>
-		/// Sets the mCommand to send
+		/// Gets the command to send
 		/// </summary>
-		internal override Command SetCommand(int commandIndex)
+		internal override Command GetNextCommand(int commandIndex)
 		{
 			CommandProtocolA txCmd = new CommandProtocolA(mSequenceOfCommandIds[commandIndex]);
 			
@@ -54,7 +54,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			if (e.Packet != null)
 			{

@@ -33,7 +33,7 @@ namespace Talvevex.Communication
 			: base(null, port, mSequenceOfCommandIds)
 		{
 			mCurrentLimit = current;
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 
 			SequenceDone += OnSequenceDone;
 
@@ -43,9 +43,9 @@ namespace Talvevex.Communication
 		//- Private member functions
 
 		/// <summary>
-		/// Sets the mCommand to send
+		/// Gets the command to send
 		/// </summary>
-		internal override Command SetCommand(int commandIndex)
+		internal override Command GetNextCommand(int commandIndex)
 		{
 			CommandProtocolA txCmd = new CommandProtocolA(mSequenceOfCommandIds[commandIndex]);
 
@@ -59,7 +59,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			if (e.Packet != null)
 			{

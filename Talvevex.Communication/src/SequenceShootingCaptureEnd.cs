@@ -41,7 +41,7 @@ namespace Talvevex.Communication
 			: base(null, port, mSequenceOfCommandIds)
 		{
 			mCurrentLimit = currentLimit;
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 
 			SequenceDone += OnSequenceDone;
 
@@ -51,9 +51,9 @@ namespace Talvevex.Communication
 		//- Private member functions
 
 		/// <summary>
-		/// Sets the mCommand to send
+		/// Gets the command to send
 		/// </summary>
-		internal override Command SetCommand(int commandIndex)
+		internal override Command GetNextCommand(int commandIndex)
 		{
 			CommandProtocolA txCmd = new CommandProtocolA(mSequenceOfCommandIds[commandIndex]);
 			if (txCmd.Id == CommandId.SetWLCurrentLimit)
@@ -65,7 +65,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			if (e.Packet != null)
 			{

@@ -44,7 +44,7 @@ namespace Talvevex.Communication
 			if (tool != null)
 				DeltaCurrentLimit = tool.DeltaCurrentLimit;
 
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 			SequenceDone += OnSequenceDone;
 			StartSequence();
 		}
@@ -52,16 +52,16 @@ namespace Talvevex.Communication
 		//- Private member functions
 
 		/// <summary>
-		/// Sets the mCommand to send
+		/// Gets the command to send
 		/// </summary>
-		internal override Command SetCommand(int commandIndex)
+		internal override Command GetNextCommand(int commandIndex)
 		{
 			Command txCmd = null;
 			// Indexing the long array is correct for both forms, because the short array is its
 			// prefix.
 			CommandId id = mSequenceOfCommandsLong[commandIndex];
 
-			if (Talvevex.Communication.Command.CheckIfProtocolB(id))
+			if (Command.CheckIfProtocolB(id))
 			{
 				txCmd = new CommandProtocolB(id);
 				// First command requires the switch state
@@ -78,7 +78,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			short deltaCurrent = 0;
 

@@ -29,7 +29,7 @@ namespace Talvevex.Communication
 		public SequenceVerifyHibernate(ToolNode tool, PerfComPort port, EventHandler<SwitchAndPSEventArgs> OnSequenceDone)
 			: base(tool, port, mSequenceOfCommandIds)
 		{
-			BufferObj.OnPortData += OnData;
+			OnPacketReceived += OnData;
 			SequenceDone += OnSequenceDone;
 			StartSequence();
 		}
@@ -37,9 +37,9 @@ namespace Talvevex.Communication
 		//- Private member functions
 
 		/// <summary>
-		/// Sets the mCommand to send
+		/// Gets the command to send
 		/// </summary>
-		internal override Command SetCommand(int commandIndex)
+		internal override Command GetNextCommand(int commandIndex)
 		{
 			CommandProtocolB txCmd = new CommandProtocolB(mSequenceOfCommandIds[commandIndex]);
 			// Last command I sent requires the switch state
@@ -51,7 +51,7 @@ namespace Talvevex.Communication
 		/// <summary>
 		/// Called when the port has data. Parses the data to a packet
 		/// </summary>
-		private void OnData(object sender, PacketEventArgs e)
+		private void OnData(object sender, PacketReceivedEventArgs e)
 		{
 			if (e.Packet != null)
 			{
