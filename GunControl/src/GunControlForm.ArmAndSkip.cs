@@ -97,7 +97,7 @@ namespace GunControl
 
         private void OnArmPsResult(object sender, PSEventArgs e)
         {
-            if (this.hostControl.InvokeRequired)
+            if (this.armButton.InvokeRequired)
             {
                 EventHandler<PSEventArgs> d = new EventHandler<PSEventArgs>(OnArmPsResult);
                 // Marshals this same handler onto the UI thread and returns; the UI-thread call
@@ -125,7 +125,7 @@ namespace GunControl
 
         private void OnArmSwitchResult(object sender, SwitchAndPSEventArgs e)
         {
-            if (this.hostControl.InvokeRequired)
+            if (this.armButton.InvokeRequired)
             {
                 EventHandler<SwitchAndPSEventArgs> d = new EventHandler<SwitchAndPSEventArgs>(OnArmSwitchResult);
                 this.Invoke(d, new object[] { d, e });
@@ -155,7 +155,7 @@ namespace GunControl
         {
             try
             {
-                if (this.hostControl.InvokeRequired)
+                if (this.armButton.InvokeRequired)
                 {
                     EventHandler<ArmEventArgs> d = new EventHandler<ArmEventArgs>(OnArmCompleted);
                     this.Invoke(d, new object[] { d, e });
@@ -300,7 +300,7 @@ namespace GunControl
 
         private void OnSkipPsResult(object sender, PSEventArgs e)
         {
-            if (this.skipButton.InvokeRequired)
+            if (this.switchCheckButton.InvokeRequired)
             {
                 EventHandler<PSEventArgs> d = new EventHandler<PSEventArgs>(OnSkipPsResult);
                 this.Invoke(d, new object[] { d, e });
@@ -329,7 +329,7 @@ namespace GunControl
 
         private void OnSkipSwitchResult(object sender, SwitchAndPSEventArgs e)
         {
-            if (this.skipButton.InvokeRequired)
+            if (this.switchCheckButton.InvokeRequired)
             {
                 EventHandler<SwitchAndPSEventArgs> d = new EventHandler<SwitchAndPSEventArgs>(OnSkipSwitchResult);
                 this.Invoke(d, new object[] { d, e });
@@ -363,7 +363,7 @@ namespace GunControl
 
         private void OnSkipAllSwitchesResult(object sender, AllSwitchesEventArgs e)
         {
-            if (this.skipButton.InvokeRequired)
+            if (this.switchCheckButton.InvokeRequired)
             {
                 EventHandler<AllSwitchesEventArgs> d = new EventHandler<AllSwitchesEventArgs>(OnSkipAllSwitchesResult);
                 this.Invoke(d, new object[] { d, e });
@@ -394,7 +394,7 @@ namespace GunControl
 
         private void OnSkipSequenceResult(object sender, SequenceEventArgs e)
         {
-            if (this.skipButton.InvokeRequired)
+            if (this.switchCheckButton.InvokeRequired)
             {
                 EventHandler<SequenceEventArgs> d = new EventHandler<SequenceEventArgs>(OnSkipSequenceResult);
                 this.Invoke(d, new object[] { d, e });

@@ -125,11 +125,11 @@ namespace GunControl
 
             if (disposing)
             {
-                depthTimer.Stop();
-                depthTimer.Tick -= OnArmTimerTick;
+                armTimer.Stop();
+                armTimer.Tick -= OnArmTimerTick;
 
-                intervalTimer.Stop();
-                intervalTimer.Tick -= OnDepthTimerTick;
+                depthTimer.Stop();
+                depthTimer.Tick -= OnDepthTimerTick;
 
                 blinkTimer.Stop();
                 blinkTimer.Tick -= OnRefreshTick;

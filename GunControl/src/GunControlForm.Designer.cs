@@ -9,30 +9,30 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       // key without renaming the matching resource entry leaves that control without its layout
       // and text.
       var resources = new System.ComponentModel.ComponentResourceManager(typeof(GunControlForm));
-      depthTimer = new System.Windows.Forms.Timer(components);
-      switchGroupBox = new Telerik.WinControls.UI.RadGroupBox();
-      logTextBox = new Telerik.WinControls.UI.RadTextBox();
+      armTimer = new System.Windows.Forms.Timer(components);
       logGroupBox = new Telerik.WinControls.UI.RadGroupBox();
-      commandTextBox = new System.Windows.Forms.TextBox();
-      statusLabel = new Telerik.WinControls.UI.RadLabel();
-      gunControlToggle = new Telerik.WinControls.UI.RadToggleSwitch();
-      titleLabel = new Telerik.WinControls.UI.RadLabel();
+      logTextBox = new Telerik.WinControls.UI.RadTextBox();
+      gunControlGroupBox = new Telerik.WinControls.UI.RadGroupBox();
+      stopDepthTextBox = new System.Windows.Forms.TextBox();
+      onTheFlyLabel = new Telerik.WinControls.UI.RadLabel();
+      onTheFlyToggle = new Telerik.WinControls.UI.RadToggleSwitch();
+      stopDepthLabel = new Telerik.WinControls.UI.RadLabel();
       warriorDepthTextBox = new System.Windows.Forms.TextBox();
       warriorDepthLabel = new Telerik.WinControls.UI.RadLabel();
       abortButton = new Telerik.WinControls.UI.RadButton();
       armGroupBox = new Telerik.WinControls.UI.RadGroupBox();
-      dispatchPanel = new RoundButton();
-      hostControl = new RoundButton();
-      operatorTextBox = new System.Windows.Forms.TextBox();
-      skipButton = new Telerik.WinControls.UI.RadButton();
+      enableButton = new RoundButton();
+      armButton = new RoundButton();
+      bottomSwitchTextBox = new System.Windows.Forms.TextBox();
+      switchCheckButton = new Telerik.WinControls.UI.RadButton();
       statusStrip = new Telerik.WinControls.UI.RadStatusStrip();
-      voltageLabel = new Telerik.WinControls.UI.RadLabelElement();
+      statusLabel = new Telerik.WinControls.UI.RadLabelElement();
       voltageSeparator = new Telerik.WinControls.UI.CommandBarSeparator();
       progressBar = new Telerik.WinControls.UI.RadProgressBarElement();
       currentSeparator = new Telerik.WinControls.UI.CommandBarSeparator();
-      currentLabel = new Telerik.WinControls.UI.RadLabelElement();
+      voltageLabel = new Telerik.WinControls.UI.RadLabelElement();
       currentMaxSeparator = new Telerik.WinControls.UI.CommandBarSeparator();
-      currentMaxLabel = new Telerik.WinControls.UI.RadLabelElement();
+      currentLabel = new Telerik.WinControls.UI.RadLabelElement();
       maxSeparator = new Telerik.WinControls.UI.CommandBarSeparator();
       maxCurrentLabel = new Telerik.WinControls.UI.RadLabelElement();
       timeSeparator = new Telerik.WinControls.UI.CommandBarSeparator();
@@ -41,7 +41,7 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       rightStatusLabel = new Telerik.WinControls.UI.RadLabelElement();
       rightSeparator = new Telerik.WinControls.UI.CommandBarSeparator();
       timeLabel = new Telerik.WinControls.UI.RadLabelElement();
-      intervalTimer = new System.Windows.Forms.Timer(components);
+      depthTimer = new System.Windows.Forms.Timer(components);
       otfTimer = new System.Windows.Forms.Timer(components);
       officeTheme = new Telerik.WinControls.Themes.Office2010BlueTheme();
       contextMenu = new Telerik.WinControls.UI.RadContextMenu(components);
@@ -50,32 +50,32 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       switchStatusDisplay = new LegendControl();
       armPanel = new ToolStringControl();
       blinkTimer = new System.Windows.Forms.Timer(components);
-      ((System.ComponentModel.ISupportInitialize)(switchGroupBox)).BeginInit();
-      switchGroupBox.SuspendLayout();
-      ((System.ComponentModel.ISupportInitialize)(logTextBox)).BeginInit();
       ((System.ComponentModel.ISupportInitialize)(logGroupBox)).BeginInit();
       logGroupBox.SuspendLayout();
-      ((System.ComponentModel.ISupportInitialize)(statusLabel)).BeginInit();
-      ((System.ComponentModel.ISupportInitialize)(gunControlToggle)).BeginInit();
-      ((System.ComponentModel.ISupportInitialize)(titleLabel)).BeginInit();
+      ((System.ComponentModel.ISupportInitialize)(logTextBox)).BeginInit();
+      ((System.ComponentModel.ISupportInitialize)(gunControlGroupBox)).BeginInit();
+      gunControlGroupBox.SuspendLayout();
+      ((System.ComponentModel.ISupportInitialize)(onTheFlyLabel)).BeginInit();
+      ((System.ComponentModel.ISupportInitialize)(onTheFlyToggle)).BeginInit();
+      ((System.ComponentModel.ISupportInitialize)(stopDepthLabel)).BeginInit();
       ((System.ComponentModel.ISupportInitialize)(warriorDepthLabel)).BeginInit();
       ((System.ComponentModel.ISupportInitialize)(abortButton)).BeginInit();
       ((System.ComponentModel.ISupportInitialize)(armGroupBox)).BeginInit();
       armGroupBox.SuspendLayout();
-      ((System.ComponentModel.ISupportInitialize)(skipButton)).BeginInit();
+      ((System.ComponentModel.ISupportInitialize)(switchCheckButton)).BeginInit();
       ((System.ComponentModel.ISupportInitialize)(statusStrip)).BeginInit();
       ((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
       SuspendLayout();
       // This timer ticks once a second and runs OnArmTimerTick. The event wiring, not the field
       // name, decides which handler runs.
-      depthTimer.Interval = 1000;
-      depthTimer.Tick += new System.EventHandler(OnArmTimerTick);
-      switchGroupBox.AccessibleRole = System.Windows.Forms.AccessibleRole.Grouping;
+      armTimer.Interval = 1000;
+      armTimer.Tick += new System.EventHandler(OnArmTimerTick);
+      logGroupBox.AccessibleRole = System.Windows.Forms.AccessibleRole.Grouping;
       // The log text box belongs to this group box. The box is keyed and named
-      // "groupBoxOperatorLog", even though its field is called switchGroupBox.
-      switchGroupBox.Controls.Add(logTextBox);
-      resources.ApplyResources(switchGroupBox, "groupBoxOperatorLog");
-      switchGroupBox.Name = "groupBoxOperatorLog";
+      // "groupBoxOperatorLog".
+      logGroupBox.Controls.Add(logTextBox);
+      resources.ApplyResources(logGroupBox, "groupBoxOperatorLog");
+      logGroupBox.Name = "groupBoxOperatorLog";
       resources.ApplyResources(logTextBox, "textBoxOperatorLog");
       // With a WinForms text box, MaxLength only limits what the user types. Text set from code is
       // not cut off at 2048 characters.
@@ -85,46 +85,46 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       // Read-only with a vertical scroll bar, so the operator can scroll the log but not edit it.
       logTextBox.ReadOnly = true;
       logTextBox.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-      logGroupBox.AccessibleRole = System.Windows.Forms.AccessibleRole.Grouping;
-      logGroupBox.BackColor = System.Drawing.Color.Transparent;
+      gunControlGroupBox.AccessibleRole = System.Windows.Forms.AccessibleRole.Grouping;
+      gunControlGroupBox.BackColor = System.Drawing.Color.Transparent;
       // These controls sit inside the group box keyed "groupBoxGunControl". Their positions come
       // from resources, relative to that box.
-      logGroupBox.Controls.Add(commandTextBox);
-      logGroupBox.Controls.Add(statusLabel);
-      logGroupBox.Controls.Add(gunControlToggle);
-      logGroupBox.Controls.Add(titleLabel);
-      logGroupBox.Controls.Add(warriorDepthTextBox);
-      logGroupBox.Controls.Add(warriorDepthLabel);
-      logGroupBox.Controls.Add(abortButton);
-      logGroupBox.Controls.Add(armGroupBox);
-      logGroupBox.Controls.Add(skipButton);
-      resources.ApplyResources(logGroupBox, "groupBoxGunControl");
-      logGroupBox.Name = "groupBoxGunControl";
-      commandTextBox.BackColor = System.Drawing.SystemColors.Control;
-      commandTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
-      resources.ApplyResources(commandTextBox, "textBoxStopDepth");
-      commandTextBox.ForeColor = System.Drawing.Color.Black;
-      commandTextBox.Name = "textBoxStopDepth";
+      gunControlGroupBox.Controls.Add(stopDepthTextBox);
+      gunControlGroupBox.Controls.Add(onTheFlyLabel);
+      gunControlGroupBox.Controls.Add(onTheFlyToggle);
+      gunControlGroupBox.Controls.Add(stopDepthLabel);
+      gunControlGroupBox.Controls.Add(warriorDepthTextBox);
+      gunControlGroupBox.Controls.Add(warriorDepthLabel);
+      gunControlGroupBox.Controls.Add(abortButton);
+      gunControlGroupBox.Controls.Add(armGroupBox);
+      gunControlGroupBox.Controls.Add(switchCheckButton);
+      resources.ApplyResources(gunControlGroupBox, "groupBoxGunControl");
+      gunControlGroupBox.Name = "groupBoxGunControl";
+      stopDepthTextBox.BackColor = System.Drawing.SystemColors.Control;
+      stopDepthTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
+      resources.ApplyResources(stopDepthTextBox, "textBoxStopDepth");
+      stopDepthTextBox.ForeColor = System.Drawing.Color.Black;
+      stopDepthTextBox.Name = "textBoxStopDepth";
       // The display-only text boxes in this form are read-only, have shortcuts off and are left
       // out of tab order, so they never take focus or hold user edits.
-      commandTextBox.ReadOnly = true;
-      commandTextBox.ShortcutsEnabled = false;
-      commandTextBox.TabStop = false;
-      statusLabel.BackColor = System.Drawing.SystemColors.Control;
-      resources.ApplyResources(statusLabel, "labelOnTheFly");
-      statusLabel.ForeColor = System.Drawing.Color.Black;
-      statusLabel.Name = "labelOnTheFly";
-      resources.ApplyResources(gunControlToggle, "toggleSwitchOnTheFly");
-      gunControlToggle.Name = "toggleSwitchOnTheFly";
-      gunControlToggle.TabStop = false;
-      gunControlToggle.ThemeName = "Office2010Blue";
-      gunControlToggle.ThumbTickness = 19;
+      stopDepthTextBox.ReadOnly = true;
+      stopDepthTextBox.ShortcutsEnabled = false;
+      stopDepthTextBox.TabStop = false;
+      onTheFlyLabel.BackColor = System.Drawing.SystemColors.Control;
+      resources.ApplyResources(onTheFlyLabel, "labelOnTheFly");
+      onTheFlyLabel.ForeColor = System.Drawing.Color.Black;
+      onTheFlyLabel.Name = "labelOnTheFly";
+      resources.ApplyResources(onTheFlyToggle, "toggleSwitchOnTheFly");
+      onTheFlyToggle.Name = "toggleSwitchOnTheFly";
+      onTheFlyToggle.TabStop = false;
+      onTheFlyToggle.ThemeName = "Office2010Blue";
+      onTheFlyToggle.ThumbTickness = 19;
       // Flipping this toggle raises ValueChanged and calls OnOnTheFlyChanged. This also happens
       // when code sets its value, not only on a user click.
-      gunControlToggle.ValueChanged += new System.EventHandler(OnOnTheFlyChanged);
-      resources.ApplyResources(titleLabel, "labelStopDepth");
-      titleLabel.ForeColor = System.Drawing.Color.Black;
-      titleLabel.Name = "labelStopDepth";
+      onTheFlyToggle.ValueChanged += new System.EventHandler(OnOnTheFlyChanged);
+      resources.ApplyResources(stopDepthLabel, "labelStopDepth");
+      stopDepthLabel.ForeColor = System.Drawing.Color.Black;
+      stopDepthLabel.Name = "labelStopDepth";
       warriorDepthTextBox.BackColor = System.Drawing.SystemColors.Control;
       warriorDepthTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
       resources.ApplyResources(warriorDepthTextBox, "textBoxWarriorDepth");
@@ -144,76 +144,76 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       // Abort is a plain button click. No confirmation step is attached here.
       abortButton.Click += new System.EventHandler(OnAbortClicked);
       armGroupBox.AccessibleRole = System.Windows.Forms.AccessibleRole.Grouping;
-      armGroupBox.Controls.Add(dispatchPanel);
-      armGroupBox.Controls.Add(hostControl);
-      armGroupBox.Controls.Add(operatorTextBox);
+      armGroupBox.Controls.Add(enableButton);
+      armGroupBox.Controls.Add(armButton);
+      armGroupBox.Controls.Add(bottomSwitchTextBox);
       resources.ApplyResources(armGroupBox, "groupBoxShooting");
       armGroupBox.Name = "groupBoxShooting";
-      resources.ApplyResources(dispatchPanel, "buttonEnable");
-      dispatchPanel.ButtonColor = System.Drawing.Color.Gray;
-      dispatchPanel.ButtonHoverColor = System.Drawing.Color.Blue;
-      dispatchPanel.FontFamilyName = "Segoe UI";
-      dispatchPanel.FontSize = 12;
-      dispatchPanel.TextFontStyle = System.Drawing.FontStyle.Bold;
-      dispatchPanel.TextColor = System.Drawing.Color.DarkGray;
-      dispatchPanel.TextHoverColor = System.Drawing.Color.Red;
+      resources.ApplyResources(enableButton, "buttonEnable");
+      enableButton.ButtonColor = System.Drawing.Color.Gray;
+      enableButton.ButtonHoverColor = System.Drawing.Color.Blue;
+      enableButton.FontFamilyName = "Segoe UI";
+      enableButton.FontSize = 12;
+      enableButton.TextFontStyle = System.Drawing.FontStyle.Bold;
+      enableButton.TextColor = System.Drawing.Color.DarkGray;
+      enableButton.TextHoverColor = System.Drawing.Color.Red;
       // The round button shows two lines of text: UpperText on top, LowerText below.
-      dispatchPanel.LowerText = "Fire";
-      dispatchPanel.UpperText = "Enable";
-      dispatchPanel.IsClickable = true;
-      dispatchPanel.Name = "buttonEnable";
+      enableButton.LowerText = "Fire";
+      enableButton.UpperText = "Enable";
+      enableButton.IsClickable = true;
+      enableButton.Name = "buttonEnable";
       // ButtonClicked on the Enable/Fire button runs OnReleaseClicked. The Arm button below runs
       // OnArmClicked.
-      dispatchPanel.ButtonClicked += new System.EventHandler<System.EventArgs>(OnReleaseClicked);
-      resources.ApplyResources(hostControl, "buttonArm");
-      hostControl.ButtonColor = System.Drawing.Color.Gray;
-      hostControl.ButtonHoverColor = System.Drawing.Color.Blue;
-      hostControl.FontFamilyName = "Segoe UI";
-      hostControl.FontSize = 12;
-      hostControl.TextFontStyle = System.Drawing.FontStyle.Bold;
-      hostControl.TextColor = System.Drawing.Color.DarkGray;
-      hostControl.TextHoverColor = System.Drawing.Color.Red;
+      enableButton.ButtonClicked += new System.EventHandler<System.EventArgs>(OnReleaseClicked);
+      resources.ApplyResources(armButton, "buttonArm");
+      armButton.ButtonColor = System.Drawing.Color.Gray;
+      armButton.ButtonHoverColor = System.Drawing.Color.Blue;
+      armButton.FontFamilyName = "Segoe UI";
+      armButton.FontSize = 12;
+      armButton.TextFontStyle = System.Drawing.FontStyle.Bold;
+      armButton.TextColor = System.Drawing.Color.DarkGray;
+      armButton.TextHoverColor = System.Drawing.Color.Red;
       // The Arm button leaves its lower line empty, so only "ARM" is shown.
-      hostControl.LowerText = "";
-      hostControl.UpperText = "ARM";
-      hostControl.IsClickable = true;
-      hostControl.Name = "buttonArm";
-      hostControl.ButtonClicked += new System.EventHandler<System.EventArgs>(OnArmClicked);
-      operatorTextBox.BackColor = System.Drawing.SystemColors.Control;
-      operatorTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
-      resources.ApplyResources(operatorTextBox, "textBoxBottomSwitch");
-      operatorTextBox.ForeColor = System.Drawing.Color.Red;
-      operatorTextBox.Name = "textBoxBottomSwitch";
-      operatorTextBox.ReadOnly = true;
-      operatorTextBox.ShortcutsEnabled = false;
-      operatorTextBox.TabStop = false;
-      resources.ApplyResources(skipButton, "buttonSwitchCheck");
-      skipButton.Image = (global::System.Drawing.Image)(ImageResources.Start);
-      skipButton.Name = "buttonSwitchCheck";
-      skipButton.TextWrap = true;
-      skipButton.ThemeName = "Office2010Blue";
-      // The switch-check button (field name skipButton) runs OnSwitchCheckClick.
-      skipButton.Click += new System.EventHandler(OnSwitchCheckClick);
+      armButton.LowerText = "";
+      armButton.UpperText = "ARM";
+      armButton.IsClickable = true;
+      armButton.Name = "buttonArm";
+      armButton.ButtonClicked += new System.EventHandler<System.EventArgs>(OnArmClicked);
+      bottomSwitchTextBox.BackColor = System.Drawing.SystemColors.Control;
+      bottomSwitchTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
+      resources.ApplyResources(bottomSwitchTextBox, "textBoxBottomSwitch");
+      bottomSwitchTextBox.ForeColor = System.Drawing.Color.Red;
+      bottomSwitchTextBox.Name = "textBoxBottomSwitch";
+      bottomSwitchTextBox.ReadOnly = true;
+      bottomSwitchTextBox.ShortcutsEnabled = false;
+      bottomSwitchTextBox.TabStop = false;
+      resources.ApplyResources(switchCheckButton, "buttonSwitchCheck");
+      switchCheckButton.Image = (global::System.Drawing.Image)(ImageResources.Start);
+      switchCheckButton.Name = "buttonSwitchCheck";
+      switchCheckButton.TextWrap = true;
+      switchCheckButton.ThemeName = "Office2010Blue";
+      // The switch-check button runs OnSwitchCheckClick.
+      switchCheckButton.Click += new System.EventHandler(OnSwitchCheckClick);
       resources.ApplyResources(statusStrip, "statusBar");
       // Items appear in the status strip in this array's order. Each labelled value is followed by
       // a separator, and the armed-time label comes last. Adding or moving an item means editing
       // this list.
-      statusStrip.Items.AddRange(new Telerik.WinControls.RadItem[]{voltageLabel, voltageSeparator, progressBar, currentSeparator, currentLabel, currentMaxSeparator, currentMaxLabel, maxSeparator, maxCurrentLabel, timeSeparator, leftStatusLabel, leftSeparator, rightStatusLabel, rightSeparator, timeLabel});
+      statusStrip.Items.AddRange(new Telerik.WinControls.RadItem[]{statusLabel, voltageSeparator, progressBar, currentSeparator, voltageLabel, currentMaxSeparator, currentLabel, maxSeparator, maxCurrentLabel, timeSeparator, leftStatusLabel, leftSeparator, rightStatusLabel, rightSeparator, timeLabel});
       statusStrip.Name = "statusBar";
       ((Telerik.WinControls.RadElement)(statusStrip.RootElement)).MaxSize = new System.Drawing.Size(0, 26);
       ((Telerik.WinControls.RadElement)(statusStrip.RootElement)).MinSize = new System.Drawing.Size(600, 26);
       statusStrip.TabStop = false;
       statusStrip.ThemeName = "Office2010Blue";
-      voltageLabel.AccessibleDescription = "labelStatus";
-      voltageLabel.AccessibleName = "labelStatus";
-      resources.ApplyResources(voltageLabel, "labelStatus");
-      ((Telerik.WinControls.RadElement)(voltageLabel)).MaxSize = new System.Drawing.Size(170, 26);
-      ((Telerik.WinControls.RadElement)(voltageLabel)).MinSize = new System.Drawing.Size(170, 26);
-      voltageLabel.Name = "labelStatus";
+      statusLabel.AccessibleDescription = "labelStatus";
+      statusLabel.AccessibleName = "labelStatus";
+      resources.ApplyResources(statusLabel, "labelStatus");
+      ((Telerik.WinControls.RadElement)(statusLabel)).MaxSize = new System.Drawing.Size(170, 26);
+      ((Telerik.WinControls.RadElement)(statusLabel)).MinSize = new System.Drawing.Size(170, 26);
+      statusLabel.Name = "labelStatus";
       // SetSpring false stops an item from stretching to fill leftover strip width. That is set
       // for every item, so the widths given here are the final widths.
-      statusStrip.SetSpring(voltageLabel, false);
-      voltageLabel.TextWrap = true;
+      statusStrip.SetSpring(statusLabel, false);
+      statusLabel.TextWrap = true;
       voltageSeparator.AccessibleDescription = "separator0";
       voltageSeparator.AccessibleName = "separator0";
       resources.ApplyResources(voltageSeparator, "separator0");
@@ -251,26 +251,24 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       currentSeparator.Name = "separator1";
       statusStrip.SetSpring(currentSeparator, false);
       currentSeparator.VisibleInOverflowMenu = false;
-      // The field names currentLabel and currentMaxLabel do not match their resource keys
-      // ("labelVoltage", "labelCurrent"). The key decides which text and layout each one receives.
-      resources.ApplyResources(currentLabel, "labelVoltage");
-      ((Telerik.WinControls.RadElement)(currentLabel)).MaxSize = new System.Drawing.Size(60, 26);
-      ((Telerik.WinControls.RadElement)(currentLabel)).MinSize = new System.Drawing.Size(60, 26);
-      currentLabel.Name = "labelVoltage";
-      statusStrip.SetSpring(currentLabel, false);
-      currentLabel.TextWrap = true;
+      resources.ApplyResources(voltageLabel, "labelVoltage");
+      ((Telerik.WinControls.RadElement)(voltageLabel)).MaxSize = new System.Drawing.Size(60, 26);
+      ((Telerik.WinControls.RadElement)(voltageLabel)).MinSize = new System.Drawing.Size(60, 26);
+      voltageLabel.Name = "labelVoltage";
+      statusStrip.SetSpring(voltageLabel, false);
+      voltageLabel.TextWrap = true;
       currentMaxSeparator.AccessibleDescription = "commandBarSeparator2";
       currentMaxSeparator.AccessibleName = "commandBarSeparator2";
       resources.ApplyResources(currentMaxSeparator, "separator2");
       currentMaxSeparator.Name = "separator2";
       statusStrip.SetSpring(currentMaxSeparator, false);
       currentMaxSeparator.VisibleInOverflowMenu = false;
-      resources.ApplyResources(currentMaxLabel, "labelCurrent");
-      ((Telerik.WinControls.RadElement)(currentMaxLabel)).MaxSize = new System.Drawing.Size(55, 26);
-      ((Telerik.WinControls.RadElement)(currentMaxLabel)).MinSize = new System.Drawing.Size(55, 26);
-      currentMaxLabel.Name = "labelCurrent";
-      statusStrip.SetSpring(currentMaxLabel, false);
-      currentMaxLabel.TextWrap = true;
+      resources.ApplyResources(currentLabel, "labelCurrent");
+      ((Telerik.WinControls.RadElement)(currentLabel)).MaxSize = new System.Drawing.Size(55, 26);
+      ((Telerik.WinControls.RadElement)(currentLabel)).MinSize = new System.Drawing.Size(55, 26);
+      currentLabel.Name = "labelCurrent";
+      statusStrip.SetSpring(currentLabel, false);
+      currentLabel.TextWrap = true;
       maxSeparator.AccessibleDescription = "commandBarSeparator3";
       maxSeparator.AccessibleName = "commandBarSeparator3";
       resources.ApplyResources(maxSeparator, "separator3");
@@ -335,8 +333,8 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       // These two timers use a 10 ms interval. WinForms timers run on the UI thread and cannot
       // actually tick faster than the system timer resolution, which is far coarser than 10 ms.
       // Each handler must finish quickly, or the form will stop responding.
-      intervalTimer.Interval = 10;
-      intervalTimer.Tick += new System.EventHandler(OnDepthTimerTick);
+      depthTimer.Interval = 10;
+      depthTimer.Tick += new System.EventHandler(OnDepthTimerTick);
       otfTimer.Interval = 10;
       otfTimer.Tick += new System.EventHandler(OnPollTimerTick);
       // The context menu has no handlers wired here. What opens it and what its items do is set
@@ -373,8 +371,8 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       // children.
       Controls.Add(switchStatusDisplay);
       Controls.Add(statusStrip);
+      Controls.Add(gunControlGroupBox);
       Controls.Add(logGroupBox);
-      Controls.Add(switchGroupBox);
       Controls.Add(armPanel);
       // A fixed border, no maximize box, and the root MaxSize of 800 by 555 together keep the form
       // at its designed size.
@@ -387,23 +385,23 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       // OnFormClosing runs before the form closes. The timers above are only disposed after that.
       FormClosing += new System.Windows.Forms.FormClosingEventHandler(OnFormClosing);
       Load += new System.EventHandler(OnFormLoad);
-      ((System.ComponentModel.ISupportInitialize)(switchGroupBox)).EndInit();
-      switchGroupBox.ResumeLayout(false);
-      ((System.ComponentModel.ISupportInitialize)(logTextBox)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(logGroupBox)).EndInit();
       logGroupBox.ResumeLayout(false);
+      ((System.ComponentModel.ISupportInitialize)(logTextBox)).EndInit();
+      ((System.ComponentModel.ISupportInitialize)(gunControlGroupBox)).EndInit();
+      gunControlGroupBox.ResumeLayout(false);
       // PerformLayout runs after ResumeLayout(false) so child positions are worked out once, after
       // all properties are set.
-      logGroupBox.PerformLayout();
-      ((System.ComponentModel.ISupportInitialize)(statusLabel)).EndInit();
-      ((System.ComponentModel.ISupportInitialize)(gunControlToggle)).EndInit();
-      ((System.ComponentModel.ISupportInitialize)(titleLabel)).EndInit();
+      gunControlGroupBox.PerformLayout();
+      ((System.ComponentModel.ISupportInitialize)(onTheFlyLabel)).EndInit();
+      ((System.ComponentModel.ISupportInitialize)(onTheFlyToggle)).EndInit();
+      ((System.ComponentModel.ISupportInitialize)(stopDepthLabel)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(warriorDepthLabel)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(abortButton)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(armGroupBox)).EndInit();
       armGroupBox.ResumeLayout(false);
       armGroupBox.PerformLayout();
-      ((System.ComponentModel.ISupportInitialize)(skipButton)).EndInit();
+      ((System.ComponentModel.ISupportInitialize)(switchCheckButton)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(statusStrip)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this)).EndInit();
       ResumeLayout(false);

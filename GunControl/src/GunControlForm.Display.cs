@@ -57,7 +57,7 @@ namespace GunControl
         {
             // Arm results can arrive off the UI thread; the handler re-enters itself through
             // Invoke so every control update below runs on the form's thread.
-            if (hostControl.InvokeRequired)
+            if (armButton.InvokeRequired)
             {
                 EventHandler<ArmEventArgs> AddInvoker = new EventHandler<ArmEventArgs>(OnArmEvent);
                 Invoke(AddInvoker, new object[] { AddInvoker, e });
@@ -172,12 +172,12 @@ namespace GunControl
         {
             if (Program.IsOnTheFlyEnabled)
             {
-                skipButton.Font = new Font("Segoe UI", 11.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
-                skipButton.Image = ImageResources.Start;
-                skipButton.Location = new Point(55, 35);
-                skipButton.Size = new Size(90, 45);
-                skipButton.Text = Strings2.GunControl_Start;
-                skipButton.TextAlignment = ContentAlignment.MiddleRight;
+                switchCheckButton.Font = new Font("Segoe UI", 11.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
+                switchCheckButton.Image = ImageResources.Start;
+                switchCheckButton.Location = new Point(55, 35);
+                switchCheckButton.Size = new Size(90, 45);
+                switchCheckButton.Text = Strings2.GunControl_Start;
+                switchCheckButton.TextAlignment = ContentAlignment.MiddleRight;
 
                 abortButton.Enabled = false;
                 abortButton.Font = new Font("Segoe UI", 11.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
@@ -189,12 +189,12 @@ namespace GunControl
             }
             else
             {
-                skipButton.Font = new Font("Segoe UI", 9f);
-                skipButton.Image = null;
-                skipButton.Location = new Point(58, 40);
-                skipButton.Size = new Size(95, 32);
-                skipButton.Text = Strings2.GunControl_SwitchCheck;
-                skipButton.TextAlignment = ContentAlignment.MiddleCenter;
+                switchCheckButton.Font = new Font("Segoe UI", 9f);
+                switchCheckButton.Image = null;
+                switchCheckButton.Location = new Point(58, 40);
+                switchCheckButton.Size = new Size(95, 32);
+                switchCheckButton.Text = Strings2.GunControl_SwitchCheck;
+                switchCheckButton.TextAlignment = ContentAlignment.MiddleCenter;
 
                 abortButton.Enabled = false;
                 abortButton.Font = new Font("Segoe UI", 9f);
@@ -214,15 +214,15 @@ namespace GunControl
             // If the toggle already matches the stored flag, setting Value would raise no
             // ValueChanged, so the settings are applied directly; otherwise setting Value triggers
             // OnOnTheFlyChanged.
-            if (gunControlToggle.Value == Program.IsOnTheFlyEnabled)
+            if (onTheFlyToggle.Value == Program.IsOnTheFlyEnabled)
                 ApplyOnTheFly();
             else
-                gunControlToggle.Value = Program.IsOnTheFlyEnabled;
+                onTheFlyToggle.Value = Program.IsOnTheFlyEnabled;
         }
 
         private void ApplyOnTheFly()
         {
-            bool isActive = gunControlToggle.Value;
+            bool isActive = onTheFlyToggle.Value;
 
             if (isActive)
             {
@@ -233,9 +233,9 @@ namespace GunControl
                     isActive = false;
                     // The handler is detached while the toggle is forced off so that resetting
                     // Value does not re-enter ApplyOnTheFly.
-                    gunControlToggle.ValueChanged -= new EventHandler(OnOnTheFlyChanged);
-                    gunControlToggle.Value = false;
-                    gunControlToggle.ValueChanged += new EventHandler(OnOnTheFlyChanged);
+                    onTheFlyToggle.ValueChanged -= new EventHandler(OnOnTheFlyChanged);
+                    onTheFlyToggle.Value = false;
+                    onTheFlyToggle.ValueChanged += new EventHandler(OnOnTheFlyChanged);
                     Dialog.ShowInfo(StringHelper.Format("{0} {1}.", Strings2.OtfCannotBeEnabledCommVoltageIsAbove, 45));
                 }
             }
@@ -246,9 +246,9 @@ namespace GunControl
                 using (var agreement = new OnTheFlyAgreementForm()) isActive = agreement.ShowDialog() == DialogResult.Yes;
                 if (!isActive)
                 {
-                    gunControlToggle.ValueChanged -= new EventHandler(OnOnTheFlyChanged);
-                    gunControlToggle.Value = false;
-                    gunControlToggle.ValueChanged += new EventHandler(OnOnTheFlyChanged);
+                    onTheFlyToggle.ValueChanged -= new EventHandler(OnOnTheFlyChanged);
+                    onTheFlyToggle.Value = false;
+                    onTheFlyToggle.ValueChanged += new EventHandler(OnOnTheFlyChanged);
                 }
             }
 
@@ -277,9 +277,9 @@ namespace GunControl
         private void SetSpeedCheckVisibility(bool pIsVisible)
         {
             ElementVisibility v = pIsVisible ? ElementVisibility.Visible : ElementVisibility.Hidden;
-            currentLabel.Visibility = v;
+            voltageLabel.Visibility = v;
             currentMaxSeparator.Visibility = v;
-            currentMaxLabel.Visibility = v;
+            currentLabel.Visibility = v;
             maxSeparator.Visibility = v;
             maxCurrentLabel.Visibility = v;
             timeSeparator.Visibility = v;
@@ -334,8 +334,8 @@ namespace GunControl
 
         private void ResetUnitLabels()
         {
-            currentLabel.Text = "V";
-            currentMaxLabel.Text = "mA";
+            voltageLabel.Text = "V";
+            currentLabel.Text = "mA";
             maxCurrentLabel.ForeColor = Color.Black;
             pollCounter = 0;
             maxCurrentLabel.Text = Strings2.Common_Max + ": mA";
@@ -378,11 +378,11 @@ namespace GunControl
         {
             // Voltage
             if (pMainVoltSwitch >= 0)
-                currentLabel.Text = StringHelper.Format("{0} V", (pMainVoltSwitch));
+                voltageLabel.Text = StringHelper.Format("{0} V", (pMainVoltSwitch));
 
             // Control current
             if (pMainCurrSwitch >= 0)
-                currentMaxLabel.Text = StringHelper.Format("{0} mA", pMainCurrSwitch);
+                currentLabel.Text = StringHelper.Format("{0} mA", pMainCurrSwitch);
 
             if (pMaxCurrent >= 0)
             {
@@ -409,7 +409,7 @@ namespace GunControl
 
         private void RefreshStateText()
         {
-            voltageLabel.Text = GetStateLabel(CurrentFormState);
+            statusLabel.Text = GetStateLabel(CurrentFormState);
         }
 
         private void UpdateProgressBar()
@@ -454,12 +454,12 @@ namespace GunControl
             rightSeparator.Visibility = ElementVisibility.Visible;
 
             UpdateTimeLeftLabel();
-            depthTimer.Start();
+            armTimer.Start();
         }
 
         private void StopArmTimer()
         {
-            depthTimer.Stop();
+            armTimer.Stop();
             timeLabel.Visibility = ElementVisibility.Hidden;
             rightSeparator.Visibility = ElementVisibility.Hidden;
         }
@@ -467,8 +467,8 @@ namespace GunControl
         private bool TickArmTimer()
         {
             // Each tick subtracts the timer interval, so the countdown resolution equals
-            // depthTimer.Interval.
-            maxCurrent -= depthTimer.Interval;
+            // armTimer.Interval.
+            maxCurrent -= armTimer.Interval;
             UpdateTimeLeftLabel();
             // Reaching zero or below reports expiry; one overshooting tick still counts as timed
             // out.

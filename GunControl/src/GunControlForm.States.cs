@@ -17,9 +17,9 @@ namespace GunControl
                     case FormState.Option0:
                     case FormState.Option1:
                     case FormState.Option13:
-                        skipButton.Enabled = false;
-                        gunControlToggle.Enabled = false;
-                        statusLabel.Enabled = false;
+                        switchCheckButton.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
                         armGroupBox.Enabled = false;
                         ConfigureArmControl(false, false);
                         ConfigureFireControl(false, false);
@@ -27,13 +27,13 @@ namespace GunControl
                         // still takes focus in all three.
                         abortButton.Enabled = CurrentFormState == FormState.Option0;
                         abortButton.Focus();
-                        UpdateToolDisplay(operatorTextBox.Visible);
+                        UpdateToolDisplay(bottomSwitchTextBox.Visible);
                         break;
                     case FormState.Option2:
-                        skipButton.Enabled = true;
-                        skipButton.Focus();
-                        gunControlToggle.Enabled = true;
-                        statusLabel.Enabled = true;
+                        switchCheckButton.Enabled = true;
+                        switchCheckButton.Focus();
+                        onTheFlyToggle.Enabled = true;
+                        onTheFlyLabel.Enabled = true;
                         armGroupBox.Enabled = false;
                         ConfigureArmControl(false, false);
                         ConfigureFireControl(false, false);
@@ -42,9 +42,9 @@ namespace GunControl
                         UpdateToolDisplay(false);
                         break;
                     case FormState.Option3:
-                        skipButton.Enabled = true;
-                        gunControlToggle.Enabled = true;
-                        statusLabel.Enabled = true;
+                        switchCheckButton.Enabled = true;
+                        onTheFlyToggle.Enabled = true;
+                        onTheFlyLabel.Enabled = true;
                         armGroupBox.Enabled = true;
                         // Arming is clickable only if the current switch node can be fired. The
                         // arm control stays in its arming look either way.
@@ -57,9 +57,9 @@ namespace GunControl
                         break;
                     case FormState.Option4:
                     case FormState.Option5:
-                        skipButton.Enabled = false;
-                        gunControlToggle.Enabled = false;
-                        statusLabel.Enabled = false;
+                        switchCheckButton.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
                         armGroupBox.Enabled = true;
                         ConfigureArmControl(true, false);
                         // Fire is only enabled here when depth gating is off. Otherwise
@@ -70,9 +70,9 @@ namespace GunControl
                         UpdateToolDisplay(true, baseSwitchCount - 1);
                         break;
                     case FormState.Option9:
-                        skipButton.Enabled = false;
-                        gunControlToggle.Enabled = false;
-                        statusLabel.Enabled = false;
+                        switchCheckButton.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
                         armGroupBox.Enabled = true;
                         ConfigureArmControl(true, false);
                         ConfigureFireControl(true, true);
@@ -80,9 +80,9 @@ namespace GunControl
                         UpdateToolDisplay(true, baseSwitchCount - 1);
                         break;
                     case FormState.Option6:
-                        skipButton.Enabled = false;
-                        gunControlToggle.Enabled = false;
-                        statusLabel.Enabled = false;
+                        switchCheckButton.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
                         armGroupBox.Enabled = false;
                         ConfigureArmControl(false, false);
                         ConfigureFireControl(false, false);
@@ -90,12 +90,12 @@ namespace GunControl
                         abortButton.Focus();
                         // The text box keeps its current visibility, so this state does not hide
                         // or reveal it.
-                        UpdateToolDisplay(operatorTextBox.Visible, -1);
+                        UpdateToolDisplay(bottomSwitchTextBox.Visible, -1);
                         break;
                     case FormState.Option7:
-                        skipButton.Enabled = false;
-                        gunControlToggle.Enabled = false;
-                        statusLabel.Enabled = false;
+                        switchCheckButton.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
                         armGroupBox.Enabled = true;
                         ConfigureArmControl(false, false);
                         ConfigureFireControl(true, false);
@@ -104,9 +104,9 @@ namespace GunControl
                         break;
                     case FormState.Option10:
                     case FormState.Option11:
-                        skipButton.Enabled = false;
-                        gunControlToggle.Enabled = false;
-                        statusLabel.Enabled = false;
+                        switchCheckButton.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
                         armGroupBox.Enabled = true;
                         ConfigureArmControl(false, false);
                         ConfigureFireControl(true, false);
@@ -114,9 +114,9 @@ namespace GunControl
                         UpdateToolDisplay(true, -1);
                         break;
                     case FormState.Option12:
-                        skipButton.Enabled = false;
-                        gunControlToggle.Enabled = false;
-                        statusLabel.Enabled = false;
+                        switchCheckButton.Enabled = false;
+                        onTheFlyToggle.Enabled = false;
+                        onTheFlyLabel.Enabled = false;
                         armGroupBox.Enabled = true;
                         ConfigureArmControl(false, false);
                         ConfigureFireControl(true, false);
@@ -130,12 +130,12 @@ namespace GunControl
 
         private void ShowIdleStatus()
         {
-            skipButton.Enabled = false;
+            switchCheckButton.Enabled = false;
             ConfigureArmControl(false, false);
-            gunControlToggle.Enabled = false;
+            onTheFlyToggle.Enabled = false;
             // The idle text comes from the same state table as other states, with the unknown
             // label as its fallback.
-            voltageLabel.Text = GetStateLabel(FormState.Option0);
+            statusLabel.Text = GetStateLabel(FormState.Option0);
             // Refresh repaints at once, so the idle label and disabled controls show without
             // waiting for the message loop.
             Refresh();
@@ -147,17 +147,17 @@ namespace GunControl
             {
                 // The title and depth box are shown only when the string has a stop depth tool.
                 // The operator box follows the visible flag alone.
-                titleLabel.Visible = hasStopDepthTool && visible;
-                commandTextBox.Visible = hasStopDepthTool && visible;
-                operatorTextBox.Visible = visible;
+                stopDepthLabel.Visible = hasStopDepthTool && visible;
+                stopDepthTextBox.Visible = hasStopDepthTool && visible;
+                bottomSwitchTextBox.Visible = visible;
                 // An invalid index leaves the previous tool label and depth text unchanged.
                 if (ActiveString.IsIndexValid(index))
                 {
                     var node = ActiveString[index];
                     if (node != null)
                     {
-                        operatorTextBox.Text = GetToolLabel(node);
-                        commandTextBox.Text = GetToolDepthText(node);
+                        bottomSwitchTextBox.Text = GetToolLabel(node);
+                        stopDepthTextBox.Text = GetToolDepthText(node);
                     }
                 }
             }
@@ -175,8 +175,8 @@ namespace GunControl
                 details = "";
                 // This runs after UpdateToolDisplay has set visibility, so for a safety tool the
                 // depth box and title are hidden even when the caller asked for them.
-                titleLabel.Visible = false;
-                commandTextBox.Visible = false;
+                stopDepthLabel.Visible = false;
+                stopDepthTextBox.Visible = false;
             }
             else details = Program.ControlFire.AppSettings.ConvertInchesToUnit(toolItem.StopDepth).ToString("0.0", StringHelper.InvariantCulture);
             return details;
@@ -205,31 +205,31 @@ namespace GunControl
             {
                 // When state is true but isArming is false, the gauge shows the armed colours and
                 // cannot be clicked.
-                hostControl.IsClickable = isArming;
+                armButton.IsClickable = isArming;
                 if (isArming)
                 {
-                    hostControl.TopGaugeText = Strings2.GunControl_Arm.ToUpper();
-                    hostControl.BackColorUpper = Color.White;
-                    hostControl.BackColorLower = Color.Blue;
+                    armButton.TopGaugeText = Strings2.GunControl_Arm.ToUpper();
+                    armButton.BackColorUpper = Color.White;
+                    armButton.BackColorLower = Color.Blue;
                 }
                 else
                 {
-                    hostControl.TopGaugeText = Strings2.Legend_Armed.ToUpper();
-                    hostControl.BackColorUpper = Color.Red;
-                    hostControl.BackColorLower = Color.Yellow;
+                    armButton.TopGaugeText = Strings2.Legend_Armed.ToUpper();
+                    armButton.BackColorUpper = Color.Red;
+                    armButton.BackColorLower = Color.Yellow;
                 }
             }
             else
             {
-                hostControl.IsClickable = false;
-                hostControl.TopGaugeText = Strings2.GunControl_Arm.ToUpper();
-                hostControl.BackColorUpper = Color.DarkGray;
-                hostControl.BackColorLower = Color.Gray;
+                armButton.IsClickable = false;
+                armButton.TopGaugeText = Strings2.GunControl_Arm.ToUpper();
+                armButton.BackColorUpper = Color.DarkGray;
+                armButton.BackColorLower = Color.Gray;
             }
             // The gauge is redrawn before Enabled is set, so the new colours and text are in place
             // when the control changes state.
-            hostControl.RenderGauge();
-            hostControl.Enabled = state;
+            armButton.RenderGauge();
+            armButton.Enabled = state;
         }
 
         private void ConfigureFireControl(bool state, bool isClickable)
@@ -238,25 +238,25 @@ namespace GunControl
             {
                 if (isClickable)
                 {
-                    dispatchPanel.IsClickable = true;
-                    dispatchPanel.BackColorUpper = Color.White;
-                    dispatchPanel.BackColorLower = Color.Blue;
-                    dispatchPanel.TopGaugeTextSize = 12;
+                    enableButton.IsClickable = true;
+                    enableButton.BackColorUpper = Color.White;
+                    enableButton.BackColorLower = Color.Blue;
+                    enableButton.TopGaugeTextSize = 12;
                 }
                 else
                 {
-                    dispatchPanel.IsClickable = false;
-                    dispatchPanel.BackColorUpper = Color.Yellow;
-                    dispatchPanel.BackColorLower = Color.Red;
-                    dispatchPanel.TopGaugeTextSize = 10;
+                    enableButton.IsClickable = false;
+                    enableButton.BackColorUpper = Color.Yellow;
+                    enableButton.BackColorLower = Color.Red;
+                    enableButton.TopGaugeTextSize = 10;
                 }
             }
             else
             {
-                dispatchPanel.IsClickable = false;
-                dispatchPanel.BackColorUpper = Color.DarkGray;
-                dispatchPanel.TopGaugeTextSize = 12;
-                dispatchPanel.BackColorLower = Color.Gray;
+                enableButton.IsClickable = false;
+                enableButton.BackColorUpper = Color.DarkGray;
+                enableButton.TopGaugeTextSize = 12;
+                enableButton.BackColorLower = Color.Gray;
             }
 
             // The gauge text depends only on the form state, not on the state argument. A disabled
@@ -268,37 +268,37 @@ namespace GunControl
                 case FormState.Option3:
                 case FormState.Option6:
                     // These states show only the enable caption, with an empty bottom line.
-                    dispatchPanel.TopGaugeText = Strings2.GunControl_Enable;
-                    dispatchPanel.BottomGaugeText = "";
+                    enableButton.TopGaugeText = Strings2.GunControl_Enable;
+                    enableButton.BottomGaugeText = "";
                     break;
                 case FormState.Option4:
-                    dispatchPanel.TopGaugeText = Strings2.GunControl_Enable;
-                    dispatchPanel.BottomGaugeText = Strings2.GunControl_Fire;
+                    enableButton.TopGaugeText = Strings2.GunControl_Enable;
+                    enableButton.BottomGaugeText = Strings2.GunControl_Fire;
                     break;
                 case FormState.Option9:
-                    dispatchPanel.TopGaugeText = Strings2.GunControl_Enable;
-                    dispatchPanel.BottomGaugeText = Strings2.GunControl_Release;
+                    enableButton.TopGaugeText = Strings2.GunControl_Enable;
+                    enableButton.BottomGaugeText = Strings2.GunControl_Release;
                     break;
                 case FormState.Option10:
-                    dispatchPanel.TopGaugeText = Strings2.GunControl_Enable;
-                    dispatchPanel.BottomGaugeText = Strings2.GunControl_Attach;
+                    enableButton.TopGaugeText = Strings2.GunControl_Enable;
+                    enableButton.BottomGaugeText = Strings2.GunControl_Attach;
                     break;
                 case FormState.Option7:
-                    dispatchPanel.TopGaugeText = Strings2.GunControl_Fire;
-                    dispatchPanel.BottomGaugeText = Strings2.GunControl_Enabled;
+                    enableButton.TopGaugeText = Strings2.GunControl_Fire;
+                    enableButton.BottomGaugeText = Strings2.GunControl_Enabled;
                     break;
                 case FormState.Option11:
-                    dispatchPanel.TopGaugeText = Strings2.GunControl_Release;
-                    dispatchPanel.BottomGaugeText = Strings2.GunControl_Enabled;
+                    enableButton.TopGaugeText = Strings2.GunControl_Release;
+                    enableButton.BottomGaugeText = Strings2.GunControl_Enabled;
                     break;
                 case FormState.Option12:
-                    dispatchPanel.TopGaugeText = Strings2.GunControl_Attach;
-                    dispatchPanel.BottomGaugeText = Strings2.GunControl_Enabled;
+                    enableButton.TopGaugeText = Strings2.GunControl_Attach;
+                    enableButton.BottomGaugeText = Strings2.GunControl_Enabled;
                     break;
             }
             // The same redraw-then-enable order as the arm control applies here.
-            dispatchPanel.RenderGauge();
-            dispatchPanel.Enabled = state;
+            enableButton.RenderGauge();
+            enableButton.Enabled = state;
         }
 
         private static string GetStateLabel(FormState enumState)
@@ -328,7 +328,7 @@ namespace GunControl
         {
             // The timer is stopped while the handler runs and restarted at the end, so a slow tick
             // cannot overlap the next one.
-            intervalTimer.Stop();
+            depthTimer.Stop();
             // The timer may tick faster than this, but the depth text is rewritten at most once
             // every 250 ms. The stopwatch is then restarted so the next refresh waits a full
             // interval again.
@@ -357,7 +357,7 @@ namespace GunControl
                 var enableFire = delta <= AppSettings.DeltaWarriorDepthInInches;
                 ConfigureFireControl(enableFire, enableFire);
             }
-            intervalTimer.Start();
+            depthTimer.Start();
         }
 
         private void OnOperatorMessage(object senter, OperatorEventArgs e)

@@ -22,9 +22,9 @@ namespace GunControl
         {
             try
             {
-                // Device events arrive off the UI thread; skipButton is only used to test for
+                // Device events arrive off the UI thread; switchCheckButton is only used to test for
                 // that, and the handler re-enters itself on the form's thread through Invoke.
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<SwitchAndPSEventArgs> d = new EventHandler<SwitchAndPSEventArgs>(HandleSwitchAndPs);
                     this.Invoke(d, new object[] { d, e });
@@ -69,7 +69,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<AllSwitchesEventArgs> d = new EventHandler<AllSwitchesEventArgs>(HandleAllSwitches);
                     this.Invoke(d, new object[] { d, e });
@@ -107,7 +107,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<QueryDetoEventArgs> d = new EventHandler<QueryDetoEventArgs>(HandleQueryDeto);
                     this.Invoke(d, new object[] { d, e });
@@ -127,7 +127,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<SequenceEventArgs> d = new EventHandler<SequenceEventArgs>(HandleSequenceEnd);
                     this.Invoke(d, new object[] { d, e });
@@ -150,7 +150,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<PSEventArgs> d = new EventHandler<PSEventArgs>(HandlePsReading);
                     this.Invoke(d, new object[] { d, e });
@@ -172,7 +172,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<QueryEventArgs> d = new EventHandler<QueryEventArgs>(HandleQueryResponse);
                     this.Invoke(d, new object[] { d, e });
@@ -306,7 +306,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<PSEventArgs> d = new EventHandler<PSEventArgs>(HandlePsEnd);
                     this.Invoke(d, new object[] { d, e });

@@ -35,29 +35,29 @@ namespace GunControl
         private bool isOperationRunning;
         private FormState formState;
         private ToolStringControl armPanel;
-        private Timer depthTimer;
-        private RadGroupBox switchGroupBox;
-        private RadTextBox logTextBox;
+        private Timer armTimer;
         private RadGroupBox logGroupBox;
-        private RadButton skipButton;
+        private RadTextBox logTextBox;
+        private RadGroupBox gunControlGroupBox;
+        private RadButton switchCheckButton;
         private RadGroupBox armGroupBox;
         private RadButton abortButton;
         private RadStatusStrip statusStrip;
-        private RadLabelElement voltageLabel;
+        private RadLabelElement statusLabel;
         private CommandBarSeparator voltageSeparator;
         private RadProgressBarElement progressBar;
         private CommandBarSeparator currentSeparator;
-        private RadLabelElement currentLabel;
+        private RadLabelElement voltageLabel;
         private CommandBarSeparator currentMaxSeparator;
-        private RadLabelElement currentMaxLabel;
+        private RadLabelElement currentLabel;
         private CommandBarSeparator maxSeparator;
         private RadLabelElement maxCurrentLabel;
         private CommandBarSeparator timeSeparator;
         private RadLabelElement timeLabel;
-        private RoundButton dispatchPanel;
-        private RoundButton hostControl;
+        private RoundButton enableButton;
+        private RoundButton armButton;
         private LegendControl switchStatusDisplay;
-        private Timer intervalTimer;
+        private Timer depthTimer;
         private RadLabel warriorDepthLabel;
         private TextBox warriorDepthTextBox;
         private Timer otfTimer;
@@ -66,14 +66,14 @@ namespace GunControl
         private RadLabelElement rightStatusLabel;
         private CommandBarSeparator rightSeparator;
         private Office2010BlueTheme officeTheme;
-        private TextBox operatorTextBox;
-        private RadLabel titleLabel;
+        private TextBox bottomSwitchTextBox;
+        private RadLabel stopDepthLabel;
         private RadContextMenu contextMenu;
         private RadMenuItem skipSwitchMenuItem;
         private RadMenuItem attachNeckMenuItem;
-        private RadToggleSwitch gunControlToggle;
-        private RadLabel statusLabel;
-        private TextBox commandTextBox;
+        private RadToggleSwitch onTheFlyToggle;
+        private RadLabel onTheFlyLabel;
+        private TextBox stopDepthTextBox;
         private Timer blinkTimer;
 
         public event EventHandler<EventArgs> Completed;
@@ -176,12 +176,12 @@ namespace GunControl
                 // Chinese text needs a font two points smaller on the two round buttons.
                 if (AppSettings.Language == "zh")
                 {
-                    hostControl.FontSize = hostControl.FontSize - 2;
-                    dispatchPanel.FontSize = dispatchPanel.FontSize - 2;
+                    armButton.FontSize = armButton.FontSize - 2;
+                    enableButton.FontSize = enableButton.FontSize - 2;
                 }
                 UpdateTimerIntervals();
-                gunControlToggle.OnText = Strings2.GunControl_On;
-                gunControlToggle.OffText = Strings2.GunControl_Off;
+                onTheFlyToggle.OnText = Strings2.GunControl_On;
+                onTheFlyToggle.OffText = Strings2.GunControl_Off;
                 UpdateButtonLayout();
                 ToggleOnTheFly();
                 // The arm panel always opens with the release tool check and running in hole mode
@@ -229,7 +229,7 @@ namespace GunControl
                     // Timers are stopped before the tools are reset so no tick can update tool
                     // state after the reset.
                     StopArmTimer();
-                    intervalTimer.Stop();
+                    depthTimer.Stop();
                     ResetAllTools();
                     if (AppSettings.IsWarriorStopDepthEnabled) Program.DataDisplay.ActivateWarriorStopDepth(true);
                     // Completed is raised only when the close goes ahead, never when it is
@@ -269,12 +269,12 @@ namespace GunControl
                 hasStopDepthTool = CheckStopDepth();
                 // The depth timer runs every 40 ms when stop depth watching is on, otherwise every
                 // MaxReconOhms ms.
-                intervalTimer.Interval = AppSettings.IsWarriorStopDepthEnabled ? 40 : MaxReconOhms;
+                depthTimer.Interval = AppSettings.IsWarriorStopDepthEnabled ? 40 : MaxReconOhms;
                 // The stopwatch restarts together with the timer so elapsed depth time counts from
                 // when depth display starts.
                 depthStopwatch.Reset();
                 depthStopwatch.Start();
-                intervalTimer.Start();
+                depthTimer.Start();
                 if (AppSettings.IsWarriorStopDepthEnabled) Program.DataDisplay.ActivateWarriorStopDepth(false);
             }
         }
@@ -283,12 +283,12 @@ namespace GunControl
         {
             if (Program.IsOnTheFlyEnabled)
             {
-                skipButton.ButtonElement.ToolTipText = string.Format("{0}\n\n{1}", Strings2.GunControl_RunsSwitchCheckAndArm, Strings2.GunControl_RightClickSwitchToSkip);
+                switchCheckButton.ButtonElement.ToolTipText = string.Format("{0}\n\n{1}", Strings2.GunControl_RunsSwitchCheckAndArm, Strings2.GunControl_RightClickSwitchToSkip);
                 abortButton.ButtonElement.ToolTipText = string.Format("{0}\n\n{1}", Strings2.GunControl_AbortsOnTheFly, Strings2.GunControl_RightClickSwitchToSkip);
             }
             else
             {
-                skipButton.ButtonElement.ToolTipText = string.Format("{0}\n\n{1}", Strings2.GunControl_ReadsStatusSwitchesInString, Strings2.GunControl_RightClickSwitchToSkip);
+                switchCheckButton.ButtonElement.ToolTipText = string.Format("{0}\n\n{1}", Strings2.GunControl_ReadsStatusSwitchesInString, Strings2.GunControl_RightClickSwitchToSkip);
                 abortButton.ButtonElement.ToolTipText = string.Format("{0}\n\n{1}", Strings2.GunControl_StopsCurrentOperation, Strings2.GunControl_RightClickSwitchToSkip);
             }
         }
@@ -410,7 +410,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<PSEventArgs> function = new EventHandler<PSEventArgs>(OnSequenceUpdate);
                     // Re-enters this handler on the UI thread when called from a worker thread;

@@ -32,9 +32,9 @@ namespace GunControl.Tests.GunControl
             using (var gc = new GunControlWindow(ThreeSwitches, SafetySubAndTwoGuns()))
             {
                 Assert.Equal(new[] { Strings2.ToolString_PwrOff, "S1(0Ah)", "2(1Bh)", "1(2Ch)" }, gc.Ui(() => Field<TreeView>(Field<ToolStringControl>(gc.Form, "armPanel"), "treeView").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()));
-                Assert.Equal(Strings2.GunControl_GunsNotChecked, gc.Ui(() => Field<RadLabelElement>(gc.Form, "voltageLabel").Text));
+                Assert.Equal(Strings2.GunControl_GunsNotChecked, gc.Ui(() => Field<RadLabelElement>(gc.Form, "statusLabel").Text));
                 Assert.False(gc.Ui(() => Field<Control>(gc.Main, "buttonVerify").Enabled));
-                Assert.True(gc.Ui(() => { var check = Field<Control>(gc.Form, "skipButton"); return TextRenderer.MeasureText(check.Text, check.Font).Width <= check.Width; }), "The switch check caption is cut");
+                Assert.True(gc.Ui(() => { var check = Field<Control>(gc.Form, "switchCheckButton"); return TextRenderer.MeasureText(check.Text, check.Font).Width <= check.Width; }), "The switch check caption is cut");
 
                 gc.Do(() => gc.Form.Close());
                 gc.WaitFor(() => gc.Form.IsDisposed || !gc.Form.Visible);
@@ -50,7 +50,7 @@ namespace GunControl.Tests.GunControl
             using (var gc = new GunControlWindow(ThreeSwitches, SafetySubAndTwoGuns()))
             {
                 File.Delete(Program.ControlFire.ActiveString.GSIFilePath);
-                gc.Click("skipButton");
+                gc.Click("switchCheckButton");
                 gc.WaitFor(() => gc.State == FormState.Option3);
 
                 Assert.Equal("76.81 °F", gc.Ui(() => Field<RadLabelElement>(gc.Form, "rightStatusLabel").Text));
@@ -59,7 +59,7 @@ namespace GunControl.Tests.GunControl
                 Assert.Equal(new short[] { 0, 40, 40 }, results.Select(r => r.DetoOhms).ToArray());
                 Assert.True(File.Exists(Program.ControlFire.ActiveString.GSIFilePath));
                 Assert.All(Program.ControlFire.ActiveString.Items, tool => Assert.Equal(ToolState.Enabled, tool.NodeState));
-                Assert.True(gc.Ui(() => Field<RoundButton>(gc.Form, "hostControl").IsClickable));
+                Assert.True(gc.Ui(() => Field<RoundButton>(gc.Form, "armButton").IsClickable));
             }
         }
 
@@ -70,11 +70,11 @@ namespace GunControl.Tests.GunControl
             {
                 string error = null;
                 gc.OnWindow = form => (error = error ?? (form as ErrorForm)?.GetType().Name) != null && Close(form);
-                gc.Click("skipButton");
+                gc.Click("switchCheckButton");
                 gc.WaitFor(() => error != null && gc.State == FormState.Option2);
 
                 Assert.Equal(nameof(NoSwitchResponseError), error);
-                Assert.False(gc.Ui(() => Field<RoundButton>(gc.Form, "hostControl").Enabled));
+                Assert.False(gc.Ui(() => Field<RoundButton>(gc.Form, "armButton").Enabled));
             }
         }
 
@@ -84,7 +84,7 @@ namespace GunControl.Tests.GunControl
             using (var gc = new GunControlWindow(new[] { "switch 1C 0 3.2 25 12 40" }, new GunV3Node("1Bh", "3.2")))
             {
                 gc.Answer = text => "No";
-                gc.Click("skipButton");
+                gc.Click("switchCheckButton");
                 // The switch answers as itself once the voltage is lowered for the second check.
                 gc.WaitFor(() => Field<CheckPhase>(gc.Form, "checkPhase") == CheckPhase.Complete);
                 gc.Panel.Switches[0].Id = 0x1B;
@@ -108,7 +108,7 @@ namespace GunControl.Tests.GunControl
                 Program.ControlFire.WLSettings.CurrentLimit = 125;
                 bool offered = false;
                 gc.OnWindow = form => form is SwitchCheckForm && (offered = Click(form.Controls.OfType<RadButton>().Single(b => b.Text == "Cancel")));
-                gc.Click("skipButton");
+                gc.Click("switchCheckButton");
                 gc.WaitFor(() => offered && gc.State == FormState.Option3 && Field<CheckPhase>(gc.Form, "checkPhase") == CheckPhase.Pending);
 
                 Assert.DoesNotContain(Strings2.SettingsAppliedResetToDefaults, gc.Messages);
@@ -121,7 +121,7 @@ namespace GunControl.Tests.GunControl
         {
             using (var gc = CheckedString(TwoGuns, Guns()))
             {
-                gc.Click("hostControl");
+                gc.Click("armButton");
                 gc.WaitFor(() => gc.State == FormState.Option4);
 
                 Assert.Equal(3, gc.Panel.Switches[1].State);
@@ -133,7 +133,7 @@ namespace GunControl.Tests.GunControl
                 gc.Click("abortButton");
                 gc.WaitFor(() => gc.State == FormState.Option3);
                 Assert.Equal(0, gc.Panel.Switches[1].State);
-                Assert.True(gc.Ui(() => Field<RoundButton>(gc.Form, "hostControl").IsClickable));
+                Assert.True(gc.Ui(() => Field<RoundButton>(gc.Form, "armButton").IsClickable));
             }
         }
 
@@ -142,7 +142,7 @@ namespace GunControl.Tests.GunControl
         {
             using (var gc = CheckedString(TwoGuns, Guns()))
             {
-                gc.Click("hostControl");
+                gc.Click("armButton");
                 gc.WaitFor(() => gc.State == FormState.Option4);
                 gc.WaitFor(() => gc.State == FormState.Option3, 20);
 
@@ -156,7 +156,7 @@ namespace GunControl.Tests.GunControl
         {
             using (var gc = CheckedString(new[] { "switch 0A 1 3.1 25 12 0" }, new SafetySubNode("0Ah", "3.1")))
             {
-                Assert.False(gc.Ui(() => Field<RoundButton>(gc.Form, "hostControl").IsClickable));
+                Assert.False(gc.Ui(() => Field<RoundButton>(gc.Form, "armButton").IsClickable));
                 gc.Do(() => Call(gc.Form, "OnArmClicked", gc.Form, EventArgs.Empty));
                 gc.WaitFor(() => gc.Messages.Count > 0 && gc.State == FormState.Option2);
 
@@ -172,9 +172,9 @@ namespace GunControl.Tests.GunControl
             {
                 GunPlotForm plot = null;
                 gc.OnWindow = form => (plot = form as GunPlotForm) != null && (!Field<bool>(plot, "IsDataCaptured") || Click(Field<Button>(plot, "radButton_Abort")));
-                gc.Click("hostControl");
+                gc.Click("armButton");
                 gc.WaitFor(() => gc.State == FormState.Option4);
-                gc.Click("dispatchPanel");
+                gc.Click("enableButton");
                 gc.WaitFor(() => gc.State == FormState.Option7);
                 gc.WaitFor(() => gc.State == FormState.Option2);
 
@@ -185,10 +185,10 @@ namespace GunControl.Tests.GunControl
                 Assert.True(((GunNode)Program.ControlFire.ActiveString[1]).IsFired);
                 Assert.Contains("Fired", File.ReadAllText(Program.ControlFire.ActiveString.GSIFilePath));
 
-                gc.Click("skipButton");
+                gc.Click("switchCheckButton");
                 gc.WaitFor(() => gc.State == FormState.Option3);
-                Assert.StartsWith("2(1Bh)", gc.Ui(() => Field<TextBox>(gc.Form, "operatorTextBox").Text));
-                Assert.True(gc.Ui(() => Field<RoundButton>(gc.Form, "hostControl").IsClickable));
+                Assert.StartsWith("2(1Bh)", gc.Ui(() => Field<TextBox>(gc.Form, "bottomSwitchTextBox").Text));
+                Assert.True(gc.Ui(() => Field<RoundButton>(gc.Form, "armButton").IsClickable));
             }
         }
 
@@ -224,12 +224,12 @@ namespace GunControl.Tests.GunControl
                 gc.WaitFor(() => gc.State == FormState.Option2);
                 Assert.False(Field<bool>(plot, "m_mineralized"));
 
-                gc.Click("skipButton");
+                gc.Click("switchCheckButton");
                 gc.WaitFor(() => gc.State == FormState.Option3);
-                gc.Click("hostControl");
+                gc.Click("armButton");
                 gc.WaitFor(() => gc.State == FormState.Option9);
                 Assert.StartsWith(Strings2.GunControl_YouAreAboutToArmThisTool, gc.Messages.Single());
-                gc.Click("dispatchPanel");
+                gc.Click("enableButton");
                 gc.WaitFor(() => gc.State == FormState.Option11);
                 gc.WaitFor(() => gc.State == FormState.Option2);
 
@@ -250,21 +250,21 @@ namespace GunControl.Tests.GunControl
                 try
                 {
                     Program.ControlFire.WLSettings.Voltage = 50;
-                    gc.Do(() => Field<RadToggleSwitch>(gc.Form, "gunControlToggle").Value = true);
+                    gc.Do(() => Field<RadToggleSwitch>(gc.Form, "onTheFlyToggle").Value = true);
                     gc.WaitFor(() => gc.Messages.Count == 1);
                     Assert.False(Program.IsOnTheFlyEnabled);
 
                     Program.ControlFire.WLSettings.Voltage = 40;
-                    gc.Do(() => Field<RadToggleSwitch>(gc.Form, "gunControlToggle").Value = true);
-                    gc.WaitFor(() => !gc.Ui(() => Field<RadToggleSwitch>(gc.Form, "gunControlToggle").Value));
+                    gc.Do(() => Field<RadToggleSwitch>(gc.Form, "onTheFlyToggle").Value = true);
+                    gc.WaitFor(() => !gc.Ui(() => Field<RadToggleSwitch>(gc.Form, "onTheFlyToggle").Value));
                     Assert.False(Program.IsOnTheFlyEnabled);
 
                     agree = true;
-                    gc.Do(() => Field<RadToggleSwitch>(gc.Form, "gunControlToggle").Value = true);
+                    gc.Do(() => Field<RadToggleSwitch>(gc.Form, "onTheFlyToggle").Value = true);
                     gc.WaitFor(() => Program.IsOnTheFlyEnabled);
-                    Assert.Equal(Strings2.GunControl_Start, gc.Ui(() => Field<RadButton>(gc.Form, "skipButton").Text));
+                    Assert.Equal(Strings2.GunControl_Start, gc.Ui(() => Field<RadButton>(gc.Form, "switchCheckButton").Text));
 
-                    gc.Click("skipButton");
+                    gc.Click("switchCheckButton");
                     gc.WaitFor(() => gc.State == FormState.Option4);
                     Assert.Equal(3, gc.Panel.Switches[1].State);
                     gc.Click("abortButton");
@@ -283,7 +283,7 @@ namespace GunControl.Tests.GunControl
         private static GunControlWindow CheckedString(string[] switches, params ToolNode[] tools)
         {
             var gc = new GunControlWindow(switches, tools);
-            gc.Click("skipButton");
+            gc.Click("switchCheckButton");
             gc.WaitFor(() => gc.State == FormState.Option3);
             return gc;
         }
