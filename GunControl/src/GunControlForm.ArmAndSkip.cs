@@ -64,13 +64,13 @@ namespace GunControl
                             // baseSwitchCount starting at 0 and on errorLog being empty so they
                             // can append to it.
                             this.armInProgress = true;
-                            this.isOperationRunning = false;
+                            this.isSwitchIdMismatch = false;
                             // The whole string up to and including the selected tool is armed. The
                             // controller walks that many switches.
                             this.availableToolCount = this.activeSwitchCount;
                             this.baseSwitchCount = 0;
-                            this.lastErrorMessage = "";
-                            this.operationCounter = 0;
+                            this.armedSwitchId = "";
+                            this.armedStateId = 0;
                             this.errorLog = "";
 
                             this.CurrentFormState = FormState.Option0;
@@ -83,7 +83,7 @@ namespace GunControl
                             // release-button callback.
                             if (tool is MotorizedReleaseToolNode)
                             {
-                                this.currentNow = this.currentMax = this.errorCount = 0;
+                                this.currentNow = this.currentMax = this.armedVoltage = 0;
                                 Program.ControlFire.ArmERT(this.availableToolCount, this.OnArmPsResult, this.OnArmSwitchResult, this.OnArmCompleted);
                             }
                             else
@@ -175,17 +175,17 @@ namespace GunControl
                             this.armInProgress = this.availableToolCount == this.baseSwitchCount;
                             if (!this.armInProgress)
                                 this.errorLog = this.errorLog + " " + StringHelper.Format("{0} {1}. {2} {3}.", Strings2.Verify_StringCountMismatchExpectedSwitches, this.availableToolCount, Strings2.Verify_SwitchesFound, this.baseSwitchCount);
-                            if (this.availableToolCount == this.baseSwitchCount && !this.isOperationRunning)
+                            if (this.availableToolCount == this.baseSwitchCount && !this.isSwitchIdMismatch)
                             {
                                 int index = this.baseSwitchCount - 1;
                                 string switchId = StringHelper.SwitchIdToString(e.UnitId);
                                 // The reporting unit must match the chosen tool's Id. On a
-                                // mismatch isOperationRunning is set, which keeps the form from
+                                // mismatch isSwitchIdMismatch is set, which keeps the form from
                                 // entering a ready state below.
                                 if (switchId == ActiveString[index].Id)
                                 {
-                                    this.lastErrorMessage = switchId;
-                                    this.operationCounter = e.StateId;
+                                    this.armedSwitchId = switchId;
+                                    this.armedStateId = e.StateId;
 
                                     SetToolState(index, ToolState.Ready, true);
 
@@ -194,9 +194,9 @@ namespace GunControl
                                     {
                                         this.currentNow = e.CurrentNow;
                                         this.currentMax = e.CurrentMax;
-                                        // errorCount receives the voltage reading here, and it is
+                                        // armedVoltage receives the voltage reading here, and it is
                                         // zeroed together with the current values before ArmERT.
-                                        this.errorCount = e.Voltage;
+                                        this.armedVoltage = e.Voltage;
                                         if (AppSettings.IsWarriorStopDepthEnabled)
                                             Program.DataDisplay.SetStopDepthEnabled(true);
                                     }
@@ -204,7 +204,7 @@ namespace GunControl
                                 }
                                 else
                                 {
-                                    this.isOperationRunning = true;
+                                    this.isSwitchIdMismatch = true;
                                     Logger.ShowOperator(StringHelper.Format("Switch {0}. {1}", switchId, Strings2.GunControl_SwitchIdMismatch));
                                 }
                             }
@@ -219,7 +219,7 @@ namespace GunControl
 
                     // The ready state follows the type of the chosen tool: release, plug or any
                     // other tool.
-                    if (this.armInProgress && !this.isOperationRunning)
+                    if (this.armInProgress && !this.isSwitchIdMismatch)
                     {
                         //If we have armed all of the tools
                         ToolNode tool = ActiveString[this.availableToolCount - 1];
@@ -275,7 +275,7 @@ namespace GunControl
                 // processed. activeSwitchCount is cleared so a new tool has to be selected after
                 // the skip.
                 this.armInProgress = true;
-                this.isOperationRunning = false;
+                this.isSwitchIdMismatch = false;
                 this.availableToolCount = this.activeSwitchCount;
                 this.activeSwitchCount = 0;
 
@@ -349,11 +349,11 @@ namespace GunControl
                     }
                     else if (this.CurrentFormState != FormState.Option6)
                     {
-                        // When the failing unit is not the expected tool, isOperationRunning is
+                        // When the failing unit is not the expected tool, isSwitchIdMismatch is
                         // set as in the arm path. The index is not advanced, so it still points at
                         // the expected tool.
                         if (StringHelper.SwitchIdToString(e.UnitId) != ActiveString[this.baseSwitchCount].Id)
-                            this.isOperationRunning = true;
+                            this.isSwitchIdMismatch = true;
                         this.errorLog = this.errorLog + " " + e.Error;
                         Logger.ShowOperator(this.errorLog);
                     }

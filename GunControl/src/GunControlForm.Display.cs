@@ -20,7 +20,7 @@ namespace GunControl
 
                 // Per-sequence state is cleared before ArmERT is called, because its callbacks
                 // read these fields and the switch count must start from zero.
-                isOperationRunning = false;
+                isSwitchIdMismatch = false;
                 // The parameter sets both the active switch count and the number of tools expected
                 // to report during arming.
                 activeSwitchCount = pMaxFishingNeckVoltage;
@@ -28,11 +28,11 @@ namespace GunControl
 
                 baseSwitchCount = 0;
 
-                lastErrorMessage = "";
-                operationCounter = 0;
-                currentNow = (short)0;
-                currentMax = (short)0;
-                errorCount = (short)0;
+                armedSwitchId = "";
+                armedStateId = 0;
+                currentNow = 0;
+                currentMax = 0;
+                armedVoltage = 0;
 
                 CurrentFormState = FormState.Option1;
 
@@ -78,30 +78,30 @@ namespace GunControl
                     // string, using a zero-based index. Example: with 4 tools, the fourth pass
                     // gives index 3.
                     if (availableToolCount == baseSwitchCount)
-                        if (!isOperationRunning)
+                        if (!isSwitchIdMismatch)
                         {
                             int activeStringControlIndex = (int)(baseSwitchCount - 1);
                             string receivedSwitchId = StringHelper.SwitchIdToString(e.UnitId);
-                            // A mismatched switch ID sets isOperationRunning, which blocks closing
+                            // A mismatched switch ID sets isSwitchIdMismatch, which blocks closing
                             // the string and routes the end of this handler away from starting the
                             // arm panel.
                             if (receivedSwitchId == ActiveString[activeStringControlIndex].Id)
                             {
-                                lastErrorMessage = receivedSwitchId;
-                                operationCounter = e.StateId;
+                                armedSwitchId = receivedSwitchId;
+                                armedStateId = e.StateId;
                                 SetToolState(activeStringControlIndex, ToolState.Tested, true);
                                 currentNow = e.CurrentNow;
                                 currentMax = e.CurrentMax;
-                                errorCount = e.Voltage;
+                                armedVoltage = e.Voltage;
 
                                 if (AppSettings.IsWarriorStopDepthEnabled)
                                     Program.DataDisplay.ResetOperatingDepthCounter(true);
 
-                                Program.ControlFire.CloseERT(ActiveString[activeStringControlIndex], operationCounter, new EventHandler<SequenceGenericEventArgs>(OnAttachReleaseToolCompleted));
+                                Program.ControlFire.CloseERT(ActiveString[activeStringControlIndex], armedStateId, new EventHandler<SequenceGenericEventArgs>(OnAttachReleaseToolCompleted));
                             }
                             else
                             {
-                                isOperationRunning = true;
+                                isSwitchIdMismatch = true;
                                 Logger.ShowOperator(StringHelper.Format("Switch {0}. {1}", receivedSwitchId, Strings2.GunControl_SwitchIdMismatch));
                             }
                         }
@@ -127,7 +127,7 @@ namespace GunControl
             // The arm panel starts only while arming is still passing and no ID mismatch has been
             // seen; otherwise Option6 turns into an abort and any other state falls back to
             // Option2.
-            if (armInProgress && !isOperationRunning)
+            if (armInProgress && !isSwitchIdMismatch)
             {
                 CurrentFormState = FormState.Option10;
                 armPanel.PowerOn = true;
@@ -337,7 +337,7 @@ namespace GunControl
             voltageLabel.Text = "V";
             currentLabel.Text = "mA";
             maxCurrentLabel.ForeColor = Color.Black;
-            pollCounter = 0;
+            maxCurrent = 0;
             maxCurrentLabel.Text = Strings2.Common_Max + ": mA";
         }
 
@@ -389,7 +389,7 @@ namespace GunControl
                 // The maximum current turns red above WLSettings.CurrentLimit and is then forced
                 // visible even when speed check hides the other readings.
                 maxCurrentLabel.ForeColor = (pMaxCurrent > WLSettings.CurrentLimit) ? Color.Red : Color.Black;
-                pollCounter = pMaxCurrent;
+                maxCurrent = pMaxCurrent;
                 maxCurrentLabel.Text = StringHelper.Format("{0}: {1} mA", Strings2.Common_Max, pMaxCurrent);
 
                 if (maxCurrentLabel.ForeColor == Color.Red)
@@ -446,9 +446,9 @@ namespace GunControl
         #region Arm Timer
         private void StartArmTimer()
         {
-            // The countdown budget is held in milliseconds in maxCurrent, and an extended setting
+            // The countdown budget is held in milliseconds in armTimeLeftMs, and an extended setting
             // selects the session timeout.
-            maxCurrent = AppSettings.IsArmTimerExtended ? SessionTimeoutMs : LongTimeoutMs;
+            armTimeLeftMs = AppSettings.IsArmTimerExtended ? SessionTimeoutMs : LongTimeoutMs;
 
             timeLabel.Visibility = ElementVisibility.Visible;
             rightSeparator.Visibility = ElementVisibility.Visible;
@@ -468,17 +468,17 @@ namespace GunControl
         {
             // Each tick subtracts the timer interval, so the countdown resolution equals
             // armTimer.Interval.
-            maxCurrent -= armTimer.Interval;
+            armTimeLeftMs -= armTimer.Interval;
             UpdateTimeLeftLabel();
             // Reaching zero or below reports expiry; one overshooting tick still counts as timed
             // out.
-            return maxCurrent <= 0;
+            return armTimeLeftMs <= 0;
         }
 
         private void UpdateTimeLeftLabel()
         {
             // Show it in seconds
-            int T = maxCurrent / 1000;
+            int T = armTimeLeftMs / 1000;
 
             // The seconds are split for display. Example: 125000 ms gives T = 125, so 2 min 5 sec;
             // below one minute only the seconds are shown.

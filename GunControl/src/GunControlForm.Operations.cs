@@ -130,9 +130,9 @@ namespace GunControl
             ToolNode tool = ActiveString[baseSwitchCount - 1];
             CurrentFormState = FormState.Option1;
             if (tool is MotorizedReleaseToolNode)
-                Program.ControlFire.OpenERT(tool, operationCounter, OnFireEnabled);
+                Program.ControlFire.OpenERT(tool, armedStateId, OnFireEnabled);
             else
-                Program.ControlFire.EnableFire(tool, operationCounter, OnFireEnabled);
+                Program.ControlFire.EnableFire(tool, armedStateId, OnFireEnabled);
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace GunControl
         private void ShowErtPlot(bool isReleasing, ToolNode tool)
         {
             Program.ControlFire.CloseCaptureShootingDataPort();
-            short resistance = (short)(currentNow > 0 ? errorCount * 1000 / currentNow : 0);
+            short resistance = (short)(currentNow > 0 ? armedVoltage * 1000 / currentNow : 0);
             using (var plot = new ErtPlotForm(isReleasing, (MotorizedReleaseToolNode)tool, MotorizedReleaseToolNode.VoltageMin, MotorizedReleaseToolNode.VoltageMax, resistance))
                 plot.ShowDialog(this);
             CurrentFormState = FormState.Option2;

@@ -427,7 +427,7 @@ namespace GunControl
                     maxCurrentLabel.ForeColor = Color.Red;
                     maxCurrentLabel.Visibility = ElementVisibility.Visible;
 
-                    SwitchCheck.CheckSwitchSettings(pollCounter);
+                    SwitchCheck.CheckSwitchSettings(maxCurrent);
                 }
                 else
                 {
@@ -476,11 +476,11 @@ namespace GunControl
                     {
                         maxCurrentLabel.ForeColor = Color.Red;
                         maxCurrentLabel.Visibility = ElementVisibility.Visible;
-                        SwitchCheck.ShowSwitchCheckDialog(pollCounter, errorLog, 75);
+                        SwitchCheck.ShowSwitchCheckDialog(maxCurrent, errorLog, 75);
                     }
                     else
                     {
-                        ErrorForm.ShowErrorDialog(Error_SwitchCheckError, errorLog, "", pollCounter);
+                        ErrorForm.ShowErrorDialog(Error_SwitchCheckError, errorLog, "", maxCurrent);
                     }
                 }
 
@@ -492,11 +492,11 @@ namespace GunControl
         #region Switch Check Form State
         private void FinishSwitchCheck(bool isSafetyUnlikely)
         {
-            // A completed check runs again after the poll delay held in pendingIndex; otherwise
+            // A completed check runs again after the poll delay held in pollDelay; otherwise
             // the phase goes back to pending for the next check.
             if (checkPhase == CheckPhase.Complete)
             {
-                StartBlinkTimer(pendingIndex);
+                StartBlinkTimer(pollDelay);
             }
             else
             {

@@ -20,19 +20,19 @@ namespace GunControl
         private const int MaxReconOhms = 250;
         private const int SessionTimeoutMs = 300000;
 
-        private short pollCounter;
+        private short maxCurrent;
         private short currentNow;
         private short currentMax;
-        private short errorCount;
+        private short armedVoltage;
         private int baseSwitchCount;
         private int firedIndex;
         private int availableToolCount;
         private int activeSwitchCount;
         private int selectedIndex;
-        private int maxCurrent;
-        private int pendingIndex;
+        private int armTimeLeftMs;
+        private int pollDelay;
         private bool hasStopDepthTool;
-        private bool isOperationRunning;
+        private bool isSwitchIdMismatch;
         private FormState formState;
         private ToolStringControl armPanel;
         private Timer armTimer;
@@ -79,9 +79,9 @@ namespace GunControl
         public event EventHandler<EventArgs> Completed;
 
         private bool armInProgress = true;
-        private byte operationCounter = 0;
+        private byte armedStateId = 0;
         private string errorLog = "";
-        private string lastErrorMessage = "";
+        private string armedSwitchId = "";
         private Stopwatch depthStopwatch = new Stopwatch();
         private CheckPhase checkPhase = CheckPhase.Pending;
         private IContainer components = null;
@@ -268,8 +268,8 @@ namespace GunControl
                 warriorDepthLabel.Text = StringHelper.Format("{0} ({1})", Strings2.GunControl_WarriorDepth, AppSettings.DepthUnit);
                 hasStopDepthTool = CheckStopDepth();
                 // The depth timer runs every 40 ms when stop depth watching is on, otherwise every
-                // MaxReconOhms ms.
-                depthTimer.Interval = AppSettings.IsWarriorStopDepthEnabled ? 40 : MaxReconOhms;
+                // 250 ms.
+                depthTimer.Interval = AppSettings.IsWarriorStopDepthEnabled ? 40 : 250;
                 // The stopwatch restarts together with the timer so elapsed depth time counts from
                 // when depth display starts.
                 depthStopwatch.Reset();
@@ -297,9 +297,9 @@ namespace GunControl
         {
             // The same poll delay drives both the on-the-fly timer and the blink timer so they
             // tick in step.
-            pendingIndex = GetPollDelay();
-            otfTimer.Interval = pendingIndex;
-            blinkTimer.Interval = pendingIndex;
+            pollDelay = GetPollDelay();
+            otfTimer.Interval = pollDelay;
+            blinkTimer.Interval = pollDelay;
         }
 
         /// <summary>
@@ -347,7 +347,7 @@ namespace GunControl
                 baseSwitchCount = 0;
                 activeSwitchCount = 0;
                 armInProgress = true;
-                lastErrorMessage = "";
+                armedSwitchId = "";
                 // The state is set twice: Option2 first so the display shows guns not checked,
                 // then Option0 for the running operation.
                 CurrentFormState = FormState.Option0;
