@@ -9,7 +9,7 @@ namespace GunControl
 {
     public partial class GunControlForm : RadForm
     {
-        private void AttachFishingNeck(int pMaxFishingNeckVoltage)
+        private void AttachFishingNeck(int pSwitchCount)
         {
             try
             {
@@ -23,7 +23,7 @@ namespace GunControl
                 isSwitchIdMismatch = false;
                 // The parameter sets both the active switch count and the number of tools expected
                 // to report during arming.
-                activeSwitchCount = pMaxFishingNeckVoltage;
+                activeSwitchCount = pSwitchCount;
                 availableToolCount = activeSwitchCount;
 
                 baseSwitchCount = 0;
@@ -59,8 +59,8 @@ namespace GunControl
             // Invoke so every control update below runs on the form's thread.
             if (armButton.InvokeRequired)
             {
-                EventHandler<ArmEventArgs> AddInvoker = new EventHandler<ArmEventArgs>(OnArmEvent);
-                Invoke(AddInvoker, new object[] { AddInvoker, e });
+                EventHandler<ArmEventArgs> d = new EventHandler<ArmEventArgs>(OnArmEvent);
+                Invoke(d, new object[] { d, e });
                 return;
             }
 
@@ -80,7 +80,7 @@ namespace GunControl
                     if (availableToolCount == baseSwitchCount)
                         if (!isSwitchIdMismatch)
                         {
-                            int activeStringControlIndex = (int)(baseSwitchCount - 1);
+                            int activeStringControlIndex = baseSwitchCount - 1;
                             string receivedSwitchId = StringHelper.SwitchIdToString(e.UnitId);
                             // A mismatched switch ID sets isSwitchIdMismatch, which blocks closing
                             // the string and routes the end of this handler away from starting the
@@ -290,7 +290,7 @@ namespace GunControl
 
         private void UpdateToolIndicators()
         {
-            bool isDiverToolFound = ActiveString.IsToolFound(typeof(SafetySubNode));
+            bool isSafetySubFound = ActiveString.IsToolFound(typeof(SafetySubNode));
             bool isReleaseToolFound = ActiveString.IsToolFound(typeof(MotorizedReleaseToolNode));
             bool isGunFound = (ActiveString.IsToolFound(typeof(GunV2Node)) ||
                                 ActiveString.IsToolFound(typeof(GunV3Node)) ||
@@ -306,14 +306,14 @@ namespace GunControl
 
             // The left label shows for any gun, plug, release or safety-sub tool; the right label
             // needs a safety sub or a motorized release tool.
-            ElementVisibility visibility1 = isGunFound || isDiverToolFound || isReleaseToolFound ? ElementVisibility.Visible : ElementVisibility.Collapsed;
-            ElementVisibility visibility2 = isDiverToolFound || isReleaseToolFound ? ElementVisibility.Visible : ElementVisibility.Collapsed;
+            ElementVisibility visibility1 = isGunFound || isSafetySubFound || isReleaseToolFound ? ElementVisibility.Visible : ElementVisibility.Collapsed;
+            ElementVisibility visibility2 = isSafetySubFound || isReleaseToolFound ? ElementVisibility.Visible : ElementVisibility.Collapsed;
 
             leftStatusLabel.Visibility = visibility1;
             rightStatusLabel.Visibility = visibility2;
             ClearSwitchLabels();
 
-            if (isDiverToolFound || isReleaseToolFound || isGunFound)
+            if (isSafetySubFound || isReleaseToolFound || isGunFound)
             {
                 ClearSwitchLabels();
 
@@ -414,23 +414,23 @@ namespace GunControl
 
         private void UpdateProgressBar()
         {
-            int tempVar;
+            int percent;
 
             try
             {
                 // The decimal division throws DivideByZeroException when availableToolCount is 0,
                 // so the catch treats an empty string as complete (100). Example: 3 of 4 switches
                 // armed gives 3/4*100 = 75.
-                tempVar = (int)((decimal)baseSwitchCount / (decimal)availableToolCount * 100);
+                percent = (int)((decimal)baseSwitchCount / (decimal)availableToolCount * 100);
             }
             catch
             {
-                tempVar = 100;
+                percent = 100;
             }
 
             // Out-of-range results, such as more armed switches than tools, show an unknown
             // percentage with a full bar instead of a misleading value.
-            if (tempVar < 0 || tempVar > 100)
+            if (percent < 0 || percent > 100)
             {
                 progressBar.Value1 = 0;
                 progressBar.Value2 = 100;
@@ -438,7 +438,7 @@ namespace GunControl
             }
             else
             {
-                progressBar.Value1 = tempVar;
+                progressBar.Value1 = percent;
             }
         }
         #endregion

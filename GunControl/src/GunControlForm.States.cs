@@ -360,7 +360,7 @@ namespace GunControl
             depthTimer.Start();
         }
 
-        private void OnOperatorMessage(object senter, OperatorEventArgs e)
+        private void OnOperatorMessage(object sender, OperatorEventArgs e)
         {
             if(logTextBox != null)
             {
@@ -382,7 +382,7 @@ namespace GunControl
         {
             // Selection is blocked in Option0, 1, 4, 5, 6, 7, 9, 10, 11 and 12. It is allowed only
             // in the other states, such as Option2, 3 and 13.
-            var visible = !(CurrentFormState != FormState.Option0 && CurrentFormState != FormState.Option1 &&
+            var blocked = !(CurrentFormState != FormState.Option0 && CurrentFormState != FormState.Option1 &&
                           CurrentFormState != FormState.Option4 &&
                           CurrentFormState != FormState.Option5 &&
                           CurrentFormState != FormState.Option6 &&
@@ -391,7 +391,7 @@ namespace GunControl
                           CurrentFormState != FormState.Option10 &&
                           CurrentFormState != FormState.Option12) ||
                          CurrentFormState == FormState.Option11;
-            return visible;
+            return blocked;
         }
     }
 }

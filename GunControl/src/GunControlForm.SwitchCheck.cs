@@ -490,7 +490,7 @@ namespace GunControl
         #endregion // End of Test
 
         #region Switch Check Form State
-        private void FinishSwitchCheck(bool isSafetyUnlikely)
+        private void FinishSwitchCheck(bool abortSequence)
         {
             // A completed check runs again after the poll delay held in pollDelay; otherwise
             // the phase goes back to pending for the next check.
@@ -501,7 +501,7 @@ namespace GunControl
             else
             {
                 checkPhase = CheckPhase.Pending;
-                if (isSafetyUnlikely)
+                if (abortSequence)
                 {
                     StartBlinkTimer();
                 }
