@@ -657,7 +657,7 @@ namespace GunControl
         /// <summary>
         /// A new Job folder was selected.
         /// </summary>
-        private void object_Selected(object sender, EventArgs e)
+        private void controlJobFolderSelector_JobFolderChanged(object sender, EventArgs e)
         {
             this.LoadWscSettings();
             this.UpdateTreeViewNodes();
@@ -666,7 +666,7 @@ namespace GunControl
         /// <summary>
         /// Do this when user double clicks a tool string node
         /// </summary>
-        private void radTreeView1_NodeMouseClick(object sender, RadTreeViewEventArgs e)
+        private void controlToolString_NodeDoubleClick(object sender, RadTreeViewEventArgs e)
         {
             if (e.Node != null)
             {
@@ -765,13 +765,13 @@ namespace GunControl
         {
             try
             {
-                string activePSSettingsFile = Path.Combine(Talvevex.CFSoftware.FileManager.AssemblyPath, "WscSettings.xml");
+                string defaultPSSettingsFile = Path.Combine(Talvevex.CFSoftware.FileManager.AssemblyPath, "WscSettings.xml");
                 string PSSettingsFile = Path.Combine(AppSettings.JobFolderPath, "WscSettings.xml");
                 // The default settings file is copied into the job folder only when the folder has
                 // none and the folder exists. An existing job-folder file is never overwritten.
                 if (!File.Exists(PSSettingsFile))
-                    if (Directory.Exists(AppSettings.JobFolderPath) && File.Exists(activePSSettingsFile)) 
-                        File.Copy(activePSSettingsFile,PSSettingsFile );
+                    if (Directory.Exists(AppSettings.JobFolderPath) && File.Exists(defaultPSSettingsFile)) 
+                        File.Copy(defaultPSSettingsFile,PSSettingsFile );
   
                 // Open the job folder settings file
                 Program.ControlFire.WLSettings.Open(PSSettingsFile);
@@ -895,21 +895,21 @@ namespace GunControl
         /// </summary>
         private void menuItemOnTheFly_Click(object sender, System.EventArgs e)
         {
-            bool isCheked = this.menuItemOnTheFly.IsChecked;
+            bool isChecked = this.menuItemOnTheFly.IsChecked;
 
             // On-the-fly mode is refused above 45 V. For example, a slider at 46 V forces the
             // choice back to disabled, while 45 V is allowed.
-            if (isCheked && this.sliderVoltage.SliderValue > 45f)
+            if (isChecked && this.sliderVoltage.SliderValue > 45f)
             {
-                isCheked = false;
+                isChecked = false;
                 Dialog.ShowInfo(StringHelper.Format("{0} {1}.", Strings2.Main_OTFCannotBeEnabledVoltageAbove, 45));
             }
 
             // On-the-fly stays off until the operator has agreed to its terms.
-            if (isCheked && !OnTheFlyAgreementForm.HasUserAlreadyAgreed)
-                using (var agreement = new OnTheFlyAgreementForm()) isCheked = agreement.ShowDialog() == DialogResult.Yes;
+            if (isChecked && !OnTheFlyAgreementForm.HasUserAlreadyAgreed)
+                using (var agreement = new OnTheFlyAgreementForm()) isChecked = agreement.ShowDialog() == DialogResult.Yes;
 
-            Program.IsOnTheFlyEnabled = isCheked;
+            Program.IsOnTheFlyEnabled = isChecked;
             Dialog.ShowInfo(Program.IsOnTheFlyEnabled ? Strings2.Main_OTFEnabled : Strings2.Main_OTFDisabled);
         }
 
@@ -1190,7 +1190,7 @@ namespace GunControl
 
         #endregion 
 
-        private void controlToolString1_SelectedJobChanged(object sender, Telerik.WinControls.UI.RadTreeViewEventArgs e)
+        private void treeView_SelectedNodeChanged(object sender, Telerik.WinControls.UI.RadTreeViewEventArgs e)
         {
 
             try
@@ -1292,8 +1292,8 @@ namespace GunControl
                 this.pictureBoxNewFolder.Click -= new System.EventHandler(this.pictureBoxNewFolder_Click);
                 this.pictureBoxNewFolder.MouseEnter -= new System.EventHandler(this.pictureBoxNewFolder_MouseEnter);
                 this.pictureBoxNewFolder.MouseLeave -= new System.EventHandler(this.pictureBoxNewFolder_MouseLeave);
-                this.treeView.SelectedNodeChanged -= new Telerik.WinControls.UI.RadTreeView.RadTreeViewEventHandler(this.controlToolString1_SelectedJobChanged);
-                this.controlToolString.NodeDoubleClick -= new System.EventHandler<Telerik.WinControls.UI.RadTreeViewEventArgs>(this.radTreeView1_NodeMouseClick);
+                this.treeView.SelectedNodeChanged -= new Telerik.WinControls.UI.RadTreeView.RadTreeViewEventHandler(this.treeView_SelectedNodeChanged);
+                this.controlToolString.NodeDoubleClick -= new System.EventHandler<Telerik.WinControls.UI.RadTreeViewEventArgs>(this.controlToolString_NodeDoubleClick);
                 this.components.Dispose();
             }
 
@@ -1395,7 +1395,7 @@ namespace GunControl
             this.treeView.ShowLines = true;
             this.treeView.SpacingBetweenNodes = -1;
             this.treeView.ThemeName = "Office2010Blue";
-            this.treeView.SelectedNodeChanged += new Telerik.WinControls.UI.RadTreeView.RadTreeViewEventHandler(this.controlToolString1_SelectedJobChanged);
+            this.treeView.SelectedNodeChanged += new Telerik.WinControls.UI.RadTreeView.RadTreeViewEventHandler(this.treeView_SelectedNodeChanged);
             // 
             // buttonCreate
             // 
@@ -1409,7 +1409,7 @@ namespace GunControl
             // 
             resources.ApplyResources(this.controlJobFolderSelector, "controlJobFolderSelector");
             this.controlJobFolderSelector.Name = "controlJobFolderSelector";
-            this.controlJobFolderSelector.JobFolderChanged += new System.EventHandler<System.EventArgs>(this.object_Selected);
+            this.controlJobFolderSelector.JobFolderChanged += new System.EventHandler<System.EventArgs>(this.controlJobFolderSelector_JobFolderChanged);
             // 
             // pictureBoxNewFolder
             // 
@@ -1763,7 +1763,7 @@ namespace GunControl
             this.controlToolString.IsRihMode = false;
             this.controlToolString.Name = "controlToolString";
             this.controlToolString.TabStop = false;
-            this.controlToolString.NodeDoubleClick += new System.EventHandler<Telerik.WinControls.UI.RadTreeViewEventArgs>(this.radTreeView1_NodeMouseClick);
+            this.controlToolString.NodeDoubleClick += new System.EventHandler<Telerik.WinControls.UI.RadTreeViewEventArgs>(this.controlToolString_NodeDoubleClick);
             // 
             // timer
             // 
