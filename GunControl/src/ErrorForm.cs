@@ -44,7 +44,7 @@ namespace GunControl
         Panel panel;
 
         private List<string> errorMessages = new List<string>();
-        private List<string> defaultMessages = new List<string>();
+        private List<string> detailMessages = new List<string>();
 
         System.ComponentModel.IContainer components = null;
         #endregion
@@ -122,7 +122,7 @@ namespace GunControl
                 Talvevex.Communication.Logger.WriteOperator(log);
             }
 
-            foreach (string log in this.defaultMessages)
+            foreach (string log in this.detailMessages)
             {
                 Talvevex.Communication.Logger.WriteOperator(log);
             }
@@ -134,14 +134,14 @@ namespace GunControl
 
         #region ShowError
 
-        public static void ShowErrorDialog(string sMessage = "", string sErrorMessage = "", string sErrorDetails = "", short assertsFlags = 0)         
+        public static void ShowErrorDialog(string sMessage = "", string sErrorMessage = "", string sErrorDetails = "", short maxCurrent = 0)         
         {
             ErrorForm form = null;
             // Order matters: the first matching marker picks the dialog, so a message holding both
             // an overcurrent and a CRC flag opens OverCurrentError.
             if (StringHelper.ContainsNoCase(sErrorMessage, "OvercurrentDetected=true. "))
             {
-                form = new OverCurrentError(sMessage, assertsFlags, sErrorDetails) ;
+                form = new OverCurrentError(sMessage, maxCurrent, sErrorDetails) ;
             }
             else if (StringHelper.ContainsNoCase(sErrorMessage, "TimeoutNoResponse=true. "))
             {
@@ -202,7 +202,7 @@ namespace GunControl
         /// </summary>
         protected void AddDetailMessage(String message)
         {
-            if (!string.IsNullOrEmpty(message)) defaultMessages.Add(message);
+            if (!string.IsNullOrEmpty(message)) detailMessages.Add(message);
         }
 
         #endregion
@@ -289,14 +289,14 @@ namespace GunControl
             }
             // The Details button shows only when there are details to reveal; the constructor
             // hides it until this first runs on load.
-            buttonDetails.Visible = defaultMessages.Count > 0;
+            buttonDetails.Visible = detailMessages.Count > 0;
 
             if (mIsDetailsShown)
             {
                 builder.LeftIndent = 0;
                 builder.ParagraphAlignment = RadTextAlignment.Left;
 
-                foreach (string message in defaultMessages)
+                foreach (string message in detailMessages)
                 {
                     builder.AddParagraph(message, System.Drawing.Color.Black, "Segoe UI", 14, FontWeights.Normal);
                 }

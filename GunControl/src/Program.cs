@@ -109,11 +109,11 @@ namespace GunControl
             form = null;
             System.Windows.Forms.FormCollection fc = Application.OpenForms;
 
-            foreach (Form fomulario in fc)
+            foreach (Form openForm in fc)
             {
-                if (fomulario.Text == text)
+                if (openForm.Text == text)
                 {
-                    form = fomulario;
+                    form = openForm;
                     break;
                 }
             }

@@ -153,17 +153,17 @@ namespace GunControl
         }
 
         // Displays dialog to user asking if he wants to use the lower current limit:
-        public static void CheckSwitchSettings(short lowestSafeCurrentLimit)
+        public static void CheckSwitchSettings(short maxCurrent)
         {
             // Calculate the lowest possible current using the relation of the current and voltage settings:
-            short lowestSafeCurrentLimit_local = CalculateCurrentLimit(lowestSafeCurrentLimit);
+            short lowestSafeCurrentLimit = CalculateCurrentLimit(maxCurrent);
 
             // The dialog only appears when the safe limit is strictly lower than the present
             // setting; equal or higher goes to the default-settings prompt.
-            if (lowestSafeCurrentLimit_local < WlSettings.CurrentLimit)
+            if (lowestSafeCurrentLimit < WlSettings.CurrentLimit)
             {
                 // Show the dialog, that will give the user an option to switch to the lowest common current limit:
-                using (SwitchCheckForm dialogBox = new SwitchCheckForm(lowestSafeCurrentLimit_local))
+                using (SwitchCheckForm dialogBox = new SwitchCheckForm(lowestSafeCurrentLimit))
                 {
                     // Only the Use button applies the limit; Cancel or closing changes nothing.
                     if (dialogBox.ShowDialog() == DialogResult.Yes)
@@ -199,9 +199,9 @@ namespace GunControl
         }
 
         // Displays Custom Warning Dialog box:
-        public static void ShowSwitchCheckDialog(short channelValue, string message, short maximumRecommendedCI)
+        public static void ShowSwitchCheckDialog(short maxCurrent, string message, short currentLimit)
         {
-            using (SwitchCheckError dialogBox = new SwitchCheckError(channelValue, message, maximumRecommendedCI))
+            using (SwitchCheckError dialogBox = new SwitchCheckError(maxCurrent, message, currentLimit))
             {
                 dialogBox.ShowDialog();
             }
