@@ -67,14 +67,14 @@ namespace GunControl
 
         private string ButtonCloseText
         {
-            get => ((Control)buttonClose).Text;
-            set => ((Control)buttonClose).Text = value;
+            get => buttonClose.Text;
+            set => buttonClose.Text = value;
         }
 
         public MessageDialog(string title = "")
         {
             InitializeComponent();
-            ((Control)this).Text = title;
+            Text = title;
             // Replaces the caption set in the designer, so every instance starts with "&Close"
             // unless a caller overrides it.
             ButtonCloseText = "&Close";
@@ -101,7 +101,7 @@ namespace GunControl
                 // A message that fails StringHelper.IsStringValid is shown as empty; otherwise
                 // leading and trailing whitespace is trimmed.
                 dialog.Message = (StringHelper.IsStringValid(message) ? message.Trim() : "");
-                ((Form)dialog).ShowDialog();
+                dialog.ShowDialog();
             }
         }
 
@@ -117,7 +117,7 @@ namespace GunControl
                 dialog.TextColor = textColor;
                 dialog.Message = (StringHelper.IsStringValid(message) ? message.Trim() : "");
                 dialog.ButtonCloseText = buttonCloseText;
-                ((Form)dialog).ShowDialog();
+                dialog.ShowDialog();
             }
         }
 
@@ -129,9 +129,9 @@ namespace GunControl
                 ParagraphAlignment = (IsTextLeftAligned ? RadTextAlignment.Left : RadTextAlignment.Center)
             };
             paragraphDocument.AddParagraph(Message, TextColor, "Segoe UI", 14d, FontWeights.Normal);
-            ((SpecializedDocumentElementCollection<Section>)textEditor.Document.Sections).Clear();
+            textEditor.Document.Sections.Clear();
             textEditor.Document = paragraphDocument.Document;
-            ((Control)textEditor).Refresh();
+            textEditor.Refresh();
         }
 
         /// <summary>
@@ -140,17 +140,17 @@ namespace GunControl
         /// </summary>
         private void AdjustHeight()
         {
-            ((Control)this).Refresh();
+            Refresh();
             // Reads the scroll range twice: once as laid out now, and again after moving the caret
             // to the end and asking for its view point, which can extend the range. The larger of
             // the two is kept.
-            int num = panelButton.Height + textEditor.RichTextBoxElement.VerticalScrollBar.Maximum;
+            int firstReading = panelButton.Height + textEditor.RichTextBoxElement.VerticalScrollBar.Maximum;
             textEditor.RichTextBoxElement.Document.CaretPosition.MoveToLastPositionInDocument();
             textEditor.RichTextBoxElement.ActiveEditorPresenter.GetViewPointFromDocumentPosition(textEditor.Document.CaretPosition);
-            int num2 = panelButton.Height + textEditor.RichTextBoxElement.VerticalScrollBar.Maximum;
-            int num3 = Math.Max(num, num2);
-            ((Control)this).Height = Math.Max(MinimumHeight, panelButton.Height + num3 + HeightMargin);
-            ((Control)this).Refresh();
+            int secondReading = panelButton.Height + textEditor.RichTextBoxElement.VerticalScrollBar.Maximum;
+            int largerReading = Math.Max(firstReading, secondReading);
+            Height = Math.Max(MinimumHeight, panelButton.Height + largerReading + HeightMargin);
+            Refresh();
         }
 
         protected override void Dispose(bool disposing)
