@@ -76,7 +76,7 @@ namespace GunControl
                             this.CurrentFormState = FormState.Option0;
                             RefreshAll();
                             SetSpeedCheckVisibility(false);
-                            this.armPanel.RebuildTree();
+                            this.toolStringControl.RebuildTree();
                             ResetAllTools();
 
                             // Motorized release tools use the ERT arm sequence, which takes no
@@ -113,7 +113,7 @@ namespace GunControl
                 this.armInProgress = e.Passed;
                 if (this.armInProgress)
                 {
-                    this.armPanel.PowerOn = true;
+                    this.toolStringControl.PowerOn = true;
                 }
                 else
                 {
@@ -230,7 +230,7 @@ namespace GunControl
                         else
                             this.CurrentFormState = FormState.Option4;
 
-                        this.armPanel.RefreshAllNodes();
+                        this.toolStringControl.RefreshAllNodes();
                     }
                     else if (this.CurrentFormState == FormState.Option6)
                         Program.ControlFire.Abort(this.OnAbortCompleted);
@@ -282,7 +282,7 @@ namespace GunControl
                 this.CurrentFormState = FormState.Option0;
                 RefreshAll();
                 UpdateSpeedCheckVisibility();
-                this.armPanel.RebuildTree();
+                this.toolStringControl.RebuildTree();
                 ResetAllTools();
                    
                 Program.ControlFire.Skip(this.availableToolCount, 
@@ -310,7 +310,7 @@ namespace GunControl
                 this.armInProgress = e.Passed;
                 if (this.armInProgress)
                 {
-                    this.armPanel.PowerOn = true;
+                    this.toolStringControl.PowerOn = true;
                     ShowReadings(e.Voltage, e.CurrentNow, e.CurrentMax, true);
                     this.maxCurrentLabel.Text = Strings2.Common_Max + ": mA";
                 }

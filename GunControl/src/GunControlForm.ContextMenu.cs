@@ -37,7 +37,7 @@ namespace GunControl
             string message = StringHelper.Format(
                 "{0} \"{1}\"",
                 Strings2.GunControl_SkipSwitch,
-                armPanel[selectedIndex]);
+                toolStringControl[selectedIndex]);
 
             // selectedIndex is 1-based while ActiveString is indexed from 0.
             ToolNode tool = ActiveString[selectedIndex - 1];

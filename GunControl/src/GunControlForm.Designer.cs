@@ -48,7 +48,7 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       skipSwitchMenuItem = new Telerik.WinControls.UI.RadMenuItem();
       attachNeckMenuItem = new Telerik.WinControls.UI.RadMenuItem();
       switchStatusDisplay = new LegendControl();
-      armPanel = new ToolStringControl();
+      toolStringControl = new ToolStringControl();
       blinkTimer = new System.Windows.Forms.Timer(components);
       ((System.ComponentModel.ISupportInitialize)(logGroupBox)).BeginInit();
       logGroupBox.SuspendLayout();
@@ -351,15 +351,15 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       resources.ApplyResources(switchStatusDisplay, "gunLegend");
       switchStatusDisplay.Name = "gunLegend";
       switchStatusDisplay.TabStop = false;
-      resources.ApplyResources(armPanel, "controlToolString");
+      resources.ApplyResources(toolStringControl, "controlToolString");
       // The tool-string control starts with both ERT and RIH modes off.
-      armPanel.IsERTChecked = false;
-      armPanel.IsRihMode = false;
-      armPanel.Name = "controlToolString";
-      armPanel.TabStop = false;
+      toolStringControl.IsERTChecked = false;
+      toolStringControl.IsRihMode = false;
+      toolStringControl.Name = "controlToolString";
+      toolStringControl.TabStop = false;
       // Right-clicking a node in the tool string runs OnTreeViewContextMenuOpening before the menu
       // appears.
-      armPanel.NodeContextMenuOpening += new System.EventHandler<Telerik.WinControls.UI.TreeViewContextMenuOpeningEventArgs>(OnTreeViewContextMenuOpening);
+      toolStringControl.NodeContextMenuOpening += new System.EventHandler<Telerik.WinControls.UI.TreeViewContextMenuOpeningEventArgs>(OnTreeViewContextMenuOpening);
       // The blink timer's interval comes from ShortDelayMs. Timer.Interval throws if it is set
       // below 1, so that constant must be at least 1.
       blinkTimer.Interval = ShortDelayMs;
@@ -373,7 +373,7 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       Controls.Add(statusStrip);
       Controls.Add(gunControlGroupBox);
       Controls.Add(logGroupBox);
-      Controls.Add(armPanel);
+      Controls.Add(toolStringControl);
       // A fixed border, no maximize box, and the root MaxSize of 800 by 555 together keep the form
       // at its designed size.
       FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;

@@ -83,8 +83,8 @@ namespace GunControl
                             int activeStringControlIndex = baseSwitchCount - 1;
                             string receivedSwitchId = StringHelper.SwitchIdToString(e.UnitId);
                             // A mismatched switch ID sets isSwitchIdMismatch, which blocks closing
-                            // the string and routes the end of this handler away from starting the
-                            // arm panel.
+                            // the string and routes the end of this handler away from powering the
+                            // tool string.
                             if (receivedSwitchId == ActiveString[activeStringControlIndex].Id)
                             {
                                 armedSwitchId = receivedSwitchId;
@@ -124,13 +124,13 @@ namespace GunControl
             // The progress bar is cleared on every arm event, whatever the outcome.
             ResetProgress();
 
-            // The arm panel starts only while arming is still passing and no ID mismatch has been
+            // The tool string is powered only while arming is still passing and no ID mismatch has been
             // seen; otherwise Option6 turns into an abort and any other state falls back to
             // Option2.
             if (armInProgress && !isSwitchIdMismatch)
             {
                 CurrentFormState = FormState.Option10;
-                armPanel.PowerOn = true;
+                toolStringControl.PowerOn = true;
             }
             else if (CurrentFormState == FormState.Option6)
                 Program.ControlFire.Abort(new EventHandler<PSEventArgs>(OnAbortCompleted));

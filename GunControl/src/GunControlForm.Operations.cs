@@ -28,7 +28,7 @@ namespace GunControl
                 return;
             }
             ShowReadings(e.Voltage, e.CurrentNow, e.CurrentMax, false);
-            armPanel.PowerOn = false;
+            toolStringControl.PowerOn = false;
             if (!e.Passed) Logger.ShowOperator(e.Error);
             ResetProgress();
             // The checked switches stay valid after an abort, so the string goes back to the
@@ -60,7 +60,7 @@ namespace GunControl
                 return;
             }
             ShowReadings(e.Voltage, e.CurrentNow, e.CurrentMax, false);
-            armPanel.PowerOn = e.Voltage > 10;
+            toolStringControl.PowerOn = e.Voltage > 10;
             ResetProgress();
             if (CurrentFormState == FormState.Option6)
             {
@@ -166,7 +166,7 @@ namespace GunControl
             {
                 ((GunNode)tool).SetFired();
                 ActiveString.Save();
-                armPanel.UpdateNode(index, true);
+                toolStringControl.UpdateNode(index, true);
                 CurrentFormState = ToolString.IsRelease(tool) ? FormState.Option11 : FormState.Option7;
                 using (var plot = new GunPlotForm(index))
                 {

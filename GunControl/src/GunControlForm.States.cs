@@ -38,7 +38,7 @@ namespace GunControl
                         ConfigureArmControl(false, false);
                         ConfigureFireControl(false, false);
                         abortButton.Enabled = false;
-                        armPanel.PowerOn = false;
+                        toolStringControl.PowerOn = false;
                         UpdateToolDisplay(false);
                         break;
                     case FormState.Option3:

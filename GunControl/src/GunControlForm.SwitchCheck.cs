@@ -116,7 +116,7 @@ namespace GunControl
                 {
                     // The deto result belongs to the switch just counted, hence baseSwitchCount -
                     // 1; with no switch counted yet this index is -1.
-                    armPanel.SetDetoResult((baseSwitchCount - 1), e.SequencePassed, e.DetoValue, e.ErrorMessage, e.DetoText, e.SwitchVoltage);
+                    toolStringControl.SetDetoResult((baseSwitchCount - 1), e.SequencePassed, e.DetoValue, e.ErrorMessage, e.DetoText, e.SwitchVoltage);
                     if (e.SequencePassed) ShowVoltage(e.SwitchVoltage);
                 }
             }
@@ -316,7 +316,7 @@ namespace GunControl
                     ShowReadings(e.Voltage, e.CurrentNow, e.CurrentMax, false);
 
                     // Update state of controls.
-                    this.armPanel.PowerOn = e.Voltage > 10;
+                    this.toolStringControl.PowerOn = e.Voltage > 10;
 
                     if (!string.IsNullOrEmpty(e.Error)) errorLog += " " + e.Error;
                     // Switches are enabled only when the check passed and every available tool
@@ -364,7 +364,7 @@ namespace GunControl
             {
                 CurrentFormState = FormState.Option3;
 
-                armPanel.RefreshAllNodes();
+                toolStringControl.RefreshAllNodes();
 
                 // No switches were found thus close out.
                 if (activeSwitchCount == 0)
@@ -462,7 +462,7 @@ namespace GunControl
                 }
                 else
                 {
-                    armPanel.AppendToolTip(baseSwitchCount - 1, errorLog);
+                    toolStringControl.AppendToolTip(baseSwitchCount - 1, errorLog);
                     Dialog.ShowInfo(errorLog);
                 }
             }

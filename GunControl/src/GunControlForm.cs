@@ -34,7 +34,7 @@ namespace GunControl
         private bool hasStopDepthTool;
         private bool isSwitchIdMismatch;
         private FormState formState;
-        private ToolStringControl armPanel;
+        private ToolStringControl toolStringControl;
         private Timer armTimer;
         private RadGroupBox logGroupBox;
         private RadTextBox logTextBox;
@@ -184,10 +184,10 @@ namespace GunControl
                 onTheFlyToggle.OffText = Strings2.GunControl_Off;
                 UpdateButtonLayout();
                 ToggleOnTheFly();
-                // The arm panel always opens with the release tool check and running in hole mode
+                // The tool string always opens with the release tool check and running in hole mode
                 // on.
-                armPanel.IsERTChecked = true;
-                armPanel.IsRihMode = true;
+                toolStringControl.IsERTChecked = true;
+                toolStringControl.IsRihMode = true;
                 UpdateToolDisplay(false, -1);
                 ResetReleaseStates();
                 ConfigureMenu();
@@ -308,7 +308,7 @@ namespace GunControl
         /// </summary>
         private void ResetAllTools()
         {
-            armPanel.PowerOn = false;
+            toolStringControl.PowerOn = false;
             for (int index = 0; index < ActiveString.Items.Count; index++) SetToolState(index, ToolState.Unknown, false);
         }
 
@@ -320,7 +320,7 @@ namespace GunControl
         {
             ToolNode node = ActiveString[index];
             node.NodeState = state;
-            armPanel.UpdateNode(index, refresh);
+            toolStringControl.UpdateNode(index, refresh);
         }
 
         private void OnSwitchCheckClick(object sender, EventArgs e)
@@ -354,7 +354,7 @@ namespace GunControl
                 RefreshAll();
                 UpdateSpeedCheckVisibility();
                 ResetReleaseStates();
-                armPanel.RebuildTree();
+                toolStringControl.RebuildTree();
                 ResetAllTools();
 
                 // A second switch check after a completed one runs with the temporary wireline
@@ -432,7 +432,7 @@ namespace GunControl
                 // logged as correct and armInProgress is set back to true.
                 if (armInProgress)
                 {
-                    armPanel.PowerOn = true;
+                    toolStringControl.PowerOn = true;
                 }
                 else if (availableToolCount == 0)
                 {

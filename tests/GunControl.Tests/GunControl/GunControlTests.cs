@@ -31,7 +31,7 @@ namespace GunControl.Tests.GunControl
         {
             using (var gc = new GunControlWindow(ThreeSwitches, SafetySubAndTwoGuns()))
             {
-                Assert.Equal(new[] { Strings2.ToolString_PwrOff, "S1(0Ah)", "2(1Bh)", "1(2Ch)" }, gc.Ui(() => Field<TreeView>(Field<ToolStringControl>(gc.Form, "armPanel"), "treeView").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()));
+                Assert.Equal(new[] { Strings2.ToolString_PwrOff, "S1(0Ah)", "2(1Bh)", "1(2Ch)" }, gc.Ui(() => Field<TreeView>(Field<ToolStringControl>(gc.Form, "toolStringControl"), "treeView").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()));
                 Assert.Equal(Strings2.GunControl_GunsNotChecked, gc.Ui(() => Field<RadLabelElement>(gc.Form, "statusLabel").Text));
                 Assert.False(gc.Ui(() => Field<Control>(gc.Main, "buttonVerify").Enabled));
                 Assert.True(gc.Ui(() => { var check = Field<Control>(gc.Form, "switchCheckButton"); return TextRenderer.MeasureText(check.Text, check.Font).Width <= check.Width; }), "The switch check caption is cut");
@@ -55,7 +55,7 @@ namespace GunControl.Tests.GunControl
 
                 Assert.Equal("76.81 °F", gc.Ui(() => Field<RadLabelElement>(gc.Form, "rightStatusLabel").Text));
                 Assert.Contains("12.0", gc.Ui(() => Field<RadTextBox>(gc.Form, "logTextBox").Text));
-                var results = gc.Ui(() => Field<System.Collections.Generic.List<NodeDetoResult>>(Field<ToolStringControl>(gc.Form, "armPanel"), "nodeResults"));
+                var results = gc.Ui(() => Field<System.Collections.Generic.List<NodeDetoResult>>(Field<ToolStringControl>(gc.Form, "toolStringControl"), "nodeResults"));
                 Assert.Equal(new short[] { 0, 40, 40 }, results.Select(r => r.DetoOhms).ToArray());
                 Assert.True(File.Exists(Program.ControlFire.ActiveString.GSIFilePath));
                 Assert.All(Program.ControlFire.ActiveString.Items, tool => Assert.Equal(ToolState.Enabled, tool.NodeState));

@@ -92,7 +92,7 @@ namespace GunControl.Tests.GunControl
         {
             Main.BeginInvoke(new Action(() =>
             {
-                var tree = Field<TreeView>(Field<ToolStringControl>(Form, "armPanel"), "treeView");
+                var tree = Field<TreeView>(Field<ToolStringControl>(Form, "toolStringControl"), "treeView");
                 var bounds = tree.Nodes[index + 1].Bounds;
                 Call(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, bounds.X + 2, bounds.Y + 2, 0));
             }));
