@@ -134,43 +134,43 @@ namespace GunControl
 
         #region ShowError
 
-        public static void ShowErrorDialog(string sMessage = "", string sErrorMessage = "", string sErrorDetails = "", short maxCurrent = 0)         
+        public static void ShowErrorDialog(string sTitle = "", string sErrorMessage = "", string sErrorDetails = "", short maxCurrent = 0)         
         {
             ErrorForm form = null;
             // Order matters: the first matching marker picks the dialog, so a message holding both
             // an overcurrent and a CRC flag opens OverCurrentError.
             if (StringHelper.ContainsNoCase(sErrorMessage, "OvercurrentDetected=true. "))
             {
-                form = new OverCurrentError(sMessage, maxCurrent, sErrorDetails) ;
+                form = new OverCurrentError(sTitle, maxCurrent, sErrorDetails) ;
             }
             else if (StringHelper.ContainsNoCase(sErrorMessage, "TimeoutNoResponse=true. "))
             {
-                form = new NoSwitchResponseError(sMessage, sErrorDetails);
+                form = new NoSwitchResponseError(sTitle, sErrorDetails);
             }
             else if (StringHelper.ContainsNoCase(sErrorMessage, Talvevex.Communication.Strings.TheAdjustableMaxIs))
             {
-                form = new DeltaCurrentError(sMessage, sErrorMessage, sErrorDetails);
+                form = new DeltaCurrentError(sTitle, sErrorMessage, sErrorDetails);
             }
             else if (StringHelper.ContainsNoCase(sErrorMessage, "HostToPerfCrcError=true. ") || StringHelper.ContainsNoCase(sErrorMessage, "PerfToHostCrcError=true. ") ||
                      StringHelper.ContainsNoCase(sErrorMessage, "PerfToSwitchCrcError=true. ") || StringHelper.ContainsNoCase(sErrorMessage, "SwitchToPerfCrcError=true. "))
             {
-                form = new CorruptDataError(sMessage, sErrorMessage, sErrorDetails);
+                form = new CorruptDataError(sTitle, sErrorMessage, sErrorDetails);
             }
             else if (StringHelper.ContainsNoCase(sErrorMessage, "unable to open port") || StringHelper.ContainsNoCase(sErrorMessage, Talvevex.Communication.Strings.Port_CannotOpenPort) ||
                      StringHelper.ContainsNoCase(sErrorMessage, Talvevex.CFSoftware.Strings.TheComPortIsClosedReadingFromSPS))
             {
-                form = new PortOpenError(sMessage, sErrorDetails);                
+                form = new PortOpenError(sTitle, sErrorDetails);                
             }
             else
             {
-                form = new ErrorForm(sMessage) ;
+                form = new ErrorForm(sTitle) ;
                 // A switch check error also tells the operator the tool string is invalid, listed
                 // before the fault text.
-                if (sMessage == Strings2.Error_SwitchCheckError) form.AddErrorMessage(Strings2.Error_InvalidToolString);
+                if (sTitle == Strings2.Error_SwitchCheckError) form.AddErrorMessage(Strings2.Error_InvalidToolString);
                 // With no fault text, point the operator at the log, except for the create and
                 // verify tool string errors, which add nothing here. When sErrorMessage is empty
                 // for those, AddErrorMessage drops it.
-                if (string.IsNullOrEmpty(sErrorMessage) && sMessage != Strings2.Error_CreateToolStringError && sMessage != Strings2.Error_VerifyToolStringError) 
+                if (string.IsNullOrEmpty(sErrorMessage) && sTitle != Strings2.Error_CreateToolStringError && sTitle != Strings2.Error_VerifyToolStringError) 
                     form.AddErrorMessage(Strings2.Error_CheckOperatorLogForDetails);
                 else
                     form.AddErrorMessage(sErrorMessage);                

@@ -448,7 +448,7 @@ namespace GunControl
         {
             // The countdown budget is held in milliseconds in armTimeLeftMs, and an extended setting
             // selects the session timeout.
-            armTimeLeftMs = AppSettings.IsArmTimerExtended ? SessionTimeoutMs : LongTimeoutMs;
+            armTimeLeftMs = AppSettings.IsArmTimerExtended ? ExtendedArmTimeMs : ArmTimeMs;
 
             timeLabel.Visibility = ElementVisibility.Visible;
             rightSeparator.Visibility = ElementVisibility.Visible;
@@ -478,12 +478,12 @@ namespace GunControl
         private void UpdateTimeLeftLabel()
         {
             // Show it in seconds
-            int T = armTimeLeftMs / 1000;
+            int seconds = armTimeLeftMs / 1000;
 
-            // The seconds are split for display. Example: 125000 ms gives T = 125, so 2 min 5 sec;
+            // The seconds are split for display. Example: 125000 ms gives seconds = 125, so 2 min 5 sec;
             // below one minute only the seconds are shown.
-            int sec = T % 60;
-            int min = T / 60;
+            int sec = seconds % 60;
+            int min = seconds / 60;
 
             string strTimeLeft = "";
             if (min > 0)

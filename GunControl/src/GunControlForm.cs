@@ -14,11 +14,11 @@ namespace GunControl
     {
         private const short RetryLimit = 10;
         private const int LogTrimLines = 300;
-        private const int LongTimeoutMs = 15000;
+        private const int ArmTimeMs = 15000;
         private const int ShortDelayMs = 500;
         private const int LongInterval = 3000;
         private const int MaxReconOhms = 250;
-        private const int SessionTimeoutMs = 300000;
+        private const int ExtendedArmTimeMs = 300000;
 
         private short maxCurrent;
         private short currentNow;

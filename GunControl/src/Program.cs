@@ -136,26 +136,26 @@ namespace GunControl
         /// cancel or empty entry returns false with no message, and valueOut is 0 whenever the
         /// result is false.
         /// </summary>
-        public static bool PromptForRangedValue(string value, double min, double max, out double valueOut)
+        public static bool PromptForRangedValue(string valueName, double min, double max, out double valueOut)
         {
             bool IsValidRange = false;
             valueOut = 0;
-            string value2 = Microsoft.VisualBasic.Interaction.InputBox(StringHelper.Format("{0} {1}. {2}: {3}. {4}: {5}.\n\n{6}", Strings2.SpecifyMaxValueFor, value,
+            string input = Microsoft.VisualBasic.Interaction.InputBox(StringHelper.Format("{0} {1}. {2}: {3}. {4}: {5}.\n\n{6}", Strings2.SpecifyMaxValueFor, valueName,
                 Strings2.MinimumAbbrev, min.ToString(StringHelper.InvariantCulture),
                 Strings2.Common_Max, max.ToString(StringHelper.InvariantCulture),
                 Strings2.UseDotToRepresentDecimalPoint));
 
-            if (!string.IsNullOrEmpty(value2))
+            if (!string.IsNullOrEmpty(input))
             {
-                double value2Parsed;
+                double parsedValue;
                 // Only digits and a dot are accepted, with no sign, thousands separator or
                 // exponent, so negative input is rejected as invalid even if min is below zero;
                 // for example "1,5" fails.
-                if (System.Double.TryParse(value2, NumberStyles.AllowDecimalPoint, StringHelper.InvariantCulture, out value2Parsed))
+                if (System.Double.TryParse(input, NumberStyles.AllowDecimalPoint, StringHelper.InvariantCulture, out parsedValue))
                 {
-                    if (value2Parsed >= min && value2Parsed <= max)
+                    if (parsedValue >= min && parsedValue <= max)
                     {
-                        valueOut = value2Parsed;
+                        valueOut = parsedValue;
                         IsValidRange = true;
                     }
                     else
