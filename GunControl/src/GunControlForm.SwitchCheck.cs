@@ -476,7 +476,7 @@ namespace GunControl
                     {
                         maxCurrentLabel.ForeColor = Color.Red;
                         maxCurrentLabel.Visibility = ElementVisibility.Visible;
-                        SwitchCheck.ShowSwitchCheckDialog(maxCurrent, errorLog, 75);
+                        SwitchCheck.ShowSwitchCheckDialog(maxCurrent, errorLog, SwitchCheck.DefaultCurrentLimit);
                     }
                     else
                     {
