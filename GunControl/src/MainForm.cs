@@ -24,7 +24,7 @@ namespace GunControl
         /// <summary>
         /// Firmware Revision
         /// </summary>
-        private string performFirmwareRevision = "0.0";
+        private string perfFirmwareRevision = "0.0";
         /// <summary>
         /// The saved port, kept for the next start while offline mode blanks it.
         /// </summary>
@@ -395,13 +395,13 @@ namespace GunControl
             MainForm.AppSettings.ComPort = "";
             // The port and revision are reset first, so a cancelled selector leaves "no port" and
             // "0.0".
-            this.performFirmwareRevision = "0.0";
+            this.perfFirmwareRevision = "0.0";
             this.SetPerfUsb(false);
             this.PopulatePortToolstrip();
             using (PortSelectorForm formPort = new PortSelectorForm())
             { 
                 formPort.ShowDialog();
-                this.performFirmwareRevision = formPort.Revision;
+                this.perfFirmwareRevision = formPort.Revision;
             }
 
             this.CleanComputerMemory();
@@ -409,7 +409,7 @@ namespace GunControl
             if (this.IsPortSelected)
             {
                 this.SetPerfUsb(true);
-                Logger.WriteOperator("Connected to " + MainForm.AppSettings.ComPort + ", ControlFire Board Firmware v. " + this.performFirmwareRevision);
+                Logger.WriteOperator("Connected to " + MainForm.AppSettings.ComPort + ", ControlFire Board Firmware v. " + this.perfFirmwareRevision);
             }
             else
             {
@@ -569,7 +569,7 @@ namespace GunControl
                 // Computer is connected
                 this.SetPerfUsb(true);
                 this.PopulatePortToolstrip();
-                Logger.WriteOperator("Connected to " + AppSettings.ComPort + ", ControlFire Board Firmware v. " + this.performFirmwareRevision);
+                Logger.WriteOperator("Connected to " + AppSettings.ComPort + ", ControlFire Board Firmware v. " + this.perfFirmwareRevision);
 
                 if (MainForm.AppSettings.CheckPerfUnitFirmware)
                 {
@@ -602,7 +602,7 @@ namespace GunControl
                 QueryPerfRevision queryRevision = new QueryPerfRevision();
                 // The revision field is updated by reference and is displayed by
                 // PopulatePortToolstrip below.
-                result = queryRevision.Start(AppSettings.ComPort, ref this.performFirmwareRevision);
+                result = queryRevision.Start(AppSettings.ComPort, ref this.perfFirmwareRevision);
 
                 if (result == false)
                     Logger.WriteOperator(StringHelper.Format("Cannot query the ControlFire Board firmware. Port {0} is not responding.\n\n{1}", AppSettings.ComPort, queryRevision.Error));
@@ -621,7 +621,7 @@ namespace GunControl
             // "0.0" (no answer yet) parses to 0 and skips the prompt entirely. Parsing with the
             // invariant culture keeps "6.2" readable on systems whose decimal separator is a
             // comma. Example: 6.2 is below 6.3 and prompts the user, while 6.3 or higher does not.
-            float revision = float.Parse(this.performFirmwareRevision, StringHelper.InvariantCulture);
+            float revision = float.Parse(this.perfFirmwareRevision, StringHelper.InvariantCulture);
             if (revision != 0 && revision < 6.3f)
             {
                 using (PerfUnitFirmwareCheckForm form = new PerfUnitFirmwareCheckForm())
@@ -852,7 +852,7 @@ namespace GunControl
         private void PopulatePortToolstrip()
         {
             this.buttonQueryRevision.Enabled = this.IsPortSelected;
-            this.buttonQueryRevision.Text = StringHelper.Format("{0} v. {1}", Strings2.Main_CFBoardFirmware, this.performFirmwareRevision);
+            this.buttonQueryRevision.Text = StringHelper.Format("{0} v. {1}", Strings2.Main_CFBoardFirmware, this.perfFirmwareRevision);
 
             // With no port selected, the button shows the "click to select" prompt instead of a
             // port name.

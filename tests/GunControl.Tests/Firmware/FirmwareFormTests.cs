@@ -150,7 +150,7 @@ namespace GunControl.Tests.Firmware
                 using (var main = new MainForm())
                     foreach (string revision in new[] { "6.2", "6.3" })
                     {
-                        typeof(MainForm).GetField("performFirmwareRevision", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(main, revision);
+                        typeof(MainForm).GetField("perfFirmwareRevision", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(main, revision);
                         Call(main, "CheckForBootloaderStatus");
                     }
             }, (form, shown) =>
