@@ -44,7 +44,7 @@ namespace GunControl
         Panel panel;
 
         private List<string> errorMessages = new List<string>();
-        private List<string> defaultMessages = new List<string>();
+        private List<string> detailMessages = new List<string>();
 
         System.ComponentModel.IContainer components = null;
         #endregion
@@ -122,7 +122,7 @@ namespace GunControl
                 Talvevex.Communication.Logger.WriteOperator(log);
             }
 
-            foreach (string log in this.defaultMessages)
+            foreach (string log in this.detailMessages)
             {
                 Talvevex.Communication.Logger.WriteOperator(log);
             }
@@ -134,43 +134,43 @@ namespace GunControl
 
         #region ShowError
 
-        public static void ShowErrorDialog(string sMessage = "", string sErrorMessage = "", string sErrorDetails = "", short assertsFlags = 0)         
+        public static void ShowErrorDialog(string sTitle = "", string sErrorMessage = "", string sErrorDetails = "", short maxCurrent = 0)         
         {
             ErrorForm form = null;
             // Order matters: the first matching marker picks the dialog, so a message holding both
             // an overcurrent and a CRC flag opens OverCurrentError.
             if (StringHelper.ContainsNoCase(sErrorMessage, "OvercurrentDetected=true. "))
             {
-                form = new OverCurrentError(sMessage, assertsFlags, sErrorDetails) ;
+                form = new OverCurrentError(sTitle, maxCurrent, sErrorDetails) ;
             }
             else if (StringHelper.ContainsNoCase(sErrorMessage, "TimeoutNoResponse=true. "))
             {
-                form = new NoSwitchResponseError(sMessage, sErrorDetails);
+                form = new NoSwitchResponseError(sTitle, sErrorDetails);
             }
             else if (StringHelper.ContainsNoCase(sErrorMessage, Talvevex.Communication.Strings.TheAdjustableMaxIs))
             {
-                form = new DeltaCurrentError(sMessage, sErrorMessage, sErrorDetails);
+                form = new DeltaCurrentError(sTitle, sErrorMessage, sErrorDetails);
             }
             else if (StringHelper.ContainsNoCase(sErrorMessage, "HostToPerfCrcError=true. ") || StringHelper.ContainsNoCase(sErrorMessage, "PerfToHostCrcError=true. ") ||
                      StringHelper.ContainsNoCase(sErrorMessage, "PerfToSwitchCrcError=true. ") || StringHelper.ContainsNoCase(sErrorMessage, "SwitchToPerfCrcError=true. "))
             {
-                form = new CorruptDataError(sMessage, sErrorMessage, sErrorDetails);
+                form = new CorruptDataError(sTitle, sErrorMessage, sErrorDetails);
             }
             else if (StringHelper.ContainsNoCase(sErrorMessage, "unable to open port") || StringHelper.ContainsNoCase(sErrorMessage, Talvevex.Communication.Strings.Port_CannotOpenPort) ||
                      StringHelper.ContainsNoCase(sErrorMessage, Talvevex.CFSoftware.Strings.TheComPortIsClosedReadingFromSPS))
             {
-                form = new PortOpenError(sMessage, sErrorDetails);                
+                form = new PortOpenError(sTitle, sErrorDetails);                
             }
             else
             {
-                form = new ErrorForm(sMessage) ;
+                form = new ErrorForm(sTitle) ;
                 // A switch check error also tells the operator the tool string is invalid, listed
                 // before the fault text.
-                if (sMessage == Strings2.Error_SwitchCheckError) form.AddErrorMessage(Strings2.Error_InvalidToolString);
+                if (sTitle == Strings2.Error_SwitchCheckError) form.AddErrorMessage(Strings2.Error_InvalidToolString);
                 // With no fault text, point the operator at the log, except for the create and
                 // verify tool string errors, which add nothing here. When sErrorMessage is empty
                 // for those, AddErrorMessage drops it.
-                if (string.IsNullOrEmpty(sErrorMessage) && sMessage != Strings2.Error_CreateToolStringError && sMessage != Strings2.Error_VerifyToolStringError) 
+                if (string.IsNullOrEmpty(sErrorMessage) && sTitle != Strings2.Error_CreateToolStringError && sTitle != Strings2.Error_VerifyToolStringError) 
                     form.AddErrorMessage(Strings2.Error_CheckOperatorLogForDetails);
                 else
                     form.AddErrorMessage(sErrorMessage);                
@@ -202,7 +202,7 @@ namespace GunControl
         /// </summary>
         protected void AddDetailMessage(String message)
         {
-            if (!string.IsNullOrEmpty(message)) defaultMessages.Add(message);
+            if (!string.IsNullOrEmpty(message)) detailMessages.Add(message);
         }
 
         #endregion
@@ -289,14 +289,14 @@ namespace GunControl
             }
             // The Details button shows only when there are details to reveal; the constructor
             // hides it until this first runs on load.
-            buttonDetails.Visible = defaultMessages.Count > 0;
+            buttonDetails.Visible = detailMessages.Count > 0;
 
             if (mIsDetailsShown)
             {
                 builder.LeftIndent = 0;
                 builder.ParagraphAlignment = RadTextAlignment.Left;
 
-                foreach (string message in defaultMessages)
+                foreach (string message in detailMessages)
                 {
                     builder.AddParagraph(message, System.Drawing.Color.Black, "Segoe UI", 14, FontWeights.Normal);
                 }

@@ -28,7 +28,7 @@ namespace GunControl
                 return;
             }
             ShowReadings(e.Voltage, e.CurrentNow, e.CurrentMax, false);
-            armPanel.PowerOn = false;
+            toolStringControl.PowerOn = false;
             if (!e.Passed) Logger.ShowOperator(e.Error);
             ResetProgress();
             // The checked switches stay valid after an abort, so the string goes back to the
@@ -60,7 +60,7 @@ namespace GunControl
                 return;
             }
             ShowReadings(e.Voltage, e.CurrentNow, e.CurrentMax, false);
-            armPanel.PowerOn = e.Voltage > 10;
+            toolStringControl.PowerOn = e.Voltage > 10;
             ResetProgress();
             if (CurrentFormState == FormState.Option6)
             {
@@ -130,9 +130,9 @@ namespace GunControl
             ToolNode tool = ActiveString[baseSwitchCount - 1];
             CurrentFormState = FormState.Option1;
             if (tool is MotorizedReleaseToolNode)
-                Program.ControlFire.OpenERT(tool, operationCounter, OnFireEnabled);
+                Program.ControlFire.OpenERT(tool, armedStateId, OnFireEnabled);
             else
-                Program.ControlFire.EnableFire(tool, operationCounter, OnFireEnabled);
+                Program.ControlFire.EnableFire(tool, armedStateId, OnFireEnabled);
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace GunControl
             {
                 ((GunNode)tool).SetFired();
                 ActiveString.Save();
-                armPanel.UpdateNode(index, true);
+                toolStringControl.UpdateNode(index, true);
                 CurrentFormState = ToolString.IsRelease(tool) ? FormState.Option11 : FormState.Option7;
                 using (var plot = new GunPlotForm(index))
                 {
@@ -188,7 +188,7 @@ namespace GunControl
         private void ShowErtPlot(bool isReleasing, ToolNode tool)
         {
             Program.ControlFire.CloseCaptureShootingDataPort();
-            short resistance = (short)(currentNow > 0 ? errorCount * 1000 / currentNow : 0);
+            short resistance = (short)(currentNow > 0 ? armedVoltage * 1000 / currentNow : 0);
             using (var plot = new ErtPlotForm(isReleasing, (MotorizedReleaseToolNode)tool, MotorizedReleaseToolNode.VoltageMin, MotorizedReleaseToolNode.VoltageMax, resistance))
                 plot.ShowDialog(this);
             CurrentFormState = FormState.Option2;

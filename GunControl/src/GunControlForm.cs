@@ -14,50 +14,50 @@ namespace GunControl
     {
         private const short RetryLimit = 10;
         private const int LogTrimLines = 300;
-        private const int LongTimeoutMs = 15000;
+        private const int ArmTimeMs = 15000;
         private const int ShortDelayMs = 500;
         private const int LongInterval = 3000;
         private const int MaxReconOhms = 250;
-        private const int SessionTimeoutMs = 300000;
+        private const int ExtendedArmTimeMs = 300000;
 
-        private short pollCounter;
+        private short maxCurrent;
         private short currentNow;
         private short currentMax;
-        private short errorCount;
+        private short armedVoltage;
         private int baseSwitchCount;
         private int firedIndex;
         private int availableToolCount;
         private int activeSwitchCount;
         private int selectedIndex;
-        private int maxCurrent;
-        private int pendingIndex;
+        private int armTimeLeftMs;
+        private int pollDelay;
         private bool hasStopDepthTool;
-        private bool isOperationRunning;
+        private bool isSwitchIdMismatch;
         private FormState formState;
-        private ToolStringControl armPanel;
-        private Timer depthTimer;
-        private RadGroupBox switchGroupBox;
-        private RadTextBox logTextBox;
+        private ToolStringControl toolStringControl;
+        private Timer armTimer;
         private RadGroupBox logGroupBox;
-        private RadButton skipButton;
+        private RadTextBox logTextBox;
+        private RadGroupBox gunControlGroupBox;
+        private RadButton switchCheckButton;
         private RadGroupBox armGroupBox;
         private RadButton abortButton;
         private RadStatusStrip statusStrip;
-        private RadLabelElement voltageLabel;
+        private RadLabelElement statusLabel;
         private CommandBarSeparator voltageSeparator;
         private RadProgressBarElement progressBar;
         private CommandBarSeparator currentSeparator;
-        private RadLabelElement currentLabel;
+        private RadLabelElement voltageLabel;
         private CommandBarSeparator currentMaxSeparator;
-        private RadLabelElement currentMaxLabel;
+        private RadLabelElement currentLabel;
         private CommandBarSeparator maxSeparator;
         private RadLabelElement maxCurrentLabel;
         private CommandBarSeparator timeSeparator;
         private RadLabelElement timeLabel;
-        private RoundButton dispatchPanel;
-        private RoundButton hostControl;
+        private RoundButton enableButton;
+        private RoundButton armButton;
         private LegendControl switchStatusDisplay;
-        private Timer intervalTimer;
+        private Timer depthTimer;
         private RadLabel warriorDepthLabel;
         private TextBox warriorDepthTextBox;
         private Timer otfTimer;
@@ -66,22 +66,22 @@ namespace GunControl
         private RadLabelElement rightStatusLabel;
         private CommandBarSeparator rightSeparator;
         private Office2010BlueTheme officeTheme;
-        private TextBox operatorTextBox;
-        private RadLabel titleLabel;
+        private TextBox bottomSwitchTextBox;
+        private RadLabel stopDepthLabel;
         private RadContextMenu contextMenu;
         private RadMenuItem skipSwitchMenuItem;
         private RadMenuItem attachNeckMenuItem;
-        private RadToggleSwitch gunControlToggle;
-        private RadLabel statusLabel;
-        private TextBox commandTextBox;
+        private RadToggleSwitch onTheFlyToggle;
+        private RadLabel onTheFlyLabel;
+        private TextBox stopDepthTextBox;
         private Timer blinkTimer;
 
         public event EventHandler<EventArgs> Completed;
 
         private bool armInProgress = true;
-        private byte operationCounter = 0;
+        private byte armedStateId = 0;
         private string errorLog = "";
-        private string lastErrorMessage = "";
+        private string armedSwitchId = "";
         private Stopwatch depthStopwatch = new Stopwatch();
         private CheckPhase checkPhase = CheckPhase.Pending;
         private IContainer components = null;
@@ -176,18 +176,18 @@ namespace GunControl
                 // Chinese text needs a font two points smaller on the two round buttons.
                 if (AppSettings.Language == "zh")
                 {
-                    hostControl.FontSize = hostControl.FontSize - 2;
-                    dispatchPanel.FontSize = dispatchPanel.FontSize - 2;
+                    armButton.FontSize = armButton.FontSize - 2;
+                    enableButton.FontSize = enableButton.FontSize - 2;
                 }
                 UpdateTimerIntervals();
-                gunControlToggle.OnText = Strings2.GunControl_On;
-                gunControlToggle.OffText = Strings2.GunControl_Off;
+                onTheFlyToggle.OnText = Strings2.GunControl_On;
+                onTheFlyToggle.OffText = Strings2.GunControl_Off;
                 UpdateButtonLayout();
                 ToggleOnTheFly();
-                // The arm panel always opens with the release tool check and running in hole mode
+                // The tool string always opens with the release tool check and running in hole mode
                 // on.
-                armPanel.IsERTChecked = true;
-                armPanel.IsRihMode = true;
+                toolStringControl.IsERTChecked = true;
+                toolStringControl.IsRihMode = true;
                 UpdateToolDisplay(false, -1);
                 ResetReleaseStates();
                 ConfigureMenu();
@@ -229,7 +229,7 @@ namespace GunControl
                     // Timers are stopped before the tools are reset so no tick can update tool
                     // state after the reset.
                     StopArmTimer();
-                    intervalTimer.Stop();
+                    depthTimer.Stop();
                     ResetAllTools();
                     if (AppSettings.IsWarriorStopDepthEnabled) Program.DataDisplay.ActivateWarriorStopDepth(true);
                     // Completed is raised only when the close goes ahead, never when it is
@@ -268,13 +268,13 @@ namespace GunControl
                 warriorDepthLabel.Text = StringHelper.Format("{0} ({1})", Strings2.GunControl_WarriorDepth, AppSettings.DepthUnit);
                 hasStopDepthTool = CheckStopDepth();
                 // The depth timer runs every 40 ms when stop depth watching is on, otherwise every
-                // MaxReconOhms ms.
-                intervalTimer.Interval = AppSettings.IsWarriorStopDepthEnabled ? 40 : MaxReconOhms;
+                // 250 ms.
+                depthTimer.Interval = AppSettings.IsWarriorStopDepthEnabled ? 40 : 250;
                 // The stopwatch restarts together with the timer so elapsed depth time counts from
                 // when depth display starts.
                 depthStopwatch.Reset();
                 depthStopwatch.Start();
-                intervalTimer.Start();
+                depthTimer.Start();
                 if (AppSettings.IsWarriorStopDepthEnabled) Program.DataDisplay.ActivateWarriorStopDepth(false);
             }
         }
@@ -283,12 +283,12 @@ namespace GunControl
         {
             if (Program.IsOnTheFlyEnabled)
             {
-                skipButton.ButtonElement.ToolTipText = string.Format("{0}\n\n{1}", Strings2.GunControl_RunsSwitchCheckAndArm, Strings2.GunControl_RightClickSwitchToSkip);
+                switchCheckButton.ButtonElement.ToolTipText = string.Format("{0}\n\n{1}", Strings2.GunControl_RunsSwitchCheckAndArm, Strings2.GunControl_RightClickSwitchToSkip);
                 abortButton.ButtonElement.ToolTipText = string.Format("{0}\n\n{1}", Strings2.GunControl_AbortsOnTheFly, Strings2.GunControl_RightClickSwitchToSkip);
             }
             else
             {
-                skipButton.ButtonElement.ToolTipText = string.Format("{0}\n\n{1}", Strings2.GunControl_ReadsStatusSwitchesInString, Strings2.GunControl_RightClickSwitchToSkip);
+                switchCheckButton.ButtonElement.ToolTipText = string.Format("{0}\n\n{1}", Strings2.GunControl_ReadsStatusSwitchesInString, Strings2.GunControl_RightClickSwitchToSkip);
                 abortButton.ButtonElement.ToolTipText = string.Format("{0}\n\n{1}", Strings2.GunControl_StopsCurrentOperation, Strings2.GunControl_RightClickSwitchToSkip);
             }
         }
@@ -297,9 +297,9 @@ namespace GunControl
         {
             // The same poll delay drives both the on-the-fly timer and the blink timer so they
             // tick in step.
-            pendingIndex = GetPollDelay();
-            otfTimer.Interval = pendingIndex;
-            blinkTimer.Interval = pendingIndex;
+            pollDelay = GetPollDelay();
+            otfTimer.Interval = pollDelay;
+            blinkTimer.Interval = pollDelay;
         }
 
         /// <summary>
@@ -308,7 +308,7 @@ namespace GunControl
         /// </summary>
         private void ResetAllTools()
         {
-            armPanel.PowerOn = false;
+            toolStringControl.PowerOn = false;
             for (int index = 0; index < ActiveString.Items.Count; index++) SetToolState(index, ToolState.Unknown, false);
         }
 
@@ -320,7 +320,7 @@ namespace GunControl
         {
             ToolNode node = ActiveString[index];
             node.NodeState = state;
-            armPanel.UpdateNode(index, refresh);
+            toolStringControl.UpdateNode(index, refresh);
         }
 
         private void OnSwitchCheckClick(object sender, EventArgs e)
@@ -347,14 +347,14 @@ namespace GunControl
                 baseSwitchCount = 0;
                 activeSwitchCount = 0;
                 armInProgress = true;
-                lastErrorMessage = "";
+                armedSwitchId = "";
                 // The state is set twice: Option2 first so the display shows guns not checked,
                 // then Option0 for the running operation.
                 CurrentFormState = FormState.Option0;
                 RefreshAll();
                 UpdateSpeedCheckVisibility();
                 ResetReleaseStates();
-                armPanel.RebuildTree();
+                toolStringControl.RebuildTree();
                 ResetAllTools();
 
                 // A second switch check after a completed one runs with the temporary wireline
@@ -410,7 +410,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<PSEventArgs> function = new EventHandler<PSEventArgs>(OnSequenceUpdate);
                     // Re-enters this handler on the UI thread when called from a worker thread;
@@ -432,7 +432,7 @@ namespace GunControl
                 // logged as correct and armInProgress is set back to true.
                 if (armInProgress)
                 {
-                    armPanel.PowerOn = true;
+                    toolStringControl.PowerOn = true;
                 }
                 else if (availableToolCount == 0)
                 {

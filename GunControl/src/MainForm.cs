@@ -24,7 +24,7 @@ namespace GunControl
         /// <summary>
         /// Firmware Revision
         /// </summary>
-        private string performFirmwareRevision = "0.0";
+        private string perfFirmwareRevision = "0.0";
         /// <summary>
         /// The saved port, kept for the next start while offline mode blanks it.
         /// </summary>
@@ -395,13 +395,13 @@ namespace GunControl
             MainForm.AppSettings.ComPort = "";
             // The port and revision are reset first, so a cancelled selector leaves "no port" and
             // "0.0".
-            this.performFirmwareRevision = "0.0";
+            this.perfFirmwareRevision = "0.0";
             this.SetPerfUsb(false);
             this.PopulatePortToolstrip();
             using (PortSelectorForm formPort = new PortSelectorForm())
             { 
                 formPort.ShowDialog();
-                this.performFirmwareRevision = formPort.Revision;
+                this.perfFirmwareRevision = formPort.Revision;
             }
 
             this.CleanComputerMemory();
@@ -409,7 +409,7 @@ namespace GunControl
             if (this.IsPortSelected)
             {
                 this.SetPerfUsb(true);
-                Logger.WriteOperator("Connected to " + MainForm.AppSettings.ComPort + ", ControlFire Board Firmware v. " + this.performFirmwareRevision);
+                Logger.WriteOperator("Connected to " + MainForm.AppSettings.ComPort + ", ControlFire Board Firmware v. " + this.perfFirmwareRevision);
             }
             else
             {
@@ -569,7 +569,7 @@ namespace GunControl
                 // Computer is connected
                 this.SetPerfUsb(true);
                 this.PopulatePortToolstrip();
-                Logger.WriteOperator("Connected to " + AppSettings.ComPort + ", ControlFire Board Firmware v. " + this.performFirmwareRevision);
+                Logger.WriteOperator("Connected to " + AppSettings.ComPort + ", ControlFire Board Firmware v. " + this.perfFirmwareRevision);
 
                 if (MainForm.AppSettings.CheckPerfUnitFirmware)
                 {
@@ -602,7 +602,7 @@ namespace GunControl
                 QueryPerfRevision queryRevision = new QueryPerfRevision();
                 // The revision field is updated by reference and is displayed by
                 // PopulatePortToolstrip below.
-                result = queryRevision.Start(AppSettings.ComPort, ref this.performFirmwareRevision);
+                result = queryRevision.Start(AppSettings.ComPort, ref this.perfFirmwareRevision);
 
                 if (result == false)
                     Logger.WriteOperator(StringHelper.Format("Cannot query the ControlFire Board firmware. Port {0} is not responding.\n\n{1}", AppSettings.ComPort, queryRevision.Error));
@@ -621,7 +621,7 @@ namespace GunControl
             // "0.0" (no answer yet) parses to 0 and skips the prompt entirely. Parsing with the
             // invariant culture keeps "6.2" readable on systems whose decimal separator is a
             // comma. Example: 6.2 is below 6.3 and prompts the user, while 6.3 or higher does not.
-            float revision = float.Parse(this.performFirmwareRevision, StringHelper.InvariantCulture);
+            float revision = float.Parse(this.perfFirmwareRevision, StringHelper.InvariantCulture);
             if (revision != 0 && revision < 6.3f)
             {
                 using (PerfUnitFirmwareCheckForm form = new PerfUnitFirmwareCheckForm())
@@ -657,7 +657,7 @@ namespace GunControl
         /// <summary>
         /// A new Job folder was selected.
         /// </summary>
-        private void object_Selected(object sender, EventArgs e)
+        private void controlJobFolderSelector_JobFolderChanged(object sender, EventArgs e)
         {
             this.LoadWscSettings();
             this.UpdateTreeViewNodes();
@@ -666,7 +666,7 @@ namespace GunControl
         /// <summary>
         /// Do this when user double clicks a tool string node
         /// </summary>
-        private void radTreeView1_NodeMouseClick(object sender, RadTreeViewEventArgs e)
+        private void controlToolString_NodeDoubleClick(object sender, RadTreeViewEventArgs e)
         {
             if (e.Node != null)
             {
@@ -765,13 +765,13 @@ namespace GunControl
         {
             try
             {
-                string activePSSettingsFile = Path.Combine(Talvevex.CFSoftware.FileManager.AssemblyPath, "WscSettings.xml");
+                string defaultPSSettingsFile = Path.Combine(Talvevex.CFSoftware.FileManager.AssemblyPath, "WscSettings.xml");
                 string PSSettingsFile = Path.Combine(AppSettings.JobFolderPath, "WscSettings.xml");
                 // The default settings file is copied into the job folder only when the folder has
                 // none and the folder exists. An existing job-folder file is never overwritten.
                 if (!File.Exists(PSSettingsFile))
-                    if (Directory.Exists(AppSettings.JobFolderPath) && File.Exists(activePSSettingsFile)) 
-                        File.Copy(activePSSettingsFile,PSSettingsFile );
+                    if (Directory.Exists(AppSettings.JobFolderPath) && File.Exists(defaultPSSettingsFile)) 
+                        File.Copy(defaultPSSettingsFile,PSSettingsFile );
   
                 // Open the job folder settings file
                 Program.ControlFire.WLSettings.Open(PSSettingsFile);
@@ -852,7 +852,7 @@ namespace GunControl
         private void PopulatePortToolstrip()
         {
             this.buttonQueryRevision.Enabled = this.IsPortSelected;
-            this.buttonQueryRevision.Text = StringHelper.Format("{0} v. {1}", Strings2.Main_CFBoardFirmware, this.performFirmwareRevision);
+            this.buttonQueryRevision.Text = StringHelper.Format("{0} v. {1}", Strings2.Main_CFBoardFirmware, this.perfFirmwareRevision);
 
             // With no port selected, the button shows the "click to select" prompt instead of a
             // port name.
@@ -895,21 +895,21 @@ namespace GunControl
         /// </summary>
         private void menuItemOnTheFly_Click(object sender, System.EventArgs e)
         {
-            bool isCheked = this.menuItemOnTheFly.IsChecked;
+            bool isChecked = this.menuItemOnTheFly.IsChecked;
 
             // On-the-fly mode is refused above 45 V. For example, a slider at 46 V forces the
             // choice back to disabled, while 45 V is allowed.
-            if (isCheked && this.sliderVoltage.SliderValue > 45f)
+            if (isChecked && this.sliderVoltage.SliderValue > 45f)
             {
-                isCheked = false;
+                isChecked = false;
                 Dialog.ShowInfo(StringHelper.Format("{0} {1}.", Strings2.Main_OTFCannotBeEnabledVoltageAbove, 45));
             }
 
             // On-the-fly stays off until the operator has agreed to its terms.
-            if (isCheked && !OnTheFlyAgreementForm.HasUserAlreadyAgreed)
-                using (var agreement = new OnTheFlyAgreementForm()) isCheked = agreement.ShowDialog() == DialogResult.Yes;
+            if (isChecked && !OnTheFlyAgreementForm.HasUserAlreadyAgreed)
+                using (var agreement = new OnTheFlyAgreementForm()) isChecked = agreement.ShowDialog() == DialogResult.Yes;
 
-            Program.IsOnTheFlyEnabled = isCheked;
+            Program.IsOnTheFlyEnabled = isChecked;
             Dialog.ShowInfo(Program.IsOnTheFlyEnabled ? Strings2.Main_OTFEnabled : Strings2.Main_OTFDisabled);
         }
 
@@ -1190,7 +1190,7 @@ namespace GunControl
 
         #endregion 
 
-        private void controlToolString1_SelectedJobChanged(object sender, Telerik.WinControls.UI.RadTreeViewEventArgs e)
+        private void treeView_SelectedNodeChanged(object sender, Telerik.WinControls.UI.RadTreeViewEventArgs e)
         {
 
             try
@@ -1292,8 +1292,8 @@ namespace GunControl
                 this.pictureBoxNewFolder.Click -= new System.EventHandler(this.pictureBoxNewFolder_Click);
                 this.pictureBoxNewFolder.MouseEnter -= new System.EventHandler(this.pictureBoxNewFolder_MouseEnter);
                 this.pictureBoxNewFolder.MouseLeave -= new System.EventHandler(this.pictureBoxNewFolder_MouseLeave);
-                this.treeView.SelectedNodeChanged -= new Telerik.WinControls.UI.RadTreeView.RadTreeViewEventHandler(this.controlToolString1_SelectedJobChanged);
-                this.controlToolString.NodeDoubleClick -= new System.EventHandler<Telerik.WinControls.UI.RadTreeViewEventArgs>(this.radTreeView1_NodeMouseClick);
+                this.treeView.SelectedNodeChanged -= new Telerik.WinControls.UI.RadTreeView.RadTreeViewEventHandler(this.treeView_SelectedNodeChanged);
+                this.controlToolString.NodeDoubleClick -= new System.EventHandler<Telerik.WinControls.UI.RadTreeViewEventArgs>(this.controlToolString_NodeDoubleClick);
                 this.components.Dispose();
             }
 
@@ -1395,7 +1395,7 @@ namespace GunControl
             this.treeView.ShowLines = true;
             this.treeView.SpacingBetweenNodes = -1;
             this.treeView.ThemeName = "Office2010Blue";
-            this.treeView.SelectedNodeChanged += new Telerik.WinControls.UI.RadTreeView.RadTreeViewEventHandler(this.controlToolString1_SelectedJobChanged);
+            this.treeView.SelectedNodeChanged += new Telerik.WinControls.UI.RadTreeView.RadTreeViewEventHandler(this.treeView_SelectedNodeChanged);
             // 
             // buttonCreate
             // 
@@ -1409,7 +1409,7 @@ namespace GunControl
             // 
             resources.ApplyResources(this.controlJobFolderSelector, "controlJobFolderSelector");
             this.controlJobFolderSelector.Name = "controlJobFolderSelector";
-            this.controlJobFolderSelector.JobFolderChanged += new System.EventHandler<System.EventArgs>(this.object_Selected);
+            this.controlJobFolderSelector.JobFolderChanged += new System.EventHandler<System.EventArgs>(this.controlJobFolderSelector_JobFolderChanged);
             // 
             // pictureBoxNewFolder
             // 
@@ -1763,7 +1763,7 @@ namespace GunControl
             this.controlToolString.IsRihMode = false;
             this.controlToolString.Name = "controlToolString";
             this.controlToolString.TabStop = false;
-            this.controlToolString.NodeDoubleClick += new System.EventHandler<Telerik.WinControls.UI.RadTreeViewEventArgs>(this.radTreeView1_NodeMouseClick);
+            this.controlToolString.NodeDoubleClick += new System.EventHandler<Telerik.WinControls.UI.RadTreeViewEventArgs>(this.controlToolString_NodeDoubleClick);
             // 
             // timer
             // 

@@ -22,9 +22,9 @@ namespace GunControl
         {
             try
             {
-                // Device events arrive off the UI thread; skipButton is only used to test for
+                // Device events arrive off the UI thread; switchCheckButton is only used to test for
                 // that, and the handler re-enters itself on the form's thread through Invoke.
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<SwitchAndPSEventArgs> d = new EventHandler<SwitchAndPSEventArgs>(HandleSwitchAndPs);
                     this.Invoke(d, new object[] { d, e });
@@ -69,7 +69,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<AllSwitchesEventArgs> d = new EventHandler<AllSwitchesEventArgs>(HandleAllSwitches);
                     this.Invoke(d, new object[] { d, e });
@@ -107,7 +107,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<QueryDetoEventArgs> d = new EventHandler<QueryDetoEventArgs>(HandleQueryDeto);
                     this.Invoke(d, new object[] { d, e });
@@ -116,7 +116,7 @@ namespace GunControl
                 {
                     // The deto result belongs to the switch just counted, hence baseSwitchCount -
                     // 1; with no switch counted yet this index is -1.
-                    armPanel.SetDetoResult((baseSwitchCount - 1), e.SequencePassed, e.DetoValue, e.ErrorMessage, e.DetoText, e.SwitchVoltage);
+                    toolStringControl.SetDetoResult((baseSwitchCount - 1), e.SequencePassed, e.DetoValue, e.ErrorMessage, e.DetoText, e.SwitchVoltage);
                     if (e.SequencePassed) ShowVoltage(e.SwitchVoltage);
                 }
             }
@@ -127,7 +127,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<SequenceEventArgs> d = new EventHandler<SequenceEventArgs>(HandleSequenceEnd);
                     this.Invoke(d, new object[] { d, e });
@@ -150,7 +150,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<PSEventArgs> d = new EventHandler<PSEventArgs>(HandlePsReading);
                     this.Invoke(d, new object[] { d, e });
@@ -172,7 +172,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<QueryEventArgs> d = new EventHandler<QueryEventArgs>(HandleQueryResponse);
                     this.Invoke(d, new object[] { d, e });
@@ -306,7 +306,7 @@ namespace GunControl
         {
             try
             {
-                if (skipButton.InvokeRequired)
+                if (switchCheckButton.InvokeRequired)
                 {
                     EventHandler<PSEventArgs> d = new EventHandler<PSEventArgs>(HandlePsEnd);
                     this.Invoke(d, new object[] { d, e });
@@ -316,7 +316,7 @@ namespace GunControl
                     ShowReadings(e.Voltage, e.CurrentNow, e.CurrentMax, false);
 
                     // Update state of controls.
-                    this.armPanel.PowerOn = e.Voltage > 10;
+                    this.toolStringControl.PowerOn = e.Voltage > 10;
 
                     if (!string.IsNullOrEmpty(e.Error)) errorLog += " " + e.Error;
                     // Switches are enabled only when the check passed and every available tool
@@ -364,7 +364,7 @@ namespace GunControl
             {
                 CurrentFormState = FormState.Option3;
 
-                armPanel.RefreshAllNodes();
+                toolStringControl.RefreshAllNodes();
 
                 // No switches were found thus close out.
                 if (activeSwitchCount == 0)
@@ -427,7 +427,7 @@ namespace GunControl
                     maxCurrentLabel.ForeColor = Color.Red;
                     maxCurrentLabel.Visibility = ElementVisibility.Visible;
 
-                    SwitchCheck.CheckSwitchSettings(pollCounter);
+                    SwitchCheck.CheckSwitchSettings(maxCurrent);
                 }
                 else
                 {
@@ -462,7 +462,7 @@ namespace GunControl
                 }
                 else
                 {
-                    armPanel.AppendToolTip(baseSwitchCount - 1, errorLog);
+                    toolStringControl.AppendToolTip(baseSwitchCount - 1, errorLog);
                     Dialog.ShowInfo(errorLog);
                 }
             }
@@ -476,11 +476,11 @@ namespace GunControl
                     {
                         maxCurrentLabel.ForeColor = Color.Red;
                         maxCurrentLabel.Visibility = ElementVisibility.Visible;
-                        SwitchCheck.ShowSwitchCheckDialog(pollCounter, errorLog, 75);
+                        SwitchCheck.ShowSwitchCheckDialog(maxCurrent, errorLog, SwitchCheck.DefaultCurrentLimit);
                     }
                     else
                     {
-                        ErrorForm.ShowErrorDialog(Error_SwitchCheckError, errorLog, "", pollCounter);
+                        ErrorForm.ShowErrorDialog(Error_SwitchCheckError, errorLog, "", maxCurrent);
                     }
                 }
 
@@ -490,18 +490,18 @@ namespace GunControl
         #endregion // End of Test
 
         #region Switch Check Form State
-        private void FinishSwitchCheck(bool isSafetyUnlikely)
+        private void FinishSwitchCheck(bool abortSequence)
         {
-            // A completed check runs again after the poll delay held in pendingIndex; otherwise
+            // A completed check runs again after the poll delay held in pollDelay; otherwise
             // the phase goes back to pending for the next check.
             if (checkPhase == CheckPhase.Complete)
             {
-                StartBlinkTimer(pendingIndex);
+                StartBlinkTimer(pollDelay);
             }
             else
             {
                 checkPhase = CheckPhase.Pending;
-                if (isSafetyUnlikely)
+                if (abortSequence)
                 {
                     StartBlinkTimer();
                 }

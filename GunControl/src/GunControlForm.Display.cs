@@ -9,7 +9,7 @@ namespace GunControl
 {
     public partial class GunControlForm : RadForm
     {
-        private void AttachFishingNeck(int pMaxFishingNeckVoltage)
+        private void AttachFishingNeck(int pSwitchCount)
         {
             try
             {
@@ -20,19 +20,19 @@ namespace GunControl
 
                 // Per-sequence state is cleared before ArmERT is called, because its callbacks
                 // read these fields and the switch count must start from zero.
-                isOperationRunning = false;
+                isSwitchIdMismatch = false;
                 // The parameter sets both the active switch count and the number of tools expected
                 // to report during arming.
-                activeSwitchCount = pMaxFishingNeckVoltage;
+                activeSwitchCount = pSwitchCount;
                 availableToolCount = activeSwitchCount;
 
                 baseSwitchCount = 0;
 
-                lastErrorMessage = "";
-                operationCounter = 0;
-                currentNow = (short)0;
-                currentMax = (short)0;
-                errorCount = (short)0;
+                armedSwitchId = "";
+                armedStateId = 0;
+                currentNow = 0;
+                currentMax = 0;
+                armedVoltage = 0;
 
                 CurrentFormState = FormState.Option1;
 
@@ -57,10 +57,10 @@ namespace GunControl
         {
             // Arm results can arrive off the UI thread; the handler re-enters itself through
             // Invoke so every control update below runs on the form's thread.
-            if (hostControl.InvokeRequired)
+            if (armButton.InvokeRequired)
             {
-                EventHandler<ArmEventArgs> AddInvoker = new EventHandler<ArmEventArgs>(OnArmEvent);
-                Invoke(AddInvoker, new object[] { AddInvoker, e });
+                EventHandler<ArmEventArgs> d = new EventHandler<ArmEventArgs>(OnArmEvent);
+                Invoke(d, new object[] { d, e });
                 return;
             }
 
@@ -78,30 +78,30 @@ namespace GunControl
                     // string, using a zero-based index. Example: with 4 tools, the fourth pass
                     // gives index 3.
                     if (availableToolCount == baseSwitchCount)
-                        if (!isOperationRunning)
+                        if (!isSwitchIdMismatch)
                         {
-                            int activeStringControlIndex = (int)(baseSwitchCount - 1);
+                            int activeStringControlIndex = baseSwitchCount - 1;
                             string receivedSwitchId = StringHelper.SwitchIdToString(e.UnitId);
-                            // A mismatched switch ID sets isOperationRunning, which blocks closing
-                            // the string and routes the end of this handler away from starting the
-                            // arm panel.
+                            // A mismatched switch ID sets isSwitchIdMismatch, which blocks closing
+                            // the string and routes the end of this handler away from powering the
+                            // tool string.
                             if (receivedSwitchId == ActiveString[activeStringControlIndex].Id)
                             {
-                                lastErrorMessage = receivedSwitchId;
-                                operationCounter = e.StateId;
+                                armedSwitchId = receivedSwitchId;
+                                armedStateId = e.StateId;
                                 SetToolState(activeStringControlIndex, ToolState.Tested, true);
                                 currentNow = e.CurrentNow;
                                 currentMax = e.CurrentMax;
-                                errorCount = e.Voltage;
+                                armedVoltage = e.Voltage;
 
                                 if (AppSettings.IsWarriorStopDepthEnabled)
                                     Program.DataDisplay.ResetOperatingDepthCounter(true);
 
-                                Program.ControlFire.CloseERT(ActiveString[activeStringControlIndex], operationCounter, new EventHandler<SequenceGenericEventArgs>(OnAttachReleaseToolCompleted));
+                                Program.ControlFire.CloseERT(ActiveString[activeStringControlIndex], armedStateId, new EventHandler<SequenceGenericEventArgs>(OnAttachReleaseToolCompleted));
                             }
                             else
                             {
-                                isOperationRunning = true;
+                                isSwitchIdMismatch = true;
                                 Logger.ShowOperator(StringHelper.Format("Switch {0}. {1}", receivedSwitchId, Strings2.GunControl_SwitchIdMismatch));
                             }
                         }
@@ -124,13 +124,13 @@ namespace GunControl
             // The progress bar is cleared on every arm event, whatever the outcome.
             ResetProgress();
 
-            // The arm panel starts only while arming is still passing and no ID mismatch has been
+            // The tool string is powered only while arming is still passing and no ID mismatch has been
             // seen; otherwise Option6 turns into an abort and any other state falls back to
             // Option2.
-            if (armInProgress && !isOperationRunning)
+            if (armInProgress && !isSwitchIdMismatch)
             {
                 CurrentFormState = FormState.Option10;
-                armPanel.PowerOn = true;
+                toolStringControl.PowerOn = true;
             }
             else if (CurrentFormState == FormState.Option6)
                 Program.ControlFire.Abort(new EventHandler<PSEventArgs>(OnAbortCompleted));
@@ -172,12 +172,12 @@ namespace GunControl
         {
             if (Program.IsOnTheFlyEnabled)
             {
-                skipButton.Font = new Font("Segoe UI", 11.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
-                skipButton.Image = ImageResources.Start;
-                skipButton.Location = new Point(55, 35);
-                skipButton.Size = new Size(90, 45);
-                skipButton.Text = Strings2.GunControl_Start;
-                skipButton.TextAlignment = ContentAlignment.MiddleRight;
+                switchCheckButton.Font = new Font("Segoe UI", 11.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
+                switchCheckButton.Image = ImageResources.Start;
+                switchCheckButton.Location = new Point(55, 35);
+                switchCheckButton.Size = new Size(90, 45);
+                switchCheckButton.Text = Strings2.GunControl_Start;
+                switchCheckButton.TextAlignment = ContentAlignment.MiddleRight;
 
                 abortButton.Enabled = false;
                 abortButton.Font = new Font("Segoe UI", 11.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
@@ -189,12 +189,12 @@ namespace GunControl
             }
             else
             {
-                skipButton.Font = new Font("Segoe UI", 9f);
-                skipButton.Image = null;
-                skipButton.Location = new Point(58, 40);
-                skipButton.Size = new Size(95, 32);
-                skipButton.Text = Strings2.GunControl_SwitchCheck;
-                skipButton.TextAlignment = ContentAlignment.MiddleCenter;
+                switchCheckButton.Font = new Font("Segoe UI", 9f);
+                switchCheckButton.Image = null;
+                switchCheckButton.Location = new Point(58, 40);
+                switchCheckButton.Size = new Size(95, 32);
+                switchCheckButton.Text = Strings2.GunControl_SwitchCheck;
+                switchCheckButton.TextAlignment = ContentAlignment.MiddleCenter;
 
                 abortButton.Enabled = false;
                 abortButton.Font = new Font("Segoe UI", 9f);
@@ -214,15 +214,15 @@ namespace GunControl
             // If the toggle already matches the stored flag, setting Value would raise no
             // ValueChanged, so the settings are applied directly; otherwise setting Value triggers
             // OnOnTheFlyChanged.
-            if (gunControlToggle.Value == Program.IsOnTheFlyEnabled)
+            if (onTheFlyToggle.Value == Program.IsOnTheFlyEnabled)
                 ApplyOnTheFly();
             else
-                gunControlToggle.Value = Program.IsOnTheFlyEnabled;
+                onTheFlyToggle.Value = Program.IsOnTheFlyEnabled;
         }
 
         private void ApplyOnTheFly()
         {
-            bool isActive = gunControlToggle.Value;
+            bool isActive = onTheFlyToggle.Value;
 
             if (isActive)
             {
@@ -233,9 +233,9 @@ namespace GunControl
                     isActive = false;
                     // The handler is detached while the toggle is forced off so that resetting
                     // Value does not re-enter ApplyOnTheFly.
-                    gunControlToggle.ValueChanged -= new EventHandler(OnOnTheFlyChanged);
-                    gunControlToggle.Value = false;
-                    gunControlToggle.ValueChanged += new EventHandler(OnOnTheFlyChanged);
+                    onTheFlyToggle.ValueChanged -= new EventHandler(OnOnTheFlyChanged);
+                    onTheFlyToggle.Value = false;
+                    onTheFlyToggle.ValueChanged += new EventHandler(OnOnTheFlyChanged);
                     Dialog.ShowInfo(StringHelper.Format("{0} {1}.", Strings2.OtfCannotBeEnabledCommVoltageIsAbove, 45));
                 }
             }
@@ -246,9 +246,9 @@ namespace GunControl
                 using (var agreement = new OnTheFlyAgreementForm()) isActive = agreement.ShowDialog() == DialogResult.Yes;
                 if (!isActive)
                 {
-                    gunControlToggle.ValueChanged -= new EventHandler(OnOnTheFlyChanged);
-                    gunControlToggle.Value = false;
-                    gunControlToggle.ValueChanged += new EventHandler(OnOnTheFlyChanged);
+                    onTheFlyToggle.ValueChanged -= new EventHandler(OnOnTheFlyChanged);
+                    onTheFlyToggle.Value = false;
+                    onTheFlyToggle.ValueChanged += new EventHandler(OnOnTheFlyChanged);
                 }
             }
 
@@ -277,9 +277,9 @@ namespace GunControl
         private void SetSpeedCheckVisibility(bool pIsVisible)
         {
             ElementVisibility v = pIsVisible ? ElementVisibility.Visible : ElementVisibility.Hidden;
-            currentLabel.Visibility = v;
+            voltageLabel.Visibility = v;
             currentMaxSeparator.Visibility = v;
-            currentMaxLabel.Visibility = v;
+            currentLabel.Visibility = v;
             maxSeparator.Visibility = v;
             maxCurrentLabel.Visibility = v;
             timeSeparator.Visibility = v;
@@ -290,7 +290,7 @@ namespace GunControl
 
         private void UpdateToolIndicators()
         {
-            bool isDiverToolFound = ActiveString.IsToolFound(typeof(SafetySubNode));
+            bool isSafetySubFound = ActiveString.IsToolFound(typeof(SafetySubNode));
             bool isReleaseToolFound = ActiveString.IsToolFound(typeof(MotorizedReleaseToolNode));
             bool isGunFound = (ActiveString.IsToolFound(typeof(GunV2Node)) ||
                                 ActiveString.IsToolFound(typeof(GunV3Node)) ||
@@ -306,14 +306,14 @@ namespace GunControl
 
             // The left label shows for any gun, plug, release or safety-sub tool; the right label
             // needs a safety sub or a motorized release tool.
-            ElementVisibility visibility1 = isGunFound || isDiverToolFound || isReleaseToolFound ? ElementVisibility.Visible : ElementVisibility.Collapsed;
-            ElementVisibility visibility2 = isDiverToolFound || isReleaseToolFound ? ElementVisibility.Visible : ElementVisibility.Collapsed;
+            ElementVisibility visibility1 = isGunFound || isSafetySubFound || isReleaseToolFound ? ElementVisibility.Visible : ElementVisibility.Collapsed;
+            ElementVisibility visibility2 = isSafetySubFound || isReleaseToolFound ? ElementVisibility.Visible : ElementVisibility.Collapsed;
 
             leftStatusLabel.Visibility = visibility1;
             rightStatusLabel.Visibility = visibility2;
             ClearSwitchLabels();
 
-            if (isDiverToolFound || isReleaseToolFound || isGunFound)
+            if (isSafetySubFound || isReleaseToolFound || isGunFound)
             {
                 ClearSwitchLabels();
 
@@ -334,10 +334,10 @@ namespace GunControl
 
         private void ResetUnitLabels()
         {
-            currentLabel.Text = "V";
-            currentMaxLabel.Text = "mA";
+            voltageLabel.Text = "V";
+            currentLabel.Text = "mA";
             maxCurrentLabel.ForeColor = Color.Black;
-            pollCounter = 0;
+            maxCurrent = 0;
             maxCurrentLabel.Text = Strings2.Common_Max + ": mA";
         }
 
@@ -378,18 +378,18 @@ namespace GunControl
         {
             // Voltage
             if (pMainVoltSwitch >= 0)
-                currentLabel.Text = StringHelper.Format("{0} V", (pMainVoltSwitch));
+                voltageLabel.Text = StringHelper.Format("{0} V", (pMainVoltSwitch));
 
             // Control current
             if (pMainCurrSwitch >= 0)
-                currentMaxLabel.Text = StringHelper.Format("{0} mA", pMainCurrSwitch);
+                currentLabel.Text = StringHelper.Format("{0} mA", pMainCurrSwitch);
 
             if (pMaxCurrent >= 0)
             {
                 // The maximum current turns red above WLSettings.CurrentLimit and is then forced
                 // visible even when speed check hides the other readings.
                 maxCurrentLabel.ForeColor = (pMaxCurrent > WLSettings.CurrentLimit) ? Color.Red : Color.Black;
-                pollCounter = pMaxCurrent;
+                maxCurrent = pMaxCurrent;
                 maxCurrentLabel.Text = StringHelper.Format("{0}: {1} mA", Strings2.Common_Max, pMaxCurrent);
 
                 if (maxCurrentLabel.ForeColor == Color.Red)
@@ -409,28 +409,28 @@ namespace GunControl
 
         private void RefreshStateText()
         {
-            voltageLabel.Text = GetStateLabel(CurrentFormState);
+            statusLabel.Text = GetStateLabel(CurrentFormState);
         }
 
         private void UpdateProgressBar()
         {
-            int tempVar;
+            int percent;
 
             try
             {
                 // The decimal division throws DivideByZeroException when availableToolCount is 0,
                 // so the catch treats an empty string as complete (100). Example: 3 of 4 switches
                 // armed gives 3/4*100 = 75.
-                tempVar = (int)((decimal)baseSwitchCount / (decimal)availableToolCount * 100);
+                percent = (int)((decimal)baseSwitchCount / (decimal)availableToolCount * 100);
             }
             catch
             {
-                tempVar = 100;
+                percent = 100;
             }
 
             // Out-of-range results, such as more armed switches than tools, show an unknown
             // percentage with a full bar instead of a misleading value.
-            if (tempVar < 0 || tempVar > 100)
+            if (percent < 0 || percent > 100)
             {
                 progressBar.Value1 = 0;
                 progressBar.Value2 = 100;
@@ -438,7 +438,7 @@ namespace GunControl
             }
             else
             {
-                progressBar.Value1 = tempVar;
+                progressBar.Value1 = percent;
             }
         }
         #endregion
@@ -446,20 +446,20 @@ namespace GunControl
         #region Arm Timer
         private void StartArmTimer()
         {
-            // The countdown budget is held in milliseconds in maxCurrent, and an extended setting
+            // The countdown budget is held in milliseconds in armTimeLeftMs, and an extended setting
             // selects the session timeout.
-            maxCurrent = AppSettings.IsArmTimerExtended ? SessionTimeoutMs : LongTimeoutMs;
+            armTimeLeftMs = AppSettings.IsArmTimerExtended ? ExtendedArmTimeMs : ArmTimeMs;
 
             timeLabel.Visibility = ElementVisibility.Visible;
             rightSeparator.Visibility = ElementVisibility.Visible;
 
             UpdateTimeLeftLabel();
-            depthTimer.Start();
+            armTimer.Start();
         }
 
         private void StopArmTimer()
         {
-            depthTimer.Stop();
+            armTimer.Stop();
             timeLabel.Visibility = ElementVisibility.Hidden;
             rightSeparator.Visibility = ElementVisibility.Hidden;
         }
@@ -467,23 +467,23 @@ namespace GunControl
         private bool TickArmTimer()
         {
             // Each tick subtracts the timer interval, so the countdown resolution equals
-            // depthTimer.Interval.
-            maxCurrent -= depthTimer.Interval;
+            // armTimer.Interval.
+            armTimeLeftMs -= armTimer.Interval;
             UpdateTimeLeftLabel();
             // Reaching zero or below reports expiry; one overshooting tick still counts as timed
             // out.
-            return maxCurrent <= 0;
+            return armTimeLeftMs <= 0;
         }
 
         private void UpdateTimeLeftLabel()
         {
             // Show it in seconds
-            int T = maxCurrent / 1000;
+            int seconds = armTimeLeftMs / 1000;
 
-            // The seconds are split for display. Example: 125000 ms gives T = 125, so 2 min 5 sec;
+            // The seconds are split for display. Example: 125000 ms gives seconds = 125, so 2 min 5 sec;
             // below one minute only the seconds are shown.
-            int sec = T % 60;
-            int min = T / 60;
+            int sec = seconds % 60;
+            int min = seconds / 60;
 
             string strTimeLeft = "";
             if (min > 0)
