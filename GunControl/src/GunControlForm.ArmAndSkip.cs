@@ -63,7 +63,7 @@ namespace GunControl
                             // Resets the per-run counters before starting. The callbacks rely on
                             // baseSwitchCount starting at 0 and on errorLog being empty so they
                             // can append to it.
-                            this.armInProgress = true;
+                            this.allPassed = true;
                             this.isSwitchIdMismatch = false;
                             // The whole string up to and including the selected tool is armed. The
                             // controller walks that many switches.
@@ -107,11 +107,11 @@ namespace GunControl
             }
             else
             {
-                // Power supply result for arm. A failed check clears armInProgress, so the later
+                // Power supply result for arm. A failed check clears allPassed, so the later
                 // switch and completion callbacks skip their work and OnArmCompleted reports the
                 // collected error.
-                this.armInProgress = e.Passed;
-                if (this.armInProgress)
+                this.allPassed = e.Passed;
+                if (this.allPassed)
                 {
                     this.toolStringControl.PowerOn = true;
                 }
@@ -134,10 +134,10 @@ namespace GunControl
             {
                 // Once any step has failed, later switch results are ignored so the first error
                 // stays at the front of errorLog.
-                if (this.armInProgress)
+                if (this.allPassed)
                 {
-                    this.armInProgress = e.Passed;
-                    if (this.armInProgress)
+                    this.allPassed = e.Passed;
+                    if (this.allPassed)
                     {
                         // baseSwitchCount is the index of the next tool to report, counted from
                         // the bottom of ActiveString. Each passed switch advances it by one.
@@ -162,9 +162,9 @@ namespace GunControl
                 }
                 else
                 {
-                    if (this.armInProgress)
+                    if (this.allPassed)
                     {
-                        this.armInProgress = e.Passed;
+                        this.allPassed = e.Passed;
                         if (e.Passed)
                         {
                             // The completion counts as the last switch. Arming is accepted only
@@ -172,8 +172,8 @@ namespace GunControl
                             // tools, two switch results plus this one give 3. A short count fails
                             // the arm, as not every switch above the tool was hibernated.
                             this.baseSwitchCount++;
-                            this.armInProgress = this.availableToolCount == this.baseSwitchCount;
-                            if (!this.armInProgress)
+                            this.allPassed = this.availableToolCount == this.baseSwitchCount;
+                            if (!this.allPassed)
                                 this.errorLog = this.errorLog + " " + StringHelper.Format("{0} {1}. {2} {3}.", Strings2.Verify_StringCountMismatchExpectedSwitches, this.availableToolCount, Strings2.Verify_SwitchesFound, this.baseSwitchCount);
                             if (this.availableToolCount == this.baseSwitchCount && !this.isSwitchIdMismatch)
                             {
@@ -219,7 +219,7 @@ namespace GunControl
 
                     // The ready state follows the type of the chosen tool: release, plug or any
                     // other tool.
-                    if (this.armInProgress && !this.isSwitchIdMismatch)
+                    if (this.allPassed && !this.isSwitchIdMismatch)
                     {
                         //If we have armed all of the tools
                         ToolNode tool = ActiveString[this.availableToolCount - 1];
@@ -242,7 +242,7 @@ namespace GunControl
                     // On any failure except Option6, the error is shown and the firing controller
                     // is aborted. In Option6 the abort was already requested in the branch above,
                     // so it is not sent twice.
-                    if (!this.armInProgress && this.CurrentFormState != FormState.Option6)
+                    if (!this.allPassed && this.CurrentFormState != FormState.Option6)
                     {
                         Logger.ShowOperator(this.errorLog);
                         ErrorForm.ShowErrorDialog(Strings2.Error_ArmError, this.errorLog, "", 0);
@@ -271,10 +271,10 @@ namespace GunControl
 
                 this.errorLog = "";
                 this.baseSwitchCount = 0;
-                // armInProgress is set before Skip starts, so the first result callbacks are
+                // allPassed is set before Skip starts, so the first result callbacks are
                 // processed. activeSwitchCount is cleared so a new tool has to be selected after
                 // the skip.
-                this.armInProgress = true;
+                this.allPassed = true;
                 this.isSwitchIdMismatch = false;
                 this.availableToolCount = this.activeSwitchCount;
                 this.activeSwitchCount = 0;
@@ -307,8 +307,8 @@ namespace GunControl
             }
             else
             {
-                this.armInProgress = e.Passed;
-                if (this.armInProgress)
+                this.allPassed = e.Passed;
+                if (this.allPassed)
                 {
                     this.toolStringControl.PowerOn = true;
                     ShowReadings(e.Voltage, e.CurrentNow, e.CurrentMax, true);
@@ -336,9 +336,9 @@ namespace GunControl
             }
             else
             {
-                if (this.armInProgress)
+                if (this.allPassed)
                 {
-                    this.armInProgress = e.Passed;
+                    this.allPassed = e.Passed;
                     if (e.Passed)
                     {
                         SetToolState(this.baseSwitchCount, ToolState.Skipped, true);
@@ -370,9 +370,9 @@ namespace GunControl
             }
             else
             {
-                if (this.armInProgress)
+                if (this.allPassed)
                 {
-                    this.armInProgress = e.Passed;
+                    this.allPassed = e.Passed;
                     if (e.Passed)
                     {
                         SetToolState(this.baseSwitchCount, ToolState.Skipped, true);
@@ -401,9 +401,9 @@ namespace GunControl
             }
             else
             {
-                if (this.armInProgress)
+                if (this.allPassed)
                 {
-                    this.armInProgress = e.Passed;
+                    this.allPassed = e.Passed;
                     if (e.Passed)
                     {
                         // The sequence result refers to the switch just counted, hence

@@ -64,11 +64,11 @@ namespace GunControl
                 return;
             }
 
-            if (armInProgress)
+            if (allPassed)
             {
-                // A single failed arm result clears armInProgress, so later events in the same
+                // A single failed arm result clears allPassed, so later events in the same
                 // sequence skip the switch handling entirely.
-                armInProgress = e.Passed;
+                allPassed = e.Passed;
 
                 if (e.Passed)
                 {
@@ -127,7 +127,7 @@ namespace GunControl
             // The tool string is powered only while arming is still passing and no ID mismatch has been
             // seen; otherwise Option6 turns into an abort and any other state falls back to
             // Option2.
-            if (armInProgress && !isSwitchIdMismatch)
+            if (allPassed && !isSwitchIdMismatch)
             {
                 CurrentFormState = FormState.Option10;
                 toolStringControl.PowerOn = true;

@@ -68,7 +68,7 @@ namespace GunControl
             }
             else
             {
-                if (armInProgress && e.Passed)
+                if (allPassed && e.Passed)
                     ActiveString.Save();
                 else
                     Logger.ShowOperator(errorLog + " " + e.Error);

@@ -44,12 +44,12 @@ namespace GunControl
                         }
                     }
 
-                    if (armInProgress)
+                    if (allPassed)
                     {
-                        // One failed reply clears armInProgress, and every later handler then
+                        // One failed reply clears allPassed, and every later handler then
                         // skips its counting, so the walk down the string stops at the first
                         // failure.
-                        armInProgress = e.Passed;
+                        allPassed = e.Passed;
 
                         if (e.Passed)
                         {
@@ -85,9 +85,9 @@ namespace GunControl
                         }
                     }
 
-                    if (armInProgress)
+                    if (allPassed)
                     {
-                        armInProgress = e.Passed;
+                        allPassed = e.Passed;
 
                         // Same rule as the single-switch handler, but this reply also carries the
                         // safety sub voltage and temperature for display.
@@ -136,11 +136,11 @@ namespace GunControl
                 {
                     if (!string.IsNullOrEmpty(e.Error)) errorLog += " " + e.Error;
 
-                    // As with a reading, the sequence result can only clear armInProgress, so a
+                    // As with a reading, the sequence result can only clear allPassed, so a
                     // failure seen earlier stays in force.
-                    if (armInProgress) armInProgress = e.Passed;
+                    if (allPassed) allPassed = e.Passed;
                     // A passing end marks the last counted node as hibernated, as the skip does.
-                    if (armInProgress) SetToolState(baseSwitchCount - 1, ToolState.StartCodeCheck, true);
+                    if (allPassed) SetToolState(baseSwitchCount - 1, ToolState.StartCodeCheck, true);
                 }
             }
             catch { }
@@ -158,9 +158,9 @@ namespace GunControl
                 else
                 {
                     if (!string.IsNullOrEmpty(e.Error)) errorLog += " " + e.Error;
-                    // A reading can only clear armInProgress, never set it, so a failure seen
+                    // A reading can only clear allPassed, never set it, so a failure seen
                     // earlier stays in force.
-                    if (armInProgress) armInProgress = e.Passed;
+                    if (allPassed) allPassed = e.Passed;
 
                     ShowReadings(e.Voltage, e.CurrentNow, e.CurrentMax, true);
                 }
@@ -181,12 +181,12 @@ namespace GunControl
                 {
                     if (!string.IsNullOrEmpty(e.Error)) errorLog += " " + e.Error;
 
-                    if (armInProgress)
+                    if (allPassed)
                     {
                         // On the query reply, a pass means the string ended where expected; a fail
                         // means an extra reply came back at position baseSwitchCount.
-                        armInProgress = e.Passed;
-                        if (armInProgress)
+                        allPassed = e.Passed;
+                        if (allPassed)
                         {
                             Logger.WriteOperator("Correct end of tool string detected.");
                         }
@@ -321,7 +321,7 @@ namespace GunControl
                     if (!string.IsNullOrEmpty(e.Error)) errorLog += " " + e.Error;
                     // Switches are enabled only when the check passed and every available tool
                     // answered.
-                    if (armInProgress && (availableToolCount == baseSwitchCount))
+                    if (allPassed && (availableToolCount == baseSwitchCount))
                     {
                         activeSwitchCount = baseSwitchCount;
                         // Only the first activeSwitchCount nodes are enabled; any nodes after them
@@ -360,7 +360,7 @@ namespace GunControl
         {
             // Option3 means the string checked valid; otherwise Option6 aborts firing and any
             // other state drops to Option2.
-            if (armInProgress && baseSwitchCount == availableToolCount)
+            if (allPassed && baseSwitchCount == availableToolCount)
             {
                 CurrentFormState = FormState.Option3;
 

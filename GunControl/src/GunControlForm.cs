@@ -78,7 +78,7 @@ namespace GunControl
 
         public event EventHandler<EventArgs> Completed;
 
-        private bool armInProgress = true;
+        private bool allPassed = true;
         private byte armedStateId = 0;
         private string errorLog = "";
         private string armedSwitchId = "";
@@ -346,7 +346,7 @@ namespace GunControl
                 availableToolCount = ActiveString.AvailableTools;
                 baseSwitchCount = 0;
                 activeSwitchCount = 0;
-                armInProgress = true;
+                allPassed = true;
                 armedSwitchId = "";
                 // The state is set twice: Option2 first so the display shows guns not checked,
                 // then Option0 for the running operation.
@@ -421,7 +421,7 @@ namespace GunControl
 
                 // The Passed flag of each update decides whether the tool string is shown as
                 // powered.
-                armInProgress = e.Passed;
+                allPassed = e.Passed;
                 // Errors build up across the whole check so later steps can see every failure of
                 // this run.
                 if (!string.IsNullOrEmpty(e.Error)) errorLog = errorLog + " " + e.Error;
@@ -429,15 +429,15 @@ namespace GunControl
                 maxCurrentLabel.Text = Strings2.Common_Max + ": mA";
 
                 // A failed reading with no tools left is the expected end of the string, so it is
-                // logged as correct and armInProgress is set back to true.
-                if (armInProgress)
+                // logged as correct and allPassed is set back to true.
+                if (allPassed)
                 {
                     toolStringControl.PowerOn = true;
                 }
                 else if (availableToolCount == 0)
                 {
                     // No more tools in the string.
-                    armInProgress = true;
+                    allPassed = true;
                     Logger.WriteOperator(e.Error + " - Correct end of tool string detected.");
                 }
             }
