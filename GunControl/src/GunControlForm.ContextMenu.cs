@@ -67,25 +67,25 @@ namespace GunControl
                 SkipSwitchAndBelow(selectedIndex);
         }
 
-        private void StartBlinkTimer()
+        private void StartRecheckTimer()
         {
             ShowIdleStatus();
 
-            blinkTimer.Start();
+            recheckTimer.Start();
         }
 
-        private void StartBlinkTimer(int interval)
+        private void StartRecheckTimer(int interval)
         {
             // The interval is set before the timer starts so the first tick uses it.
-            blinkTimer.Interval = interval;
-            StartBlinkTimer();
+            recheckTimer.Interval = interval;
+            StartRecheckTimer();
         }
 
         private void OnRefreshTick(object sender, EventArgs e)
         {
-            // The blink timer is stopped before the switch check runs so it does not keep blinking
+            // The recheck timer is stopped before the switch check runs so it does not tick again
             // while a fresh check is under way.
-            blinkTimer.Stop();
+            recheckTimer.Stop();
 
             OnSwitchCheckClick(this, EventArgs.Empty);
         }
@@ -131,8 +131,8 @@ namespace GunControl
                 depthTimer.Stop();
                 depthTimer.Tick -= OnDepthTimerTick;
 
-                blinkTimer.Stop();
-                blinkTimer.Tick -= OnRefreshTick;
+                recheckTimer.Stop();
+                recheckTimer.Tick -= OnRefreshTick;
 
                 Logger.OperatorDone -= OnOperatorMessage;
 

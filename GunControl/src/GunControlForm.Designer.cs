@@ -49,7 +49,7 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       attachNeckMenuItem = new Telerik.WinControls.UI.RadMenuItem();
       switchStatusDisplay = new LegendControl();
       toolStringControl = new ToolStringControl();
-      blinkTimer = new System.Windows.Forms.Timer(components);
+      recheckTimer = new System.Windows.Forms.Timer(components);
       ((System.ComponentModel.ISupportInitialize)(logGroupBox)).BeginInit();
       logGroupBox.SuspendLayout();
       ((System.ComponentModel.ISupportInitialize)(logTextBox)).BeginInit();
@@ -360,10 +360,10 @@ public partial class GunControlForm : Telerik.WinControls.UI.RadForm {
       // Right-clicking a node in the tool string runs OnTreeViewContextMenuOpening before the menu
       // appears.
       toolStringControl.NodeContextMenuOpening += new System.EventHandler<Telerik.WinControls.UI.TreeViewContextMenuOpeningEventArgs>(OnTreeViewContextMenuOpening);
-      // The blink timer's interval comes from ShortDelayMs. Timer.Interval throws if it is set
+      // The recheck timer's interval comes from ShortDelayMs. Timer.Interval throws if it is set
       // below 1, so that constant must be at least 1.
-      blinkTimer.Interval = ShortDelayMs;
-      blinkTimer.Tick += new System.EventHandler(OnRefreshTick);
+      recheckTimer.Interval = ShortDelayMs;
+      recheckTimer.Tick += new System.EventHandler(OnRefreshTick);
       resources.ApplyResources(this, "$this");
       AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
       BackColor = System.Drawing.SystemColors.Control;

@@ -174,7 +174,7 @@ namespace GunControl
                     CurrentFormState = FormState.Option2;
                     // A recon plug is checked once its delay is over; on the fly, Start checks
                     // and arms the next switch.
-                    if (plot.ReconCheckDelayLeftMillisec > 0) StartBlinkTimer(plot.ReconCheckDelayLeftMillisec);
+                    if (plot.ReconCheckDelayLeftMillisec > 0) StartRecheckTimer(plot.ReconCheckDelayLeftMillisec);
                     else if (plot.OTFAction == OnTheFlyAction.Start) StartPollTimer();
                 }
             }

@@ -341,13 +341,13 @@ namespace GunControl
                     ResetProgress();
                     UpdateFormState();
 
-                    bool abortSequence;
-                    ReportSwitchCheck(out abortSequence);
+                    bool recheckLater;
+                    ReportSwitchCheck(out recheckLater);
 
                     Program.DataDisplay.LogMessage("End of Switch Check");
 
                     // Control the state of the form. The safety light and on the fly controls.
-                    FinishSwitchCheck(abortSequence);
+                    FinishSwitchCheck(recheckLater);
                 }
             }
             catch { }
@@ -392,9 +392,9 @@ namespace GunControl
             }
         }
 
-        private void ReportSwitchCheck(out bool abortSequence)
+        private void ReportSwitchCheck(out bool recheckLater)
         {
-            abortSequence = false;
+            recheckLater = false;
             // Delta currents are updated only when the check ran in the measuring phase.
             if (checkPhase == CheckPhase.Measuring) ActiveString.UpdateDeltaCurrents();
             // In Option6 the abort path runs and no result is shown.
@@ -406,7 +406,7 @@ namespace GunControl
                 }
                 else
                 {
-                    ShowFailureResult(out abortSequence);
+                    ShowFailureResult(out recheckLater);
                 };
 
                 // Inform operation of sequence complete and whether form state changed or not.
@@ -439,9 +439,9 @@ namespace GunControl
             if (activeSwitchCount == 0) Dialog.ShowInfo(string.Format("{0}\n\n{1}\n\n{2}", GunControl_ValidToolString, errorLog, GunControl_NoSwitchesFound));
         }
 
-        private void ShowFailureResult(out bool abortSequence)
+        private void ShowFailureResult(out bool recheckLater)
         {
-            abortSequence = false;
+            recheckLater = false;
 
             if (errorLog.Contains(GunControl_PlugSwitchFound))
             {
@@ -453,12 +453,12 @@ namespace GunControl
 
                     MessageDialog.ShowMessage(Talvevex.Communication.Strings.Common_Error, errorLog, true, Color.Red, Plot_CheckReconPlug);
                     // The time spent in the modal dialog is passed to ComputeRemainingDelay, which
-                    // sets the blink timer interval.
-                    blinkTimer.Interval = ComputeRemainingDelay(timer);
+                    // sets the recheck timer interval.
+                    recheckTimer.Interval = ComputeRemainingDelay(timer);
 
-                    // A recon plug sets abortSequence, so FinishSwitchCheck runs StartBlinkTimer() and
+                    // A recon plug sets recheckLater, so FinishSwitchCheck runs StartRecheckTimer() and
                     // no poll timer is started.
-                    abortSequence = true;
+                    recheckLater = true;
                 }
                 else
                 {
@@ -490,20 +490,20 @@ namespace GunControl
         #endregion // End of Test
 
         #region Switch Check Form State
-        private void FinishSwitchCheck(bool abortSequence)
+        private void FinishSwitchCheck(bool recheckLater)
         {
             // A completed check runs again after the poll delay held in pollDelay; otherwise
             // the phase goes back to pending for the next check.
             if (checkPhase == CheckPhase.Complete)
             {
-                StartBlinkTimer(pollDelay);
+                StartRecheckTimer(pollDelay);
             }
             else
             {
                 checkPhase = CheckPhase.Pending;
-                if (abortSequence)
+                if (recheckLater)
                 {
-                    StartBlinkTimer();
+                    StartRecheckTimer();
                 }
                 else
                 {

@@ -74,7 +74,7 @@ namespace GunControl
         private RadToggleSwitch onTheFlyToggle;
         private RadLabel onTheFlyLabel;
         private TextBox stopDepthTextBox;
-        private Timer blinkTimer;
+        private Timer recheckTimer;
 
         public event EventHandler<EventArgs> Completed;
 
@@ -295,11 +295,11 @@ namespace GunControl
 
         private void UpdateTimerIntervals()
         {
-            // The same poll delay drives both the on-the-fly timer and the blink timer so they
+            // The same poll delay drives both the on-the-fly timer and the recheck timer so they
             // tick in step.
             pollDelay = GetPollDelay();
             otfTimer.Interval = pollDelay;
-            blinkTimer.Interval = pollDelay;
+            recheckTimer.Interval = pollDelay;
         }
 
         /// <summary>
