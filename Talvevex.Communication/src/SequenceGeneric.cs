@@ -28,8 +28,8 @@ namespace Talvevex.Communication
             // start send commands and process received packets
             StartSequence();
 
-            // This busy-waits in 1 ms steps. It only ends if the reply handler runs on another
-            // thread and sets m_done. If no reply is ever handled, the constructor never returns.
+            // This busy-waits in 1 ms steps until the reply handler has set m_done. The base hands
+            // each reply on this thread inside StartSequence, so m_done is already set here.
             while (!m_done)
                 Thread.Sleep(1);
 
